@@ -1,0 +1,43 @@
+namespace DSMApplication.Service.Installers
+{
+    using Castle.MicroKernel.Registration;
+    using Castle.MicroKernel.SubSystems.Configuration;
+    using Castle.Windsor;
+    using MediatR;
+    using PRIRONOR.CastleWindsor.Extensions;
+
+    /// <summary>
+    /// The MediatR Installer
+    /// </summary>
+    public class MadiatRInstaller : SafeWindsorInstaller
+    {
+        /// <summary>
+        /// Installs the specified container.
+        /// </summary>
+        /// <param name="container">The container.</param>
+        /// <param name="store">The store.</param>
+        protected override void DoInstall(IWindsorContainer container, IConfigurationStore store)
+        {
+            // Handlers are transient, so each request gets a new one. WithServiceAllInterfaces
+            // exposes a request handler under every interface it implements. Notification handlers
+            // are registered only under their INotificationHandler<> base.
+            container
+                .Register(
+                    Classes
+                        .FromThisAssembly()
+                        .BasedOn(typeof(IRequestHandler<>))
+                        .WithServiceAllInterfaces()
+                        .LifestyleTransient(),
+                    Classes
+                        .FromThisAssembly()
+                        .BasedOn(typeof(IRequestHandler<,>))
+                        .WithServiceAllInterfaces()
+                        .LifestyleTransient(),
+                    Classes
+                        .FromThisAssembly()
+                        .BasedOn(typeof(INotificationHandler<>))
+                        .WithServiceBase()
+                        .LifestyleTransient());
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PRIRONOR.TD.Contracts.Clients.Config
+{
+    public interface IPrintingServiceConfig
+    {
+        Uri PrintingServiceUri { get; }
+    }
+}

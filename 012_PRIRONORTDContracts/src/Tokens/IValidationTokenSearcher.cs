@@ -1,0 +1,10 @@
+namespace PRIRONOR.TD.Contracts.Tokens
+{
+    /// <summary>
+    /// Finds the validation token in the current context.
+    /// </summary>
+    public interface IValidationTokenSearcher
+    {
+        IValidationToken FindToken();
+    }
+}

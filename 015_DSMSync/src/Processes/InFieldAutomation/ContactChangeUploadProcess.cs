@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
+using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
+using DSMApplication.Service.Utilities;
+using DSMUtilities;
+
+namespace DSMSync.Processes.InFieldAutomation
+{
+	/// <summary>
+	/// Uploads contact changes not yet synced; it depends on assignment download having run first.
+	/// </summary>
+	internal class ContactChangeUploadProcess : NegotiableDataUploadProcess<IInFieldAutomationService, List<ContactChange>, ContactChange>
+	{
+		/// <summary>
+		/// Holds the last built list so MarkSentItemsAsProcessed can tell which assignments were
+		/// sent.
+		/// </summary>
+		private readonly List<ContactChange> _contactChangeList;
+
+		public ContactChangeUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Transient)
+		{
+			_contactChangeList = new List<ContactChange>();
+		}
+
+		public override ProcessTypes ProcessType => ProcessTypes.ContactChangeUpload;
+
+		protected override IList<ProcessTypes> ProcessDependencies => new List<ProcessTypes>
+		{
+			ProcessTypes.AssignmentDownload
+		};
+
+		protected override SyncProcess SyncProcessType => SyncProcess.ContactChange;
+
+		protected override bool VerifyCountOnStart => false;
+
+		protected override void CallWebService(IInFieldAutomationService service, IEnumerable<ContactChange> batchToSend)
+		{
+			CompressedMessage<IList<ContactChange>> message = new CompressedMessage<IList<ContactChange>>(batchToSend.ToList());
+			message.DecompressData();
+			// The technician's user name is sent alongside the message as well as set on each
+			// change.
+			service.SendContactFunctions(message, Utilities.ConfigurationData.UserName);
+		}
+
+		protected override List<ContactChange> GetDataToSend()
+		{
+			// Cleared so repeated runs on the same instance do not resend earlier changes.
+			_contactChangeList.Clear();
+			IList<IContactChange> list = Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call((IContactChangeProcess x) => x.GetNotSyncedContactChanges());
+			foreach (IContactChange navItem in list)
+			{
+				ContactChange contactChange = new ContactChange
+				{
+					AssignmentNumber = navItem.AssignmentNumber,
+					ContactEmail = navItem.ContactEmail,
+					ContactJobTitle = navItem.ContactJobTitle,
+					ContactFirstName = navItem.ContactFirstName,
+					ContactLastName = navItem.ContactLastName,
+					ContactPhone = navItem.ContactPhone,
+					ContactID = navItem.ContactID,
+					TechnicianNumber = Utilities.ConfigurationData.UserName,
+					WorkAddressId = navItem.WorkAddressId,
+					Language = navItem.Language,
+					GenderCode = navItem.Gender?.Code,
+					ContactTitle = navItem.ContactTitle
+				};
+				contactChange.Functions = new List<ContactFunction>();
+				foreach (IContactChange_Function function in navItem.Functions)
+				{
+					// Assumes every function entry has a Function; a null there throws.
+					contactChange.Functions.Add(new ContactFunction
+					{
+						Code = function.Function.Code,
+						Description = function.Function.Description
+					});
+				}
+				_contactChangeList.Add(contactChange);
+			}
+			return _contactChangeList;
+		}
+
+		protected override void MarkSentItemsAsProcessed()
+		{
+			Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call(delegate(IContactChangeProcess x)
+			{
+				// Marks by distinct assignment number, so every change for an assignment that was
+				// sent is flagged, including ones recorded after the list was built.
+				x.MarkContactChangeAsSynced(_contactChangeList.Select((ContactChange g) => g.AssignmentNumber).Distinct().ToList());
+			});
+		}
+	}
+}

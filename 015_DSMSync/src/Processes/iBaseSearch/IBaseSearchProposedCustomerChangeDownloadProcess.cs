@@ -1,0 +1,47 @@
+namespace DSMSync.Processes.iBaseSearch
+{
+    using System.Collections.Generic;
+
+    using DSMSync.Processes.Data;
+    using DSMSync.Processes.Data.Translations;
+
+    using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+
+    /// <summary>
+    /// Downloads proposed customer changes for the chosen installed-base searches, using the
+    /// sequence numbers supplied by the caller.
+    /// </summary>
+    public class IBaseSearchProposedCustomerChangeDownloadProcess
+        : EvnovikProposedCustomerChangeDownloadProcess
+    {
+        private IList<EvnovikSequenceNumberData> sequenceNumbers;
+
+        public IBaseSearchProposedCustomerChangeDownloadProcess(
+            IList<EvnovikSequenceNumberData> sequenceNumbers,
+            int startBatchSize,
+            int maxNegotiationAttempts,
+            int saveItemInLocalDbTransactionSize,
+            string technicianNumber,
+            bool shouldFilterDivisions)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, true)
+        {
+            this.sequenceNumbers = sequenceNumbers;
+        }
+
+        /// <summary>
+        /// Runs after the customer download, since the changes apply to customers.
+        /// </summary>
+        protected override IList<ProcessTypes> ProcessDependencies => new List<ProcessTypes>
+                                                                          {
+                                                                              ProcessTypes.CustomerDownload
+                                                                          };
+
+        /// <summary>
+        /// Returns the list exactly as it was passed to the constructor.
+        /// </summary>
+        public override IList<EvnovikSequenceNumberData> GetSequenceNumber()
+        {
+            return this.sequenceNumbers;
+        }
+    }
+}

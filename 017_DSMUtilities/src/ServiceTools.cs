@@ -1,0 +1,92 @@
+using DSMUtilities.Attributes;
+using System.ComponentModel;
+
+namespace DSMUtilities
+{
+    /// <summary>
+    /// Service tools with their category flags; every member is NonFT, and some are also FT.
+    /// </summary>
+    public enum ServiceTools
+    {
+        /// <summary>
+        /// Numeric values may be stored or exchanged elsewhere, so keep existing numbers unchanged
+        /// and add new tools with new values.
+        /// </summary>
+        [NonFT]
+        [Description("MiraCal")]
+        MiraCal = 1,
+        [NonFT]
+        [Description("Lars II")]
+        Lars2 = 2,
+        [NonFT]
+        [Description("InSite")]
+        Insite = 3,
+        /// <summary>
+        /// Members marked both NonFT and FT return true from both IsNonFT and IsFT.
+        /// </summary>
+        [NonFT]
+        [FT]
+        [Description("MiraCal Plus")]
+        MiraCalPlus = 4,
+        [NonFT]
+        [FT]
+        [Description("DSM")]
+        DSM = 5,
+        [NonFT]
+        [Description("WinDataBack")]
+        WinDataBack = 6,
+        [NonFT]
+        [Description("Retail Suite")]
+        RetailSuite = 7,
+        [NonFT]
+        [Description("D Recs")]
+        DRecs = 8,
+        [NonFT]
+        [FT]
+        [Description("DocGenerator")]
+        DocGenerator = 9,
+        [NonFT]
+        [Description("DashboardApps")]
+        DashboardApps = 10,
+        [NonFT]
+        [Description("GPSS")]
+        GPSS = 11,
+        [NonFT]
+        [FT]
+        [Description("Lars III")]
+        Lars3 = 12,
+        [NonFT]
+        [Description("Label Designer")]
+        LabelDesigner = 13,
+        [NonFT]
+        [Description("V5 Service Access")]
+        V5ServiceAccess = 14,
+        [NonFT]
+        [Description("V5 Head Calibration")]
+        V5HeadCalibration = 15,
+        [NonFT]
+        [Description("GWP Application")]
+        GwpApplication = 16,
+        [NonFT]
+        [Description("iSense Service")]
+        ISenseService = 17,
+        [NonFT]
+        [Description("OTP Generator")]
+        OtpGenerator = 18,
+        [NonFT]
+        [FT]
+        [Description("EasyGen")]
+        EasyGen = 19,
+        [NonFT]
+        [Description("WorkBench")]
+        WorkBench = 20,
+        [NonFT]
+        [FT]
+        [Description("DSM Express")]
+        DSMExpress = 21,
+        [NonFT]
+        [FT]
+        [Description("ManagerPatcher")]
+        ManagerPatcher = 22,
+    }
+}

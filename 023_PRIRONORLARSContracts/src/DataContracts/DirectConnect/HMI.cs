@@ -1,0 +1,12 @@
+using System;
+
+namespace PRIRONOR.LARS.Contracts.DataContracts.DirectConnect
+{
+    [Serializable]
+    public sealed class HMI
+    {
+        public string SoftwareID { get; init; }
+
+        public string SoftwareVersion { get; init; }
+    }
+}

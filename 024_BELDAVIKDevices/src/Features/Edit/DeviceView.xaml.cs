@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+using MahApps.Metro.Controls;
+
+namespace BELDAVIK.Devices.Features.Edit
+{
+	public partial class DeviceView : MetroWindow
+	{
+		public DeviceView()
+		{
+			// Loads the XAML that defines the flyout host and the empty DeviceEditRoot grid.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using PRIRONOR.CertificatePrintouts.Bridge.PrintoutContract;
+using PRIRONOR.CertificatePrintouts.Common.Facade;
+
+namespace PRIRONOR.CertificatePrintouts.Facade.V2
+{
+	/// <summary>
+	/// V2 generation contract: all input is passed as plain parameters, and there is no user
+	/// identity or storage type.
+	/// </summary>
+	public interface IPrintoutDefinitionBridgeKeeper
+	{
+		/// <summary>
+		/// Generates certificate printout with specified input and output parameters
+		/// </summary>
+		/// <param name="dataPath">Path to certificate data file</param>
+		/// <param name="certificateCode">Code of certificate, used for internal verifications, temp file names, etc.</param>
+		/// <param name="lang">Language code of printout</param>
+		/// <param name="outputStream">Output printout stream</param>
+		/// <param name="additionalData">Additional parameters if required</param>
+		/// <param name="culture">Printout culture</param>
+		/// <exception cref="PrintoutGeneratorException">When something was wrong with certificate generation</exception>
+		/// <exception cref="PrintoutInputDataException">When input data was invalid or erroneuos</exception>
+		/// <exception cref="ArgumentException">When one of specified input is invalid</exception>
+		/// <exception cref="InvalidOperationException">When package initialization exception occurs</exception>
+		/// <returns>Context object with metainfo and properties related to generation</returns>
+		CertificatePrintoutGenerationResult Generate(string dataPath, string certificateCode, string lang, Stream outputStream, IDictionary<string, object> additionalData, string culture = null);
+	}
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Assignment type code with its default description.
+    /// </summary>
+    public interface IAssignmentType : IEntity<IAssignmentType>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Class for automatic weighing, identified by name only.
+    /// </summary>
+    public interface IAutomaticWeighingClass : IEntity<IAutomaticWeighingClass>
+    {
+        string Name { get; set; }
+    }
+}

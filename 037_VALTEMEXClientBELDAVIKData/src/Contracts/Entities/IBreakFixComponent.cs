@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Break-fix component code with its default description.
+    /// </summary>
+    public interface IBreakFixComponent : IEntity<IBreakFixComponent>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// One translation of a break-fix repair.
+    /// </summary>
+    public interface IBreakFixRepairLocalization : ILocalization, IEntity<IBreakFixRepairLocalization>
+    {
+        IBreakFixRepair BreakFixRepair { get; set; }
+    }
+}

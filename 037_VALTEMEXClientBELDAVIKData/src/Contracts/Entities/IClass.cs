@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Weighing class, identified by name only.
+    /// </summary>
+    public interface IClass : IEntity<IClass>
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contact function code with its default description.
+    /// </summary>
+    public interface IContactFunction : IEntity<IContactFunction>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract change priority code.
+    /// </summary>
+    public interface IContractChangePriority : IEntity<IContractChangePriority>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

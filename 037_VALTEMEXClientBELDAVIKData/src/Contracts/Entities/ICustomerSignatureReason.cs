@@ -1,0 +1,10 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    public interface ICustomerSignatureReason : IEntity<ICustomerSignatureReason>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    public interface ICustomerSignatureReasonLocalization : ILocalization, IEntity<ICustomerSignatureReasonLocalization>
+    {
+        ICustomerSignatureReason CustomerSignatureReason { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Dimensioner type with its default description.
+    /// </summary>
+    public interface IDimensionerType : IEntity<IDimensionerType>
+    {
+        string Type { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Environmental factor, identified by code only.
+    /// </summary>
+    public interface IEnvironmentalFactor : IEntity<IEnvironmentalFactor>
+    {
+        string Code { get; set; }
+    }
+}

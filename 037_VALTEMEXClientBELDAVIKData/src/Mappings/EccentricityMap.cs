@@ -1,0 +1,22 @@
+using FluentNHibernate.Mapping;
+using VALTEMEX.Client.BELDAVIK.Data.Entities;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Mappings
+{
+    /// <summary>
+    /// Eccentricity settings, tied both to a configuration and to a platter shape.
+    /// </summary>
+    public class EccentricityMap : ClassMap<Eccentricity>
+    {
+        public EccentricityMap()
+        {
+            Id(x => x.Id).Column("EccentricityID");
+            References(x => x.Configuration).Column("ModelWeighingConfigurationID");
+
+            Map(x => x.ReferenceWeight);
+            Map(x => x.Tolerance);
+            Map(x => x.EccMethode);
+            References(x => x.PlatterShape).Column("PlatterShapeID");
+        }
+    }
+}

@@ -1,0 +1,100 @@
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    using VALTEMEX.Core;
+    using VALTEMEX.Data.Core.DomainDriven;
+
+    /// <summary>
+    /// Dimensioning configuration interface.
+    /// </summary>
+    public interface IModelDimensioningConfiguration : IEntity<IModelDimensioningConfiguration>
+    {
+        /// <summary>
+        /// Name of this configuration.
+        /// </summary>
+        string Name
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets model.
+        /// </summary>
+        IModel Model
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets tolerance.
+        /// </summary>
+        Dimension Tolerance
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets min bject size.
+        /// </summary>
+        Dimension MinObjectSize
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets max object size.
+        /// </summary>
+        Dimension MaxObjectSize
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets readability.
+        /// </summary>
+        Dimension Readability
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets length unit.
+        /// </summary>
+        ILengthUnitOfMeasure UnitOfMeasure
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets maximum conveyor speed.
+        /// </summary>
+        double? MaxConveyorSpeed
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets unit of speed.
+        /// </summary>
+        ISpeedUnitOfMeasure ConveyorSpeedUnitOfMeasure
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets dimensioner type.
+        /// </summary>
+        IDimensionerType DimensionerType
+        {
+            // An IDimensionerType entity here, whereas the device counterpart stores Type as text.
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets approval number.
+        /// </summary>
+        string ApprovalNumber
+        {
+            get; set;
+        }
+    }
+}

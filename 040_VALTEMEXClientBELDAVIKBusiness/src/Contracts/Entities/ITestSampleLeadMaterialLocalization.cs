@@ -1,0 +1,28 @@
+using System.Diagnostics.Contracts;
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Interface contract for a test sample lead material description localization
+    /// </summary>
+    [ContractClass(typeof(TestSampleLeadMaterialLocalizationContracts))]
+    public interface ITestSampleLeadMaterialLocalization : IEntity<ITestSampleLeadMaterialLocalization>, IValidate
+    {
+        /// <summary>
+        /// Gets or sets the language.
+        /// </summary>
+        ILanguage Language { get; set; }
+        
+        /// <summary>
+        /// Gets or sets the localized description.
+        /// </summary>
+        string Description { get; set; }
+
+        /// <summary>
+        /// Gets or sets the test sample lead material.
+        /// </summary>
+        ITestSampleLeadMaterial TestSampleLeadMaterial { get; set; }
+    }
+}

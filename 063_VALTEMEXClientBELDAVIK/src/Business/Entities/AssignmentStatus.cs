@@ -1,0 +1,29 @@
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+using VALTEMEX.Business.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Entities
+{
+    /// <summary>
+    /// Status lookup with a code and a description.
+    /// </summary>
+    public class AssignmentStatus : EntityBase<IAssignmentStatus>, IAssignmentStatus
+    {
+        /// <summary>
+        /// Always reports valid. An empty Code is accepted.
+        /// </summary>
+        public override ValidationResult Validate()
+        {
+            return new ValidationResult
+            {
+                IsValid = true,
+            };
+        }
+        #region IAssignmentStatus Members
+
+        public string Code { get; set; }
+
+        public string Description { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+using VALTEMEX.Business.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Entities
+{
+    /// <summary>
+    /// Break-fix cause lookup with a code and a description.
+    /// </summary>
+    internal class BreakFixCause : EntityBase<IBreakFixCause>, IBreakFixCause
+    {
+        /// <summary>
+        /// Always reports valid. An empty Code is accepted.
+        /// </summary>
+        public override ValidationResult Validate()
+        {
+            return new ValidationResult
+            {
+                IsValid = true,
+            };
+        }
+        #region IBreakFixCause Members
+
+        public string Code { get; set; }
+
+        public string Description { get; set; }
+
+        #endregion
+    }
+}

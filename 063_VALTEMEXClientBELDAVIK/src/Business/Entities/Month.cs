@@ -1,0 +1,22 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Entities
+{
+    /// <summary>
+    /// Month lookup identified by Code.
+    /// </summary>
+    public class Month : EntityBase<IMonth>, IMonth
+    {
+        /// <summary>
+        /// Always reports valid; no field is checked here.
+        /// </summary>
+        public override ValidationResult Validate()
+        {
+            return new ValidationResult { IsValid = true };
+        }
+
+        public string Code { get; set; }
+        public string Description { get; set; }
+    }
+}

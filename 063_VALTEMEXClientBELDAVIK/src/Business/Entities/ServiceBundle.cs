@@ -1,0 +1,22 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Entities
+{
+    /// <summary>
+    /// Service bundle lookup identified by Code.
+    /// </summary>
+    internal class ServiceBundle : EntityBase<IServiceBundle>, IServiceBundle
+    {
+        /// <summary>
+        /// Always reports valid; no field is checked here.
+        /// </summary>
+        public override ValidationResult Validate()
+        {
+            return new ValidationResult { IsValid = true };
+        }
+
+        public string Code { get; set; }
+        public string Description { get; set; }
+    }
+}

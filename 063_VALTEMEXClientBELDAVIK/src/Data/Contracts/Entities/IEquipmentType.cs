@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Top-level grouping used for test equipment.
+    /// </summary>
+    public interface IEquipmentType : IEntity<IEquipmentType>
+    {
+        string Name { get; set; }
+    }
+}

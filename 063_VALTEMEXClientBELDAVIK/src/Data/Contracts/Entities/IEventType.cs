@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Lookup of named event types.
+    /// </summary>
+    public interface IEventType : IEntity<IEventType>
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Per-language description of an instrument type.
+    /// </summary>
+    public interface IInstrumentTypeLocalization : ILocalization, IEntity<IInstrumentTypeLocalization>
+    {
+        IInstrumentType InstrumentType { get; set; }
+    }
+}

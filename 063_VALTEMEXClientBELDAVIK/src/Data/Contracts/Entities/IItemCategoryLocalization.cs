@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Per-language description of an item category.
+    /// </summary>
+    public interface IItemCategoryLocalization : ILocalization, IEntity<IItemCategoryLocalization>
+    {
+        IItemCategory ItemCategory { get; set; }
+    }
+}

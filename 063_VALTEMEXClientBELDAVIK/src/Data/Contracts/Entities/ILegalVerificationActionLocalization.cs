@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Per-language description of a legal verification action.
+    /// </summary>
+    public interface ILegalVerificationActionLocalization : IEntity<ILegalVerificationActionLocalization>, ILocalization
+    {
+        ILegalVerificationAction LegalVerificationAction { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Per-language description of a legal verification action option.
+    /// </summary>
+    public interface ILegalVerificationActionOptionLocalization : IEntity<ILegalVerificationActionOptionLocalization>, ILocalization
+    {
+        ILegalVerificationActionOption LegalVerificationActionOption { get; set; }
+    }
+}

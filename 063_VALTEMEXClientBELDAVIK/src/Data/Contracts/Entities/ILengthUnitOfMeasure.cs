@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Unit used for dimensioning lengths.
+    /// </summary>
+    public interface ILengthUnitOfMeasure : IEntity<ILengthUnitOfMeasure>
+    {
+        string Name { get; set; }
+    }
+}

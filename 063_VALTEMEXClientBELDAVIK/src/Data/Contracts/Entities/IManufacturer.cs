@@ -1,0 +1,14 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Instrument manufacturer; ServerId stays null until it has been synced.
+    /// </summary>
+    public interface IManufacturer : IEntity<IManufacturer>
+    {
+        string Name { get; set; }
+        long? ServerId { get; set; }
+        IStatus Status { get; set; }
+    }
+}

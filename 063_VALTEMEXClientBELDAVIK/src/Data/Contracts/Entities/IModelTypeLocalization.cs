@@ -1,0 +1,14 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Per-language description of a model type.
+    /// </summary>
+    public interface IModelTypeLocalization : IEntity<IModelTypeLocalization>
+    {
+        IModelType ModelType { get; set; }
+        ILanguage Language { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Shape of a weighing platter, used in eccentricity tests.
+    /// </summary>
+    public interface IPlatterShape : IEntity<IPlatterShape>
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using System.Data.Common;
+
+using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
+using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Database;
+using VALTEMEX.Data.Core.DependencyInjection;
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Data.Core.Model;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Entities
+{
+    /// <summary>
+    /// Lookup entry with a code and a fallback description. Localized text is kept in separate
+    /// localization rows.
+    /// </summary>
+    public class AccountingIndicator : DataEntityBase<IAccountingIndicator>, IAccountingIndicator
+    {
+        public virtual string Code { get; set; }
+        public virtual string Description { get; set; }
+    }
+
+}

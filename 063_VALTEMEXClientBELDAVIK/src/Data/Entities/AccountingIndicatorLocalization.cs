@@ -1,0 +1,24 @@
+using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using System.Data.Common;
+
+using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
+using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Database;
+using VALTEMEX.Data.Core.DependencyInjection;
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Data.Core.Model;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Entities
+{
+    /// <summary>
+    /// Translated description of one accounting indicator for one language. It sits beside the
+    /// indicator's own Description rather than replacing it.
+    /// </summary>
+    public class AccountingIndicatorLocalization : DataEntityBase<IAccountingIndicatorLocalization>, IAccountingIndicatorLocalization
+    {
+        public virtual IAccountingIndicator AccountingIndicator { get; set; }
+        public virtual string Description { get; set; }
+        public virtual ILanguage Language { get; set; }
+    }
+
+}

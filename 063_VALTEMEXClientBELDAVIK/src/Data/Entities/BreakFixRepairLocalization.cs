@@ -1,0 +1,23 @@
+using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using System.Data.Common;
+
+using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
+using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Database;
+using VALTEMEX.Data.Core.DependencyInjection;
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Data.Core.Model;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Entities
+{
+    /// <summary>
+    /// Translated description of one break-fix repair for one language.
+    /// </summary>
+    public class BreakFixRepairLocalization : DataEntityBase<IBreakFixRepairLocalization>, IBreakFixRepairLocalization
+    {
+        public virtual ILanguage Language { get; set; }
+        public virtual string Description { get; set; }
+        public virtual IBreakFixRepair BreakFixRepair { get; set; }
+    }
+
+}

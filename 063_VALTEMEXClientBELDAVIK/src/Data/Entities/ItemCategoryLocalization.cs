@@ -1,0 +1,23 @@
+using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using System.Data.Common;
+
+using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
+using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Database;
+using VALTEMEX.Data.Core.DependencyInjection;
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Data.Core.Model;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Entities
+{
+    /// <summary>
+    /// Translated description of one item category for one language.
+    /// </summary>
+    public class ItemCategoryLocalization : DataEntityBase<IItemCategoryLocalization>, IItemCategoryLocalization
+    {
+        public virtual ILanguage Language { get; set; }
+        public virtual string Description { get; set; }
+        public virtual IItemCategory ItemCategory { get; set; }
+    }
+
+}

@@ -1,0 +1,24 @@
+using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using System.Data.Common;
+
+using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
+using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Database;
+using VALTEMEX.Data.Core.DependencyInjection;
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Data.Core.Model;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Entities
+{
+    /// <summary>
+    /// Language referenced by every localization row. Both two-letter and three-letter codes are
+    /// kept.
+    /// </summary>
+    public class Language : DataEntityBase<ILanguage>, ILanguage
+    {
+        public virtual string TwoLetterLanguageCode { get; set; }
+        public virtual string ThreeLetterLanguageCode { get; set; }
+        public virtual string Description { get; set; }
+    }
+
+}

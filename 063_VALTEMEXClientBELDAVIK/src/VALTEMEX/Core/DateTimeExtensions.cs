@@ -1,0 +1,35 @@
+using System;
+
+namespace VALTEMEX.Core
+{
+    public static class DateTimeExtensions
+    {
+        public static DateTime RoundDownNearestTime(this DateTime dateTime)
+        {
+            if (dateTime.Minute >= 45)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(45);
+            if (dateTime.Minute >= 30) 
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(30);
+            if (dateTime.Minute >= 15)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(15);
+            if (dateTime.Minute > 0)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(0);
+            
+            return dateTime;
+        }
+
+        public static DateTime RoundUpNearestTime(this DateTime dateTime)
+        {
+            if (dateTime.Minute > 45)
+                return dateTime.AddHours(1).AddMinutes(-1 * dateTime.Minute);
+            if (dateTime.Minute > 30)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(45);
+            if (dateTime.Minute > 15)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(30);
+            if (dateTime.Minute > 0)
+                return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(15);
+           
+            return dateTime;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Linq;
+using System.Windows;
+using ServiceToolManagerPatcherWPF;
+
+namespace ServiceToolManagerPatcher
+{
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            var mainWindow = new MainWindow();
+            var viewModel = new PatcherViewModel(e.Args.Any() ? e.Args[0] : null);
+            mainWindow.DataContext = viewModel;
+            mainWindow.Show();
+        }
+    }
+}
