@@ -146,7 +146,7 @@ namespace DSMUpdateAgent.Client
                     throw new ServiceNotFoundException("DSMUpdateAgent service not found.");
                 }
 
-                serviceController.ExecuteCommand(128 + (int)UpdateAgentCommand.DeployDSMPatch);
+                serviceController.ExecuteCommand(UpdateAgentConfig.Commands.CommandRunManagerPatcher);
 
                 int retVal;
                 using (var clientStream = new NamedPipeClientStream(".",
@@ -166,9 +166,9 @@ namespace DSMUpdateAgent.Client
                     };
 
                     LogInfo($"Deploying patch {pathToZipFile} to {dsmPath} with batch file {batchFile}");
-                    var patch = new PatchDefinition(zipFile: pathToZipFile,
-                        applicationDirectory: dsmPath, testFile: testFile, installDir: dsmPath, batchFile: batchFile,
-                        properties: properties);
+                    var patch = new PatchDefinition(PathToZipFile: pathToZipFile, AppName: null, AppLaunchPath: null,
+                        ApplicationDirectory: dsmPath, TestFile: testFile, DsmPath: dsmPath, BatchFile: batchFile,
+                        BatchContext: properties);
                     retVal = await service.DeployPatchAsync(patch);
                     clientRPC.Dispose();
                 }
@@ -211,7 +211,7 @@ namespace DSMUpdateAgent.Client
                     throw new ServiceNotFoundException("DSMUpdateAgent service not found.");
                 }
 
-                serviceController.ExecuteCommand(128 + (int)UpdateAgentCommand.DeployDSMPatch);
+                serviceController.ExecuteCommand(UpdateAgentConfig.Commands.CommandRunManagerPatcher);
 
                 int retVal;
                 using (var clientStream = new NamedPipeClientStream(".",
@@ -231,8 +231,8 @@ namespace DSMUpdateAgent.Client
                     };
 
                     LogInfo($"Deploying patch {pathToZipFile} to {applicationDirectory} with batch file {batchFile}");
-                    var patch = new PatchDefinition(zipFile: pathToZipFile, applicationDirectory: applicationDirectory, testFile: testFile, batchFile: batchFile,
-                        properties: properties, appName: appName, appLaunchPath: appLaunchPath );
+                    var patch = new PatchDefinition(PathToZipFile: pathToZipFile, ApplicationDirectory: applicationDirectory, TestFile: testFile, BatchFile: batchFile,
+                        BatchContext: properties, AppName: appName, AppLaunchPath: appLaunchPath, DsmPath: null );
                     retVal = await service.DeployServiceToolPatchAsync(patch);
                     clientRPC.Dispose();
                 }
@@ -277,7 +277,7 @@ namespace DSMUpdateAgent.Client
                     throw new ServiceNotFoundException("DSMUpdateAgent service not found.");
                 }
 
-                serviceController.ExecuteCommand(128 + (int)UpdateAgentCommand.DeployServiceTool);
+                serviceController.ExecuteCommand(UpdateAgentConfig.Commands.CommandRunInstaller);
                 
                 int retVal;
                 using (var clientStream = new NamedPipeClientStream(".",
@@ -298,8 +298,8 @@ namespace DSMUpdateAgent.Client
                         {"USER_SID", WindowsIdentity.GetCurrent().User.Value},
                         {"INSTALL_ARGS", installArguments}
                     };
-                    var tool = new ServiceToolDefinition(installPath: installPath, dsmPath: dsmPath, appName:appName, appLaunchPath:appLaunchPath, 
-                        properties: properties, applicationDirectory: applicationDirectory
+                    var tool = new ServiceToolDefinition(InstallerFilePath: installPath, DsmPath: dsmPath, AppName:appName, AppLaunchPath:appLaunchPath, 
+                        Args: properties, ApplicationDirectory: applicationDirectory
                         );
                     retVal = await service.DeployServiceToolAsync(tool);
                     
@@ -349,7 +349,7 @@ namespace DSMUpdateAgent.Client
 
                 LogInfo("Waiting finished.");
 
-                serviceController.ExecuteCommand(128 + (int)UpdateAgentCommand.RemoveServiceTool);
+                serviceController.ExecuteCommand(UpdateAgentConfig.Commands.CommandRunUninstaller);
 
                 LogInfo("Execution of command finished.");
 
@@ -377,8 +377,8 @@ namespace DSMUpdateAgent.Client
                         {"USER_NAME", WindowsIdentity.GetCurrent().Name},
                         {"USER_SID", WindowsIdentity.GetCurrent().User.Value}
                     };
-                    var tool = new ServiceToolDefinition(appName: appName, appLaunchPath: appLaunchPath, properties: properties,
-                        applicationDirectory: applicationDirectory, dsmPath: dsmPath);
+                    var tool = new ServiceToolDefinition(AppName: appName, AppLaunchPath: appLaunchPath, Args: properties,
+                        ApplicationDirectory: applicationDirectory, DsmPath: dsmPath, InstallerFilePath: null);
                     retVal = await serviceProxy.RemoveServiceToolAsync(tool);
                     LogInfo($"Uninstall command executed with exit code {retVal}");
                     clientStream.Close();

@@ -98,7 +98,7 @@ namespace ServiceToolConsolePather
             }
             else
             {
-                WriteResultsToFile("Invalid number of arguments provided to patcher. Patcher expects four(4) arguments)", @"C:\temp");
+                WriteResultsToFile("Invalid number of arguments provided to patcher. Patcher expects two(2) arguments)", @"C:\temp");
                 Environment.Exit(-2);
             }
             
