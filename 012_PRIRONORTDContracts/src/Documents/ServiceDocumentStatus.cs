@@ -11,6 +11,15 @@ namespace PRIRONOR.TD.Contracts.Documents
 
         Finished = 2,
 
-        Cancelled = 3
+        Cancelled = 3,
+
+        // The states the DSM service reports for its document queue.
+
+        /// <summary>Same as <see cref="Cancelled"/>.</summary>
+        Canceled = Cancelled,
+
+        Printed = 4,
+
+        NotProcessed = 5
     }
 }

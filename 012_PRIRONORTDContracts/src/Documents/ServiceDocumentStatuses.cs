@@ -19,6 +19,17 @@ namespace PRIRONOR.TD.Contracts.Documents
 
         Cancelled = 1 << 3,
 
-        Any = InProgress | Suspended | Finished | Cancelled
+        Any = InProgress | Suspended | Finished | Cancelled,
+
+        // The states the DSM service filters its document queue by.
+
+        /// <summary>Same as <see cref="Cancelled"/>.</summary>
+        Canceled = Cancelled,
+
+        Printed = 1 << 4,
+
+        NotPrinted = 1 << 5,
+
+        NotProcessed = 1 << 6
     }
 }

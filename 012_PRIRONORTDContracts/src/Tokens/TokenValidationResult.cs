@@ -34,5 +34,37 @@ namespace PRIRONOR.TD.Contracts.Tokens
         /// Indacates that the token is valid, but explicitly revoked.
         /// </summary>
         Revoked = 5,
+
+        // The same results under the names the services use.
+
+        /// <summary>Same as <see cref="Valid"/>.</summary>
+        Ok = Valid,
+
+        /// <summary>Same as <see cref="Valid"/>.</summary>
+        Found = Valid,
+
+        /// <summary>Same as <see cref="Valid"/>.</summary>
+        IsValid = Valid,
+
+        /// <summary>Same as <see cref="Valid"/>.</summary>
+        ValidTokenFresh = Valid,
+
+        /// <summary>Same as <see cref="Valid"/>.</summary>
+        AsymmetricTokenValidationSuccess = Valid,
+
+        /// <summary>Same as <see cref="Expiring"/>: about to expire, but still valid.</summary>
+        Warn = Expiring,
+
+        /// <summary>Same as <see cref="Expiring"/>: about to expire, but still valid.</summary>
+        WasRenewed = Expiring,
+
+        /// <summary>Same as <see cref="Expiring"/>: about to expire, but still valid.</summary>
+        SecondTokenWithinValidTime = Expiring,
+
+        /// <summary>Same as <see cref="Expired"/>.</summary>
+        ValidTokenExpired = Expired,
+
+        /// <summary>Same as <see cref="Revoked"/>.</summary>
+        Invalidated = Revoked,
     }
 }
