@@ -1,6 +1,3 @@
-using VALTEMEX.Base.Core.Registry;
-using VALTEMEX.Base.Logging.Management;
-
 namespace VALTEMEX.Core.Registry
 {
   /// <summary>

@@ -38,6 +38,15 @@ namespace VALTEMEX.Core
             return ComputeToken(DateTime.UtcNow, tokenHash);
         }
 
+        /// <summary>
+        /// The token a service tool is launched with: its description stands as the token hash, and the
+        /// time is taken in UTC, as IsTokenValid checks it.
+        /// </summary>
+        public static string ComputeToken(DateTime dt, Enum serviceTool)
+        {
+            return ComputeToken(dt.ToUniversalTime(), EnumExtensions.GetDescription(serviceTool));
+        }
+
         public static bool IsTokenValid(string tokenHash, string token)
         {
             const int Interval = 1;

@@ -111,7 +111,7 @@ namespace VALTEMEX.Core
             }
         }
 
-        public void Register<TInterface>(Func<TInterface> func, bool isSingleton)
+        public void Register<TInterface>(Func<TInterface> func, bool isSingleton) where TInterface : class
         {
             if (isSingleton)
             {
@@ -128,7 +128,7 @@ namespace VALTEMEX.Core
             _container.GetInstance<T>().Register(this);
         }
 
-        public void RegisterInstance<TInterface>(TInterface implementation)
+        public void RegisterInstance<TInterface>(TInterface implementation) where TInterface : class
         {
             _container.Configure(config => config.For<TInterface>().Singleton().Use(implementation));
         }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Core
 {
     public static class EnumExtensions
     {
-        public static string GetDescription(Enum value)
+        public static string GetDescription(this Enum value)
         {
             DescriptionAttribute attribute = 
                 value.GetType()
@@ -24,7 +24,7 @@ namespace VALTEMEX.Core
             return value.ToString();
         }
 
-        public static T GetValueFromDescription<T>(string description)
+        public static T GetValueFromDescription<T>(this string description)
         {
             Type type = typeof(T);
 
@@ -48,7 +48,7 @@ namespace VALTEMEX.Core
             return (T)Enum.Parse(typeof(T), description);
         }
 
-        public static T GetValueFromNameOrDescription<T>(string serviceTool)
+        public static T GetValueFromNameOrDescription<T>(this string serviceTool)
         {
             try
             {
