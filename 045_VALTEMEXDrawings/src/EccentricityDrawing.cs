@@ -99,7 +99,7 @@ namespace VALTEMEX.Drawings
             var graph = new Bitmap(DrawingConfiguration.Width, DrawingConfiguration.Height);
             using (var graphics = Graphics.FromImage(graph))
             {
-                var lightGrayPen = new Pen(DrawingConfiguration.Gray, certificateType==CertificateType.ACC?DrawingConfiguration.PenWidth: DrawingConfiguration.CtrPenWidth);
+                var lightGrayPen = new Pen(DrawingConfiguration.Gray, certificateType==CertificateType.Acc?DrawingConfiguration.PenWidth: DrawingConfiguration.CtrPenWidth);
                 // Integer division: a drawing width of 200 gives a radius of 20. The radius is 0
                 // when the centre reading is hidden, which also shrinks the quarter circles.
                 var centerCircleRadius = ((hideCenterReading ? 0 : 1) * DrawingConfiguration.DrawingWidth / 10);
@@ -111,7 +111,7 @@ namespace VALTEMEX.Drawings
 
                 // Only ACC certificates draw the measured tiles. Every other type draws a fixed
                 // outline with position numbers 2 to 5.
-                if(certificateType==CertificateType.ACC)
+                if(certificateType==CertificateType.Acc)
                     DrawEccentricityForAcc(graphics, lightGrayPen, data, ignoreTolerance, centerCircleRadius);
                 else 
                     DrawEccentricityForCtr(graphics, lightGrayPen, centerCircleRadius, platterShape);

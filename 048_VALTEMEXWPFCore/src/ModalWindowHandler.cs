@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using VALTEMEX.Wpf.Core.ViewModels;
+using VALTEMEX.WPF.Core.ViewModels;
 
 namespace VALTEMEX.WPF.Core
 {

@@ -101,7 +101,7 @@ namespace SAP.SecureStore
 
             // configure SupportabilityFacade logging
             SupportabilityFacade.Instance.ClientLogManager.SetLogLevel(ClientLogLevel.Info);
-            SupportabilityFacade.Instance.ClientLogManager.SetLogDestination(ClientLogDestinations.File | ClientLogDestinations.Console);
+            SupportabilityFacade.Instance.ClientLogManager.SetLogDestination(ClientLogDestinations.FileSystem | ClientLogDestinations.Console);
             logger = CommonLogger.CreateLogger("com.sap.SecureStore");
         }
 

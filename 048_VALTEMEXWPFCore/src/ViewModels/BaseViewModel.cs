@@ -148,7 +148,7 @@ namespace VALTEMEX.WPF.Core.ViewModels
 
             if (_validator != null)
             {
-                var results = _validator.Validate(this);
+                var results = _validator.Validate(new ValidationContext<object>(this));
                 // Only Error severity makes the model invalid; warnings and infos do not. A
                 // failure without CustomState counts as an error.
                 _isValid = !results.Errors.Any(GetValidationResultErrors);

@@ -1,7 +1,7 @@
 using System;
 using VALTEMEX.WPF.Core.DataModels;
 
-namespace VALTEMEX.Wpf.Core.ViewModels
+namespace VALTEMEX.WPF.Core.ViewModels
 {
     /// <summary>
     /// View model for message windows. Every setter raises PropertyChanged, so a bound view

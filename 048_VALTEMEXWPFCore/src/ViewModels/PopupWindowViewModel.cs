@@ -1,7 +1,7 @@
 using VALTEMEX.WPF.Core.DataModels;
 using VALTEMEX.WPF.Core.ViewModels;
 
-namespace VALTEMEX.Wpf.Core.ViewModels
+namespace VALTEMEX.WPF.Core.ViewModels
 {
     /// <summary>
     /// Holds the view model shown in a popup. Replacing CurrentFunction raises PropertyChanged so a

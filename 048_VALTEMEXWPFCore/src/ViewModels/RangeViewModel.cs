@@ -2,7 +2,7 @@ using System;
 using System.Windows.Media;
 using VALTEMEX.WPF.Core.DataModels;
 
-namespace VALTEMEX.Wpf.Core.ViewModels
+namespace VALTEMEX.WPF.Core.ViewModels
 {
     /// <summary>
     ///     Defines a minimum and maximum value pair represented as a tuple.

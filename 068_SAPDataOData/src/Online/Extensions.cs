@@ -32,7 +32,7 @@ namespace SAP.Data.OData.Online
         /// </summary>
         /// <param name="payload">The OData payload.</param>
         /// <returns>The OData payload type enum.</returns>
-        internal static ODataType DetectPayloadType(IODataPayload payload)
+        internal static ODataType DetectPayloadType(this IODataPayload payload)
         {
             ODataType detectedType = ODataType.Unknown;
             if (payload == null)

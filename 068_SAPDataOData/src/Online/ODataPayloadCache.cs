@@ -1,12 +1,6 @@
 using Microsoft.Data.Edm;
-using Microsoft.Data.Edm.Library;
 using Microsoft.Data.OData;
-using Microsoft.Data.OData.Metadata;
-using SAP.Data.OData.Common;
 using SAP.Data.OData.Metadata;
-using SAP.Data.OData.SimpleOData;
-using SAP.Data.OData.Utilities;
-using SAP.Data.OData.Utilities.URIParser;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -18,11 +12,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using SAP.Data.OData.Extensions;
-using Microsoft.Data.Edm.Annotations;
 using SAP.Supportability.Logging;
 using System.Reflection;
-using Microsoft.Data.Edm.Expressions;
-using Microsoft.Data.Edm.Validation;
 using System.Linq.Expressions;
 using SAP.Supportability;
 using SAP.SecureStore;
@@ -41,8 +32,8 @@ namespace SAP.Data.OData.Online
 		/// </summary>
 		static ODataPayloadCache()
 		{
-			SupportabilityFacade.Instance.ClientLogManager.SetLogLevel(ClientLogLevel.AllClientLogLevels);  // All logs are on, Trace+log
-			SupportabilityFacade.Instance.ClientLogManager.SetLogDestination(ClientLogDestinations.LogStream);
+			SupportabilityFacade.Instance.ClientLogManager.SetLogLevel(ClientLogLevel.All);  // All logs are on, Trace+log
+			SupportabilityFacade.Instance.ClientLogManager.SetLogDestination(ClientLogDestinations.FileSystem);
 		}
 
 		private ODataPayloadCache() { }
@@ -76,11 +67,11 @@ namespace SAP.Data.OData.Online
 				if (await DataVault.VaultExistsAsync(id))
 				{
 					newCache.vault = await DataVault.GetVaultAsync(id);
-					await newCache.vault.UnlockAsync();
+					await newCache.vault.UnlockAsync(null);
 				}
 				else
 				{
-					newCache.vault = await DataVault.CreateVaultAsync(id);
+					newCache.vault = await DataVault.CreateVaultAsync(id, null);
 				}
 				await newCache.vault.SetLockTimeoutAsync(9999);
 			}
@@ -228,7 +219,7 @@ namespace SAP.Data.OData.Online
 			// is counted.
 			if (!vault.IsKeyExisting(key))
 			{
-				var payloadSerialized = payload.ToXml().ToString();
+				var payloadSerialized = ((IODataSerializable)payload).ToXml().ToString();
 				var payloadTimestamp = BitConverter.GetBytes(DateTime.UtcNow.ToBinary());
 				var payloadAssembly = String.Join(String.Empty, payload.GetType().GetTypeInfo().Assembly.FullName.Split(',').First());
 				var payloadType = payload.GetType().FullName + "," + payloadAssembly;

@@ -20,6 +20,21 @@ namespace SAP.Data.OData.Online
         internal IEdmProperty Metadata { get; private set; }
 
         /// <summary>
+        /// Initializes an empty <see cref="ODataPropertyMap"/>.
+        /// </summary>
+        public ODataPropertyMap()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ODataPropertyMap"/> class from converted properties.
+        /// </summary>
+        internal ODataPropertyMap(System.Collections.Generic.Dictionary<string, IODataProperty> properties)
+            : base(properties)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="ODataPropertyMap"/> class.
         /// </summary>
         /// <param name="propertyMetadata">

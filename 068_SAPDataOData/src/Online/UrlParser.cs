@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SAP.Data.OData.Online.Metadata;
+using Microsoft.Data.Edm;
 
 namespace SAP.Data.OData.Online
 {
@@ -9,7 +9,7 @@ namespace SAP.Data.OData.Online
     /// Maps request paths and function import names to the record set, record type and result shape
     /// they address, using the service metadata.
     /// </summary>
-    public static class UrlParser
+    public static partial class UrlParser
     {
         
         /// <summary>

@@ -4,7 +4,6 @@ using SAP.Data.OData.Store;
 using SAP.Net;
 using SAP.Net.Extensions;
 using SAP.Net.Http;
-using SAP.Net.Http.Headers;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

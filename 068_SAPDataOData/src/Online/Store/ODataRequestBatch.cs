@@ -19,7 +19,7 @@ namespace SAP.Data.OData.Online.Store
     /// Builds one multipart batch POST from several single requests and turns the batch reply back
     /// into per-item results, keeping the cache in step with each item.
     /// </summary>
-    internal class ODataRequestBatch : ODataRequest
+    internal partial class ODataRequestBatch : ODataRequest
     {
         private const string Batch = "batch_";
 

@@ -585,7 +585,7 @@ namespace SAP.Data.OData.Online.Store
             var functionName = resourcePath.Split(new char[] { '?' }, StringSplitOptions.RemoveEmptyEntries)[0];
 
             // if no function import found, exception will be thrown
-            var functionImports = ((IODataMetadata)metadata).Metadata.EntityContainers()
+            var functionImports = ((ODataMetadata)metadata).Metadata.EntityContainers()
                             .Select(ec => ec.FindFunctionImports(functionName).ToList())
                             .ToList();
 
@@ -607,7 +607,7 @@ namespace SAP.Data.OData.Online.Store
             }
 
             // get http method and map it to request mode
-            var httpMethod = ODataUtils.GetHttpMethod(((IODataMetadata)metadata).Metadata, functionImport);
+            var httpMethod = ODataUtils.GetHttpMethod(((ODataMetadata)metadata).Metadata, functionImport);
             // The function import's HTTP method decides the request mode. Any method other than
             // the five below throws NotSupportedException before options are stored.
             RequestMode mode;
@@ -689,7 +689,7 @@ namespace SAP.Data.OData.Online.Store
             CheckIfDisposed();
             CheckStoreState();
 
-            IEdmModel metaModel = ((IODataMetadata)metadata).Metadata;
+            IEdmModel metaModel = ((ODataMetadata)metadata).Metadata;
             // A TypeName naming a type that is not an entity type throws InvalidCastException on
             // this cast. An unknown name throws ODataContractViolationException below.
             IEdmEntityType entityType = (IEdmEntityType)metaModel.FindDeclaredType(entity.TypeName);
@@ -840,7 +840,7 @@ namespace SAP.Data.OData.Online.Store
             CheckStoreState();
             
             // let the parser take care of it
-            UrlParser urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, mode);
+            UrlParser.UrlParserResult urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, mode);
             return urlParser.Type;
         }
 
@@ -850,7 +850,7 @@ namespace SAP.Data.OData.Online.Store
             CheckStoreState();
 
             // let the parser take care of it
-            UrlParser urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, RequestMode.Read);
+            UrlParser.UrlParserResult urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, RequestMode.Read);
             return urlParser.EntityTypeName;
         }
 
@@ -860,7 +860,7 @@ namespace SAP.Data.OData.Online.Store
             CheckStoreState();
 
             // let the parser take care of it
-            UrlParser urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, RequestMode.Read);
+            UrlParser.UrlParserResult urlParser = UrlParser.ParseUrl((ODataMetadata)metadata, resourcePath, RequestMode.Read);
             return urlParser.EntitySetName;
         }
 
@@ -958,7 +958,7 @@ namespace SAP.Data.OData.Online.Store
                 // The store record is persisted again before the vault is unlocked, so
                 // ResetCacheAsync(string) refuses to remove this cache until it is closed again.
                 IsCacheEnabled = true;
-                await Cache.vault.UnlockAsync();
+                await Cache.vault.UnlockAsync(null);
             }
         }
 
