@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using SAP.Data.OData;
+using SAP.Data.OData.Metadata;
+using SAP.Data.OData.Online.Store;
+using SAP.Data.OData.Store;
+using Xunit;
+
+namespace Sap.Tests
+{
+    public class ODataStoreTests
+    {
+        [Fact]
+        public async Task OpensReadsMetadataAndFeed_CreatesUpdatesAndDeletesAnEntry()
+        {
+            MonoLogging.FileSystemOnly();
+            using (var service = new TestODataService())
+            using (var store = new ODataStore(new Uri(service.BaseUri), new ODataStore.StoreOptions()))
+            {
+                service.Products[1] = new Dictionary<string, object> { { "Name", "Bolt" }, { "Price", 1.25m }, { "Internal", null }, { "Parts", new List<KeyValuePair<int, string>>() } };
+
+                await store.OpenAsync();
+                Assert.Equal(EdmType.Decimal, store.Metadata.GetMetaEntity("Product")["Price"].Type);
+
+                var feed = (IODataEntitySet)((IODataResponseSingle)await store.ScheduleReadEntitySet("Products").Response).Payload;
+                Assert.Equal(1, feed.Count);
+                Assert.Equal("Bolt", feed[0].Properties["Name"].Value);
+                Assert.Equal(1.25m, feed[0].Properties["Price"].Value);
+
+                var created = store.AllocateProperties(new SAP.Data.OData.Online.ODataEntity("TEST_SRV.Product"), PropertyCreationMode.All);
+                created.Properties["ID"].Value = 2;
+                created.Properties["Name"].Value = "Nut";
+                created.Properties["Price"].Value = 0.5m;
+                var createResponse = (IODataResponseSingle)await store.ScheduleCreateEntity(created, "Products").Response;
+                Assert.Equal("Nut", service.Products[2]["Name"]);
+                Assert.Equal(0.5m, service.Products[2]["Price"]);
+                var serverEntity = (IODataEntity)createResponse.Payload;
+                Assert.Equal("Products(2)", serverEntity.EditResourcePath);
+
+                serverEntity.Properties["Name"].Value = "Nut M8";
+                await store.SchedulePatchEntity(serverEntity).Response;
+                Assert.Equal("Nut M8", service.Products[2]["Name"]);
+
+                await store.ScheduleDeleteEntity(serverEntity).Response;
+                Assert.False(service.Products.ContainsKey(2));
+                Assert.Contains("PATCH Products(2)", service.Requests);
+                Assert.Contains("DELETE Products(2)", service.Requests);
+            }
+        }
+    }
+}
