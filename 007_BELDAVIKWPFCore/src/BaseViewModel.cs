@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using FluentValidation;
 using FluentValidation.Results;
-using VALTEMEX.Core.StringHelpers;
 using VALTEMEX.WPF.Core.Attributes;
 using VALTEMEX.WPF.Core.DataModels;
 
@@ -124,7 +123,7 @@ namespace BELDAVIK.WPF.Core
 
             if (_validator != null)
             {
-                ValidationResult result = _validator.Validate(this);
+                ValidationResult result = _validator.Validate(new ValidationContext<object>(this));
                 // Warnings and infos sit in result.Errors too, so only error severity makes the
                 // instance invalid.
                 _isValid = !result.Errors.Any(x => GetValidationResultErrors(x));

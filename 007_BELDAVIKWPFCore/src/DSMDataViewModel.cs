@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using VALTEMEX.Core;
 using VALTEMEX.WPF.Core.Attributes;
-using VALTEMEX.WPF.Core.InteractionRequest;
 
 namespace BELDAVIK.WPF.Core
 {

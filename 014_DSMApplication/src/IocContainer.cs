@@ -28,7 +28,7 @@ using VALTEMEX.Core.Registry;
 using VALTEMEX.Data.Core.Registry;
 using VALTEMEX.Service.Proxy.Registry;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
-using MT.ValueMap.Windsor;
+using PRIRONOR.ValueMap.Windsor;
 using PRIRONOR.VersionedXml;
 using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
 using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Options;

@@ -2,7 +2,6 @@ using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
 using DSMSync.Contracts;
 using VALTEMEX.Service.Proxy; 
-using DSMSync.Models;
 using DSMSync.Processes.iBaseSearch;
 using DSMUtilities; 
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -76,7 +75,7 @@ namespace DSMSync
 		private CustomerSearchController()
 		{
 			ProcessList = new List<IProcess>();
-			_serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.KeepWhileUsed, false);
+			_serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.Reuse, false);
 		}
 
 		public double GetProgressStep()

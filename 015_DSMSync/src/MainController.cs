@@ -12,7 +12,6 @@ using DSMSync.Processes.Log;
 using DSMSync.Processes.Configuration;
 using DSMSync.Processes.InFieldAutomation;
 using DSMSync.Processes.SLG;
-using DSMSync.Processes.Task;
 using DSMSync.Processes.Reporting;
 using DSMSync.Processes.TechSurvey;
 using DSMSync.Processes.EnvironmentalFactors;

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DSMApplication.Service.Utilities;
-using DSM.Common;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -35,7 +34,7 @@ namespace DSMSync
 			int maxNegotiationAttempts, 
 			int saveItemInLocalDbTransactionSize, 
 			string bulkFileFolder, 
-			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.NEGODATADOWNLOADPROCESS) 
+			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse) 
 				: base(
 						startBatchSize, 
 						maxNegotiationAttempts, 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using DSMApplication.Service.Utilities;
-using DSM.Common;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -41,7 +40,7 @@ namespace DSMSync
 			int startBatchSize, 
 			int maxNegotiationAttempts, 
 			int saveItemInLocalDbTransactionSize, 
-			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.NEGODATADOWNLOADPROCESS) 
+			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse) 
 				: base(
 						startBatchSize, 
 						maxNegotiationAttempts, 

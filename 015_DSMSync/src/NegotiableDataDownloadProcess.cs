@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DSMApplication.Service.Utilities;
-using DSM.Common;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Enums;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -56,7 +54,7 @@ namespace DSMSync
 			int startBatchSize, 
 			int maxNegotiationAttempts, 
 			int saveItemInLocalDbTransactionSize, 
-			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.NEGODATADOWNLOADPROCESS)
+			ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
 				: base(startBatchSize, 
 						maxNegotiationAttempts, 
 						saveItemInLocalDbTransactionSize, 

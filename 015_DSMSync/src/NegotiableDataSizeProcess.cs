@@ -30,7 +30,7 @@ namespace DSMSync
         protected NegotiableDataSizeProcess(
             int startBatchSize,
             int maxNegotiationAttempts,
-            ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Singleton)
+            ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
             : base(serviceLifeStyle)
         {
             StartBatchSize = startBatchSize;

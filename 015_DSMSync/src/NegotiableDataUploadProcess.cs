@@ -22,7 +22,7 @@ namespace DSMSync
     {
         #region Constructors
 
-        protected NegotiableDataUploadProcess(int startBatchSize, int maxNegotiationAttempts, ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Singleton)
+        protected NegotiableDataUploadProcess(int startBatchSize, int maxNegotiationAttempts, ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
             : base(startBatchSize, maxNegotiationAttempts, serviceLifeStyle)
         {
         }

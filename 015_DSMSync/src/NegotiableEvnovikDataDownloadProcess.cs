@@ -7,6 +7,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 
 using DSMUtilities;
@@ -33,7 +34,7 @@ namespace DSMSync
             string technicianNumber,
             bool shouldFilterDivisions,
             bool addMissingEntities,
-            ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Singleton)
+            ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
             : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, serviceLifeStyle)
         {
             // Resolved once per instance, so every call of this instance shares this tracking

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using BELDAVIK.EVNOVIK.Manager;
-using BELDAVIK.EVNOVIK.Manager.Communicator;
 using BELDAVIK.EVNOVIK.Model;
 using DSMApplication.Service.Utilities;
 using DSMSync.Contracts;
@@ -27,7 +25,7 @@ namespace DSMSync
 
         private NonSapMainController()
         {
-            _serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.PerThread, false);
+            _serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.Reuse, false);
         }
 
         new public static Controller Current

@@ -31,7 +31,7 @@ namespace DSMSync
 
 		protected ServiceLifeManager ServiceLifeManager { get; }
 
-		protected ProcessBase(ServiceLifeStyle serviceLife = ServiceLifeStyle.PerRequest)
+		protected ProcessBase(ServiceLifeStyle serviceLife = ServiceLifeStyle.Recreate)
 		{
 			Logger = ServiceLocator.Current.GetInstance<ILogger>();
 			ServiceLifeManager = new ServiceLifeManager(serviceLife);

@@ -1,14 +1,11 @@
 using BELDAVIK.WPF.Core;
 using DSMApplication.Service.Utilities;
-using DSMApplication.Services.Factories;
-using DSMServiceDocuments.Documents;
 using DSMSync.Contracts;
 using DSMSync.Processes.Data;
 using DSMUtilities;
 using DSMUtilities.Models;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Queries;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -45,7 +42,7 @@ namespace DSMSync
              this.ConfigurationDownloadedEvent += SapEnabledMainController_ConfigurationDownloadedEvent;
             // RequestLife is the lifestyle used by the service clients initialized in
             // GetAvailableDownloads.
-            _serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.RequestLife, false);
+            _serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.Recreate, false);
         }
 
         /// <summary>
@@ -94,7 +91,7 @@ namespace DSMSync
                             TechnicianNumber,
                             shouldFilterDevisions,
                             shouldSyncSpareParts,
-                            ServiceLifeStyle.RequestLife));
+                            ServiceLifeStyle.Recreate));
                 }
 
                 if (ProcessList
@@ -413,7 +410,7 @@ namespace DSMSync
                                                                TechnicianNumber,
                                                                shouldFilterDevisions,
                                                                shouldSyncSpareParts,
-                                                               ServiceLifeStyle.RequestLife));
+                                                               ServiceLifeStyle.Recreate));
 
                 processList.Add(new EvnovikDeviceDownloadProcess(initialDownloadBatchSize,
                                                              maxProcessedItemsNegotiationAttempts,

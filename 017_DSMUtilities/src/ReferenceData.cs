@@ -7,7 +7,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;
-using PRIRONOR.TD.Contracts.Processes;
 
 namespace DSMUtilities
 {

@@ -24,12 +24,13 @@ using DSMUpdateAgent.Client;
 using PRIRONOR.TD.Contracts.Tokens;
 
 using Microsoft.Practices.ServiceLocation;
+using DsmConfigurationData = ClientUtilities.DsmConfigurationData;
 
 #endregion
 
 namespace DSMUtilities
 {
-	public class Utilities
+	public static class Utilities
 	{
 		public static DsmConfigurationData ConfigurationData = new DsmConfigurationData();
 
@@ -412,7 +413,7 @@ namespace DSMUtilities
 			return result;
 		}
 
-		public static XElement GetApplicationSettings(string technicianId)
+		public static XElement GetApplicationSettings(this string technicianId)
 		{
 			var xmlDocument = GetUserDrm(technicianId);
 			if (xmlDocument == null)

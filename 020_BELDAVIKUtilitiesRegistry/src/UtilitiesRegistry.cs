@@ -1,4 +1,4 @@
-using BELDAVIKUtilities.Config;
+using DSMUtilities.Config;
 using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 

@@ -1,4 +1,4 @@
-using BELDAVIKUtilities.Config;
+using DSMUtilities.Config;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;

@@ -1,7 +1,7 @@
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
-using BELDAVIKUtilities.Config;
+using DSMUtilities.Config;
 using VALTEMEX.Data.Core;
 using System.Security.Cryptography;
 

@@ -125,8 +125,8 @@ namespace PRIRONOR.Certificates.Metadata
         }
 
         /// <summary>
-        /// Reads only the model version, without mapping the whole model. Xlsx falls into the
-        /// default branch and throws ArgumentOutOfRangeException, not NotSupportedException.
+        /// Reads only the model version, without mapping the whole model. An Xlsx file carries no
+        /// readable model version, so it gives null.
         /// </summary>
         public string TryReadModelVersion(Stream stream, CertificateDataFormat dataFormat)
         {
@@ -136,6 +136,8 @@ namespace PRIRONOR.Certificates.Metadata
                     return XmlMetadataHeaderReader.TryFindModelVersion(stream);
                 case CertificateDataFormat.Json:
                     return JsonMetadataHeaderReader.TryFindModelVersion(stream);
+                case CertificateDataFormat.Xlsx:
+                    return null;
                 case CertificateDataFormat.Sqlite:
                     throw new NotSupportedException(ErrorMessages.SQLiteNotYetSupported);
                 default:
@@ -155,6 +157,8 @@ namespace PRIRONOR.Certificates.Metadata
                     return XmlMetadataHeaderReader.TryFindModelVersionAsync(stream);
                 case CertificateDataFormat.Json:
                     return JsonMetadataHeaderReader.TryFindModelVersionAsync(stream);
+                case CertificateDataFormat.Xlsx:
+                    return Task.FromResult<string>(null);
                 case CertificateDataFormat.Sqlite:
                     throw new NotSupportedException(ErrorMessages.SQLiteNotYetSupported);
                 default:

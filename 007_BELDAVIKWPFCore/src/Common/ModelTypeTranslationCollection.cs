@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using BELDAVIKUtilities.Localization;
-using BELDAVIKUtilities.Proxy;
+using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 
@@ -18,7 +17,7 @@ namespace BELDAVIK.WPF.Core.Common
 		{
 			List<ModelTypeLocalizationContract> modelTypeTranslationsResult;
 			var lang = TranslationFactory.Instance.TranslationSupport.CurrentLanguage;
-			modelTypeTranslationsResult = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IModelTypeLocalizationProcess>().Call(x => x.GetAllByThreeLetterLanguageCode(lang.Code));
+			modelTypeTranslationsResult = DSMUtilities.Proxy.Current.Factory.CreateProxy<IModelTypeLocalizationProcess>().Call(x => x.GetAllByThreeLetterLanguageCode(lang.Code));
 
 			Translations = new Dictionary<string, ModelTypeLocalizationContract>();
 			foreach (var item in modelTypeTranslationsResult)
@@ -37,7 +36,7 @@ namespace BELDAVIK.WPF.Core.Common
 		private void TranslationSupportOnLanguageUpdated(object sender, System.EventArgs e)
 		{
 			var lang = TranslationFactory.Instance.TranslationSupport.CurrentLanguage;
-			var result = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IModelTypeLocalizationProcess>().Call(x => x.GetAllByThreeLetterLanguageCode(lang.Code));
+			var result = DSMUtilities.Proxy.Current.Factory.CreateProxy<IModelTypeLocalizationProcess>().Call(x => x.GetAllByThreeLetterLanguageCode(lang.Code));
 				foreach (var item in result)
 				{
 					if (!Translations.ContainsKey(item.ModelTypeName))

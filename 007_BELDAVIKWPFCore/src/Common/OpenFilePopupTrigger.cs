@@ -72,7 +72,7 @@ namespace BELDAVIK.WPF.Core.Common
                 // SelectedFiles must already hold a list; its contents are cleared and refilled in
                 // place, so bindings keep the same instance.
                 SelectedFiles.Clear();
-                dialog.FileNames.ForEach(SelectedFiles.Add);
+                System.Array.ForEach(dialog.FileNames, SelectedFiles.Add);
                 // Runs only after a confirmed choice; cancelling leaves SelectedFiles unchanged
                 // and shows no popup.
                 base.Invoke(parameter);

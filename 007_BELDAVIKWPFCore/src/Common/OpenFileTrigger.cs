@@ -65,7 +65,7 @@ namespace BELDAVIK.WPF.Core.Common
 				// SelectedFiles must already hold a list, which is cleared and refilled in place
 				// and never replaced.
 				SelectedFiles.Clear();
-				dlg.FileNames.ForEach(SelectedFiles.Add);
+				Array.ForEach(dlg.FileNames, SelectedFiles.Add);
 
 				// The command gets a null parameter and reads the paths from the bound
 				// SelectedFiles list.

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities.Localization;
 
 /* Use
  * <FrameworkElement.Resources>
@@ -53,7 +53,7 @@ namespace BELDAVIK.WPF.Core.Common
             return TranslationSupport.GetText(key);
         }
 
-        public static event BELDAVIKUtilities.Localization.TranslationSupport.LanguageUpdatedEventHandler LanguageUpdated;
+        public static event DSMUtilities.Localization.TranslationSupport.LanguageUpdatedEventHandler LanguageUpdated;
 
         public event PropertyChangedEventHandler PropertyChanged;
         protected virtual void OnPropertyChanged([CallerMemberName]string propertyName = null)

@@ -1,7 +1,7 @@
 namespace DSMApplication.Service.Configs
 {
     using System;
-    using DSMUtilities.Utilities;
+    using static DSMUtilities.Utilities;
 
     /// <summary>
     /// Abstract Base class for configurations for Lars Clients

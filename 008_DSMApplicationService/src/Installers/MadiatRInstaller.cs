@@ -37,7 +37,20 @@ namespace DSMApplication.Service.Installers
                         .FromThisAssembly()
                         .BasedOn(typeof(INotificationHandler<>))
                         .WithServiceBase()
-                        .LifestyleTransient());
+                        .LifestyleTransient(),
+                    // The mediator finds handlers through the container; a request for all
+                    // handlers of a kind (IEnumerable<>) is answered with every registered one.
+                    Component
+                        .For<ServiceFactory>()
+                        .UsingFactoryMethod<ServiceFactory>(kernel => serviceType =>
+                            serviceType.IsGenericType && serviceType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>)
+                                ? kernel.ResolveAll(serviceType.GetGenericArguments()[0])
+                                : kernel.Resolve(serviceType))
+                        .LifestyleSingleton(),
+                    Component
+                        .For<IMediator>()
+                        .ImplementedBy<Mediator>()
+                        .LifestyleSingleton());
         }
     }
 }

@@ -106,22 +106,8 @@ namespace DSMApplication.Service.Installers
                 Component
                     .For<IServiceDocumentRepositoryService>()
                     .ImplementedBy<DocumentRepositoryService>()
-                    .LifestyleTransient(),
-                Classes
-                        .FromThisAssembly()
-                        .BasedOn(typeof(IRequestHandler<>))
-                        .WithServiceAllInterfaces()
-                        .LifestyleTransient(),
-                Classes
-                        .FromThisAssembly()
-                        .BasedOn(typeof(IRequestHandler<,>))
-                        .WithServiceAllInterfaces()
-                        .LifestyleTransient(),
-                Classes
-                        .FromThisAssembly()
-                        .BasedOn(typeof(INotificationHandler<>))
-                        .WithServiceBase()
-                        .LifestyleTransient());
+                    .LifestyleTransient());
+            // The MediatR handlers of this assembly are registered by MadiatRInstaller.
             #endregion Services
         }
     }

@@ -7,7 +7,7 @@ namespace DSMApplication.Service.Installers
     using Castle.Facilities.WcfIntegration;
     using Castle.MicroKernel.Registration;
     using Castle.Windsor;
-    using DSMUtilities.Utilities;
+    using static DSMUtilities.Utilities;
     using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 
     /// <summary>

@@ -29,12 +29,14 @@ namespace DSMApplication.Service.Mappings
             if (_isConfigured)
                 return;
 
-            Mapper.AddProfile<ReportElementContractMappingProfile>();
-            Mapper.AddProfile<ValueListModelMappingProfile>();
+            Mapper.Initialize(cfg =>
+            {
+            cfg.AddProfile<ReportElementContractMappingProfile>();
+            cfg.AddProfile<ValueListModelMappingProfile>();
 
             // The four ignored members are left unmapped here so that AssertConfigurationIsValid
             // does not fail on them.
-            Mapper.CreateMap<ProductFile, Models.ProductFile>()
+            cfg.CreateMap<ProductFile, Models.ProductFile>()
                 .ForMember(y => y.FileName, m => m.MapFrom(p => p.FileName))
                 .ForMember(y => y.Content, m => m.MapFrom(p => p.Content))
                 .ForMember(y => y.Version, m => m.MapFrom(p => p.Version))
@@ -52,7 +54,7 @@ namespace DSMApplication.Service.Mappings
 
             // IsDownloaded is carried into the interface, but FilePath is left unmapped and keeps
             // its default.
-            Mapper.CreateMap<Models.ProductFile, IProductFile>()
+            cfg.CreateMap<Models.ProductFile, IProductFile>()
                 .ForMember(y => y.FileName, m => m.MapFrom(p => p.FileName))
                 .ForMember(y => y.Content, m => m.MapFrom(p => p.Content))
                 .ForMember(y => y.Version, m => m.MapFrom(p => p.Version))
@@ -65,6 +67,7 @@ namespace DSMApplication.Service.Mappings
                 .ForMember(y => y.SerialNumber, m => m.MapFrom(p => p.SerialNumber))
                 .ForMember(y => y.IsDownloaded, m => m.MapFrom(p => p.IsDownloaded))
                 .ForMember(y => y.FilePath, m => m.Ignore());
+            });
 
             // Throws if any destination member is neither mapped nor ignored. This includes the
             // maps registered by the two profiles above.

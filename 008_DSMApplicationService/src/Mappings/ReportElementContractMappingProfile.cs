@@ -11,12 +11,12 @@ namespace DSMApplication.Service.Mappings
     /// </summary>
     public class ReportElementContractMappingProfile : Profile
     {
-        protected override void Configure()
+        public ReportElementContractMappingProfile()
         {
 
             // Unmatched destination members are skipped, so the configuration assertion passes for
             // this map.
-            Mapper.CreateMap<ReportElementModel, ReportElementContract>()
+            CreateMap<ReportElementModel, ReportElementContract>()
                 .IgnoreUnmappedProperties();
         }
     }

@@ -8,19 +8,19 @@ namespace DSMApplication.Service.Mappings
 {
     public class ValueListModelMappingProfile : Profile
     {
-        protected override void Configure()
+        public ValueListModelMappingProfile()
         {
-            Mapper.CreateMap<ValueListContract, ValueListModel>()
+            CreateMap<ValueListContract, ValueListModel>()
                 .IgnoreUnmappedProperties();
 
             // Id is read through EntityId, so a null EntityId cannot yield an Id.
-            Mapper.CreateMap<ILengthUnitOfMeasure, ValueListModel>()
+            CreateMap<ILengthUnitOfMeasure, ValueListModel>()
                 .ForMember(x => x.Id, opt => opt.MapFrom(x => x.EntityId.Id))
                 .ForMember(x => x.Name, opt => opt.MapFrom(x => x.Name));
 
             // The speed units use the same Id and Name shape as the length units, so both produce
             // the same ValueListModel.
-            Mapper.CreateMap<ISpeedUnitOfMeasure, ValueListModel>()
+            CreateMap<ISpeedUnitOfMeasure, ValueListModel>()
                 .ForMember(x => x.Id, opt => opt.MapFrom(x => x.EntityId.Id))
                 .ForMember(x => x.Name, opt => opt.MapFrom(x => x.Name));
         }

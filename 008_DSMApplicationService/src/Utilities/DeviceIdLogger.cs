@@ -5,9 +5,9 @@ using Newtonsoft.Json;
 
 namespace DSMApplication.Service.Utilities
 {
-    public class DeviceIdLogger
+    public static class DeviceIdLogger
     {
-        public static void LogIfNull<T>(long? deviceId, T deviceRelatedObject, ILogger logger)
+        public static void LogIfNull<T>(this long? deviceId, T deviceRelatedObject, ILogger logger)
         {
             if (deviceId == null)
             {

@@ -13,17 +13,13 @@ using Castle.Core.Logging;
 using DSMApplication.Service.Mappings;
 using DSMApplication.Service.Utilities;
 using DSMApplication.Service.V1.Contract;
-using DSMApplication.Service.V1.DataPreservation.Backup;
-using DSMApplication.Service.V1.DataPreservation.Restore;
 using DSMApplication.Service.V1.Models;
 using DSMUtilities;
 using DSMUtilities.Localization;
-using DSMUtilities.Localization.Translations;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Core;
-using VALTEMEX.Core.DomainModel;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using MediatR;
@@ -962,7 +958,7 @@ namespace DSMApplication.Service.V1
         /// </summary>
         /// <param name="technicianId">The technician identifier.</param>
         /// <returns>UserInformation.</returns>
-        public UserInformation GetSpecificUserInformation(string technicianId)
+        public Models.UserInformation GetSpecificUserInformation(string technicianId)
         {
             return DSMUtilities.Utilities.GetUserInformation(technicianId).ToContract();
         }
@@ -971,7 +967,7 @@ namespace DSMApplication.Service.V1
         /// Gets the user information.
         /// </summary>
         /// <returns>UserInformation.</returns>
-        public UserInformation GetUserInformation()
+        public Models.UserInformation GetUserInformation()
         {
             return DSMUtilities.Utilities.GetUserInformation().ToContract();
         }

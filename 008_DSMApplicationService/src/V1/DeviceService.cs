@@ -7,7 +7,7 @@ using PRIRONOR.TD.Contracts.Devices.Faults;
 using PRIRONOR.TD.Contracts.Devices;
 using PRIRONOR.TD.Contracts.Devices.Enums;
 using PRIRONOR.TD.Contracts.Devices.AutomaticWeighing;
-using MT.ValueMap.EnumConverting;
+using PRIRONOR.ValueMap.EnumConverting;
 using Microsoft.Practices.ServiceLocation;
 
 namespace DSMApplication.Service.V1
@@ -65,7 +65,7 @@ namespace DSMApplication.Service.V1
             // device type rather than as missing.
             if (deviceConfig == null)
             {
-                throw new FaultException<InvalidDeviceTypeFault>(new InvalidDeviceTypeFault() { ExpectedDeviceType = DeviceType.AutomaticWeighting });
+                throw new FaultException<InvalidDeviceTypeFault>(new InvalidDeviceTypeFault() { ExpectedDeviceType = DeviceType.AutomaticWeighing });
             }
 
             var resp = _automatedWeighingConverter.Convert(id, coreDevice, deviceConfig);

@@ -335,12 +335,12 @@ namespace DSMApplication.Service.V1
 
         public void DownloadSpecificFile(FileData fileData)
         {
-            DSM.Core.EventManager.Current.RaiseDownloadFile(fileData.ServiceTool, fileData.LocalDirectory, fileData.ServerPath);
+            BELDAVIK.Core.EventManager.Current.RaiseDownloadFile(fileData.ServiceTool, fileData.LocalDirectory, fileData.ServerPath);
         }
 
         public void StartTransfers()
         {
-            DSM.Core.EventManager.Current.RaiseStartTransfers();
+            BELDAVIK.Core.EventManager.Current.RaiseStartSync();
         }
     }
 

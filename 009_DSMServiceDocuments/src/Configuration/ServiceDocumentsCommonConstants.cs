@@ -67,7 +67,7 @@ namespace DSMServiceDocuments.Configuration
         /// Stimulsoft reports use their own subfolder only for Common packages. Every other
         /// Stimulsoft package, and every tool not listed, shares the root ServiceDocuments folder.
         /// </summary>
-        public static string GetServiceDocFolderPath(ServiceTools tool= ServiceTools.Tracer, PrintoutPackageType packageType= PrintoutPackageType.Common)
+        public static string GetServiceDocFolderPath(ServiceTools tool= ServiceTools.DSM, PrintoutPackageType packageType= PrintoutPackageType.Common)
         {
             switch (tool)
             {

@@ -158,47 +158,47 @@ namespace DSMServiceDocuments.Configuration
         /// </summary>
         private object GetXmlCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return  Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "XML Settings",settingName);
+            return  Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "XML Settings",settingName);
         }
 
         private object GetXRayCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "X-Ray Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "X-Ray Settings", settingName);
         }
 
         private object GetVehicleScaleCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "Vehicle Scale Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "Vehicle Scale Settings", settingName);
         }
 
         private object GetUspCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "USP Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "USP Settings", settingName);
         }
 
         private object GetTitratorCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "Titrator Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "Titrator Settings", settingName);
         }
 
         private object GetGlobalCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "Global Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "Global Settings", settingName);
         }
 
         private object GetDkdCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "DKD Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "DKD Settings", settingName);
         }
 
         private object GetDimensioningCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "Dimensioning Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "Dimensioning Settings", settingName);
         }
 
         private object GetAccCollectionValue(string settingName, IContractPrintoutUserIdentity userIdentity)
         {
-            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.Drm, "ACC Settings", settingName);
+            return Utilities.GetViewAttributeFromDrm(userIdentity.UserId, ServiceTools.DSM, "ACC Settings", settingName);
         }
 
         /// <summary>

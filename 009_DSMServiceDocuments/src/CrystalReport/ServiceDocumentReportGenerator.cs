@@ -92,8 +92,8 @@ namespace DSMServiceDocuments.CrystalReport
 
             foreach (KeyValuePair<string, string> keyValuePair in vscaSettingCounterPart)
             {
-                string languageSelection1 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.VSCA, "Vehicle Scale Settings", keyValuePair.Key);
-                string additionalInformation_VscaSetting10_2 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.VSCA, "Vehicle Scale Settings", keyValuePair.Value);
+                string languageSelection1 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Key);
+                string additionalInformation_VscaSetting10_2 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Value);
 
                 // The language comparison is exact and case-sensitive, unlike the translation
                 // lookup below.

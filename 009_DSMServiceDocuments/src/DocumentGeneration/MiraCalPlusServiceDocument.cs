@@ -168,8 +168,8 @@ namespace DSMServiceDocuments.DocumentGeneration
 
             foreach (var procedure in vSCAProceduresTranslations)
             {
-                var language = Utilities.GetViewAttributeFromDrm(userName, ServiceTools.VALTEMEX_TECHN, "Vehicle Scale Settings", procedure.Key);
-                var output = Utilities.GetViewAttributeFromDrm(userName, ServiceTools.VALTEMEX_TECHN, "Vehicle Scale Settings", procedure.Value);
+                var language = Utilities.GetViewAttributeFromDrm(userName, ServiceTools.DSM, "Vehicle Scale Settings", procedure.Key);
+                var output = Utilities.GetViewAttributeFromDrm(userName, ServiceTools.DSM, "Vehicle Scale Settings", procedure.Value);
 
                 // The first pair whose language equals selectedLanguage wins, and later pairs are
                 // not read.

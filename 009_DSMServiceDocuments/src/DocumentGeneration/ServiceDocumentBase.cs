@@ -10,35 +10,23 @@ using System.Xml.Serialization;
 using Castle.Core.Logging;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using DocGenerator.Core.Configuration;
-using DocGenerator.Core.V2;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.Core.PrintudeDispatcher;
 using Microsoft.Practices.ServiceLocation;
 using VALTEMEX.Core;
 using VALTEMEX.Reporting.Core.CrystalReports;
 using VALTEMEX.Reporting.Core.ServiceDocuments;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Service.Proxy.PrecallCheck;
 using PRIRONOR.Certificates.Metadata;
-using PRIRONOR.Certificates.QR;
 using Newtonsoft.Json;
 using DSMServiceDocuments.Common;
 using DSMServiceDocuments.Configuration;
 using DSMServiceDocuments.CrystalReport;
 using DSMServiceDocuments.Data;
-using DSMServiceDocuments.Data.Legacy.OfflineData.Common;
-using DSMServiceDocuments.Properties;
 using DSMUtilities;
 
-using VALTEMEX.Client.BELDAVIK.Business.Core;
 
-using PrintoutSpecification;
-using VALTEMEX.Client.BELDAVIK.Business.Configuration;
-using VALTEMEX.Common.Configuration;
 using DSMServiceDocuments.DocumentGeneration.V2;
-using PrintoutDefinition.Exceptions;
 
 namespace DSMServiceDocuments.DocumentGeneration
 {

@@ -17,9 +17,9 @@ namespace DSMServiceDocuments.DocumentGeneration
         public StiPathsProvider()
         {
             StiPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.DSM, PrintoutPackageType.Stimulsoft);
-            DocGenPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.Document_generation, PrintoutPackageType.DocGen);
-            EasyGenPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.EASY_generation, PrintoutPackageType.EasyGen);
-            CommonPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.DSM_COMMON, PrintoutPackageType.Common);
+            DocGenPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.DocGenerator, PrintoutPackageType.DocGen);
+            EasyGenPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.EasyGen, PrintoutPackageType.EasyGen);
+            CommonPrintoutDefintionFolder = ServiceDocumentsCommonConstants.GetServiceDocFolderPath(ServiceTools.DSM, PrintoutPackageType.Common);
         }
 
         public string StiPrintoutDefintionFolder { get; }
@@ -84,7 +84,7 @@ namespace DSMServiceDocuments.DocumentGeneration
                                     }
                             }
                         }
-                    case ServiceTools.EASY_generation:
+                    case ServiceTools.EasyGen:
                         {
                             return Path.Combine(serviceToolFolderPath, serviceDocument.Name);
                         }

@@ -143,7 +143,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
 
                         var isUploadSuccessful = false;
 
-                        var serviceToolIsEasyGen = item.ServiceTool.Name == ServiceTools.easyGen.ToString();
+                        var serviceToolIsEasyGen = item.ServiceTool.Name == ServiceTools.EasyGen.ToString();
                         
                         // Only easyGen documents and document types configured with Sync are
                         // uploaded. Any other item stays not transferred and is offered again in

@@ -6,7 +6,6 @@ using Castle.Core.Logging;
 using DSMServiceDocuments.Common;
 using DSMServiceDocuments.Configuration;
 using DSMServiceDocuments.Data;
-using DSMServiceDocuments.Domain;
 using DSMUtilities;
 using FluentValidation;
 using VALTEMEX.WPF.Core.DataModels;

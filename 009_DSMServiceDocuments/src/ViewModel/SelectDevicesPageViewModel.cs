@@ -5,7 +5,6 @@ using VALTEMEX.WPF.Core;
 using VALTEMEX.WPF.Core.DataModels;
 using DSMServiceDocuments.Common;
 using DSMServiceDocuments.Data;
-using DSMServiceDocuments.View;
 using DSMUtilities;
 using FluentValidation;
 using System;

@@ -8,8 +8,6 @@ using System.Windows.Input;
 using DSMServiceDocuments.Common;
 using DSMServiceDocuments.Configuration;
 using DSMServiceDocuments.Data;
-using DSMServiceDocuments.View;
-using DSMServiceService.ObjectModel;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core;

@@ -10,11 +10,8 @@ using BELDAVIK.WPF.Core.Common;
 using DSMServiceDocuments.Common;
 using DSMServiceDocuments.Configuration;
 using DSMServiceDocuments.Data;
-using DSMServiceDocuments.Documents;
-using DSMServiceService.ObjectModel;
 using DSMUtilities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Utilities;
 using VALTEMEX.Reporting.Core.ServiceDocuments;
 
 

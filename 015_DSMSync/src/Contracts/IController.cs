@@ -1,9 +1,6 @@
-using DSMSync.Configuration;
 using DSMSync.Entities;
 using DSMSync.Events;
 using DSMSync.Mapping;
-using DSMSync.Models;
-using DSMSync.Models.UserSynchronization;
 using System;
 
 namespace DSMSync.Contracts

@@ -3,6 +3,7 @@ using DSMSync.Entities;
 using DSMSync.Processes.File;
 using VALTEMEX.Core;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using File = DSMSync.Entities.File;
 
 namespace DSMSync.Utilities
 {

@@ -1,5 +1,4 @@
 using BELDAVIK.Core.Validation;
-using BELDAVIK.EVNOVIK.Core.Validation;
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;

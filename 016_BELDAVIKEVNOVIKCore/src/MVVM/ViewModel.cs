@@ -1,10 +1,11 @@
 using Castle.Core.Logging;
+using BELDAVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Core.Extensions;
 using BELDAVIK.WPF.Core;
 using VALTEMEX.Core;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using BELDAVIKUtilities;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities;
+using DSMUtilities.Localization;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;

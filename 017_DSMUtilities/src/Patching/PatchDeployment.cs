@@ -8,7 +8,6 @@ using ClientUtilities;
 using DSMUpdateAgent.Client;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Core;
-using VALTEMEX.Service.Proxy.PortClient;
 using Microsoft.Practices.ServiceLocation;
 using System.IO;
 

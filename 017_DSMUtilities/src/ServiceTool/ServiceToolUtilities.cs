@@ -6,6 +6,7 @@ using System.Text;
 using Castle.Core.Logging;
 using DSMUtilities.Patching;
 using Microsoft.Practices.ServiceLocation;
+using VALTEMEX.Core;
 
 namespace DSMUtilities.ServiceTool
 {

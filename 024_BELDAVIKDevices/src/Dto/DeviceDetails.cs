@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using BELDAVIK.Devices.Features.Device.Model;
 
 namespace BELDAVIK.Devices.Dto
 {

@@ -385,6 +385,18 @@ namespace BELDAVIK.Devices.Dto
             }
         }
 
+        /// <summary>
+        /// The criteria the device process takes no parameter for (SAP object id, reference
+        /// product description, last maintenance date), applied to the devices it returns: a text
+        /// matches by prefix ignoring case, as the process matches the others, and the date by day.
+        /// </summary>
+        public bool MatchesClientSideCriteria(VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDevice device)
+        {
+            return (string.IsNullOrEmpty(SapiObjectId) || (device.SapiObjectId?.StartsWith(SapiObjectId, StringComparison.OrdinalIgnoreCase) ?? false))
+                   && (string.IsNullOrEmpty(ReferenceProductDescription) || (device.ReferenceProductDescription?.StartsWith(ReferenceProductDescription, StringComparison.OrdinalIgnoreCase) ?? false))
+                   && (LastMaintenanceDate == null || device.LastMaintenanceDate?.Date == LastMaintenanceDate.Value.Date);
+        }
+
         public void Reset()
         {
             // Reflection over public instance properties. Read-only ones such as IsActive and
@@ -393,8 +405,7 @@ namespace BELDAVIK.Devices.Dto
             foreach (var prop in properties.ToArray())
             {
                 // Values go through the setters, so change notifications fire for each cleared
-                // property. ModelType is not a string, bool or DateTime?, so it keeps its value
-                // and ModelTypeName can stay set after Reset.
+                // property. ModelType is cleared after the loop.
                 if (prop.PropertyType == typeof(string) && prop.GetSetMethod() != null)
                     prop.SetValue(this, string.Empty);
                 else if (prop.PropertyType == typeof(bool) && prop.GetSetMethod() != null)
@@ -402,6 +413,7 @@ namespace BELDAVIK.Devices.Dto
                 else if (prop.PropertyType == typeof(DateTime?) && prop.GetSetMethod() != null)
                     prop.SetValue(this, null);
             }
+            ModelType = null;
         }
 
         public bool Equals(DeviceFilter other)

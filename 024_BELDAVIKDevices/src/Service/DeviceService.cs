@@ -57,7 +57,8 @@ namespace BELDAVIK.Devices.Service
                     var filteredDevices = _proxy.Call(x => x.GetAllDevicesByFilter(filter.SerialNumber, 
                         filter.CustomerLocationNumber, filter.CustomerName, filter.ModelName,
                         filter.ModelTypeName, filter.ManufacturerName, filter.AssetNumber, filter.Building,
-                        filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000));
+                        filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000))
+                        .Where(filter.MatchesClientSideCriteria).ToList();
                     // Clearing outside the Edit publishes an empty cache to subscribers first,
                     // then a separate batch with the new results.
                     _devicesSource.Clear();
@@ -101,7 +102,8 @@ namespace BELDAVIK.Devices.Service
                         var filteredDevices = _proxy.Call(x => x.GetAllDevicesByFilter(filter.SerialNumber,
                         filter.CustomerLocationNumber, filter.CustomerName, filter.ModelName,
                         filter.ModelTypeName, filter.ManufacturerName, filter.AssetNumber, filter.Building,
-                        filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000));
+                        filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000))
+                        .Where(filter.MatchesClientSideCriteria).ToList();
 
                         devicesSource.Edit(innerCache =>
                         {

@@ -29,7 +29,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
         /// All report templates and language files live under the per-user app-data config path, in
         /// the CSA and CoverPage subfolders.
         /// </summary>
-        public static readonly string ServiceAssignmentDataLocation = BELDAVIKUtilities.StaticUtilities.LocalUserAppDataConfigPath + "/ServiceAssignments/";
+        public static readonly string ServiceAssignmentDataLocation = DSMUtilities.StaticUtilities.LocalUserAppDataConfigPath + "/ServiceAssignments/";
         public static readonly string CSADataFileLocation = ServiceAssignmentDataLocation + "CSA/";
         public static readonly string CoverPageDataFileLocation = ServiceAssignmentDataLocation + "CoverPage/";
         private static VALTEMEX.Core.TranslationLanguageInstance _csaLanguages;
@@ -113,18 +113,18 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
         public static DataSet BuildSalesOrgSPDataSet(string salesOrgCode)
         {
-            var user = BELDAVIKUtilities.Utilities.GetUserInformation();
+            var user = DSMUtilities.Utilities.GetUserInformation();
             var salesOrgAddress = string.Empty;
             var dataSet = new LogosDataSet();
 
             try
             {
-                var dirInfo = new DirectoryInfo(BELDAVIKUtilities.StaticUtilities.LocalUserAppDataPath + @"/BELDAVIK/Logos/");
+                var dirInfo = new DirectoryInfo(DSMUtilities.StaticUtilities.LocalUserAppDataPath + @"/BELDAVIK/Logos/");
                 // The sales org is matched by code first, then by the user's default service
                 // provider. The same fallback is used when picking the report templates, so logos
                 // and template stay consistent.
-                var salesOrg = BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode) ??
-                               BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
+                var salesOrg = DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode) ??
+                               DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
                 FileInfo logo = null, footerlogo = null;
 
                 if (salesOrg != null)
@@ -181,7 +181,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
         public static ServiceAssignmentTranslations BuildAssignmentDataSet(TranslationLanguage language)
         {
             var dataSet = new ServiceAssignmentTranslations();
-            var saptoContacLanguage = BELDAVIKUtilities.ReferenceData.Instance.SAPContactLanguages;
+            var saptoContacLanguage = DSMUtilities.ReferenceData.Instance.SAPContactLanguages;
             IEnumerable<IServiceBundle> serviceBundles;
             IEnumerable<ISparePart> spareparts;
             IEnumerable<IServiceSubType> serviceSubTypes;
@@ -193,34 +193,34 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
             IEnumerable<IServiceSubStatus> serviceSubStasuses;
 
             /*When a translation is not present it needs to be retrieved from the database and translated to the current language*/
-            if (!language.Code.Equals(BELDAVIKUtilities.Localization.TranslationFactory.Instance.TranslationSupport.CurrentLanguage.Code, StringComparison.InvariantCultureIgnoreCase))
+            if (!language.Code.Equals(DSMUtilities.Localization.TranslationFactory.Instance.TranslationSupport.CurrentLanguage.Code, StringComparison.InvariantCultureIgnoreCase))
             {
-                serviceBundles = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IServiceBundleProcess>().Call(x => x.GetAllServiceBundles(language.Code));
-                spareparts = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>().Call(x => x.GetAllSpareParts(language.Code));
-                serviceSubTypes = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IServiceSubTypeProcess>().Call(x => x.GetAllServiceSubTypes(language.Code));
-                legalVerificationActions = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ILegalVerificationActionProcess>().Call(x => x.GetAllLegalVerificationActions(language.Code));
-                legalVerificationOptions = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ILegalVerificationActionProcess>().Call(x => x.GetAllLegalVerificationActionOptions(language.Code));
-                countries = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ICountryProcess>().Call(x => x.GetAll(language.Code));
-                stateProvinces = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IStateProvinceProcess>().Call(x => x.GetAll(language.Code));
-                customerSignatureReasons = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ICustomerSignatureReasonProcess>().Call(x => x.GetAllCustomerSignatureReasons(language.Code));
+                serviceBundles = DSMUtilities.Proxy.Current.Factory.CreateProxy<IServiceBundleProcess>().Call(x => x.GetAllServiceBundles(language.Code));
+                spareparts = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>().Call(x => x.GetAllSpareParts(language.Code));
+                serviceSubTypes = DSMUtilities.Proxy.Current.Factory.CreateProxy<IServiceSubTypeProcess>().Call(x => x.GetAllServiceSubTypes(language.Code));
+                legalVerificationActions = DSMUtilities.Proxy.Current.Factory.CreateProxy<ILegalVerificationActionProcess>().Call(x => x.GetAllLegalVerificationActions(language.Code));
+                legalVerificationOptions = DSMUtilities.Proxy.Current.Factory.CreateProxy<ILegalVerificationActionProcess>().Call(x => x.GetAllLegalVerificationActionOptions(language.Code));
+                countries = DSMUtilities.Proxy.Current.Factory.CreateProxy<ICountryProcess>().Call(x => x.GetAll(language.Code));
+                stateProvinces = DSMUtilities.Proxy.Current.Factory.CreateProxy<IStateProvinceProcess>().Call(x => x.GetAll(language.Code));
+                customerSignatureReasons = DSMUtilities.Proxy.Current.Factory.CreateProxy<ICustomerSignatureReasonProcess>().Call(x => x.GetAllCustomerSignatureReasons(language.Code));
                 // Entries whose key equals Service.DescriptionUnavailable are dropped in both
                 // branches, so they never reach the DLS translation table.
-                serviceSubStasuses = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IServiceSubStatusProcess>().Call(x => x.GetAllServiceSubStatuses(language.Code)).Where(x => x.Key != Service.DescriptionUnavailable);               
+                serviceSubStasuses = DSMUtilities.Proxy.Current.Factory.CreateProxy<IServiceSubStatusProcess>().Call(x => x.GetAllServiceSubStatuses(language.Code)).Where(x => x.Key != Service.DescriptionUnavailable);               
             }
             else
             {
-                serviceBundles = BELDAVIKUtilities.ReferenceData.Instance.ServiceBundles;
-                serviceSubTypes = BELDAVIKUtilities.ReferenceData.Instance.ServiceSubTypes;
+                serviceBundles = DSMUtilities.ReferenceData.Instance.ServiceBundles;
+                serviceSubTypes = DSMUtilities.ReferenceData.Instance.ServiceSubTypes;
                 // Spare parts are fetched from the server even for the current language, and here
                 // the call passes the two-letter code rather than the language code used in the
                 // other branch.
-                spareparts = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>().Call(x => x.GetAllSpareParts(BELDAVIKUtilities.Localization.TranslationFactory.Instance.TranslationSupport.CurrentLanguage.TwoLetterCode));
-                legalVerificationActions = BELDAVIKUtilities.ReferenceData.Instance.LegalVerifications;
-                legalVerificationOptions = BELDAVIKUtilities.ReferenceData.Instance.LegalVerificationOptions;
-                countries = BELDAVIKUtilities.ReferenceData.Instance.Countries;
-                stateProvinces = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces;
-                customerSignatureReasons = BELDAVIKUtilities.ReferenceData.Instance.CustomerSignatureReasons;
-                serviceSubStasuses = BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(x => x.Key != Service.DescriptionUnavailable);                
+                spareparts = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>().Call(x => x.GetAllSpareParts(DSMUtilities.Localization.TranslationFactory.Instance.TranslationSupport.CurrentLanguage.TwoLetterCode));
+                legalVerificationActions = DSMUtilities.ReferenceData.Instance.LegalVerifications;
+                legalVerificationOptions = DSMUtilities.ReferenceData.Instance.LegalVerificationOptions;
+                countries = DSMUtilities.ReferenceData.Instance.Countries;
+                stateProvinces = DSMUtilities.ReferenceData.Instance.StateProvinces;
+                customerSignatureReasons = DSMUtilities.ReferenceData.Instance.CustomerSignatureReasons;
+                serviceSubStasuses = DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(x => x.Key != Service.DescriptionUnavailable);                
             }
 
 
@@ -268,7 +268,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
             customerSignatureReasons.ForEach(x => dataSet.SignatureReasonTranslations.AddSignatureReasonTranslationsRow(x.Code, x.Description));
             serviceSubStasuses.ForEach(x => dataSet.DLSTranslations.AddDLSTranslationsRow(x.SAPZCode, x.Name));
-            BELDAVIKUtilities.ReferenceData.Instance.ContactTitles.ForEach(x => dataSet.ContactTitles.AddContactTitlesRow(x.ContactTitleCode, x.ContactTitleText, x.IsSuffix));
+            DSMUtilities.ReferenceData.Instance.ContactTitles.ForEach(x => dataSet.ContactTitles.AddContactTitlesRow(x.ContactTitleCode, x.ContactTitleText, x.IsSuffix));
 
 
             return dataSet;
@@ -303,17 +303,17 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
             // Summary reports ignore the sales org and always use the one summary template.
             if (reportType == EvnovikReportTypes.Summary) return CSADataFileLocation + "ServiceAssignmentSummary.rpt";
 
-            var user = BELDAVIKUtilities.Utilities.GetUserInformation();
+            var user = DSMUtilities.Utilities.GetUserInformation();
 
             // With no sales orgs loaded, or only null entries, the generic confirmation template
             // is used. This also keeps the lambda below from dereferencing null items.
-            if (BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.Count() == 0 || (BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.All(x => x == null)))
+            if (DSMUtilities.ReferenceData.Instance.SalesOrgs.Count() == 0 || (DSMUtilities.ReferenceData.Instance.SalesOrgs.All(x => x == null)))
             {
                 return CSADataFileLocation + "ServiceAssignmentConfirmation.rpt";
             }
 
-            var salesOrg = BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode) 
-                ?? BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
+            var salesOrg = DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode) 
+                ?? DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
             // A sales org without its own CsaDoc falls back to the generic confirmation template
             // in the CSA folder.
             return salesOrg != null && !string.IsNullOrEmpty(salesOrg.CsaDoc)
@@ -323,10 +323,10 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
         public static string SelectCoverPageReportFile(string salesOrgCode)
         {
-            var user = BELDAVIKUtilities.Utilities.GetUserInformation();
+            var user = DSMUtilities.Utilities.GetUserInformation();
 
-            var salesOrg = BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode)
-                           ?? BELDAVIKUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
+            var salesOrg = DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.Code == salesOrgCode)
+                           ?? DSMUtilities.ReferenceData.Instance.SalesOrgs.FirstOrDefault(x => x.ServiceProvider == user.DefaultServiceProvider);
 
             // Uses the sales org's own cover page template when it has one, otherwise the generic
             // cover page template.

@@ -13,7 +13,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using System.Windows;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using BELDAVIK.Customers.Dto;
 using BELDAVIK.EVNOVIK.Features.CheckSum;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using BELDAVIK.EVNOVIK.Core.MVVM;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using FluentValidation;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;

@@ -16,7 +16,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.WPF.Core;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIKUtilities;
+using DSMUtilities;
 
 namespace BELDAVIK.EVNOVIK.Model
 {
@@ -310,7 +310,7 @@ namespace BELDAVIK.EVNOVIK.Model
         {
             this.SerialNumbers = new List<SparePartSerialNumber>();
             IList<ISparePartSerialNumber> spList =
-                BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISparePartSerialNumberProcess>()
+                DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartSerialNumberProcess>()
                     .Call(y => y.GetAllSerialNumbersForSparePart(this.PartNumber));
             QuantityDB = spList.Count;
             if (spList != null && spList.Count > 0)
@@ -670,7 +670,7 @@ namespace BELDAVIK.EVNOVIK.Model
 
         public string EnterSerialNumber
         {
-            get { return String.Format(BELDAVIKUtilities.Localization.TranslationSupport.GetText("TRACKINGORDERS_ENTERSERIALNUMBER"), Quantity); }
+            get { return String.Format(DSMUtilities.Localization.TranslationSupport.GetText("TRACKINGORDERS_ENTERSERIALNUMBER"), Quantity); }
         }
 
         public ICommand Close

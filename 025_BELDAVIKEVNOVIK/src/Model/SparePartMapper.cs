@@ -1,8 +1,8 @@
 #region Using Directives
 
 using BELDAVIK.EVNOVIK.Core.MVVM;
-using BELDAVIKUtilities;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities;
+using DSMUtilities.Localization;
 using FluentValidation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Contracts;

@@ -8,7 +8,7 @@ namespace BELDAVIK.EVNOVIK.Model
     using BELDAVIK.EVNOVIK.Core.MVVM;
     using BELDAVIK.EVNOVIK.CrystalReport;
     using BELDAVIK.WPF.Core.Common.TranslationDictionary;
-    using BELDAVIKUtilities;
+    using DSMUtilities;
     using VALTEMEX.Client.BELDAVIK.Business;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
     using VALTEMEX.Client.BELDAVIK.Business.Entities;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using BELDAVIKUtilities;
+using DSMUtilities;
 
 namespace BELDAVIK.Customers.Dto
 {

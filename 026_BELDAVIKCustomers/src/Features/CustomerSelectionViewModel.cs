@@ -15,7 +15,7 @@ namespace BELDAVIK.Customers.Features
 
         public CustomerSelectionViewModel(string customerLocationNumber = null) : base(customerLocationNumber)
         {
-            Title = BELDAVIKUtilities.Localization.TranslationSupport.GetText("CUSTOMER_SELECTION_TITLE");
+            Title = DSMUtilities.Localization.TranslationSupport.GetText("CUSTOMER_SELECTION_TITLE");
             // Select is only enabled once a customer is selected, so Saved is never true with
             // SelectedCustomer null.
             Select = new Command(() =>

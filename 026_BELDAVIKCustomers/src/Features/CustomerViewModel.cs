@@ -16,8 +16,8 @@ using System;
 using System.Reactive.Linq;
 using BELDAVIK.Customers.Dto;
 using BELDAVIK.Customers.Mapping;
-using BELDAVIKUtilities.Localization;
-using BELDAVIKUtilities;
+using DSMUtilities.Localization;
+using DSMUtilities;
 
 namespace BELDAVIK.Customers.Features
 {
@@ -57,10 +57,10 @@ namespace BELDAVIK.Customers.Features
                 .Subscribe(country =>
                 {
                     StateProvinces = ReferenceData.Instance.StateProvinces
-                                        .Where(x => x.Country.Description == country)
+                                        .Where(x => x.Country.Code == country)
                                         .OrderBy(x => x.LocalizedDescription)
                                         .ToList();
-                    StateProvince = StateProvinces.FirstOrDefault(x => x.Description == CustomerDetailsToSave?.StateProvince);
+                    StateProvince = StateProvinces.FirstOrDefault(x => x.Code == CustomerDetailsToSave?.StateProvince);
                 })
                 );
             Save = new Command(() =>
@@ -93,9 +93,9 @@ namespace BELDAVIK.Customers.Features
                          if (!string.IsNullOrEmpty(CustomerDetailsToSave.Address5))
                              dbCustomer.Address5 = CustomerDetailsToSave.Address5;
                          if (!string.IsNullOrEmpty(CustomerDetailsToSave.Country))
-                             dbCustomer.Country = CustomerDetailsToSave.Country;
+                             dbCustomer.Country = CustomerMappingExtensions.CountryDescription(CustomerDetailsToSave.Country);
                          if (!string.IsNullOrEmpty(CustomerDetailsToSave.StateProvince))
-                             dbCustomer.StateProvince = CustomerDetailsToSave.StateProvince;
+                             dbCustomer.StateProvince = CustomerMappingExtensions.StateDescription(CustomerDetailsToSave.StateProvince, CustomerDetailsToSave.Country);
                          if (!string.IsNullOrEmpty(CustomerDetailsToSave.City))
                              dbCustomer.City = CustomerDetailsToSave.City;
                          if (!string.IsNullOrEmpty(CustomerDetailsToSave.PostalCode))
@@ -177,9 +177,6 @@ namespace BELDAVIK.Customers.Features
                 CustomerDetails = shipToCustomer;
                 if (shipToCustomer.Updated)
                 {
-                    // Assigning a get-only auto-property is allowed here only because this is a
-                    // constructor.
-                    CustomerDetailsToSave = shipToCustomer;
                     shipToCustomer.Map(CustomerDetailsToSave);
                 }
             }
@@ -379,12 +376,12 @@ namespace BELDAVIK.Customers.Features
         {
             // Null when the stored country text matches no reference country, for example text
             // typed through CountryText.
-            get { return Countries.FirstOrDefault(x => x.Description == CustomerDetailsToSave.Country); }
+            get { return Countries.FirstOrDefault(x => x.Code == CustomerDetailsToSave.Country); }
             set
             {
                 if (Country == value) return;
-                // Stores only the description text; Country is derived from it on the next read.
-                CustomerDetailsToSave.Country = value.Description;
+                // Stores only the code; Country is derived from it on the next read.
+                CustomerDetailsToSave.Country = value.Code;
                 OnPropertyChanged();
             }
         }
@@ -407,11 +404,11 @@ namespace BELDAVIK.Customers.Features
         {
             // Null until a country has filled the region list, and when the stored text matches no
             // region of that country.
-            get { return StateProvinces?.FirstOrDefault(x => x.Description == CustomerDetailsToSave?.StateProvince); }
+            get { return StateProvinces?.FirstOrDefault(x => x.Code == CustomerDetailsToSave?.StateProvince); }
             set
             {
                 if (StateProvince == value) return;
-                CustomerDetailsToSave.StateProvince = value.Description;
+                CustomerDetailsToSave.StateProvince = value.Code;
                 OnPropertyChanged();
             }
         }

@@ -4,7 +4,7 @@ using System.Linq;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.Leads.ViewModel;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using GalaSoft.MvvmLight;

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Logging;
 using BELDAVIK.Leads.ViewModel;
-using BELDAVIKUtilities;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities;
+using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.ServiceAssignmentSerialization;
+using ServiceAssignmentSerialization = VALTEMEX.Core.ServiceAssignmentSerialization;
 using Microsoft.Practices.ServiceLocation;
 
 namespace BELDAVIK.Leads.Util
@@ -107,7 +107,7 @@ namespace BELDAVIK.Leads.Util
                 .sst
                 .SelectMany(s => s.csa_detail.spareParts)
                 .Where(sp => sp.customerOwned).ToList();
-            var sparePartProcess = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>();
+            var sparePartProcess = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>();
             // Loops over a copy because removing from the list being enumerated would throw.
             foreach (var sparePart in parts.ToList())
             {
@@ -141,7 +141,7 @@ namespace BELDAVIK.Leads.Util
                 var hasCustomerPartsMaterials = GetCustomerOwnedParts(csa).Any();
                 if (hasCustomerPartsMaterials)
                 {
-                    var salesLeads = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISalesLeadProcess>()
+                    var salesLeads = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISalesLeadProcess>()
                          .Call(x => x.GetByAssignmentNumber(assignmentId));
                     // An existing lead of type COPARTSREPLACEMENT for this assignment stops a
                     // duplicate lead from being generated.

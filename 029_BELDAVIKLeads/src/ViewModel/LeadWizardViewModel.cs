@@ -8,7 +8,7 @@ using BELDAVIK.Leads.Model;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Core.Util.ModelDataValidation;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using FluentValidation;
 using MahApps.Metro.Controls;
 using System;
@@ -27,7 +27,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 
 namespace BELDAVIK.Leads.ViewModel
 {
-    public class LeadWizardViewModel : BELDAVIKBaseViewModel, ILeadViewModel
+    public class LeadWizardViewModel : DSMBaseViewModel, ILeadViewModel
     {
         //**************************************
         // Variables
@@ -78,7 +78,7 @@ namespace BELDAVIK.Leads.ViewModel
 
         public LeadWizardViewModel(ISalesLead lead, bool editMode = false)
         {
-            Factory = BELDAVIKUtilities.Proxy.Current.Factory;
+            Factory = DSMUtilities.Proxy.Current.Factory;
             this.WindowTitle = TranslationDictionary.GetText("SALESLEAD_DETAIL");
             this.EditMode = editMode;
             this.SalesLead = lead;
@@ -87,7 +87,7 @@ namespace BELDAVIK.Leads.ViewModel
 
         public LeadWizardViewModel(IAssignment assignment)
         {
-            Factory = BELDAVIKUtilities.Proxy.Current.Factory;
+            Factory = DSMUtilities.Proxy.Current.Factory;
             this.WindowTitle = TranslationDictionary.GetText("SALESLEAD_WIZARD");
             this.EditMode = true;
             this.InitNewSalesLeadFromAssignment(assignment);
@@ -653,7 +653,7 @@ namespace BELDAVIK.Leads.ViewModel
         {
             get
             {
-                var country = BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault(x => x.Code == SalesLead.Details.CustomerCountry);
+                var country = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault(x => x.Code == SalesLead.Details.CustomerCountry);
                 return country != null ? country.LocalizedDescription : SalesLead.Details.CustomerCountry;
             }
         }
@@ -661,7 +661,7 @@ namespace BELDAVIK.Leads.ViewModel
         {
             get
             {
-                var state = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Code == SalesLead.CustomerState && x.Country.Code == SalesLead.Details.CustomerCountry);
+                var state = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Code == SalesLead.CustomerState && x.Country.Code == SalesLead.Details.CustomerCountry);
                 return state != null ? state.LocalizedDescription : SalesLead.CustomerState;
             }
         }

@@ -24,7 +24,7 @@ namespace BELDAVIK.Leads.ViewModel
     /// <summary>
     /// The SubmittedLeadsViewModel represents a view and corresponding view model for BELDAVIK submitted leads tab.
     /// </summary>
-    public class SubmittedLeadsViewModel : BELDAVIKBaseViewModel
+    public class SubmittedLeadsViewModel : DSMBaseViewModel
     {
         protected IProxyFactory Factory;
 
@@ -35,7 +35,7 @@ namespace BELDAVIK.Leads.ViewModel
         {
             // The proxy factory must be set before LoadSubmittedLeads runs below, because loading
             // creates its proxy through it.
-            Factory = BELDAVIKUtilities.Proxy.Current.Factory;
+            Factory = DSMUtilities.Proxy.Current.Factory;
 
             LeadVms = new List<ILeadViewModel>();
             // Loading is started from the constructor, so the lead list stays empty until the call

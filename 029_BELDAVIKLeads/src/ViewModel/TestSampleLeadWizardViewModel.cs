@@ -5,7 +5,7 @@ using BELDAVIK.Leads.Model;
 using BELDAVIK.Leads.Util;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using FluentValidation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -18,7 +18,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using BELDAVIKUtilitiesTranslation = BELDAVIKUtilities.Localization;
+using BELDAVIKUtilitiesTranslation = DSMUtilities.Localization;
 
 namespace BELDAVIK.Leads.ViewModel
 {
@@ -291,7 +291,7 @@ namespace BELDAVIK.Leads.ViewModel
 
         protected TestSampleLeadWizardViewModel()
         {
-            Factory = BELDAVIKUtilities.Proxy.Current.Factory;
+            Factory = DSMUtilities.Proxy.Current.Factory;
             EditMode = false;
             InitValidation();
         }

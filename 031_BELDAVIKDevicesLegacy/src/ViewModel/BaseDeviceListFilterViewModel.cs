@@ -12,7 +12,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
     /// Holds the text filters for a device list and turns them into predicates that a caller can
     /// combine over items of type T.
     /// </summary>
-    public class BaseDeviceListFilterViewModel<T> : BELDAVIKBaseViewModel where T : IBaseDeviceListDevice
+    public class BaseDeviceListFilterViewModel<T> : DSMBaseViewModel where T : IBaseDeviceListDevice
         {
         #region Fields
 

@@ -24,7 +24,7 @@ using IDevice = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDevice;
 
 namespace BELDAVIK.Devices.Legacy.ViewModel
 {
-    public class DeviceListViewModel : BeldavikBasePageableViewModel<LightDevice>, INotifyFilterPropertyChangedListener
+    public class DeviceListViewModel : DsmBasePageableViewModel<LightDevice>, INotifyFilterPropertyChangedListener
     {
         private static readonly object LockObject = new object();
 
@@ -75,16 +75,16 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             // to GetFastDeviceList.
             if (customerLocationNumber != null)
             {
-                _territories = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ITerritoryProcess>().Call(x =>
+                _territories = DSMUtilities.Proxy.Current.Factory.CreateProxy<ITerritoryProcess>().Call(x =>
                         x.GetTerritoriesByCustomerLocationNumber(customerLocationNumber)
                 );
             }
 
             if (isSapUser)
             {
-                var user = BELDAVIKUtilities.Utilities.GetUserInformation();
+                var user = DSMUtilities.Utilities.GetUserInformation();
                 _salesOrgList =
-                    BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISalesOrgProcess>()
+                    DSMUtilities.Proxy.Current.Factory.CreateProxy<ISalesOrgProcess>()
                         .Call(x => x.GetAllSalesOrgs())
                         .Select(s => s.SalesOrgCommonName);
             }
@@ -154,7 +154,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
         {
             SetBusy();
 
-            var proxy = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy(this);
+            var proxy = DSMUtilities.Proxy.Current.Factory.CreateProxy(this);
             proxy.ExceptionOccurred += AsyncExceptionOccurred;
             proxy.BeginCall(x => x.ResetDevicesAction(), (x) => ResetDevicesCallback(x, callback));
         }
@@ -166,7 +166,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             // started.
             lock (LockObject)
             {
-                Factory = BELDAVIKUtilities.Proxy.Current.Factory;
+                Factory = DSMUtilities.Proxy.Current.Factory;
                 var deviceTable = Factory.CreateProxy<IDeviceProcess>().Call(x =>
 
                     x.GetFastDeviceList(_territories)

@@ -1,15 +1,12 @@
 using VALTEMEX.Client.BELDAVIK.Business;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using FluentValidation;
 using FluentValidation.Validators;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Permission;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Queries;
 using VALTEMEX.WPF.Core.DataModels;
-using VALTEMEX.WPF.Core.DataModels.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,10 +74,10 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>((Expression<Func<IEnumerable<IStateProvince>>>) (() => this.StateProvinces));
         // Region and country are matched on Description first and then on Code, so stored values
         // of either form resolve. If neither matches, the selection stays null.
-        IStateProvince stateProvince1 = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
+        IStateProvince stateProvince1 = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
         if (stateProvince1 == null)
-          stateProvince1 = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
-        this.Country = BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
+          stateProvince1 = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
+        this.Country = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
         this.StateProvince = stateProvince1;
         // The setters above raised customer change notifications, so the loaded state is marked as
         // unchanged.
@@ -105,11 +102,11 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
             this.Address4Proposed = this._proposedCustomerChange.Address4;
             this.Address5Proposed = this._proposedCustomerChange.Address5;
             this.CityProposed = this._proposedCustomerChange.City;
-            IStateProvince stateProvince = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this._proposedCustomerChange.StateProvince));
+            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this._proposedCustomerChange.StateProvince));
             if (stateProvince == null)
-              stateProvince = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this._proposedCustomerChange.StateProvince));
+              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this._proposedCustomerChange.StateProvince));
             this.StateProvinceProposed = stateProvince;
-            this.CountryProposed = BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this._proposedCustomerChange.Country)) ?? BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this._proposedCustomerChange.Country));
+            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this._proposedCustomerChange.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this._proposedCustomerChange.Country));
             this.PostalCodeProposed = this._proposedCustomerChange.PostalCode;
             this.EmailAddressProposed = this._proposedCustomerChange.Email;
             this.ServiceEmailAddressProposed = this._proposedCustomerChange.ServiceEmailAddress;
@@ -129,11 +126,11 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
             this.Address4Proposed = this.Customer.Address4;
             this.Address5Proposed = this.Customer.Address5;
             this.CityProposed = this.Customer.City;
-            IStateProvince stateProvince = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
+            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
             if (stateProvince == null)
-              stateProvince = BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
+              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
             this.StateProvinceProposed = stateProvince;
-            this.CountryProposed = BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? BELDAVIKUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
+            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
             this.PostalCodeProposed = this.Customer.PostalCode;
             this.EmailAddressProposed = this.Customer.Email;
             this.ServiceEmailAddressProposed = this.Customer.ServiceEmailAddress;
@@ -164,7 +161,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
     {
       get
       {
-        UserInformation userInformation = BELDAVIKUtilities.Utilities.GetUserInformation();
+        UserInformation userInformation = DSMUtilities.Utilities.GetUserInformation();
         // The role name is compared ignoring case, so "sap preparation" also matches. Without user
         // information the result is false.
         return userInformation != null && userInformation.SapUserType.Equals("SAP Preparation", StringComparison.OrdinalIgnoreCase);
@@ -366,7 +363,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       {
         // The region's Country is compared by reference (== on an interface). Only regions that
         // hold the same country instance as the reference data are listed.
-        return BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country == this.Country)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
+        return DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country == this.Country)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
       }
     }
 
@@ -388,7 +385,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         // With no proposed country there is no list (null rather than empty). Regions are matched
         // by country Code here, not by reference.
         if (this.CountryProposed != null)
-          return (IEnumerable<IStateProvince>) BELDAVIKUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country.Code == this.CountryProposed.Code)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
+          return (IEnumerable<IStateProvince>) DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country.Code == this.CountryProposed.Code)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
         return (IEnumerable<IStateProvince>) null;
       }
     }
@@ -423,7 +420,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
     {
       get
       {
-        return BELDAVIKUtilities.ReferenceData.Instance.Countries;
+        return DSMUtilities.ReferenceData.Instance.Countries;
       }
     }
 

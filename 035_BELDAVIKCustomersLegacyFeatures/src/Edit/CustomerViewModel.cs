@@ -9,7 +9,7 @@ using VALTEMEX.WPF.Core.DataModels;
 using System.Windows.Input;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIKUtilities;
+using DSMUtilities;
 
 namespace BELDAVIK.Customers.Legacy.Features.Edit
 {
@@ -17,7 +17,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
     /// Edit screen state for one customer. Fields are copied from Customer on load and written back
     /// to it only when saving.
     /// </summary>
-    public class CustomerViewModel : BELDAVIKBaseViewModel
+    public class CustomerViewModel : DSMBaseViewModel
     {
         protected readonly IProxyFactory Factory;
 

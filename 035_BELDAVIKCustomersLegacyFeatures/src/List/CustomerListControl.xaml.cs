@@ -3,7 +3,6 @@ namespace BELDAVIK.Customers.Legacy.Features.List
     using System.Windows;
     using System.Windows.Controls;
 
-    using BELDAVIK.WPF.Core.AttachedProperties;
     using BELDAVIK.WPF.Core.Common;
 
     /// <summary>

@@ -8,7 +8,6 @@ using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.Interfaces;
 using NHibernate.Linq;
 using System.Data;
-using VALTEMEX.Data.Core.Introspection;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
+using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 using System.Linq;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;

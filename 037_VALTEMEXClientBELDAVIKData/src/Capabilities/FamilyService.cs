@@ -5,7 +5,6 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
-using VALTEMEX.Data.Core.Hierarchy;
 using NHibernate;
 #endregion
 

@@ -132,5 +132,20 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 dac.Execute(sql, null, false);
             }
         }
+
+        /// <summary>
+        /// Gets the configurations of the models with the given name made by the given manufacturer.
+        /// </summary>
+        public IList<IModelAutomaticWeighingConfiguration> GetModelAutomaticWeighingConfigurationsByModelNameAndManufacturer(string modelName, string manufacturer)
+        {
+            using (var context = _dac.Open())
+            {
+                return context.Query<ModelAutomaticWeighingConfiguration>()
+                    .Where(c => c.Model.Name == modelName && c.Model.Manufacturer.Name == manufacturer)
+                    .ToList()
+                    .Cast<IModelAutomaticWeighingConfiguration>()
+                    .ToList();
+            }
+        }
     }
 }

@@ -6,6 +6,7 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Interfaces;
 using NHibernate;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
@@ -62,6 +63,21 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     dataAccess.GetParameter("CustomConfiguration", configurration.CustomConfiguration, NHibernateUtil.Boolean)
                 };
                 return dataAccess.ExecuteScalar<long>("AddUpdateModelBarcodeConfigurationDownload", parameters);
+            }
+        }
+
+        /// <summary>
+        /// Gets the configurations of the models with the given name made by the given manufacturer.
+        /// </summary>
+        public IList<IModelBarcodeConfiguration> GetModelBarcodeConfigurationsByModelNameAndManufacturer(string modelName, string manufacturer)
+        {
+            using (var context = _dac.Open())
+            {
+                return context.Query<ModelBarcodeConfiguration>()
+                    .Where(c => c.Model.Name == modelName && c.Model.Manufacturer.Name == manufacturer)
+                    .ToList()
+                    .Cast<IModelBarcodeConfiguration>()
+                    .ToList();
             }
         }
     }

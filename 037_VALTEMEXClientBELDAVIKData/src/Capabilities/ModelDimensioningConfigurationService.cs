@@ -5,6 +5,7 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Interfaces;
 using NHibernate;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
@@ -108,6 +109,21 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // id of the passed configuration is used.
                 var existing = dataAccess.Read<ModelDimensioningConfiguration>(configuration.EntityId.Id);
                 dataAccess.Delete(existing);
+            }
+        }
+
+        /// <summary>
+        /// Gets the configurations of the models with the given name made by the given manufacturer.
+        /// </summary>
+        public IList<IModelDimensioningConfiguration> GetModelDimensioningConfigurationsByModelNameAndManufacturer(string modelName, string manufacturer)
+        {
+            using (var context = _dac.Open())
+            {
+                return context.Query<ModelDimensioningConfiguration>()
+                    .Where(c => c.Model.Name == modelName && c.Model.Manufacturer.Name == manufacturer)
+                    .ToList()
+                    .Cast<IModelDimensioningConfiguration>()
+                    .ToList();
             }
         }
     }

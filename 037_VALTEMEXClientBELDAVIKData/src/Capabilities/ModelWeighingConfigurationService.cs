@@ -5,7 +5,6 @@ using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 using NHibernate;
 using VALTEMEX.Data.Core.Interfaces;
-using VALTEMEX.Data.Core.Providers.NHibernate;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
@@ -186,6 +185,37 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 };
 
                 return context.ExecuteScalar<long>("AddUpdateModelWeighingConfigurationDownload", parameters, true);
+            }
+        }
+
+        /// <summary>
+        /// Gets the configurations of the models with the given name made by the given manufacturer.
+        /// </summary>
+        public IList<IModelWeighingConfiguration> GetModelWeighingConfigurationsByModelNameAndManufacturer(string modelName, string manufacturer)
+        {
+            using (var context = _dac.Open())
+            {
+                return context.Query<ModelWeighingConfiguration>()
+                    .Where(c => c.Model.Name == modelName && c.Model.Manufacturer.Name == manufacturer)
+                    .ToList()
+                    .Cast<IModelWeighingConfiguration>()
+                    .ToList();
+            }
+        }
+
+        /// <summary>
+        /// Gets the configurations with the given name of the models with the given name made by
+        /// the given manufacturer.
+        /// </summary>
+        public IList<IModelWeighingConfiguration> GetModelWeighingConfigurationsByModelNameConfigurationAndManufacturer(string modelName, string configuraitonName, string manufacturer)
+        {
+            using (var context = _dac.Open())
+            {
+                return context.Query<ModelWeighingConfiguration>()
+                    .Where(c => c.Model.Name == modelName && c.Name == configuraitonName && c.Model.Manufacturer.Name == manufacturer)
+                    .ToList()
+                    .Cast<IModelWeighingConfiguration>()
+                    .ToList();
             }
         }
     }

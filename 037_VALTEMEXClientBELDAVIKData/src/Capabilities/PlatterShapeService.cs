@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.Interfaces;
-using VALTEMEX.Data.Core.Providers.NHibernate;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;

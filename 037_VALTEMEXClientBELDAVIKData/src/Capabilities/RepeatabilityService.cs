@@ -3,7 +3,6 @@ using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 using NHibernate.Util;
 using VALTEMEX.Data.Core.Interfaces;
-using VALTEMEX.Data.Core.Providers.NHibernate;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;

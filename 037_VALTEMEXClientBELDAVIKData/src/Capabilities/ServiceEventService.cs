@@ -298,5 +298,45 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         }
 
         #endregion
+
+        /// <summary>
+        /// Gets the service events of the device identified by customer location number and serial
+        /// number.
+        /// </summary>
+        public IList<IServiceEvent> GetServiceEventByCustomerLocationNumberAndSerialNumber(string customerLocationNumber, string serialNumber)
+        {
+            using (var session = _dac.Open())
+            {
+                return session.Query<ServiceEvent>()
+                    .Where(se => se.Device.Customer.LocationNumber == customerLocationNumber && se.Device.SerialNumber == serialNumber)
+                    .ToList<ServiceEvent, IServiceEvent>();
+            }
+        }
+
+        /// <summary>
+        /// Gets the service events of that device that the server has approved (sequence number set).
+        /// </summary>
+        public IList<IServiceEvent> GetServerApprovedServiceEventsByCustomerLocationNumbererialNumber(string customerLocationNumber, string serialNumber)
+        {
+            using (var session = _dac.Open())
+            {
+                return session.Query<ServiceEvent>()
+                    .Where(se => se.Device.Customer.LocationNumber == customerLocationNumber && se.Device.SerialNumber == serialNumber && se.SequenceNumber != 0)
+                    .ToList<ServiceEvent, IServiceEvent>();
+            }
+        }
+
+        /// <summary>
+        /// Gets the service events of that device that the server hasn't approved (sequence number 0).
+        /// </summary>
+        public IList<IServiceEvent> GetServerUnApprovedServiceEventsByCustomerLocationNumberAndSerialNumber(string customerLocationNumber, string serialNumber)
+        {
+            using (var session = _dac.Open())
+            {
+                return session.Query<ServiceEvent>()
+                    .Where(se => se.Device.Customer.LocationNumber == customerLocationNumber && se.Device.SerialNumber == serialNumber && se.SequenceNumber == 0)
+                    .ToList<ServiceEvent, IServiceEvent>();
+            }
+        }
     }
 }

@@ -122,5 +122,23 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         }
                
         #endregion
+
+        /// <summary>
+        /// Gets the service tasks of the events of one event type for the device identified by
+        /// customer location number and serial number.
+        /// </summary>
+        public IList<IServiceTask> GetServiceTasksByCustomerSerialNumberAndEventName(string customerLocationNumber, string serialNumber, string eventName)
+        {
+            using (var session = _dac.Open())
+            {
+                return session.Query<ServiceTask>()
+                    .Where(st => st.Event.Device.Customer.LocationNumber == customerLocationNumber
+                                 && st.Event.Device.SerialNumber == serialNumber
+                                 && st.Event.EventType.Name == eventName)
+                    .ToList()
+                    .Cast<IServiceTask>()
+                    .ToList();
+            }
+        }
     }
 }

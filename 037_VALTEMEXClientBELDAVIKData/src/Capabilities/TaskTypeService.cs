@@ -3,8 +3,6 @@ using System.Linq;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
-using VALTEMEX.Core.Exceptions;
-using VALTEMEX.Core.Logging;
 using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.Interfaces;
 

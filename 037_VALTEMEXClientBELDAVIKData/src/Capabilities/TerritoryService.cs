@@ -77,6 +77,18 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             }
         }
 
+        public IList<ITerritory> GetTerritoriesByCustomerLocationNumber(string customerLocationNumber)
+        {
+            using (var session = _dac.Open())
+            {
+                // A customer reaches its territories through the CustomerTerritory link rows.
+                var results = from ct in session.Query<CustomerTerritory>()
+                              where ct.Customer.LocationNumber == customerLocationNumber
+                              select ct.Territory;
+                return results.ToList().Cast<ITerritory>().ToList();
+            }
+        }
+
         #endregion
     }
 }

@@ -11,7 +11,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Common
         /// Returns the description whose three-letter code matches after trimming, ignoring case;
         /// otherwise the first English one, found by its two-letter code "EN".
         /// </summary>
-        internal static string GetLocalizedDescription(System.Collections.Generic.IList<ILocalization> localizations, string threeLetterLanguageCode)
+        internal static string GetLocalizedDescription(this System.Collections.Generic.IList<ILocalization> localizations, string threeLetterLanguageCode)
         {
             var l = localizations.FirstOrDefault(x => x.Language.ThreeLetterLanguageCode.Trim().Equals(threeLetterLanguageCode, System.StringComparison.OrdinalIgnoreCase));
             if (l != null)
@@ -38,7 +38,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Common
         /// Same matching as above but returns the whole localization; yields null when neither the
         /// language nor English is present.
         /// </summary>
-        internal static T GetLocalizedProperties<T>(System.Collections.Generic.IList<T> localizations, string threeLetterLanguageCode) where T : ILocalization
+        internal static T GetLocalizedProperties<T>(this System.Collections.Generic.IList<T> localizations, string threeLetterLanguageCode) where T : ILocalization
         {
             var l = localizations.FirstOrDefault(x => x.Language.ThreeLetterLanguageCode.Trim().Equals(threeLetterLanguageCode, System.StringComparison.OrdinalIgnoreCase));
             if (l != null)
@@ -56,7 +56,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Common
         /// <summary>
         /// Gets the localized description for the given threeLetterLanguageCode
         /// </summary>
-        internal static string GetLocalizedDescription(System.Collections.Generic.IEnumerable<ILocalization> localizations, string threeLetterLanguageCode)
+        internal static string GetLocalizedDescription(this System.Collections.Generic.IEnumerable<ILocalization> localizations, string threeLetterLanguageCode)
         {
             // Unlike the IList overload, codes are not trimmed here, so padded codes will not
             // match.

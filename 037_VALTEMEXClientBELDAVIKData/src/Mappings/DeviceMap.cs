@@ -87,6 +87,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Mappings
             Map(x => x.VerifiedUntilDate);
 
             References<Entities.SalesOrg>(x => x.SalesOrg).Column("SalesOrgID");
+            HasMany<Entities.DeviceEnvironmentalFactor>(x => x.DeviceEnvironmentalFactors).Inverse().KeyColumn("DeviceID");
             Map(x => x.StickerId);
 
         }

@@ -1,6 +1,5 @@
 using FluentNHibernate.Mapping;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
-using VALTEMEX.Data.Core.Mappings;
 using VALTEMEX.Core;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Mappings

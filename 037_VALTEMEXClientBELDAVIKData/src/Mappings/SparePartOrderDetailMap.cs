@@ -1,6 +1,5 @@
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using FluentNHibernate.Mapping;
-using VALTEMEX.Data.Core.Mappings;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Mappings
 {

@@ -104,7 +104,7 @@ namespace DSMServiceDocuments.Data
         /// </summary>
         private static XmlDocument GetDrmXmlDocument()
         {
-            string drm = CurrentArmService.GetRightsManagementData(_techId, DSMApplication.Service.V1.Models.ServiceTools.Mycalex);
+            string drm = CurrentArmService.GetRightsManagementData(_techId, DSMApplication.Service.V1.Models.ServiceTools.DSM);
             var drmDoc = new XmlDocument();
             drmDoc.LoadXml(drm);
             return drmDoc;
@@ -711,7 +711,7 @@ namespace DSMServiceDocuments.Data
             var lastName = Utilities.GetUserAttributeFromDrm(techId, "LastName");
             bool isDirectUser = Utilities.IsDirectUser();
 
-            string drm = CurrentArmService.GetRightsManagementData(techId, DSMApplication.Service.V1.Models.ServiceTools.Mycalex);
+            string drm = CurrentArmService.GetRightsManagementData(techId, DSMApplication.Service.V1.Models.ServiceTools.DSM);
             var drmDoc = new XmlDocument();
             drmDoc.LoadXml(drm);
             // ReportDateFormat requests and parses the DRM document again on its own.

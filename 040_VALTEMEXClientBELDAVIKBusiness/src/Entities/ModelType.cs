@@ -62,5 +62,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
             }
         }
         #endregion
+
+        public string LocalizedName { get; set; }
     }
 }

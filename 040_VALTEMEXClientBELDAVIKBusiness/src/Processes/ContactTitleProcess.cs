@@ -7,7 +7,6 @@ using VALTEMEX.Service.Proxy;
 
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Queries;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Processes

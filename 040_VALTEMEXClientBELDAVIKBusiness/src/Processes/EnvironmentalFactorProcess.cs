@@ -5,7 +5,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Translations;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
-using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Service.Proxy;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Processes

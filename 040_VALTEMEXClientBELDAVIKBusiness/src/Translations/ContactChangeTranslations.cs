@@ -58,7 +58,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
         public static Data.Contracts.Entities.IContactChange ToDataEntity(this IContactChange entity)
         {
             if (entity == null) return null;
-            Data.Contracts.Entities.IContactChange result = Container.Current.Resolve<Data.Contracts.Entities.IContactChange>();
+            Data.Contracts.Entities.IContactChange result = VALTEMEX.Core.Container.Current.Resolve<Data.Contracts.Entities.IContactChange>();
             result.EntityId.Id = entity.EntityId.Id;
             result.AssignmentNumber = entity.AssignmentNumber;
             result.ContactEmail = entity.ContactEmail;

@@ -49,8 +49,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
                 ChipId = entity.ChipId,
                 FirmwareVersion = entity.FirmwareVersion,
                 Certified = entity.Certified,
-                ActualDimension = entity.ActualDimension?.Clone() as Data.Core.DomainDriven.Dimension,
-                NominalDimension = entity.NominalDimension?.Clone() as Data.Core.DomainDriven.Dimension,
+                ActualDimension = entity.ActualDimension?.Clone() as VALTEMEX.Data.Core.DomainDriven.Dimension,
+                NominalDimension = entity.NominalDimension?.Clone() as VALTEMEX.Data.Core.DomainDriven.Dimension,
                 UnitOfMeasure = entity.UnitOfMeasure,
                 EditingLocked = entity.EditingLocked,
                 ReferenceBuretteIsSerialNoOnGlass = entity.ReferenceBuretteIsSerialNoOnGlass,
@@ -113,8 +113,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
             retVal.Certified = entity.Certified;
             // Cloned here too, so the stored record never refers to the working object's
             // dimensions.
-            retVal.ActualDimension = entity.ActualDimension?.Clone() as Data.Core.DomainDriven.Dimension;
-            retVal.NominalDimension = entity.NominalDimension?.Clone() as Data.Core.DomainDriven.Dimension;
+            retVal.ActualDimension = entity.ActualDimension?.Clone() as VALTEMEX.Data.Core.DomainDriven.Dimension;
+            retVal.NominalDimension = entity.NominalDimension?.Clone() as VALTEMEX.Data.Core.DomainDriven.Dimension;
             retVal.UnitOfMeasure = entity.UnitOfMeasure;
             retVal.EditingLocked = entity.EditingLocked;
             retVal.ReferenceBuretteIsSerialNoOnGlass = entity.ReferenceBuretteIsSerialNoOnGlass;

@@ -1,7 +1,6 @@
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Utilities;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 {

@@ -71,7 +71,7 @@ namespace PRIRONOR.CertificatePrintouts.Exceptions
       info.AddValue(nameof(this.PackageName), this.PackageName);
       // Stored as a string so the deserializing constructor can convert it back. A null version is
       // written as an empty string, which that constructor skips.
-      info.AddValue(nameof(this.ContractVersion), Convert.ToString(this.ContractVersion));
+      info.AddValue(nameof(this.ContractVersion), this.ContractVersion.ToString());
       base.GetObjectData(info, context);
     }
   }

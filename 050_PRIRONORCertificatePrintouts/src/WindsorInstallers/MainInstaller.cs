@@ -6,6 +6,7 @@ using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
 using PRIRONOR.CastleWindsor.Extensions;
+using PRIRONOR.CastleWindsor.Extensions.Config;
 using PRIRONOR.CertificatePrintouts.Bridge;
 using PRIRONOR.CertificatePrintouts.Impl.Bridge.LowMem;
 using PRIRONOR.CertificatePrintouts.Impl.Bridge.MemCache;
@@ -30,7 +31,7 @@ namespace PRIRONOR.CertificatePrintouts.WindsorInstallers
             if (container == null)
                 throw new ArgumentNullException(nameof(container));
 
-            container.Install(Installer.FromAssembly.Containing<CertificateLanguage>())
+            container.Install(Castle.Windsor.Installer.FromAssembly.Containing<CertificateLanguage>())
                 .InstallPrintoutsMetaData();
 
             // The settings must be registered before InstallBridgeBrokerCache runs, because it

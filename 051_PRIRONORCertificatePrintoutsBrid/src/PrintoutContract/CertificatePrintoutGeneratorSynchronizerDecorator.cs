@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using PRIRONOR.CertificatePrintouts.Common.Facade;
 using PRIRONOR.CertificatePrintouts.Contract;
@@ -23,7 +24,10 @@ namespace PRIRONOR.CertificatePrintouts.Bridge.V2.PrintoutContract
 		/// Runs the decorated generator on in-memory copies of the request streams, then copies the
 		/// output into the caller's stream.
 		/// </summary>
-		public async Task<PrintoutGenerateResult> GeneratePrintout(PrintoutGenerateRequest request)
+		public PrintoutGenerateResult GeneratePrintout(PrintoutGenerateRequest request) =>
+			GeneratePrintoutAsync(request, CancellationToken.None).GetAwaiter().GetResult();
+
+		public async Task<PrintoutGenerateResult> GeneratePrintoutAsync(PrintoutGenerateRequest request, CancellationToken cancellationToken)
 		{
 			// create copy of streams so that async ops will be concurrently usable because they do not depend on source.Position.
 			var inputStream = request.CertificateDataStream;
@@ -46,7 +50,7 @@ namespace PRIRONOR.CertificatePrintouts.Bridge.V2.PrintoutContract
 				request.OutputStream = memOutputStream ?? outputStream;
 
 				// pass to decorated sync gen
-				return await Task.FromResult(_decoratedPrintoutGenerator.GeneratePrintout(request).GetAwaiter().GetResult());
+				return await Task.FromResult(_decoratedPrintoutGenerator.GeneratePrintout(request));
 			}
 			finally
 			{

@@ -53,14 +53,14 @@ namespace PRIRONOR.CertificatePrintouts.Bridge.V2.PrintoutContract
 					// returned.
 					using (var dataStream = new FileStream(dataPath, FileMode.Open, FileAccess.Read))
 					{
-						var response = generator.GeneratePrintout(new PrintoutGenerateRequest
+						var response = generator.GeneratePrintoutAsync(new PrintoutGenerateRequest
 						{
 							CertificateCode = certificateCode,
 							PrintoutLanguageIso = lang,
 							CertificateDataStream = dataStream,
 							OutputStream = outputStream,
 							AdditionalData = additionalData
-						}).GetAwaiter().GetResult();
+						}, CancellationToken.None).GetAwaiter().GetResult();
 
 						// A null response leaves the result's additional data null.
 						result.AdditionalData = response?.AdditionalData;

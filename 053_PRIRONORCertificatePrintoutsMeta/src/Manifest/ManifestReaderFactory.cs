@@ -11,8 +11,8 @@ using PRIRONOR.ValueMap.EnumConverting;
 namespace PRIRONOR.CertificatePrintouts.MetaInfo.Manifest
 {
     /// <summary>
-    /// Maps a manifest XML namespace to its reader. Each reader is created on first request and
-    /// then reused.
+    /// Maps a manifest XML namespace (for JSON: its longest property name) to its reader. Each
+    /// reader is created on first request and then reused.
     /// </summary>
     public class ManifestReaderFactory : IManifestReaderFactory
     {
@@ -26,11 +26,11 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo.Manifest
         {
             _readers = new Dictionary<string, Lazy<IManifestReader>>
             {
-                [V1ManifestReader.CustomSchemeNamespace] = new Lazy<IManifestReader>(()=>new V1ManifestReader(_lanConverter)),
-                [V2ManifestReader.CustomSchemeNamespace] = new Lazy<IManifestReader>(()=>new V2ManifestReader(_lanConverter)),
-                [V3ManifestReader.CustomSchemeNamespace] = new Lazy<IManifestReader>(()=>new V3ManifestReader(_lanConverter)),
-                [LegacyManifestReader.CustomSchemeNamespace] = new Lazy<IManifestReader>(()=>new LegacyManifestReader(_lanConverter)),
-                [EasyGenManifestReader.CustomSchemeNamespace] = new Lazy<IManifestReader>(()=>new EasyGenManifestReader(_lanConverter))
+                [V1ManifestReader.V1Namespace] = new Lazy<IManifestReader>(()=>new V1ManifestReader(_lanConverter)),
+                [V2ManifestReader.V2Namespace] = new Lazy<IManifestReader>(()=>new V2ManifestReader(_lanConverter)),
+                [V3ManifestReader.V3Namespace] = new Lazy<IManifestReader>(()=>new V3ManifestReader(_lanConverter)),
+                [LegacyManifestReader.LegacyNamespace] = new Lazy<IManifestReader>(()=>new LegacyManifestReader(_lanConverter)),
+                [EasyGenManifestReader.EasyGenLongestPropertyName] = new Lazy<IManifestReader>(()=>new EasyGenManifestReader(_lanConverter))
             };
         }
         

@@ -1,4 +1,3 @@
-using BELDAVIK.WPF.Core.Windows;
 using VALTEMEX.WPF.Core;
 using System.IO;
 using System.Linq;

@@ -882,7 +882,7 @@ namespace DSMApplication.Service.V1.Contract
         /// Gets Translations for the dimensioner Types
         /// </summary>
         [OperationContract]
-        IEnumerable<TypeLocalizationContract> GetDimensionerTypeTranslations(string threeLetterCode);
+        IEnumerable<Models.TypeLocalizationContract> GetDimensionerTypeTranslations(string threeLetterCode);
 
         /// <summary>
         /// Gets the downloaded file.

@@ -3,7 +3,7 @@ using DSMApplication.Service.StorageModels.AutomatedWeighingDevice;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using PRIRONOR.TD.Contracts.Devices.AutomaticWeighing;
 using PRIRONOR.TD.Contracts.Devices.Enums;
-using MT.ValueMap.EnumConverting;
+using PRIRONOR.ValueMap.EnumConverting;
 using Newtonsoft.Json;
 
 namespace DSMApplication.Service.V1.Converters
@@ -100,30 +100,30 @@ namespace DSMApplication.Service.V1.Converters
                 case "/min":
                     if (speedLengthUom == "ft")
                     {
-                        return SpeedUnitOfMeasure.fpm;
+                        return SpeedUnitOfMeasure.FeetPerMinute;
                     }
                     else if (speedLengthUom == "m")
                     {
-                        return SpeedUnitOfMeasure.mpm;
+                        return SpeedUnitOfMeasure.MeterPerMinute;
                     }
                     break;
                 case "per second":
                     if (speedLengthUom == "ft")
                     {
-                        return SpeedUnitOfMeasure.fps;
+                        return SpeedUnitOfMeasure.FeetPerSecond;
                     }
                     else if (speedLengthUom == "m")
                     {
-                        return SpeedUnitOfMeasure.mps;
+                        return SpeedUnitOfMeasure.MeterPerSecond;
                     }
                     break;
                 default:
-                    return SpeedUnitOfMeasure.mps;
+                    return SpeedUnitOfMeasure.MeterPerSecond;
             }
 
             // Reached only when the time unit matched but the length unit was neither "ft" nor
             // "m".
-            return SpeedUnitOfMeasure.mps;
+            return SpeedUnitOfMeasure.MeterPerSecond;
 
         }
     }

@@ -14,7 +14,6 @@ namespace DSMApplication.Service.V1.Models
 {
     using global::DSMUtilities;
 
-    using VALTEMEX.Client.BELDAVIK.Business.Processes.Extensions;
 
     /// <summary>
     /// Data for a Certification

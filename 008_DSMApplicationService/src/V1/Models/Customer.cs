@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VALTEMEX.Server.DSM.Service.Contracts.V1.Request;
 using System;
 using System.Data;
 using System.Linq;
@@ -7,9 +6,8 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using MT.ValueMap.Core;
-using MT.ValueMap;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Mediators;
+using PRIRONOR.ValueMap.Core;
+using PRIRONOR.ValueMap;
 using DSMUtilities;
 #pragma warning disable 1591
 namespace DSMApplication.Service.V1.Models

@@ -171,13 +171,13 @@ namespace DSMApplication.Service.V1.Models
                     // falls back to "SR".
                     switch (conveyorConfig.InstrumentType)
                     {
-                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.SR:
+                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.SingleRange:
                             instrumentType.Code = "SR"; break;
-                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MR:
+                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MultipleRange:
                             instrumentType.Code = "MR"; break;
-                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MI:
+                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MultiInterval:
                             instrumentType.Code = "MI"; break;
-                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.WR:
+                        case PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.WindowComparator:
                             instrumentType.Code = "WR"; break;
                         default:
                             instrumentType.Code = "SR"; break;
@@ -261,7 +261,7 @@ namespace DSMApplication.Service.V1.Models
             /// <summary>
             /// Reading EntityId always throws, so this type only works where just Code is used.
             /// </summary>
-            public Identifier<IInstrumentType> EntityId => throw new NotSupportedException();
+            public Identifier<IInstrumentType> EntityId { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
 
             public ValidationResult Validate()
             {

@@ -27,13 +27,13 @@ namespace DSMApplication.Service.V1.Models
             ServerId = configuration.ServerId;
             DeviceId = configuration.DeviceId;
             // Each dimension is copied field by field into a new service data contract, and a null
-            // source stays null. The contract's property is spelled Heigth.
-            Tolerance = configuration.Tolerance != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Heigth = configuration.Tolerance.Height, Width = configuration.Tolerance.Width, Length = configuration.Tolerance.Length } : null;
+            // source stays null.
+            Tolerance = configuration.Tolerance != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Height = configuration.Tolerance.Height, Width = configuration.Tolerance.Width, Length = configuration.Tolerance.Length } : null;
             // The minimum and maximum sizes are copied separately, with nothing here checking that
             // minimum does not exceed maximum.
-            MinObjectSize = configuration.MinObjectSize != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Heigth = configuration.MinObjectSize.Height, Width = configuration.MinObjectSize.Width, Length = configuration.MinObjectSize.Length } : null;
-            MaxObjectSize = configuration.MaxObjectSize != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Heigth = configuration.MaxObjectSize.Height, Width = configuration.MaxObjectSize.Width, Length = configuration.MaxObjectSize.Length } : null;
-            Readability = configuration.Readability != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Heigth = configuration.Readability.Height, Width = configuration.Readability.Width, Length = configuration.Readability.Length } : null;
+            MinObjectSize = configuration.MinObjectSize != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Height = configuration.MinObjectSize.Height, Width = configuration.MinObjectSize.Width, Length = configuration.MinObjectSize.Length } : null;
+            MaxObjectSize = configuration.MaxObjectSize != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Height = configuration.MaxObjectSize.Height, Width = configuration.MaxObjectSize.Width, Length = configuration.MaxObjectSize.Length } : null;
+            Readability = configuration.Readability != null ? new VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Dimension() { Height = configuration.Readability.Height, Width = configuration.Readability.Width, Length = configuration.Readability.Length } : null;
             MaxConveyorSpeed = configuration.MaxConveyorSpeed;
             ConveyorSpeedUnitOfMeasure = configuration.ConveyorSpeedUnitOfMeasure?.Name;
             UnitOfMeasure = configuration.UnitOfMeasure.Name;

@@ -179,10 +179,10 @@ namespace DSMApplication.Service.V1.Models
             ChipId = equipment.ChipId;
             FirmwareVersion = equipment.FirmwareVersion;
             Certified = equipment.Certified;
-            // Height is mapped onto the contract member spelled Heigth, which is the name that
+            // Height is mapped onto the contract member Height, which is the name that
             // goes on the wire.
-            ActualDimension = (equipment.ActualDimension != null) ? new Dimension { Heigth = equipment.ActualDimension.Height, Width = equipment.ActualDimension.Width, Length = equipment.ActualDimension.Length } : null;
-            NominalDimension = (equipment.NominalDimension != null) ? new Dimension { Heigth = equipment.NominalDimension.Height, Width = equipment.NominalDimension.Width, Length = equipment.NominalDimension.Length } : null;
+            ActualDimension = (equipment.ActualDimension != null) ? new Dimension { Height = equipment.ActualDimension.Height, Width = equipment.ActualDimension.Width, Length = equipment.ActualDimension.Length } : null;
+            NominalDimension = (equipment.NominalDimension != null) ? new Dimension { Height = equipment.NominalDimension.Height, Width = equipment.NominalDimension.Width, Length = equipment.NominalDimension.Length } : null;
             UnitOfMeasure = equipment.UnitOfMeasure;
 
             EditingLocked = equipment.EditingLocked;
@@ -244,10 +244,10 @@ namespace DSMApplication.Service.V1.Models
             equipment.ChipId = ChipId;
             equipment.FirmwareVersion = FirmwareVersion;
             equipment.Certified = Certified;
-            // Rebuilt through the domain factory, mapping Heigth back to height; a null dimension
+            // Rebuilt through the domain factory from the contract dimension; a null dimension
             // stays null.
-            equipment.ActualDimension = (this.ActualDimension != null) ? VALTEMEX.Data.Core.DomainDriven.Dimension.CreateDimension(ActualDimension.Heigth, ActualDimension.Width, ActualDimension.Length) : null;
-            equipment.NominalDimension = (this.NominalDimension != null) ? VALTEMEX.Data.Core.DomainDriven.Dimension.CreateDimension(NominalDimension.Heigth, NominalDimension.Width, NominalDimension.Length) : null;
+            equipment.ActualDimension = (this.ActualDimension != null) ? VALTEMEX.Data.Core.DomainDriven.Dimension.CreateDimension(ActualDimension.Height, ActualDimension.Width, ActualDimension.Length) : null;
+            equipment.NominalDimension = (this.NominalDimension != null) ? VALTEMEX.Data.Core.DomainDriven.Dimension.CreateDimension(NominalDimension.Height, NominalDimension.Width, NominalDimension.Length) : null;
             equipment.UnitOfMeasure = UnitOfMeasure;
             equipment.EditingLocked = EditingLocked;
             equipment.ReferenceBuretteIsSerialNoOnGlass = ReferenceBuretteIsSerialNoOnGlass;

@@ -1,4 +1,3 @@
-using VALTEMEX.Business.Core.Services.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core;

@@ -1,4 +1,3 @@
-using VALTEMEX.Business.Core.Services.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using CrystalDecisions.Shared;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.DataModels;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Reporting.Core.ServiceDocuments;
 using VALTEMEX.WPF.Core;

@@ -30,7 +30,7 @@ namespace DSMSync.Processes.Configuration {
 		private static Timer copyFileTimer = null;
 		private static int copyFileTimerCounter = 0;
 
-		public ConfigurationDownloadProcess() : base(ServiceLifeStyle.Transient) {
+		public ConfigurationDownloadProcess() : base(ServiceLifeStyle.NoCache) {
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace DSMSync.Processes.Configuration {
 	class InstalledVersionsConfigurationUploadProcess : ProcessBase {
 		private readonly ILogger logger;
 
-		public InstalledVersionsConfigurationUploadProcess(ILogger logger) : base(ServiceLifeStyle.Transient) {
+		public InstalledVersionsConfigurationUploadProcess(ILogger logger) : base(ServiceLifeStyle.NoCache) {
 			this.logger = logger;
 		}
 

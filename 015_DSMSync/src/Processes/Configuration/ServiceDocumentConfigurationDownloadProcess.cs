@@ -25,7 +25,7 @@ namespace DSMSync.Processes.Configuration {
 
 		public ServiceDocumentConfigurationUpdatedDelegate ServiceDocumentConfigurationUpdated { get; set; }
 
-		public ServiceDocumentConfigurationDownloadProcess() : base(ServiceLifeStyle.Transient) {
+		public ServiceDocumentConfigurationDownloadProcess() : base(ServiceLifeStyle.NoCache) {
 			// An empty handler is attached so that Invoke never hits a null delegate, unless a
 			// caller later sets the property to null.
 			ServiceDocumentConfigurationUpdated += () => { };

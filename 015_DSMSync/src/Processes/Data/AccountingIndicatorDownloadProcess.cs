@@ -9,7 +9,7 @@ namespace DSMSync.Processes.Data
   internal class AccountingIndicatorDownloadProcess : DataProcessBase
   {
     public AccountingIndicatorDownloadProcess()
-      : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Transient)
+      : base(DSMApplication.Service.Utilities.ServiceLifeStyle.NoCache)
     {
     }
 

@@ -1,7 +1,7 @@
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using System;
@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
   {
     #region Constructors
 
-    public AccountingIndicatorLocalizationDownloadProcess() : base(ServiceLifeStyle.Singleton) {
+    public AccountingIndicatorLocalizationDownloadProcess() : base(ServiceLifeStyle.Reuse) {
     }
 
     #endregion

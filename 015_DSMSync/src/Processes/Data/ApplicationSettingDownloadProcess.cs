@@ -4,7 +4,6 @@ using System.Linq;
 using Castle.Core.Logging;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMSync.Exceptions;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
@@ -24,7 +23,7 @@ namespace DSMSync.Processes.Data
         private readonly ILogger _logger;
 
         public ApplicationSettingDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
             _logger = logger;
         }

@@ -6,7 +6,7 @@ using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 
 namespace DSMSync.Processes.Data
 {
@@ -16,7 +16,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     internal class AssignmentAttachmentTypeLocalizationDownloadProcess : DataProcessBase
     {
-        public AssignmentAttachmentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public AssignmentAttachmentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.Core;
-using BELDAVIK.Core.Extensions;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.WorkforceManagement;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -25,7 +23,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         private bool? canSyncContractChanges = null;
 
-        public AssignmentDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public AssignmentDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

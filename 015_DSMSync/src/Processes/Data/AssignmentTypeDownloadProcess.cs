@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
         protected override IList<ProcessTypes> ProcessDependencies =>
             new List<ProcessTypes>();
 
-        public AssignmentTypeDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public AssignmentTypeDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

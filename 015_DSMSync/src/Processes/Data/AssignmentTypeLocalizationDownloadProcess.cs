@@ -22,7 +22,7 @@ namespace DSMSync.Processes.Data
         protected override IList<ProcessTypes> ProcessDependencies =>
             new List<ProcessTypes>() { ProcessTypes.LanguageDownload, ProcessTypes.AssignmentTypeDownload };
 
-        public AssignmentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public AssignmentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

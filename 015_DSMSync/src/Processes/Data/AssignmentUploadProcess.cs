@@ -9,7 +9,7 @@ namespace DSMSync.Processes.Data
     private BELDAVIK.EVNOVIK.Features.CheckSum.IChecksumService _checkSumService;
 
     public AssignmentUploadProcess()
-      : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Transient)
+      : base(DSMApplication.Service.Utilities.ServiceLifeStyle.NoCache)
     {
     }
 

@@ -5,11 +5,9 @@ using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Contracts.Constants;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Utility.BusinessServices.Extensions;
 
 namespace DSMSync.Processes.Data
 {
@@ -19,7 +17,7 @@ namespace DSMSync.Processes.Data
 	/// </summary>
 	internal class AutomaticWeighingTypeDownloadProcess : DataProcessBase 
 	{
-		public AutomaticWeighingTypeDownloadProcess() : base(ServiceLifeStyle.Transient)
+		public AutomaticWeighingTypeDownloadProcess() : base(ServiceLifeStyle.NoCache)
 		{
 		}
 

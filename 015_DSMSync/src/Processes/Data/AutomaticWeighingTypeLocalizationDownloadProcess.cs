@@ -5,10 +5,8 @@ using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Contracts.Constants;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Utility.BusinessServices.Extensions;
 
 namespace DSMSync.Processes.Data
 {
@@ -20,7 +18,7 @@ namespace DSMSync.Processes.Data
 	{
 		private const string SyncAutomaticWeighingTypeLocalizationText = "SYNC_AUTOMATICWEIGHINGTYPELOCALIZATION";
 
-		public AutomaticWeighingTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+		public AutomaticWeighingTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
 		{
 		}
 

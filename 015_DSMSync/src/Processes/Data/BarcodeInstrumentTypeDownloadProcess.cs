@@ -1,5 +1,4 @@
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.EventAggregator;
 using DSMApplication.Service.Utilities;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
@@ -31,7 +30,7 @@ namespace DSMSync.Processes.Data
         #region Construction
 
         public BarcodeInstrumentTypeDownloadProcess()
-            : base(ServiceLifeStyle.Connected)
+            : base(ServiceLifeStyle.Reuse)
         {
         }
 

@@ -17,7 +17,7 @@ namespace DSMSync.Processes.Data
     {
         #region Constructor
 
-        public BestMeasurementCapabilityDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public BestMeasurementCapabilityDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

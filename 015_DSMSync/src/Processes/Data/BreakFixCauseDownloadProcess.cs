@@ -1,6 +1,6 @@
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -31,7 +31,7 @@ namespace DSMSync.Processes.Data
             get { return new List<ProcessTypes>(new[] { ProcessTypes.AssignmentDownload }); }
         }
 
-        public BreakFixCauseDownloadProcess() : base(ServiceLifeStyle.Singleton) { }
+        public BreakFixCauseDownloadProcess() : base(ServiceLifeStyle.Reuse) { }
 
         public override void Start(int count)
         {

@@ -1,6 +1,6 @@
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -33,7 +33,7 @@ namespace DSMSync.Processes.Data
             get { return new List<ProcessTypes>(new[] { ProcessTypes.LanguageDownload, ProcessTypes.BreakFixCauseDownload }); }
         }
 
-        public BreakFixCauseLocalizationDownloadProcess() : base(ServiceLifeStyle.Singleton) { }
+        public BreakFixCauseLocalizationDownloadProcess() : base(ServiceLifeStyle.Reuse) { }
 
         public override void Start(int count)
         {

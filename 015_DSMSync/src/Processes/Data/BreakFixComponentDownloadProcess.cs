@@ -14,7 +14,7 @@ namespace DSMSync.Processes.Data
 {
     internal class BreakFixComponentDownloadProcess : DataProcessBase
     {
-        public BreakFixComponentDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public BreakFixComponentDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

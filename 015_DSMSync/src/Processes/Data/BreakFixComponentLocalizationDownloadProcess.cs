@@ -1,6 +1,6 @@
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -20,7 +20,7 @@ namespace DSMSync.Processes.Data
     class BreakFixComponentLocalizationDownloadProcess : DataProcessBase
     {
         public BreakFixComponentLocalizationDownloadProcess()
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
         }
 

@@ -1,6 +1,6 @@
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -19,7 +19,7 @@ namespace DSMSync.Processes.Data
     class BreakFixRepairDownloadProcess : DataProcessBase
     {
         public BreakFixRepairDownloadProcess()
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
         }
 

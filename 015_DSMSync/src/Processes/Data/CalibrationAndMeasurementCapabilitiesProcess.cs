@@ -16,7 +16,7 @@ namespace DSMSync.Processes.Data
     public class CalibrationAndMeasurementCapabilitiesProcess : NegotiableDataDownloadProcess<ICalibrationAndMeasurementCapabilitiesService, CompressedMessage<IEnumerable<CalibrationAndMeasurementCapability>>>
     {
         public CalibrationAndMeasurementCapabilitiesProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize) : 
-            base(startBatchSize,maxNegotiationAttempts,saveItemInLocalDbTransactionSize, ServiceLifeStyle.Session)
+            base(startBatchSize,maxNegotiationAttempts,saveItemInLocalDbTransactionSize, ServiceLifeStyle.Reuse)
         {
         }
 

@@ -190,7 +190,7 @@ namespace DSMSync.Processes.Data
         }
         #endregion
         
-        public CertificationCaseDownloadProcess() : base(ServiceLifeStyle.Session)
+        public CertificationCaseDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
     }

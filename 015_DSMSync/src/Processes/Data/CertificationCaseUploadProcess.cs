@@ -5,7 +5,7 @@ using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using DSMServiceDocuments;
 using DSMUtilities;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -15,7 +15,7 @@ namespace DSMSync.Processes.Data
 {
     public class CertificationCaseUploadProcess : DataProcessBase
     {
-        public CertificationCaseUploadProcess() : base(ServiceLifeStyle.PerWebRequest)
+        public CertificationCaseUploadProcess() : base(ServiceLifeStyle.Recreate)
         {
         }
 

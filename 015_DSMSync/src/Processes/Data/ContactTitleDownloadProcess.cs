@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
-using DSMSync.Exceptions;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -39,7 +38,7 @@ namespace DSMSync.Processes.Data
         }
 
         public ContactTitleDownloadProcess(ILogger logger)
-            :base(ServiceLifeStyle.Singleton)
+            :base(ServiceLifeStyle.Reuse)
         {
             _logger = logger;
         }

@@ -1,11 +1,9 @@
 using Castle.Core.Logging;
-using BELDAVIK.Core.ApplicationModels.Data.Customers;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMSync.Processes.Data.Translations;
-using DSMSync.Processes.Financial;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -111,7 +109,7 @@ namespace DSMSync.Processes.Data
 			});
         }
 
-		public CustomerDownloadProcess(ILogger logger) : base (serviceLife: ServiceLifeStyle.PerLifeTimeScope)
+		public CustomerDownloadProcess(ILogger logger) : base (serviceLife: ServiceLifeStyle.Reuse)
 		{
 			this.logger = logger;
 		}

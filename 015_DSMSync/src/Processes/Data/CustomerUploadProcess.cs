@@ -1,10 +1,8 @@
-using BELDAVIK.Core.ApplicationModels.Data.Customers;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMSync.Processes.Data.Translations;
-using DSMSync.Processes.Financial;
 using DSMUtilities;
 using System;
 using System.Collections.Generic;

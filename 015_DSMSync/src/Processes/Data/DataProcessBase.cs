@@ -8,7 +8,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     public abstract class DataProcessBase : ProcessBase
     {
-        protected DataProcessBase(ServiceLifeStyle serviceLife = ServiceLifeStyle.PerLifeTimeScope) : base(serviceLife)
+        protected DataProcessBase(ServiceLifeStyle serviceLife = ServiceLifeStyle.Reuse) : base(serviceLife)
         {
         }
 

@@ -6,8 +6,8 @@ using DSMUtilities;
 
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Core.Log;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 
 using NHibernate.Exceptions;
@@ -37,7 +37,7 @@ namespace DSMSync.Processes.Data
 		/// <summary>
 		/// Initializes a new instance of the <see cref="DeleteDataProcess"/> class.
 		/// </summary>
-		public DeleteDataProcess() : base(ServiceLifeStyle.PerThread)
+		public DeleteDataProcess() : base(ServiceLifeStyle.Reuse)
 		{
 		}
 

@@ -1,8 +1,6 @@
 using AutoMapper;
 using Castle.Core.Logging;
-using BELDAVIK.EVNOVIK.Contracts;
 using BELDAVIK.WPF.Core.Common;
-using DSMSync.Interfaces;
 using DSMSync.Mapping;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;

@@ -5,7 +5,7 @@ using Castle.Core.Logging;
 using BELDAVIK.WPF.Core.Common;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Device.SyncService.Models;
 

@@ -22,7 +22,7 @@ namespace DSMSync.Processes.Data
 
         private readonly ILogger _logger;
         private const string SYNC_MESSAGE_TEXT = "SYNC_DEVICEBARCODECONFIGURATION";
-        public DeviceBarcodeConfigurationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Singleton) {
+        public DeviceBarcodeConfigurationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Reuse) {
             _logger = logger;
         }
 

@@ -22,7 +22,7 @@ namespace DSMSync.Processes.Data
         /// Initializes a new instance of the <see cref="DeviceBarcodeConfigurationUploadProcess"/> class
         /// </summary>
         public DeviceBarcodeConfigurationUploadProcess(ILogger logger)
-            : base(ServiceLifeStyle.PerProcess)
+            : base(ServiceLifeStyle.Reuse)
         {
             this._logger = logger;
         }

@@ -77,7 +77,7 @@ namespace DSMSync.Processes.Data
         #region IDataProcess Members
 
         public DeviceDimensioningConfigurationDownloadProcess(ILogger logger)
-            : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Hybrid)
+            : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

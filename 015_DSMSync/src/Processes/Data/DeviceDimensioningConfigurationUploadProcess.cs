@@ -21,7 +21,7 @@ namespace DSMSync.Processes.Data
 		#region Constructors
 
 		public DeviceDimensioningConfigurationUploadProcess(ILogger logger)
-			: base(ServiceLifeStyle.HttpRequestScope)
+			: base(ServiceLifeStyle.Recreate)
 		{
 			_logger = logger;
 		}

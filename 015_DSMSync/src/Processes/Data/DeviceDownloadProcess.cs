@@ -1,20 +1,14 @@
 using System.Runtime.CompilerServices;
 using AutoMapper;
-using DSM.ClientUtil.ClientLib;
 using DSMApplication.Service.Utilities;
-using DSMSync.Client.Data;
 using DSMSync.Entities;
-using DSMSync.Messages;
 using DSMUtilities;
-using DSMUtilities.Caching;
-using DSMUtilities.Data;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.WPF.Core.DI;
 using MediatR;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
@@ -30,7 +24,7 @@ namespace DSMSync.Processes.Data
   {
 
     public DeviceDownloadProcess(int startBatchSize, int maxNegotiableAttempts, int saveItemInLocalDbTransactionSize,
-         string bulkFolderPath) : base(startBatchSize, maxNegotiableAttempts, saveItemInLocalDbTransactionSize, bulkFolderPath, ServiceLifeStyle.Singleton)
+         string bulkFolderPath) : base(startBatchSize, maxNegotiableAttempts, saveItemInLocalDbTransactionSize, bulkFolderPath, ServiceLifeStyle.Reuse)
     {
     }
 

@@ -2,7 +2,7 @@ using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using BELDAVIK.WPF.Core.Common;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -17,7 +17,7 @@ namespace DSMSync.Processes.Data
     {
         private readonly ILogger _logger;
 
-        public DeviceUploadProcess(ILogger logger) : base(ServiceLifeStyle.Singleton) {
+        public DeviceUploadProcess(ILogger logger) : base(ServiceLifeStyle.Reuse) {
             _logger = logger;
         }
 

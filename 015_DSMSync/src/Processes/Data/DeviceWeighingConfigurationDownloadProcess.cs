@@ -2,7 +2,6 @@ namespace DSMSync.Processes.Data {
     using Castle.Core.Logging;
     using BELDAVIK.WPF.Core.Common;
     using DSMApplication.Service.Utilities;
-    using DSMServiceDocuments.Utilities;
     using DSMUtilities;
     using static DSMUtilities.Utilities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
@@ -20,7 +19,7 @@ namespace DSMSync.Processes.Data {
     internal class DeviceWeighingConfigurationDownloadProcess : DataProcessBase {
         private readonly ILogger _logger;
         public DeviceWeighingConfigurationDownloadProcess(ILogger logger) :
-            base(ServiceLifeStyle.Transient) {
+            base(ServiceLifeStyle.NoCache) {
             _logger = logger;
         }
 

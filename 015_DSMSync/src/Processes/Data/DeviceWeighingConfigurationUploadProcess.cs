@@ -1,7 +1,6 @@
 namespace DSMSync.Processes.Data
 {
     using BELDAVIK.Core;
-    using BELDAVIK.Core.Utilities;
     using BELDAVIK.WPF.Core.Common;
     using DSMApplication.Service.Utilities;
     using DSMUtilities;

@@ -1,14 +1,12 @@
 using Castle.Core.Logging;
-using BELDAVIK.Utilities.Extensions;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
-using DSMUtilities.Proxy;
-using DSMUtilities.Utilities;
+using DSMUtilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
-using VALTEMEX.Client.BELDAVIK.Contracts.Enums;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using Microsoft.Practices.ServiceLocation;
@@ -25,7 +23,7 @@ namespace DSMSync.Processes.Data
     public class EquipmentDownloadProcess : NegotiableDataDownloadProcess<IEquipmentService, CompressedMessage<IEnumerable<Equipment>>>
     {
         public EquipmentDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Scoped)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Reuse)
         {
         }
 

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
-using DSMUtilities.Proxy;
-using DSMUtilities.Utilities;
+using DSMUtilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -15,7 +15,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     public class EquipmentUploadProcess : NegotiableDataUploadProcess<IEquipmentService, List<Equipment>, Equipment>
     {
-        public EquipmentUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Scoped)
+        public EquipmentUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Reuse)
         {
         }
 

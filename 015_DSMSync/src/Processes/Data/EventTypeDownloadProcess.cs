@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
         /// <summary>
         /// Transient, so each sync run gets a new instance.
         /// </summary>
-        public EventTypeDownloadProcess() : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Transient)
+        public EventTypeDownloadProcess() : base(DSMApplication.Service.Utilities.ServiceLifeStyle.NoCache)
         {
         }
         #endregion

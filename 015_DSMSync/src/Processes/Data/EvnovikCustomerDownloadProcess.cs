@@ -13,6 +13,7 @@ namespace DSMSync.Processes.Data
   using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
   using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
   using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+  using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
   using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
   using VALTEMEX.Service.Proxy;
 
@@ -68,7 +69,7 @@ namespace DSMSync.Processes.Data
        string technicianNumber,
        bool shouldFilterDivisions,
        bool addMissingEntities,
-       ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.PerInstance)
+       ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
        : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, serviceLifeStyle)
     {
     }

@@ -1,11 +1,12 @@
 using AutoMapper;
 using DSMSync.Mapping;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Device.SyncService.Models;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using System;
@@ -38,7 +39,7 @@ namespace DSMSync.Processes.Data
             bool addMissingEntities)
             : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions,
                   addMissingEntities,
-            ServiceLifeStyle.Singleton)
+            ServiceLifeStyle.Reuse)
         { }
 
         public override void Start(int count)

@@ -12,6 +12,7 @@ namespace DSMSync.Processes.Data
   using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
   using VALTEMEX.Client.BELDAVIK.Contracts;
   using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+  using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
   using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
   using VALTEMEX.Service.Proxy;
 

@@ -5,6 +5,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -50,7 +51,7 @@ namespace DSMSync.Processes.Data
         }
 
         public EvnovikDeviceDimensioningConfigurationDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize, string technicianNumber, bool shouldFilterDivisions, bool addMissingEntities)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.PerCall)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.Recreate)
         {
         }
 

@@ -8,6 +8,7 @@ using DSMSync.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using Microsoft.Practices.ServiceLocation;
 
@@ -53,7 +54,7 @@ namespace DSMSync.Processes.Data
            bool shouldFilterDivisions,
            bool addMissingEntities)
             : base(startBatchSize, maxNegotiationAttempts,
-            saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.PerCall)
+            saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.Recreate)
         {
 
         }

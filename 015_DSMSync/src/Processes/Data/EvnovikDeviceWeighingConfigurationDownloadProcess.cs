@@ -5,6 +5,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using DSMApplication.Service.Utilities;
@@ -39,7 +40,7 @@ namespace DSMSync.Processes.Data
             string technicianNumber, bool shouldFilterDivisions, bool addMissingEntities)
             : base(startBatchSize, maxNegotiationAttempts,
                 saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions,
-                addMissingEntities, ServiceLifeStyle.Singleton)
+                addMissingEntities, ServiceLifeStyle.Reuse)
         {
         }
 

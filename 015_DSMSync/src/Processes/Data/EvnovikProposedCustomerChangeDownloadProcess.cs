@@ -4,6 +4,7 @@ using System.Linq;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using DSMApplication.Service.Utilities;
@@ -39,7 +40,7 @@ namespace DSMSync.Processes.Data
             int saveItemInLocalDbTransactionSize, string technicianNumber, bool shouldFilterDivisions, bool addMissingEntities)
             : base(startBatchSize, maxNegotiationAttempts,
                 saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions,
-                addMissingEntities, ServiceLifeStyle.Singleton)
+                addMissingEntities, ServiceLifeStyle.Reuse)
         {
         }
 

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
-using DSMUtilities.Proxy.Service;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
-using VALTEMEX.Client.BELDAVIK.Contracts.BusinessUnitOfWork;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using ServiceEvent = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.ServiceEvent;
@@ -28,7 +27,7 @@ namespace DSMSync.Processes.Data
         protected override bool VerifyCountOnStart => false;
         protected override bool ManageUpdatedDatabaseFlag => false;
 
-        public EvnovikServiceEventDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize, string technicianNumber, bool shouldFilterDivisions, bool addMissingEntities) : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.ServiceProcess)
+        public EvnovikServiceEventDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize, string technicianNumber, bool shouldFilterDivisions, bool addMissingEntities) : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, addMissingEntities, ServiceLifeStyle.Reuse)
         {
         }
 

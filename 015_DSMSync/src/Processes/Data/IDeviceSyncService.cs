@@ -14,18 +14,18 @@ namespace DSMSync.Processes.Data
         /// </summary>
         /// <param name="request">Download request.</param>
         /// <param name="correlationId">Correlation id.</param>
-        /// <returns>Response data, total count and count of corrupt items.</returns>
+        /// <returns>Response data, the highest sequence number and the count of items downloaded.</returns>
 
-        Task<(byte[] response, int totalCount, int corruptItemsCount)> GetAWIDeviceConfigurationsForBulkDownloadAsync(GetAWIDeviceConfigurationsForBulkDownloadRequest request, string correlationId);
+        Task<(byte[] bytes, int sequenceNumber, int downloadedCount)> GetAWIDeviceConfigurationsForBulkDownloadAsync(GetAWIDeviceConfigurationsForBulkDownloadRequest request, string correlationId);
 
         /// <summary>
         /// Gets AWIModelConfigurations for bulk download.
         /// </summary>
         /// <param name="request">Download request.</param>
         /// <param name="correlationId">Correlation id.</param>
-        /// <returns>Response data, total count and count of corrupt items.</returns>
+        /// <returns>Response data, the highest sequence number and the count of items downloaded.</returns>
 
-        Task<(byte[] response, int totalCount, int corruptItemsCount)> GetAWIModelConfigurationsForBulkDownloadAsync(GetAWIModelConfigurationsForBulkDownloadRequest request, string correlationId);
+        Task<(byte[] bytes, int sequenceNumber, int downloadedCount)> GetAWIModelConfigurationsForBulkDownloadAsync(GetAWIModelConfigurationsForBulkDownloadRequest request, string correlationId);
 
         /// <summary>
         /// The request type is written with its full namespace, so it resolves to the
@@ -34,8 +34,8 @@ namespace DSMSync.Processes.Data
         Task<GetEvnovikAWIDeviceConfigurationsForDownloadResponse> GetEvnovikAWIDeviceConfigurationForDownloadAsync(VALTEMEX.Device.SyncService.Models.GetEvnovikAWIDeviceConfigurationsForDownloadRequest request, string correlationId);
 
         /// <summary>
-        /// Returns a typed response, while the bulk methods above return raw bytes with totals and
-        /// corrupt-item counts.
+        /// Returns a typed response, while the bulk methods above return raw bytes with the highest
+        /// sequence number and the downloaded count.
         /// </summary>
         Task<GetAWIModelConfigurationsForDownloadResponse> GetAWIModelConfigurationForDownloadAsync(VALTEMEX.Device.SyncService.Models.GetAWIModelConfigurationsForDownloadRequest request, string correlationId);
 

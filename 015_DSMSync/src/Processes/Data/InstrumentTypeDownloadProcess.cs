@@ -23,7 +23,7 @@ namespace DSMSync.Processes.Data
 		/// <summary>
 		/// Initializes a new instance of the <see cref="InstrumentTypeDownloadProcess"/> class.
 		/// </summary>
-		public InstrumentTypeDownloadProcess() : base(ServiceLifeStyle.PerThread)
+		public InstrumentTypeDownloadProcess() : base(ServiceLifeStyle.Reuse)
 		{
 		}
 

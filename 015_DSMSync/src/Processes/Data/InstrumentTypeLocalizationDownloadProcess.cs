@@ -23,7 +23,7 @@ namespace DSMSync.Processes.Data
 		/// <summary>
 		/// Initializes a new instance of the <see cref="InstrumentTypeLocalizationDownloadProcess"/> class.
 		/// </summary>
-		public InstrumentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.PerThread)
+		public InstrumentTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.Reuse)
 		{
 		}
 

@@ -4,7 +4,6 @@ using System.Linq;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using DSMUtilities;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Constants;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 
@@ -29,7 +28,7 @@ namespace DSMSync.Processes.Data
         }
 
         public ItemCategoryDownloadProcess()
-            : base(ServiceLifeStyle.PerRequest)
+            : base(ServiceLifeStyle.Recreate)
         {
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
     internal class ItemCategoryLocalizationDownloadProcess : DataProcessBase
     {
         public ItemCategoryLocalizationDownloadProcess()
-            : base(ServiceLifeStyle.Perthread)
+            : base(ServiceLifeStyle.Reuse)
         {
         }
 

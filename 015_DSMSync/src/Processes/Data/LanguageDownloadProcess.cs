@@ -20,7 +20,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     class LanguageDownloadProcess : DataProcessBase
     {
-        public LanguageDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public LanguageDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

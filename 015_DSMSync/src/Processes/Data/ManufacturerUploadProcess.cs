@@ -3,7 +3,7 @@ namespace DSMSync.Processes.Data
     using BELDAVIK.WPF.Core.Common;
     using DSMApplication.Service.Utilities;
     using DSMUtilities;
-    using DSMUtilities.Utilities;
+    using static DSMUtilities.Utilities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;

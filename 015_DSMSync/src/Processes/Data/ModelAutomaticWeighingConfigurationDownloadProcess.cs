@@ -7,7 +7,6 @@ using VALTEMEX.Business.Core;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
-using VALTEMEX.Data.Core.Services;
 using VALTEMEX.Device.SyncService;
 using VALTEMEX.Device.SyncService.Models;
 using VALTEMEX.Service.Proxy;

@@ -2,7 +2,6 @@ using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Contracts.MessageContracts.Requests;
 using VALTEMEX.Device.SyncService.Models;
 using System;
 using System.Collections.Generic;

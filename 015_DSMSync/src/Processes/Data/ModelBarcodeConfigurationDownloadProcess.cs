@@ -27,7 +27,7 @@ namespace DSMSync.Processes.Data
         #region Constructors
 
         public ModelBarcodeConfigurationDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -22,7 +22,7 @@ namespace DSMSync.Processes.Data
         #region Constructors
 
         public ModelDimensioningConfigurationDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -1,9 +1,8 @@
 using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
-using DSMSyncHelper;
 using DSMUtilities;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Contracts;
@@ -39,7 +38,7 @@ namespace DSMSync.Processes.Data
         #region Constructors
 
         public ModelDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -157,7 +157,7 @@ namespace DSMSync.Processes.Data
             }
         }
 
-        public ModelTypeInstrumentDownloadProcess() : base(ServiceLifeStyle.Scoped)
+        public ModelTypeInstrumentDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
     }

@@ -17,7 +17,7 @@ namespace DSMSync.Processes.Data
         /// <summary>
         /// A transient service lifestyle, so each run gets a fresh process instance.
         /// </summary>
-        public ModelTypeLocalizationDownloadProcess() : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Transient)
+        public ModelTypeLocalizationDownloadProcess() : base(DSMApplication.Service.Utilities.ServiceLifeStyle.NoCache)
         {
         }
         #endregion

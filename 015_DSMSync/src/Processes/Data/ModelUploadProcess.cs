@@ -9,9 +9,8 @@ using System;
 using System.Collections.Generic;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using DSMApplication.Service.Utilities;
-using DSMSyncHelper;
 
 namespace DSMSync.Processes.Data
 {
@@ -23,7 +22,7 @@ namespace DSMSync.Processes.Data
         #region Constructors
 
         public ModelUploadProcess()
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
         }
 

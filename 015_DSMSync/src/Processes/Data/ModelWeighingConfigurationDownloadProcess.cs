@@ -29,7 +29,7 @@ namespace DSMSync.Processes.Data
         /// session into the next.
         /// </summary>
         public ModelWeighingConfigurationDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.PerSyncSession)
+            : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

@@ -31,7 +31,7 @@ namespace DSMSync.Processes.Data
         Dictionary<string, ITerritory> _territories;
         #endregion
 
-        public ProposedCustomerChangeDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public ProposedCustomerChangeDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -19,7 +19,7 @@ namespace DSMSync.Processes.Data
     internal class ProposedCustomerChangeUploadProcess : DataProcessBase
     {
 
-        public ProposedCustomerChangeUploadProcess() : base(ServiceLifeStyle.Transient)
+        public ProposedCustomerChangeUploadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -15,7 +15,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     class SalesOrgDownloadProcess : DataProcessBase
     {
-        public SalesOrgDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public SalesOrgDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

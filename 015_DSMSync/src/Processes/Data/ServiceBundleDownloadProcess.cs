@@ -20,7 +20,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     class ServiceBundleDownloadProcess : DataProcessBase
     {
-        public ServiceBundleDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public ServiceBundleDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

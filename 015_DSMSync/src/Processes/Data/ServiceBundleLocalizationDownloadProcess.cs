@@ -6,7 +6,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using BELDAVIK.WPF.Core.Common;
 
 namespace DSMSync.Processes.Data
@@ -55,7 +55,7 @@ namespace DSMSync.Processes.Data
         /// <summary>
         /// Transient lifestyle is passed to the base, so each run gets a fresh instance.
         /// </summary>
-        public ServiceBundleLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public ServiceBundleLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

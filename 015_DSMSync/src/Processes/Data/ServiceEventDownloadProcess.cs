@@ -23,7 +23,7 @@ namespace DSMSync.Processes.Data
         private readonly ILogger _logger;
 
         public ServiceEventDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.PerTransaction)
+            : base(ServiceLifeStyle.Recreate)
         {
             _logger = logger;
         }

@@ -1,5 +1,3 @@
-using DSM.CSA.SyncSystem.Data.Processes.Common;
-using DSMSync.Properties;
 using DSMSync.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -19,7 +17,7 @@ namespace DSMSync.Processes.Data
     {
         public ServiceEventUploadProcess(int startBatchSize, int maxNegotiationAttempts)
             : base(startBatchSize, maxNegotiationAttempts,
-            DSMApplication.Service.Utilities.ServiceLifeStyle.Singleton)
+            DSMApplication.Service.Utilities.ServiceLifeStyle.Reuse)
         { }
 
         public override ProcessTypes ProcessType => ProcessTypes.ServiceEventUpload;

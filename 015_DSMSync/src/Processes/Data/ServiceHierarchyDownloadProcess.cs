@@ -1,7 +1,7 @@
 using Microsoft.Practices.ServiceLocation;
 using DSMApplication.Service.Utilities;
 using BELDAVIK.WPF.Core.Common;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -24,7 +24,7 @@ namespace DSMSync.Processes.Data
         /// <param name="maxNegotiationAttempts">Maximum number of "negotiation steps" before App Server sends an error message due to very poor network conditions.</param>
         /// <param name="saveItemInLocalDbTransactionSize">How many times should the App Server save locally a batch of received items in a single transaction.</param>
         public ServiceHierarchyDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Perthread)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Reuse)
         {
         }
 

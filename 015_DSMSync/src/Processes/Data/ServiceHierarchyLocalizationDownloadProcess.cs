@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DSMApplication.Service.Utilities;
 using DSMUtilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
@@ -208,7 +208,7 @@ namespace DSMSync.Processes.Data
         }
 
         public ServiceHierarchyLocalizationDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
     }

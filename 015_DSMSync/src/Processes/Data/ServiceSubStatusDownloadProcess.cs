@@ -168,7 +168,7 @@ namespace DSMSync.Processes.Data
             }
         }
         
-        public ServiceSubStatusDownloadProcess() : base(ServiceLifeStyle.Singleton)
+        public ServiceSubStatusDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
     }

@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
     internal class ServiceSubTypeDownloadProcess : DataProcessBase
     {
         public ServiceSubTypeDownloadProcess()
-            : base(ServiceLifeStyle.Transient) { }
+            : base(ServiceLifeStyle.NoCache) { }
 
         public override string MessageKey
         {

@@ -7,7 +7,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using BELDAVIK.WPF.Core.Common;
 using VALTEMEX.Service.Proxy;
 
@@ -60,7 +60,7 @@ namespace DSMSync.Processes.Data
         /// Transient lifestyle is passed to the base, so a new instance serves each run and the
         /// logger is per instance.
         /// </summary>
-        public ServiceSubTypeLocalizationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Transient)
+        public ServiceSubTypeLocalizationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.NoCache)
         {
             this.logger = logger;
         }

@@ -18,7 +18,7 @@ namespace DSMSync.Processes.Data
     internal class SparePartDownloadProcess : DataProcessBase
     {
         public SparePartDownloadProcess()
-            : base(ServiceLifeStyle.Transient) { }
+            : base(ServiceLifeStyle.NoCache) { }
 
         public override string MessageKey
         {

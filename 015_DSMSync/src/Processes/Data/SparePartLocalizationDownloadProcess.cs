@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Logging;
-using DSMApplication.Service.Business;
 using DSMApplication.Service.Utilities;
 using DSMUtilities;
 using Microsoft.Practices.ServiceLocation;
@@ -20,7 +19,7 @@ namespace DSMSync.Processes.Data
     public class SparePartLocalizationDownloadProcess : NegotiableDataDownloadProcess<IInFieldAutomationService, CompressedMessage<IEnumerable<SparePartLocalization>>>
     {
         public SparePartLocalizationDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Transient) { }
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.NoCache) { }
 
         public override ProcessTypes ProcessType { get { return ProcessTypes.SparePartLocalizationDownload; } }
         /// <summary>

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Text;
 using Castle.Core.Logging;
 using ClientUtilities;
-using BELDAVIK.Core.Utilities.DiagnosticTracing;
 using BELDAVIK.WPF.Core.Common;
-using DSMApplication.EventAggregation.Events;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
@@ -22,7 +20,7 @@ namespace DSMSync.Processes.Data
     {
         private readonly ILogger _logger;
 
-        public SpecificationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Transient)
+        public SpecificationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.NoCache)
         {
             _logger = logger;
         }

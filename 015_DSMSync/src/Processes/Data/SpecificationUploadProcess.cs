@@ -4,7 +4,6 @@ using System.Linq;
 using Castle.Core.Logging;
 using ClientUtilities;
 using BELDAVIK.WPF.Core.Common;
-using DSMApplication.EventAggregation.Events;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data.Translations;
 using DSMUtilities;
@@ -18,7 +17,7 @@ namespace DSMSync.Processes.Data
     {
         private readonly ILogger _logger;
 
-        public SpecificationUploadProcess(ILogger logger) : base(ServiceLifeStyle.Transient)
+        public SpecificationUploadProcess(ILogger logger) : base(ServiceLifeStyle.NoCache)
         {
             _logger = logger;
         }

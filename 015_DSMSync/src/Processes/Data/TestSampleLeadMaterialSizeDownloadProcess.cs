@@ -4,8 +4,6 @@ using System.Linq;
 using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
 using BELDAVIK.WPF.Core.Common;
-using DSMSync.Acceleration;
-using BELDAVIK.Core.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -60,7 +58,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         /// <param name="logger">An ILogger instance</param>
         public TestSampleLeadMaterialSizeDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.Singleton)
+            : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

@@ -1,7 +1,6 @@
 using Castle.Core.Logging;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMSync.Models;
 using DSMSync.Processes.Data.Translations;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -57,7 +56,7 @@ namespace DSMSync.Processes.Data
         /// Initializes a new instance of the <see cref="TestSampleLeadTypeLocalizationDownloadProcess"/> class.
         /// </summary>
         public TestSampleLeadTypeLocalizationDownloadProcess(ILogger logger)
-            : base(ServiceLifeStyle.PerDependency)
+            : base(ServiceLifeStyle.NoCache)
         {
             this.logger = logger;
         }

@@ -16,7 +16,7 @@ namespace DSMSync.Processes.Data
     /// </summary>
     class CustomerSignatureReasonDownloadProcess : DataProcessBase
     {
-        public CustomerSignatureReasonDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public CustomerSignatureReasonDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

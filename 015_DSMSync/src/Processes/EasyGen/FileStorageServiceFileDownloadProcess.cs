@@ -17,7 +17,7 @@ namespace DSMSync.Processes.EasyGen
 {
     internal class FileStorageServiceFileDownloadProcess : ProcessBase
     {
-        public FileStorageServiceFileDownloadProcess() : base(ServiceLifeStyle.PerLifetimeScope)
+        public FileStorageServiceFileDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
 

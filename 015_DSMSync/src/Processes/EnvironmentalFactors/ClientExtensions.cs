@@ -5,8 +5,8 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using DSMSync.Processes.Exceptions;
 using VALTEMEX.InFieldAutomation.SyncService.Models;
-using VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
-using VALTEMEX.InFieldAutomation.SyncService.Models.Requests;
+using static VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
+using static VALTEMEX.InFieldAutomation.SyncService.Models.Requests;
 using ProtoBuf;
 using EnvironmentalFactor = VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactor;
 

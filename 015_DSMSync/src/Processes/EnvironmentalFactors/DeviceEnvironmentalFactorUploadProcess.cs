@@ -4,7 +4,7 @@ using DSMSync.Processes.Data;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
+using static VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
 using VALTEMEX.Service.Proxy;
 using System;
 using System.Collections.Generic;

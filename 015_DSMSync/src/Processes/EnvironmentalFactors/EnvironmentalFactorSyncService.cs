@@ -1,7 +1,7 @@
 using Castle.Core.Logging;
 using DSMSync.Processes.Exceptions;
 using VALTEMEX.InFieldAutomation.SyncService.Models;
-using VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
+using static VALTEMEX.InFieldAutomation.SyncService.Models.EnvironmentalFactorAssignment;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

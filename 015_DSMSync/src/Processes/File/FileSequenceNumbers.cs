@@ -5,7 +5,6 @@ using System.Linq;
 using DSMSync.Processes;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.Data;
 using VALTEMEX.Core;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Service.Proxy;

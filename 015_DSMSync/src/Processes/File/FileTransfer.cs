@@ -103,7 +103,7 @@ namespace DSMSync.Processes.File
 
 		#region Constructors
 
-		public FileTransfer(ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Windsor)
+		public FileTransfer(ServiceLifeStyle serviceLifeStyle = ServiceLifeStyle.Reuse)
 		{
 			timerDelegate = new TimerCallback(TransferTimeOutExpired);
 

@@ -24,7 +24,7 @@ namespace DSMSync.Processes.File
 
         private List<VALTEMEX.Server.DSM.Service.Contracts.DataContracts.FileDownload> failedFileDownloads { get; set; }
 
-        public PatchFileDownloadProcess() : base(ServiceLifeStyle.PerLifetimeScope)
+        public PatchFileDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
             successfulFileDownloads = new List<VALTEMEX.Server.DSM.Service.Contracts.DataContracts.FileDownload>();
             failedFileDownloads = new List<VALTEMEX.Server.DSM.Service.Contracts.DataContracts.FileDownload>();

@@ -86,7 +86,7 @@ namespace DSMSync.Processes.File
 			get { return ProcessTypes.ServiceDocumentUpload; }
 		}
 
-        public ServiceDocumentUploadProcess() : base(ServiceLifeStyle.Persistent)
+        public ServiceDocumentUploadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
 	}

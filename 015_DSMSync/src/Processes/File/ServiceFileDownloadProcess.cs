@@ -122,7 +122,7 @@ namespace DSMSync.Processes.File
             }
         }
 
-        public ServiceFileDownloadProcess() : base(ServiceLifeStyle.Persistent)
+        public ServiceFileDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
     }

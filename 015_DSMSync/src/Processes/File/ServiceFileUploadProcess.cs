@@ -104,7 +104,7 @@ namespace DSMSync.Processes.File
             }
         }
 
-        public ServiceFileUploadProcess() : base(ServiceLifeStyle.Persistent)
+        public ServiceFileUploadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using DSM.Business.Contracts;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes;
 using Castle.Core.Logging;
@@ -11,7 +10,6 @@ using DSMUtilities;
 using DSMUtilities.FileDownloads;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Common.DSM;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
@@ -70,7 +68,7 @@ namespace DSMSync.Processes.FileDistribution
             $"{TranslationDictionary.GetText("SYNC_ERROR")} {TranslationDictionary.GetText("SYNC_DOWNLOADING")} {TranslationDictionary.GetText("SYNC_FILEDISTRIBUTION_FILE")}s";
         #endregion
 
-        public FileDistributionFileDownloadProcess(Castle.Core.Logging.ILogger logger) : base(ServiceLifeStyle.Session)
+        public FileDistributionFileDownloadProcess(Castle.Core.Logging.ILogger logger) : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
             fileDownloadHandler = new FileDownloadHandler();

@@ -5,13 +5,11 @@ namespace DSMSync.Processes.FileDistribution
     using Castle.Core.Logging;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-    using VALTEMEX.Client.Utilities;
     using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
     using System;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using VALTEMEX.DataContracts;
 
     #endregion
 
@@ -35,7 +33,7 @@ namespace DSMSync.Processes.FileDistribution
 
         #region Constructors
 
-        public FileDistributionMetadataDownloadProcess(ILogger logger) : base(DSMApplication.Service.Utilities.ServiceLifeStyle.PerLifetime)
+        public FileDistributionMetadataDownloadProcess(ILogger logger) : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

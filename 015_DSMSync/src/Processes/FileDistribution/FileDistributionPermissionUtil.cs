@@ -1,13 +1,7 @@
-using DSM.Business.Contracts;
 using DSMUtilities;
 using FluentNHibernate.Utils;
-using VALTEMEX.Core.Enums;
-using VALTEMEX.Common.Enums;
-using VALTEMEX.Common.Exceptions;
-using VALTEMEX.Business.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Common.DSM;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;

@@ -12,8 +12,8 @@ namespace DSMSync.Processes.FileDistribution
     using DSMSync.Processes.Data.Translations;
 
     using DSMUtilities;
-    using DSMUtilities.Proxy;
-    using DSMUtilities.Utilities;
+    using DSMUtilities;
+    using static DSMUtilities.Utilities;
 
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -43,7 +43,7 @@ namespace DSMSync.Processes.FileDistribution
         /// Uses a per-call service lifestyle, as the other upload steps here do.
         /// </summary>
         public FilesAccessedUploadProcess()
-            : base(ServiceLifeStyle.PerCall)
+            : base(ServiceLifeStyle.Recreate)
         {
         }
 

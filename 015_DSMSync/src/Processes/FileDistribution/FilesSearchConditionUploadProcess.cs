@@ -10,8 +10,8 @@ namespace DSMSync.Processes.FileDistribution
     using DSMSync.Processes.Data.Translations;
 
     using DSMUtilities;
-    using DSMUtilities.Proxy;
-    using DSMUtilities.Utilities;
+    using DSMUtilities;
+    using static DSMUtilities.Utilities;
 
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -35,7 +35,7 @@ namespace DSMSync.Processes.FileDistribution
         new List<ProcessTypes> { };
 
         public FilesSearchConditionUploadProcess()
-            : base(ServiceLifeStyle.PerCall)
+            : base(ServiceLifeStyle.Recreate)
         {
         }
 

@@ -20,7 +20,7 @@ namespace DSMSync.Processes.InFieldAutomation
 		/// </summary>
 		private readonly List<ContactChange> _contactChangeList;
 
-		public ContactChangeUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Transient)
+		public ContactChangeUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.NoCache)
 		{
 			_contactChangeList = new List<ContactChange>();
 		}

@@ -1,6 +1,5 @@
 using Castle.Core.Logging;
-using DSMSync.SystemContracts.Enum;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -23,11 +22,11 @@ namespace DSMSync.Processes.InFieldAutomation
     {
     }
 
-    public override DSMSync.SystemContracts.Enum.ProcessTypes ProcessType
+    public override ProcessTypes ProcessType
     {
       get
       {
-        return DSMSync.SystemContracts.Enum.ProcessTypes.ContractChangePriorityDownload;
+        return ProcessTypes.ContractChangePriorityDownload;
       }
     }
 
@@ -47,13 +46,13 @@ namespace DSMSync.Processes.InFieldAutomation
       }
     }
 
-    protected override IList<DSMSync.SystemContracts.Enum.ProcessTypes> ProcessDependencies
+    protected override IList<ProcessTypes> ProcessDependencies
     {
       get
       {
         // This process runs after contract change type translations, which places it last in this
         // chain.
-        return new List<DSMSync.SystemContracts.Enum.ProcessTypes>() { DSMSync.SystemContracts.Enum.ProcessTypes.ContractChangeTypeLocalizationDownload };
+        return new List<ProcessTypes>() { ProcessTypes.ContractChangeTypeLocalizationDownload };
       }
     }
 

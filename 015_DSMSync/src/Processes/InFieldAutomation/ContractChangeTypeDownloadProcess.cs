@@ -1,6 +1,5 @@
 using Castle.Core.Logging;
-using DSMSync.SystemContracts.Enum;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -24,11 +23,11 @@ namespace DSMSync.Processes.InFieldAutomation
     {
     }
 
-    public override DSMSync.SystemContracts.Enum.ProcessTypes ProcessType
+    public override ProcessTypes ProcessType
     {
       get
       {
-        return DSMSync.SystemContracts.Enum.ProcessTypes.ContractChangeTypeDownload;
+        return ProcessTypes.ContractChangeTypeDownload;
       }
     }
 
@@ -48,12 +47,12 @@ namespace DSMSync.Processes.InFieldAutomation
       }
     }
 
-    protected override IList<DSMSync.SystemContracts.Enum.ProcessTypes> ProcessDependencies
+    protected override IList<ProcessTypes> ProcessDependencies
     {
       get
       {
         // This process runs only after the month localization download.
-        return new List<DSMSync.SystemContracts.Enum.ProcessTypes>() { DSMSync.SystemContracts.Enum.ProcessTypes.MonthLocalizationDownload };
+        return new List<ProcessTypes>() { ProcessTypes.MonthLocalizationDownload };
       }
     }
 

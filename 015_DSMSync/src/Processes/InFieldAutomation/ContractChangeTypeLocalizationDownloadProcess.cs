@@ -1,6 +1,5 @@
 using Castle.Core.Logging;
-using DSMSync.SystemContracts.Enum;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
@@ -23,7 +22,7 @@ namespace DSMSync.Processes.InFieldAutomation
     {
     }
 
-    public override DSMSync.SystemContracts.Enum.ProcessTypes ProcessType { get { return DSMSync.SystemContracts.Enum.ProcessTypes.ContractChangeTypeLocalizationDownload; } }
+    public override ProcessTypes ProcessType { get { return ProcessTypes.ContractChangeTypeLocalizationDownload; } }
 
     protected override SyncProcess SyncProcessType
     {
@@ -57,12 +56,12 @@ namespace DSMSync.Processes.InFieldAutomation
       }
     }
 
-    protected override IList<DSMSync.SystemContracts.Enum.ProcessTypes> ProcessDependencies
+    protected override IList<ProcessTypes> ProcessDependencies
     {
       get
       {
         // The change types themselves must be downloaded before their translations can be stored.
-        return new List<DSMSync.SystemContracts.Enum.ProcessTypes>() { DSMSync.SystemContracts.Enum.ProcessTypes.ContractChangeTypeDownload };
+        return new List<ProcessTypes>() { ProcessTypes.ContractChangeTypeDownload };
       }
     }
 

@@ -18,7 +18,7 @@ namespace DSMSync.Processes.InFieldAutomation
     class ContractCoverageDownloadProcess : DataProcessBase
     {
         public ContractCoverageDownloadProcess()
-            : base(DSMApplication.Service.Utilities.ServiceLifeStyle.PerDSMSyncProcess)
+            : base(DSMApplication.Service.Utilities.ServiceLifeStyle.Reuse)
         { }
 
         public override string MessageKey

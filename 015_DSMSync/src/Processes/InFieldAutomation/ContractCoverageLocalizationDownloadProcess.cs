@@ -21,7 +21,7 @@ namespace DSMSync.Processes.InFieldAutomation
     internal class ContractCoverageLocalizationDownloadProcess : DataProcessBase
     {
         public ContractCoverageLocalizationDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -19,7 +19,7 @@ namespace DSMSync.Processes.InFieldAutomation
     public class ContractDetailsDownloadProcess : DataProcessBase
     {
         public ContractDetailsDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -34,7 +34,7 @@ namespace DSMSync.Processes.InFieldAutomation
 
 		protected override bool VerifyCountOnStart => false;
 
-		public ContractTypeDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize) : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Transient)
+		public ContractTypeDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize) : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.NoCache)
 		{
 		}
 

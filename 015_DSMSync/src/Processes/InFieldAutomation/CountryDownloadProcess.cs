@@ -18,7 +18,7 @@ namespace DSMSync.Processes.InFieldAutomation
     public class CountryDownloadProcess : DataProcessBase
     {
         public CountryDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
 
         }

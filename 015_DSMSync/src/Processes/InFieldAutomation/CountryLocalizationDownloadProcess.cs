@@ -19,7 +19,7 @@ namespace DSMSync.Processes.InFieldAutomation
     public class CountryLocalizationDownloadProcess : DataProcessBase
     {
         public CountryLocalizationDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BELDAVIK.EVNOVIK.TableValuedParameters.UserDefinedTypes;
 using BELDAVIK.WPF.Core.Common;
 using DSMSync.Utilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
@@ -21,7 +20,7 @@ namespace DSMSync.Processes.InFieldAutomation
     class GenderDownloadProcess : NegotiableDataDownloadProcess<IInFieldAutomationService, CompressedMessage<IEnumerable<Gender>>>
     {
         public GenderDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, DSMApplication.Service.Utilities.ServiceLifeStyle.PerDSMSyncProcess)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, DSMApplication.Service.Utilities.ServiceLifeStyle.Reuse)
         { }
 
         public override ProcessTypes ProcessType

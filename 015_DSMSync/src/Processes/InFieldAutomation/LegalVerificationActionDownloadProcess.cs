@@ -35,7 +35,7 @@ namespace DSMSync.Processes.InFieldAutomation
         /// </summary>
         public override string MessageKey => TranslationDictionary.GetText("SYNC_LEGALVERIFICATIONLOCALIZATION") + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
 
-        public LegalVerificationActionDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Singleton)
+        public LegalVerificationActionDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

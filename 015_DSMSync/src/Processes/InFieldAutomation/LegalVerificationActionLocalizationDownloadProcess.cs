@@ -35,7 +35,7 @@ namespace DSMSync.Processes.InFieldAutomation
         /// </summary>
         public override string MessageKey => TranslationDictionary.GetText("SYNC_LEGALVERIFICATIONLOCALIZATION") + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
 
-        public LegalVerificationActionLocalizationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Singleton)
+        public LegalVerificationActionLocalizationDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Reuse)
         {
             this.logger = logger;
         }

@@ -4,7 +4,7 @@ using System.Linq;
 using Castle.Core.Logging;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using BELDAVIK.WPF.Core.Common;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -24,7 +24,7 @@ namespace DSMSync.Processes.InFieldAutomation
 		private readonly ILogger logger;
 
 		public LegalVerificationActionOptionLocalizationDownloadProcess(ILogger logger)
-			: base(ServiceLifeStyle.Session)
+			: base(ServiceLifeStyle.Reuse)
 		{
 			this.logger = logger;
 		}

@@ -1,8 +1,6 @@
 namespace DSMSync.Processes.InFieldAutomation
 {
     using DSMApplication.Service.Utilities;
-    using DSMSync.Interfaces.Processes.SyncDown;
-    using DSMSync.Processes.SyncDown.Base;
     using DSMUtilities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -25,7 +23,7 @@ namespace DSMSync.Processes.InFieldAutomation
                     startBatchSize,
                     maxNegotiationAttempts,
                     saveItemInLocalDbTransactionSize,
-                    ServiceLifeStyle.Transient)
+                    ServiceLifeStyle.NoCache)
         { }
 
         public override ProcessTypes ProcessType => ProcessTypes.MonthDownload;

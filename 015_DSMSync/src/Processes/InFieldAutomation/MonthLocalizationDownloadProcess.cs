@@ -1,6 +1,4 @@
 using DSMApplication.Service.Utilities;
-using DSMSync.Interfaces.Processes.SyncDown;
-using DSMSync.Processes.SyncDown.Base;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -26,7 +24,7 @@ namespace DSMSync.Processes.InFieldAutomation
                     startBatchSize,
                     maxNegotiationAttempts,
                     saveItemInLocalDbTransactionSize,
-                    ServiceLifeStyle.Transient)
+                    ServiceLifeStyle.NoCache)
         { }
 
         public override ProcessTypes ProcessType => ProcessTypes.MonthLocalizationDownload;

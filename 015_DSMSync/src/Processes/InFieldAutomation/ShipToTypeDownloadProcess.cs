@@ -13,7 +13,6 @@ namespace DSMSync.Processes.InFieldAutomation
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
     using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
     using Microsoft.Practices.ServiceLocation;
-    using Utilities;
 
     #endregion
 
@@ -24,7 +23,7 @@ namespace DSMSync.Processes.InFieldAutomation
     internal class ShipToTypeDownloadProcess : NegotiableDataDownloadProcess<IInFieldAutomationService, CompressedMessage<IEnumerable<ShipToType>>>
     {
         public ShipToTypeDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Transient)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.NoCache)
         {
         }
 

@@ -12,7 +12,6 @@ namespace DSMSync.Processes.InFieldAutomation
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
     using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
     using Microsoft.Practices.ServiceLocation;
-    using Utilities;
 
     #endregion
 
@@ -23,7 +22,7 @@ namespace DSMSync.Processes.InFieldAutomation
     internal class ShipToTypeLocalizationDownloadProcess : NegotiableDataDownloadProcess<IInFieldAutomationService, CompressedMessage<IEnumerable<ShipToTypeLocalization>>>
     {
         public ShipToTypeLocalizationDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Transient)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.NoCache)
         {
         }
 

@@ -13,9 +13,9 @@ namespace DSMSync.Processes.InFieldAutomation
     using VALTEMEX.Client.BELDAVIK.Business.Entities;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
     using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
+    using SparePartsOrder = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.SparePartsOrder;
     using VALTEMEX.Service.Proxy;
     using Microsoft.Practices.ServiceLocation;
-    using Utilities;
 
     #endregion
 
@@ -32,7 +32,7 @@ namespace DSMSync.Processes.InFieldAutomation
         private bool _initialSync;
 
         public SparePartOrderDownloadProcess(int startBatchSize, int maxNegotiationAttempts, int saveItemInLocalDbTransactionSize)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.Transient)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, ServiceLifeStyle.NoCache)
         {
         }
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using DSM_WPF_Base.Core.Sync;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Data.Core.Entities;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
@@ -22,7 +20,7 @@ namespace DSMSync.Processes.InFieldAutomation
         private readonly IProxy<ISparePartsOrderProcess> _proxy;
 
         public SparePartOrderStatusCheck(int startBatchSize, int maxNegotiationAttempts)
-            :base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Transient)
+            :base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.NoCache)
         {
             _orderStatusList = new List<SparePartOrderItemStatus>();
             _proxy = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartsOrderProcess>();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
-using DSMSync.Interfaces;
 using DSMSync.Processes.Data;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -19,7 +18,7 @@ namespace DSMSync.Processes.InFieldAutomation
     internal class SparePartOrderUploadProcess : NegotiableDataUploadProcess<ISparePartsService, List<SparePartsOrder>, SparePartsOrder>
     {
         public SparePartOrderUploadProcess(int startBatchSize, int maxNegotiationAttempts)
-            : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Transient)
+            : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.NoCache)
         {
 
         }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.Common.DataManipulation.SearchCriteria;
-using DSM_WPF_Base.Core.Sync;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data;
 using DSMUtilities;
@@ -19,7 +17,7 @@ namespace DSMSync.Processes.InFieldAutomation
     {
         private int _sparePartBatchSize = 1000;
         public SparePartsDetailsDownloadProcess()
-            :base(ServiceLifeStyle.Transient)
+            :base(ServiceLifeStyle.NoCache)
         {
         }
 

@@ -19,7 +19,7 @@ namespace DSMSync.Processes.InFieldAutomation
     public class StateProvinceDownloadProcess : DataProcessBase
     {
         public StateProvinceDownloadProcess()
-            : base(ServiceLifeStyle.Transient)
+            : base(ServiceLifeStyle.NoCache)
         {
 
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Logging;
 using BELDAVIK.WPF.Core.Common;
-using DSM_WPF_Base.Core.Sync;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data;
 using DSMUtilities;
@@ -33,7 +32,7 @@ namespace DSMSync.Processes.InFieldAutomation
                                                                       };
 
         public StateProvinceLocalizationDownloadProcess(ILogger logger)
-            :base(ServiceLifeStyle.Transient)
+            :base(ServiceLifeStyle.NoCache)
         {
             this.logger = logger;
         }

@@ -6,9 +6,9 @@ namespace DSMSync.Processes.Log
     using DSMSync.Processes.Data;
     using DSMSync.Processes.Data.Translations;
 
-    using DSMUtilities.Utilities;
+    using static DSMUtilities.Utilities;
 
-    using DSMUtilities.Proxy;
+    using DSMUtilities;
 
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -22,7 +22,7 @@ namespace DSMSync.Processes.Log
         : NegotiableDataUploadProcess<IActivityLogService, List<ActivityLog>, ActivityLog>
     {
         public ActivityLogUploadProcess(int startBatchSize, int maxNegotiationAttempts) 
-            : base(startBatchSize, maxNegotiationAttempts, DSMApplication.Service.Utilities.ServiceLifeStyle.PerCall)
+            : base(startBatchSize, maxNegotiationAttempts, DSMApplication.Service.Utilities.ServiceLifeStyle.Recreate)
         {
         }
 

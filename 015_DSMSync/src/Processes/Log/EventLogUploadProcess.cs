@@ -6,8 +6,8 @@ namespace DSMSync.Processes.Log
     using DSMSync.Processes.Data;
     using DSMSync.Processes.Data.Translations;
 
-    using DSMUtilities.Proxy;
-    using DSMUtilities.Utilities;
+    using DSMUtilities;
+    using static DSMUtilities.Utilities;
 
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -28,7 +28,7 @@ namespace DSMSync.Processes.Log
         private IEnumerable<IEventLog> _logs;
 
         public EventLogUploadProcess(int startBatchSize, int maxNegotiationAttempts) 
-            : base(startBatchSize, maxNegotiationAttempts, DSMApplication.Service.Utilities.ServiceLifeStyle.PerCall)
+            : base(startBatchSize, maxNegotiationAttempts, DSMApplication.Service.Utilities.ServiceLifeStyle.Recreate)
         {
         }
 

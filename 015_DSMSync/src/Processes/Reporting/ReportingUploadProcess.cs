@@ -17,7 +17,7 @@ namespace DSMSync.Processes.Reporting
 	/// </summary>
 	public class ReportingUploadProcess : NegotiableDataUploadProcess<IReportingService, IEnumerable<VALTEMEX.Client.BELDAVIK.Contracts.ReportElementContract>, VALTEMEX.Client.BELDAVIK.Contracts.ReportElementContract>
 	{
-		public ReportingUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.Transient)
+		public ReportingUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.NoCache)
 		{
 		}
 

@@ -1,5 +1,5 @@
 using DSMApplication.Service.Utilities;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
@@ -16,7 +16,7 @@ namespace DSMSync.Processes.SLG
 {
     internal class SalesLeadProductDownloadProcess : Data.DataProcessBase
     {
-        public SalesLeadProductDownloadProcess() : base(ServiceLifeStyle.Singleton)
+        public SalesLeadProductDownloadProcess() : base(ServiceLifeStyle.Reuse)
         {
         }
 

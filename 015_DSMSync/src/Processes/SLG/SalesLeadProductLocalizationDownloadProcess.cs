@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.Common.Service;
-using BELDAVIK.WPF.Core.Common.Service.Json;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes.Data;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Server.DSM.Service.Contracts.Common.Service;
-using VALTEMEX.Server.DSM.Service.Contracts.CustomTypes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
@@ -196,7 +192,7 @@ namespace DSMSync.Processes.SLG
         /// <summary>
         /// Initializes a new instance of the process.
         /// </summary>
-        public SalesLeadProductLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public SalesLeadProductLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
     }

@@ -19,7 +19,7 @@ namespace DSMSync.Processes.SLG
     {
         #region Constructors
 
-        public SalesLeadServiceTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public SalesLeadServiceTypeLocalizationDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

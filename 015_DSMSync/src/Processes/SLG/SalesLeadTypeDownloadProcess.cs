@@ -19,7 +19,7 @@ namespace DSMSync.Processes.SLG
     {
         #region Constructors
 
-        public SalesLeadTypeDownloadProcess() : base(ServiceLifeStyle.Transient)
+        public SalesLeadTypeDownloadProcess() : base(ServiceLifeStyle.NoCache)
         {
         }
 

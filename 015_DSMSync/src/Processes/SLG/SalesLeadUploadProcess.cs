@@ -8,9 +8,9 @@ using DSMSync.Processes.SLG.Translations;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using BELDAVIK.Core;
-using DSMUtilities.Proxy;
+using DSMUtilities;
 
 namespace DSMSync.Processes.SLG
 {

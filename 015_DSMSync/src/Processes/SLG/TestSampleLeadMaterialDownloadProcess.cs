@@ -7,8 +7,8 @@ using BELDAVIK.WPF.Core.Common;
 using DSMSync.Processes.Data;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
-using DSMUtilities.Proxy;
-using DSMUtilities.Utilities;
+using DSMUtilities;
+using static DSMUtilities.Utilities;
 using DSMApplication.Service.Utilities;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 

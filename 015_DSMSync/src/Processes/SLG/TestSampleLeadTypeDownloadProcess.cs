@@ -28,7 +28,7 @@ namespace DSMSync.Processes.SLG
 
 		protected override IList<ProcessTypes> ProcessDependencies => new List<ProcessTypes>();
 
-		public TestSampleLeadTypeDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Transient)
+		public TestSampleLeadTypeDownloadProcess(ILogger logger) : base(ServiceLifeStyle.NoCache)
 		{
 			this.logger = logger;
 		}

@@ -1,5 +1,4 @@
 using System;
-using PRIRONOR.CertificatePrintouts.MetaInfo.Metadata;
 
 namespace DSMSync.Processes.StiPrintoutDefinition
 {

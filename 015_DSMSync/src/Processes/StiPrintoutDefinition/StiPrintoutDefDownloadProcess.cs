@@ -12,7 +12,7 @@ namespace DSMSync.Processes.StiPrintoutDefinition
     {
         private readonly ILogger _logger;
 
-        public StiPrintoutDefDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Singleton)
+        public StiPrintoutDefDownloadProcess(ILogger logger) : base(ServiceLifeStyle.Reuse)
         {
             _logger = logger ?? NullLogger.Instance;
         }

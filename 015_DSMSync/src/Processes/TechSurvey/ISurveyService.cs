@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BELDAVIK.EVNOVIK.Features.TechSurvey.SyncEntitiies;
 
 namespace DSMSync.Processes.TechSurvey
 {

@@ -22,7 +22,7 @@ namespace DSMSync.Processes.iBaseSearch
             int saveItemInLocalDbTransactionSize,
             string technicianNumber,
             bool shouldFilterDivisions)
-            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, true, DSMApplication.Service.Utilities.ServiceLifeStyle.PerCall)
+            : base(startBatchSize, maxNegotiationAttempts, saveItemInLocalDbTransactionSize, technicianNumber, shouldFilterDivisions, true, DSMApplication.Service.Utilities.ServiceLifeStyle.Recreate)
         {
             this.sequenceNumbers = sequenceNumbers;
         }

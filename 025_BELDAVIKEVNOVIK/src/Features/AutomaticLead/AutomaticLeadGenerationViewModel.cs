@@ -17,7 +17,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.WPF.Core;
-using BELDAVIKUtilities;
+using DSMUtilities;
 
 namespace BELDAVIK.EVNOVIK.Features.AutomaticLead
 {

@@ -13,8 +13,8 @@ namespace BELDAVIK.EVNOVIK.Features.Contact
     using BELDAVIK.EVNOVIK.Core.Rx;
     using BELDAVIK.WPF.Core.Common;
 
-    using BELDAVIKUtilities;
-    using BELDAVIKUtilities.Localization;
+    using DSMUtilities;
+    using DSMUtilities.Localization;
 
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 

@@ -40,10 +40,10 @@ namespace BELDAVIK.EVNOVIK.Features.Contracts
         /// These lists are rebuilt from reference data on each read and are null when that data is
         /// not loaded.
         /// </summary>
-        public IList<IContractChangeType> ContractTypes => BELDAVIKUtilities.ReferenceData.Instance.ContractChangeTypes?.ToList();
+        public IList<IContractChangeType> ContractTypes => DSMUtilities.ReferenceData.Instance.ContractChangeTypes?.ToList();
 
-        public IList<IContractChangePriority> ContractPriorities => BELDAVIKUtilities.ReferenceData.Instance.ContractChangePriorities?.ToList();
-        public IEnumerable<IMonth> Months => BELDAVIKUtilities.ReferenceData.Instance.Months?.ToList();
+        public IList<IContractChangePriority> ContractPriorities => DSMUtilities.ReferenceData.Instance.ContractChangePriorities?.ToList();
+        public IEnumerable<IMonth> Months => DSMUtilities.ReferenceData.Instance.Months?.ToList();
         public IMonth SelectedMonth
         {
             get { return _selectedMonth; }

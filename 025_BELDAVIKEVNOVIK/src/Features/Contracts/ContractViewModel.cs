@@ -43,8 +43,8 @@ namespace BELDAVIK.EVNOVIK.Features.Contracts
             ContractId = _contract.ServiceSubType.ServicePlan.Contract.SAPContractId;
             // An SST code or item category missing from reference data leaves the description or
             // type null rather than throwing.
-            SSTDescription = BELDAVIKUtilities.ReferenceData.Instance.ServiceSubTypes.FirstOrDefault(g => g.Code == SST)?.Description;
-            Type = BELDAVIKUtilities.ReferenceData.Instance.ContractTypes.FirstOrDefault(x => x.Code == _contract.ServiceSubType.ItemCategory)?.Description;
+            SSTDescription = DSMUtilities.ReferenceData.Instance.ServiceSubTypes.FirstOrDefault(g => g.Code == SST)?.Description;
+            Type = DSMUtilities.ReferenceData.Instance.ContractTypes.FirstOrDefault(x => x.Code == _contract.ServiceSubType.ItemCategory)?.Description;
             IsPartOfTheCSA = ssts.Count(x => x.Item1 == SST) > 0;
             // Assigned last and never raised: the list is read only through TargetDates, so later
             // changes to the contract do not show.

@@ -22,7 +22,7 @@ using BELDAVIK.EVNOVIK.Features.SpareParts;
 using BELDAVIK.EVNOVIK.Mapping;
 using BELDAVIK.EVNOVIK.Model;
 using BELDAVIK.WPF.Core;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using GalaSoft.MvvmLight.CommandWpf;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -377,7 +377,7 @@ namespace BELDAVIK.EVNOVIK.Features.ServicedDevices
             // Blocking service call on the caller's thread; the results are added to the existing
             // Contracts list.
             var editableContracts =
-                BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<IContractProcess>()
+                DSMUtilities.Proxy.Current.Factory.CreateProxy<IContractProcess>()
                     .Call(
                         g =>
                             g.GetContractDetailsForAssignmentAndSerialNumber(Confirmation.AssignmentId,
@@ -637,7 +637,7 @@ namespace BELDAVIK.EVNOVIK.Features.ServicedDevices
                                 filteredServices.ForEach(x =>
                                 {
                                     x.Serviced = false;
-                                    x.Status = BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(y => y.SAPZCode == "DS0012");
+                                    x.Status = DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(y => y.SAPZCode == "DS0012");
                                 });
                             }
                         }

@@ -18,15 +18,15 @@ namespace BELDAVIK.EVNOVIK.Features.Services
         {
           // Prefers the category with code "Z522". Otherwise it takes the first category, and
           // Category stays null when the list is empty.
-          Category = BELDAVIKUtilities.ReferenceData.Instance.ItemCategories.FirstOrDefault(y => y.Code == "Z522") ??
-                       BELDAVIKUtilities.ReferenceData.Instance.ItemCategories.FirstOrDefault();
+          Category = DSMUtilities.ReferenceData.Instance.ItemCategories.FirstOrDefault(y => y.Code == "Z522") ??
+                       DSMUtilities.ReferenceData.Instance.ItemCategories.FirstOrDefault();
 
             LineItemId = "1";
             // AccountingIndicator has not been set yet at this point, so this always yields false
             // and the description is always empty.
             HasAccountingIndicator = !string.IsNullOrEmpty(AccountingIndicator);
             AccountingIndicatorDesc = HasAccountingIndicator
-                                          ? BELDAVIKUtilities.ReferenceData.Instance.AccountingIndicators.FirstOrDefault(a => a.Code == AccountingIndicator)?.Description
+                                          ? DSMUtilities.ReferenceData.Instance.AccountingIndicators.FirstOrDefault(a => a.Code == AccountingIndicator)?.Description
                                           : string.Empty;
           // Runs after the defaults above, so validation starts from the initial category and line
           // id.
@@ -80,9 +80,9 @@ namespace BELDAVIK.EVNOVIK.Features.Services
                 // Serviced lines offer only statuses marked IsServiced, and other lines only those
                 // not marked. Service.DescriptionUnavailable is left out of both lists.
                 return Serviced
-                           ? BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(
+                           ? DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(
                                sss => sss.IsServiced && sss.Key != Service.DescriptionUnavailable)
-                           : BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(
+                           : DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.Where(
                                sss => !sss.IsServiced && sss.Key != Service.DescriptionUnavailable);
             }
         }
@@ -110,9 +110,9 @@ namespace BELDAVIK.EVNOVIK.Features.Services
           // Serviced picks "DS0001" and not serviced picks "DS0012". If the code is missing from
           // reference data, Status becomes null.
           Status = Serviced
-                     ? BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(
+                     ? DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(
                          sss => sss.SAPZCode == "DS0001")
-                     : BELDAVIKUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(
+                     : DSMUtilities.ReferenceData.Instance.ServiceSubStatuses.FirstOrDefault(
                          sss => sss.SAPZCode == "DS0012");
 
 

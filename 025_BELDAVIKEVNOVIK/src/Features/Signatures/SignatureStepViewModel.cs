@@ -6,7 +6,7 @@ using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Features.AssignmentWizard;
 using BELDAVIK.EVNOVIK.Model;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using GalaSoft.MvvmLight.CommandWpf;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using MaterialDesignThemes.Wpf;

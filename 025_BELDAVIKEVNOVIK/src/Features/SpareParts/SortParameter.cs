@@ -1,4 +1,4 @@
-using BELDAVIKUtilities;
+using DSMUtilities;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;

@@ -1,5 +1,5 @@
 using BELDAVIK.EVNOVIK.Model;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities.Localization;
 using FluentValidation;
 using System.Linq;
 

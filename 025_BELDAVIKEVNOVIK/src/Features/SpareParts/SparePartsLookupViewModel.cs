@@ -18,7 +18,7 @@ using BELDAVIK.EVNOVIK.Model;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Helper;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using DynamicData;
 using DynamicData.Binding;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -244,7 +244,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
         /// <summary>
         /// The 1000 here must match the OverSearchSize threshold.
         /// </summary>
-        public string OverSizeText => string.Format(BELDAVIKUtilities.Localization.TranslationSupport.GetText("EVNOVIK_PARTS_LOOKUP_MAX_RESULTS"), 1000);
+        public string OverSizeText => string.Format(DSMUtilities.Localization.TranslationSupport.GetText("EVNOVIK_PARTS_LOOKUP_MAX_RESULTS"), 1000);
 
         public DateTime LastUpdateDate
         {
@@ -371,7 +371,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
                 // Looked up on first access and then kept. An empty value is looked up again.
                 if (String.IsNullOrEmpty(_languageCode))
                 {
-                    _languageCode = BELDAVIKUtilities.ReferenceData.Instance.Language.TwoLetterCode;
+                    _languageCode = DSMUtilities.ReferenceData.Instance.Language.TwoLetterCode;
                 }
 
                 return _languageCode;

@@ -5,7 +5,7 @@ using BELDAVIK.EVNOVIK.Features.SparePartsOrder;
 using BELDAVIK.EVNOVIK.Model;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.MVVM;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using GalaSoft.MvvmLight.CommandWpf;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -297,7 +297,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
         public SparePartsViewModel(ServicedDeviceViewModel deviceVM)
         {
             ServicedDeviceVM = deviceVM;
-            _sparePartsProxy = BELDAVIKUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>();
+            _sparePartsProxy = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISparePartProcess>();
             _servicedDevice = deviceVM.ServicedDevice;
             if (deviceVM.ServicedDevice.SpareParts == null)
             {

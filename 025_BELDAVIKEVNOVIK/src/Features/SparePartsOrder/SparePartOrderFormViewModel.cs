@@ -7,7 +7,7 @@ using BELDAVIK.EVNOVIK.Features.SpareParts;
 using BELDAVIK.EVNOVIK.Model;
 using BELDAVIK.EVNOVIK.Parsing;
 using BELDAVIK.WPF.Core;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;

@@ -2,7 +2,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities
 {
     using System.Collections.Generic;
     using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
-    using Client.DSM.Contracts;
+    using Client.BELDAVIK.Contracts;
     using VALTEMEX.Core;
 
     /// <summary>

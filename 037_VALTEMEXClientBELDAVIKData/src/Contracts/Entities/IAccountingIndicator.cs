@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Accounting indicator code with its default description; translations live in
     /// IAccountingIndicatorLocalization.
     /// </summary>
-    public interface IAccountingIndicator : IEntity<IAccountingIndicator>
+    public interface IAccountingIndicator : IEntity, IEntity<IAccountingIndicator>
     {
         string Code { get; set; }
         string Description { get; set; }

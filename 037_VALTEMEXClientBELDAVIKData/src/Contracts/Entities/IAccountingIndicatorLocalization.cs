@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// One translation of an accounting indicator, with the language text coming from
     /// ILocalization.
     /// </summary>
-    public interface IAccountingIndicatorLocalization : ILocalization, IEntity<IAccountingIndicatorLocalization>
+    public interface IAccountingIndicatorLocalization : ILocalization, IEntity, IEntity<IAccountingIndicatorLocalization>
     {
         IAccountingIndicator AccountingIndicator { get; set; }
     }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Log entry tied to a service tool; IsError marks error entries apart from plain activity.
     /// </summary>
-    public interface IActivityLog : IEntity<IActivityLog>
+    public interface IActivityLog : IEntity, IEntity<IActivityLog>
     {
         IServiceTool ServiceTool { get; set; }
         string Message { get; set; }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Setting looked up by application plus two keys. ServerId is null until the server knows the
     /// row.
     /// </summary>
-    public interface IApplicationSetting : IEntity<IApplicationSetting>
+    public interface IApplicationSetting : IEntity, IEntity<IApplicationSetting>
     {
         long? ServerId { get; set; }
         bool IsTechnicianSpecific { get; set; }

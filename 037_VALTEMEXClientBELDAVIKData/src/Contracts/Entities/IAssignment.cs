@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Service assignment holding both its raw XML and flattened customer fields for display.
     /// </summary>
-    public interface IAssignment : IEntity<IAssignment>
+    public interface IAssignment : IEntity, IEntity<IAssignment>
     {
         string CSAAssignmentIdentifier { get; set; }
         string CSAServiceOrderIdentifier { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// File attached to an assignment; CheckSumValue lets file content be compared.
     /// </summary>
-    public interface IAssignmentAttachment : IEntity<IAssignmentAttachment>
+    public interface IAssignmentAttachment : IEntity, IEntity<IAssignmentAttachment>
     {
         IAssignment Assignment { get; set; }
         /// <summary>

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// One translation of an assignment type.
     /// </summary>
-    public interface IAssignmentTypeLocalization : ILocalization, IEntity<IAssignmentTypeLocalization>
+    public interface IAssignmentTypeLocalization : ILocalization, IEntity, IEntity<IAssignmentTypeLocalization>
     {
         IAssignmentType AssignmentType { get; set; }
     }

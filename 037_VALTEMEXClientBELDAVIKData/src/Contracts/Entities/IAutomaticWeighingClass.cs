@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Class for automatic weighing, identified by name only.
     /// </summary>
-    public interface IAutomaticWeighingClass : IEntity<IAutomaticWeighingClass>
+    public interface IAutomaticWeighingClass : IEntity, IEntity<IAutomaticWeighingClass>
     {
         string Name { get; set; }
     }

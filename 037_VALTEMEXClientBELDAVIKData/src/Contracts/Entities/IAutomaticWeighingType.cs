@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Automatic weighing type code with its default description.
     /// </summary>
-    public interface IAutomaticWeighingType : IEntity<IAutomaticWeighingType>
+    public interface IAutomaticWeighingType : IEntity, IEntity<IAutomaticWeighingType>
     {
         string Code { get; set; }
         string Description { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Represents a barcode instrument type
     /// </summary>
-    public interface IBarcodeInstrumentType : IEntity<IBarcodeInstrumentType>
+    public interface IBarcodeInstrumentType : IEntity, IEntity<IBarcodeInstrumentType>
     {
         /// <summary>
         /// Gets or sets the BarcodeInstrumentType's Id

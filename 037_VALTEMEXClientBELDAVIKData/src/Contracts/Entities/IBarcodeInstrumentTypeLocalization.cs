@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Refers to the concrete BarcodeInstrumentType and Language classes instead of their
     /// interfaces, and holds its own Description.
     /// </summary>
-    public interface IBarcodeInstrumentTypeLocalization : IEntity<IBarcodeInstrumentTypeLocalization>
+    public interface IBarcodeInstrumentTypeLocalization : IEntity, IEntity<IBarcodeInstrumentTypeLocalization>
     {
         BarcodeInstrumentType BarcodeInstrumentType { get; set; }
         Language Language { get; set; }

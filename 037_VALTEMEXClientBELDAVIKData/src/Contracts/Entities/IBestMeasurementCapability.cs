@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Best measurement capability per service provider and weight class; Maximum bounds the range
     /// where Coefficient is used.
     /// </summary>
-    public interface IBestMeasurementCapability : IEntity<IBestMeasurementCapability>
+    public interface IBestMeasurementCapability : IEntity, IEntity<IBestMeasurementCapability>
     {
 
         string ServiceProvider { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// One translation of a break-fix cause.
     /// </summary>
-    public interface IBreakFixCauseLocalization : ILocalization, IEntity<IBreakFixCauseLocalization>
+    public interface IBreakFixCauseLocalization : ILocalization, IEntity, IEntity<IBreakFixCauseLocalization>
     {
         IBreakFixCause BreakFixCause { get; set; }
     }

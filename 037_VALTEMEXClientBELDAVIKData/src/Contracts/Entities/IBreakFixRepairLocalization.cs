@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// One translation of a break-fix repair.
     /// </summary>
-    public interface IBreakFixRepairLocalization : ILocalization, IEntity<IBreakFixRepairLocalization>
+    public interface IBreakFixRepairLocalization : ILocalization, IEntity, IEntity<IBreakFixRepairLocalization>
     {
         IBreakFixRepair BreakFixRepair { get; set; }
     }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Certification case grouping equipment; IsDeleted flags a removed case while keeping its row.
     /// </summary>
-    public interface ICertificationCase : IEntity<ICertificationCase>
+    public interface ICertificationCase : IEntity, IEntity<ICertificationCase>
     {
         string CaseNumber { get; set; }
         /// <summary>

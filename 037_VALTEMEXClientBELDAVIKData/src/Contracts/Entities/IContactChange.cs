@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Contact change made in the field for upload; IsUploaded is set once it has been sent.
     /// </summary>
-    public interface IContactChange : IEntity<IContactChange>
+    public interface IContactChange : IEntity, IEntity<IContactChange>
     {
         string ContactID { get; set; }
         string WorkAddressId { get; set; }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Contract received for an assignment, holding its service plans.
     /// </summary>
-    public interface IContract : IEntity<IContract>
+    public interface IContract : IEntity, IEntity<IContract>
     {
         string AssignmentId { get; set; }
         string SAPContractId { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// One translation of a contract coverage.
     /// </summary>
-    public interface IContractCoverageLocalization :ILocalization, IEntity<IContractCoverageLocalization>
+    public interface IContractCoverageLocalization :ILocalization, IEntity, IEntity<IContractCoverageLocalization>
     {
         IContractCoverage ContractCoverage { get; set; }
     }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Installed object covered by a service subtype; LineItemId ties it to a contract line.
     /// </summary>
-    public interface IContractServiceIObject : IEntity<IContractServiceIObject>
+    public interface IContractServiceIObject : IEntity, IEntity<IContractServiceIObject>
     {
         string iObjectId { get; set; }
         string SerialNumber { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Plan for one contract line item, with its service subtypes and target dates.
     /// </summary>
-    public interface IContractServicePlan : IEntity<IContractServicePlan>
+    public interface IContractServicePlan : IEntity, IEntity<IContractServicePlan>
     {
         string LineItemId { get; set; }
         /// <summary>

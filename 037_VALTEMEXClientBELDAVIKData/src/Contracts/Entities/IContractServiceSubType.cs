@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Service subtype of a plan, listing the covered objects.
     /// </summary>
-    public interface IContractServiceSubType : IEntity<IContractServiceSubType>
+    public interface IContractServiceSubType : IEntity, IEntity<IContractServiceSubType>
     {
         string SSTCode { get; set; }
         string Description { get; set; }

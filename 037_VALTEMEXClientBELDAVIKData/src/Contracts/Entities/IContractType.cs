@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Contract type code.
     /// </summary>
-    public interface IContractType : IEntity<IContractType>
+    public interface IContractType : IEntity, IEntity<IContractType>
     {
         string Code { get; set; }
         string Description { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// One translation of a country.
     /// </summary>
-    public interface ICountryLocalization : ILocalization, IEntity<ICountryLocalization>
+    public interface ICountryLocalization : ILocalization, IEntity, IEntity<ICountryLocalization>
     {
         ICountry Country { get; set; }
     }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Customer location. ServerId is null until the server knows it; DataHasChanged marks local
     /// edits.
     /// </summary>
-    public interface ICustomer : IEntity<ICustomer>
+    public interface ICustomer : IEntity, IEntity<ICustomer>
     {
         long? ServerId { get; set; }
         /// <summary>

@@ -2,7 +2,7 @@ using VALTEMEX.Core;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
-    public interface ICustomerSignatureReasonLocalization : ILocalization, IEntity<ICustomerSignatureReasonLocalization>
+    public interface ICustomerSignatureReasonLocalization : ILocalization, IEntity, IEntity<ICustomerSignatureReasonLocalization>
     {
         ICustomerSignatureReason CustomerSignatureReason { get; set; }
     }

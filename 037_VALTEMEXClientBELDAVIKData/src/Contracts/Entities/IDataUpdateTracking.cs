@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Sync progress per data type. SequenceNumber records the last sequence received, per
     /// territory or tool.
     /// </summary>
-    public interface IDataUpdateTracking : IEntity<IDataUpdateTracking>
+    public interface IDataUpdateTracking : IEntity, IEntity<IDataUpdateTracking>
     {
         string DataType { get; set; }
         int SequenceNumber { get; set; }

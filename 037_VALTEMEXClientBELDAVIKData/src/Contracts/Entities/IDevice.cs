@@ -8,7 +8,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Installed device at a customer. ServerId is null until the server knows it; DataHasChanged
     /// marks local edits.
     /// </summary>
-    public interface IDevice : IEntity<IDevice>
+    public interface IDevice : IEntity, IEntity<IDevice>
     {
         long? ServerId { get; set; }
         string SerialNumber { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Automatic weighing setup of a device, with separate units for mass, speed length, speed time
     /// and length.
     /// </summary>
-    public interface IDeviceAutomaticWeighingConfiguration : IEntity<IDeviceAutomaticWeighingConfiguration>
+    public interface IDeviceAutomaticWeighingConfiguration : IEntity, IEntity<IDeviceAutomaticWeighingConfiguration>
     {
         long? ServerId { get; set; }
         IDevice Device { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Barcode setup of a device, holding one instrument type.
     /// </summary>
-    public interface IDeviceBarcodeConfiguration : IEntity<IDeviceBarcodeConfiguration>
+    public interface IDeviceBarcodeConfiguration : IEntity, IEntity<IDeviceBarcodeConfiguration>
     {
         long? ServerId { get; set; }
         IDevice Device { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Dimensioning setup of a device; its sizes use Dimension values in one length unit.
     /// </summary>
-    public interface IDeviceDimensioningConfiguration : IEntity<IDeviceDimensioningConfiguration>
+    public interface IDeviceDimensioningConfiguration : IEntity, IEntity<IDeviceDimensioningConfiguration>
     {
         long? ServerId { get; set; }
         IDevice Device { get; set; }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Link of a device to a factor; Deleted and Synchronized track a local removal until it is
     /// synced.
     /// </summary>
-    public interface IDeviceEnvironmentalFactor:IEntity<IDeviceEnvironmentalFactor>
+    public interface IDeviceEnvironmentalFactor : IEntity, IEntity<IDeviceEnvironmentalFactor>
     {
         bool Synchronized { get; set; }
         bool Deleted { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Weighing setup with up to four ranges. Only range one is required; ranges two to four are
     /// null when not used.
     /// </summary>
-    public interface IDeviceWeighingConfiguration : IEntity<IDeviceWeighingConfiguration>
+    public interface IDeviceWeighingConfiguration : IEntity, IEntity<IDeviceWeighingConfiguration>
     {
         long? ServerId { get; set; }
         string Name { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Eccentricity test settings of a model weighing configuration.
     /// </summary>
-    public interface IEccentricity : IEntity<IEccentricity>
+    public interface IEccentricity : IEntity, IEntity<IEccentricity>
     {
         IModelWeighingConfiguration Configuration { get; set; }
         decimal ReferenceWeight { get; set; }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Environmental factor, identified by code only.
     /// </summary>
-    public interface IEnvironmentalFactor : IEntity<IEnvironmentalFactor>
+    public interface IEnvironmentalFactor : IEntity, IEntity<IEnvironmentalFactor>
     {
         string Code { get; set; }
     }

@@ -21,5 +21,10 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
         {
             get; set;
         }
+
+        /// <summary>
+        /// Name in the language the device list was asked for; DeviceProcess fills it.
+        /// </summary>
+        string LocalizedName { get; set; }
     }
 }

@@ -84,7 +84,7 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Generating
         /// <param name="packageInfo">Printout definition for which a certificate is found</param>
         /// <param name="certificateCode">Certificate Code to search for</param>
         /// <returns>First CertificateInfo with the given certificateCode from the printout definition</returns>
-        private static Manifest.CertificateInfo GetCertificateInfo(PrintoutPackageInfo packageInfo, string certificateCode)
+        private static MetaInfo.Manifest.CertificateInfo GetCertificateInfo(PrintoutPackageInfo packageInfo, string certificateCode)
         {
             // If several entries share a code, the first one wins. No match means an
             // InvalidOperationException.
@@ -170,7 +170,7 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Generating
 		}
 
 		private ICertPrintoutProcess CreateProcess(PrintoutPackageInfo pkgInfo,
-            Manifest.CertificateInfo certificateInfo,
+            MetaInfo.Manifest.CertificateInfo certificateInfo,
 		    CertificateLanguage language, string dataPath, System.Collections.Generic.IDictionary<string, object> additionalData,
 			System.IO.Stream outputStream, string culture)
 		{

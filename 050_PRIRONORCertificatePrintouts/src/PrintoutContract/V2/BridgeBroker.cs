@@ -56,7 +56,7 @@ namespace PRIRONOR.CertificatePrintouts.PrintoutContract.V2
         {
             // Only path-based storage is accepted. This check runs before the disposal check, so
             // an unsupported store is reported even on a disposed broker.
-            if (storageType != CertificateStore.Path)
+            if (storageType != CertificateStore.Xml)
                 throw new NotSupportedException($"{storageType} not supported.");
 
             if (IsDisposed) throw new ObjectDisposedException("BridgeBroker");

@@ -52,7 +52,7 @@ namespace PRIRONOR.CertificatePrintouts.PrintoutContract.V3
         {
             // Checked before disposal, so an unsupported store throws NotSupportedException even
             // on a disposed broker.
-            if (storageType != MetaInfo.CertificateStore.FillerCore)
+            if (storageType != MetaInfo.CertificateStore.Xml)
                 throw new NotSupportedException($"{storageType} not supported.");
 
             if (IsDisposed)

@@ -32,7 +32,7 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo.Manifest.V1
 		/// <summary>
 		/// The XML namespace of manifest schema V1 (second version).
 		/// </summary>
-		public const string V1Namespace = "http://vendor.example/em/CertificatePrintoutManifest/V1";
+		public const string V1Namespace = "http://mt.com/em/CertificatePrintoutManifest/V1";
 
 		private readonly IEnumConverter<CertificateLanguage> _langConverter;
 

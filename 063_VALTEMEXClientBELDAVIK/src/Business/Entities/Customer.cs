@@ -168,5 +168,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         /// as changed.
         /// </summary>
         public long? ProposedCustomerChangeId { get; set; }
+
+        public string AccountSiteId { get; set; }
     }
 }

@@ -89,5 +89,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         {
             return new ValidationResult { IsValid = true };
         }
+
+        public string ApprovalNumber { get; set; }
     }
 }

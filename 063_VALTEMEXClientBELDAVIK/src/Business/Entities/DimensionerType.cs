@@ -19,5 +19,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         {
             return new ValidationResult { IsValid = true };
         }
+
+        public string Description { get; set; }
     }
 }

@@ -24,5 +24,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         {
             get { return Name; }
         }
+
+        public ISalesOrg SalesOrg { get; set; }
     }
 }

@@ -1,7 +1,6 @@
 using VALTEMEX.Business.Core;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Data.Core.DomainDriven;
-using VALTEMEX.Enums;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
@@ -38,5 +37,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         {
             return new ValidationResult { IsValid = true };
         }
+
+        public string ApprovalNumber { get; set; }
     }
 }

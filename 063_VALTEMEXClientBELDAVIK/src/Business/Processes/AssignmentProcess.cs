@@ -8,7 +8,6 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Core;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,7 +72,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
                 // Attachments are loaded per assignment using its entity id, replacing whatever
                 // Attachments held before.
-                rtn.ForEach(x => x.Attachments = serviceProxy.Call(y => y.GetAssignmentAttachmentsByAssignment(new Identifier<DSM.Data.Contracts.Entities.IAssignment>(x.EntityId.Id)).Select(z => AssignmentAttachmentTranslations.ToBusinessEntity(z)).ToList()));
+                rtn.ForEach(x => x.Attachments = serviceProxy.Call(y => y.GetAssignmentAttachmentsByAssignment(new Identifier<Data.Contracts.Entities.IAssignment>(x.EntityId.Id)).Select(z => AssignmentAttachmentTranslations.ToBusinessEntity(z)).ToList()));
                 return rtn;
             }
             finally

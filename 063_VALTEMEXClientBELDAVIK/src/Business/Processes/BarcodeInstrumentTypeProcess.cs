@@ -139,5 +139,25 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 _sessionProcess.CloseSession();
             }
         }
+
+        /// <summary>
+        /// Returns the types with their descriptions in the given language.
+        /// </summary>
+        public IList<IBarcodeInstrumentType> GetAllBarcodeInstrumentTypes(string threeLetterLanguageCode)
+        {
+            try
+            {
+                _sessionProcess.OpenSession();
+
+                // ToList makes sure all items are converted while the session is still open.
+                return
+                    _proxyFactory.CreateProxy<IBarcodeInstrumentTypeService>().Call(
+                        x => x.GetAllBarcodeInstrumentTypes(threeLetterLanguageCode)).Select(x => x.ToBusinessEntity()).ToList();
+            }
+            finally
+            {
+                _sessionProcess.CloseSession();
+            }
+        }
     }
 }

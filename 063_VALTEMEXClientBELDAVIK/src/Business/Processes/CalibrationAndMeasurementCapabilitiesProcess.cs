@@ -123,7 +123,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                                     cmc.ServerCmcId, cmc.ServiceProviderNumber, cmc.InterpolationUnitOfMeasure1,
                                     cmc.InterpolationUnitOfMeasure1, cmc.InterpolationValue1, cmc.InterpolationValue2, cmc.LinearInterceptUnitOfMeasure, cmc.LinearInterceptValue,
                                     cmc.LinearSlopeValue, cmc.StepUnitOfMeasure, cmc.StepValue, cmc.Substitution, cmc.TestLoadLessThanOrEqualValue, cmc.TestLoadMoreThanValue,
-                                    cmc.UnitOfMeasureLessThanOrEqual, cmc.UnitOfMeasureMoreThan);
+                                    cmc.UnitOfMeasureLessThanOrEqual, cmc.UnitOfMeasureMoreThan, cmc.WeightSetType, cmc.WeightSetClass);
 
                                 idac.Session.Save(existingCmc);
                             }

@@ -79,8 +79,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         /// names.
         /// </summary>
         public IList<IDevice> GetAllDevicesByFilter(string serialNumber, string customerLocationNumber, string customerName, string modelName,
-            string modelType, string manufacturerName, string description, string assetNumber, string building, string floor, string room, string altAssetId, string departmentName,
-            string systemName, string salesOrg, bool hasChanges, string threeLetterLanguageCode, int max = 150000)
+            string modelType, string manufacturerName, string assetNumber, string building, string floor, string room, string altAssetId, string departmentName,
+            string systemName, bool hasChanges, int max = 150000, string threeLetterLanguageCode = null)
         {
             try
             {
@@ -91,7 +91,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 // below to read it.
                 var devices = _proxyFactory.CreateProxy<IDeviceService>().Call(
                         x => x.GetAllDevicesByFilter(serialNumber, customerLocationNumber, customerName, modelName, modelType, manufacturerName,
-                        description, assetNumber, building, floor, room, altAssetId, departmentName, systemName, salesOrg, hasChanges, max)).Select(x => x.ToBusinessEntityLight())
+                        assetNumber, building, floor, room, altAssetId, departmentName, systemName, hasChanges, max)).Select(x => x.ToBusinessEntityLight())
                         .ToList();
 
 
@@ -553,6 +553,51 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             {
                 _sessionProcess.CloseSession();
             }
+        }
+
+        public IList<IDevice> GetDevicesByServerIds(IEnumerable<long> serverIds)
+        {
+            try
+            {
+                _sessionProcess.OpenSession();
+
+                return _proxyFactory.CreateProxy<IDeviceService>()
+                    .Call(x => x.GetDevicesByServerIds(serverIds))
+                    .Select(x => x.ToBusinessEntity())
+                    .ToList();
+            }
+            finally
+            {
+                _sessionProcess.CloseSession();
+            }
+        }
+
+        /// <summary>
+        /// The local record is looked up the way the serviced device screen does it. No record
+        /// means nothing in the database to differ, so the answer is false. The fields compared
+        /// are the ones the CSA device is built with.
+        /// </summary>
+        public bool CompareCSADeviceToBELDAVIKDevice(IDevice csaDevice, string sapIObjectId, string customerLocationNumber, string serialNumber)
+        {
+            var dbDevice = (string.IsNullOrEmpty(sapIObjectId) ? null : GetDeviceBySAPObjectId(sapIObjectId))
+                           ?? GetDeviceByCustomerAndSerialNumberIncludingProposedChanges(customerLocationNumber, serialNumber);
+
+            if (dbDevice == null || csaDevice == null)
+            {
+                return false;
+            }
+
+            return !(string.Equals(dbDevice.SerialNumber, csaDevice.SerialNumber)
+                     && string.Equals(dbDevice.Customer?.CustomerLocationNumber, csaDevice.Customer?.CustomerLocationNumber)
+                     && string.Equals(dbDevice.Manufacturer?.Name, csaDevice.Manufacturer?.Name)
+                     && string.Equals(dbDevice.Model?.Name, csaDevice.Model?.Name)
+                     && dbDevice.ServiceHierarchy?.EntityId.Id == csaDevice.ServiceHierarchy?.EntityId.Id
+                     && string.Equals(dbDevice.SalesOrg?.Code, csaDevice.SalesOrg?.Code)
+                     && string.Equals(dbDevice.MTReferenceProduct ?? string.Empty, csaDevice.MTReferenceProduct ?? string.Empty)
+                     && string.Equals(dbDevice.SystemRegistrationNumber ?? string.Empty, csaDevice.SystemRegistrationNumber ?? string.Empty)
+                     && string.Equals(dbDevice.iObjectNote1 ?? string.Empty, csaDevice.iObjectNote1 ?? string.Empty)
+                     && string.Equals(dbDevice.iObjectNote2 ?? string.Empty, csaDevice.iObjectNote2 ?? string.Empty)
+                     && string.Equals(dbDevice.iObjectNote3 ?? string.Empty, csaDevice.iObjectNote3 ?? string.Empty));
         }
     }
 }

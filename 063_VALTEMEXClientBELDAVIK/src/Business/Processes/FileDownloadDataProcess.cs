@@ -63,9 +63,9 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			return _proxyFactory.CreateProxy<IFileDownloadDataService>().Call<string>(x => x.GetSoftwareVersion(serviceToolName));
 		}
 
-		public void SetPatchNotificationDate(string serviceToolName)
+		public void SetPatchNotificationDate(long id)
 		{
-			_proxyFactory.CreateProxy<IFileDownloadDataService>().Call(x => x.SetPatchNotificationDate(serviceToolName));
+			_proxyFactory.CreateProxy<IFileDownloadDataService>().Call(x => x.SetPatchNotificationDate(id));
 		}
 
 		/// <summary>

@@ -6,7 +6,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Translations;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Exceptions;
 using VALTEMEX.Service.Proxy;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Processes

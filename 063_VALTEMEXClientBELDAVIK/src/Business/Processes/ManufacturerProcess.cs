@@ -245,5 +245,26 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 this._sessionProcess.CloseSession();
             }
         }
+
+        /// <summary>
+        /// Gets the approved manufacturers.
+        /// </summary>
+        /// <returns>The approved manufacturers.</returns>
+        public IList<IManufacturer> GetApprovedManufacturers()
+        {
+            try
+            {
+                this._sessionProcess.OpenSession();
+                return
+                    this._proxyFactory.CreateProxy<IManufacturerService>()
+                        .Call(x => x.GetApprovedManufacturers())
+                        .Select(x => x.ToBusinessEntity())
+                        .ToList();
+            }
+            finally
+            {
+                this._sessionProcess.CloseSession();
+            }
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
 				// Translation runs before finally, so it happens while the session is still open;
 				// the id is retyped to the data-layer entity type before crossing the proxy.
-				return Client.DSM.Business.Translations.SalesLeadServiceTypeTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.GetById(id.ToType<Data.Contracts.Entities.ISalesLeadServiceType>())));
+				return Client.BELDAVIK.Business.Translations.SalesLeadServiceTypeTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.GetById(id.ToType<Data.Contracts.Entities.ISalesLeadServiceType>())));
 			}
 			finally
 			{
@@ -43,7 +43,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
 				// ToList forces translation inside the session; returning the lazy Select would
 				// run ToBusinessEntity after CloseSession.
-				return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode)).Select(x => Client.DSM.Business.Translations.SalesLeadServiceTypeTranslations.ToBusinessEntity(x)).ToList();
+				return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode)).Select(x => Client.BELDAVIK.Business.Translations.SalesLeadServiceTypeTranslations.ToBusinessEntity(x)).ToList();
 			}
 			finally
 			{
@@ -61,7 +61,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.AddUpdateFromSync(code));
+				return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.AddUpdateFromSync(code));
 			}
 			finally
 			{
@@ -75,7 +75,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.AddUpdateLocalizationFromSync(code, description, threeLetterLanguageCode));
+				return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.AddUpdateLocalizationFromSync(code, description, threeLetterLanguageCode));
 			}
 			finally
 			{
@@ -92,7 +92,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.DeleteFromSync(code));
+				_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.DeleteFromSync(code));
 			}
 			finally
 			{
@@ -106,7 +106,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.DeleteLocalizationFromSync(code, threeLetterLanguageCode));
+				_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadServiceTypeService>().Call(x => x.DeleteLocalizationFromSync(code, threeLetterLanguageCode));
 			}
 			finally
 			{

@@ -24,7 +24,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				return Client.DSM.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.GetById(id.ToType<Data.Contracts.Entities.ISalesLeadType>())));
+				return Client.BELDAVIK.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.GetById(id.ToType<Data.Contracts.Entities.ISalesLeadType>())));
 			}
 			finally
 			{
@@ -41,13 +41,13 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 				// the service result is returned unfiltered.
 				if (getCustomTypes)
 				{
-					return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode)).Select(x => Client.DSM.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(x)).ToList();
+					return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode)).Select(x => Client.BELDAVIK.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(x)).ToList();
 				}
 				else
 				{
 					// The Custom filter runs inside the proxied lambda, on the service result,
 					// before translation. ToList keeps all enumeration inside the open session.
-					return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode).Where(t => !t.Custom)).Select(x => Client.DSM.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(x)).ToList();
+					return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.FindByLanguage(threeLetterLanguageCode).Where(t => !t.Custom)).Select(x => Client.BELDAVIK.Business.Translations.SalesLeadTypeTranslations.ToBusinessEntity(x)).ToList();
 				}
 			}
 			finally
@@ -66,7 +66,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.AddUpdateFromSync(code, custom));
+				return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.AddUpdateFromSync(code, custom));
 			}
 			finally
 			{
@@ -84,7 +84,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				return _proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.AddUpdateLocalizationFromSync(code, description, threeLetterLanguageCode));
+				return _proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.AddUpdateLocalizationFromSync(code, description, threeLetterLanguageCode));
 			}
 			finally
 			{
@@ -98,7 +98,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.DeleteFromSync(code));
+				_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.DeleteFromSync(code));
 			}
 			finally
 			{
@@ -112,7 +112,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			{
 				_sessionProcess.OpenSession();
 
-				_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.DeleteLocalizationFromSync(code, threeLetterLanguageCode));
+				_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesLeadTypeService>().Call(x => x.DeleteLocalizationFromSync(code, threeLetterLanguageCode));
 			}
 			finally
 			{

@@ -76,7 +76,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 				_sessionProcess.OpenSession();
 				// The business identifier is retyped to the data-layer sales org type before the
 				// call; the result is translated while the session is open.
-				return SalesOrgTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<ISalesOrgService>().Call(x => x.GetSalesOrg(id.ToType<Client.DSM.Data.Contracts.Entities.ISalesOrg>())));
+				return SalesOrgTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<ISalesOrgService>().Call(x => x.GetSalesOrg(id.ToType<Client.BELDAVIK.Data.Contracts.Entities.ISalesOrg>())));
 			}
 			finally
 			{
@@ -122,7 +122,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 			try
 			{
 				_sessionProcess.OpenSession();
-				return SalesOrgTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesOrgService>().Call(x => x.GetSalesOrgByCode(code)));
+				return SalesOrgTranslations.ToBusinessEntity(_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesOrgService>().Call(x => x.GetSalesOrgByCode(code)));
 			}
 			finally
 			{
@@ -137,7 +137,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 				_sessionProcess.OpenSession();
 
 				// Deletion is keyed by code, matching GetSalesOrgByCode.
-				_proxyFactory.CreateProxy<Client.DSM.Data.Contracts.Capabilities.ISalesOrgService>().Call(x => x.DeleteSalesOrg(code));
+				_proxyFactory.CreateProxy<Client.BELDAVIK.Data.Contracts.Capabilities.ISalesOrgService>().Call(x => x.DeleteSalesOrg(code));
 			}
 			finally
 			{

@@ -5,7 +5,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Translations;
-using VALTEMEX.Core.Data;
 
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Processes

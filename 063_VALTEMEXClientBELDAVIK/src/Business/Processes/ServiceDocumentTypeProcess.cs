@@ -41,7 +41,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 // completes while the session is still open.
                 return _proxyFactory
                     .CreateProxy<IServiceDocumentTypeService>()
-                    .Call(x => x.GetServiceDocumentTypeById(typeId.ToType()))
+                    .Call(x => x.GetServiceDocumentTypeById(typeId.ToType<Data.Contracts.Entities.IServiceDocumentType>()))
                     .ToBusinessEntity();
             }
             finally

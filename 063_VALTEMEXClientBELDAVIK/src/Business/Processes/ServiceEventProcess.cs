@@ -9,13 +9,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Translations;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
-using VALTEMEX.Client.BELDAVIK.Data.Contracts.Identifiers;
-using VALTEMEX.Client.BELDAVIK.Data.Contracts.QueryParameters;
-using VALTEMEX.Client.BELDAVIK.Data.Contracts.QueryResults;
-using VALTEMEX.Client.BELDAVIK.Presentation.ManageMeasurementConfigurations;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Data;
-using VALTEMEX.Infrastructure;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.Client.BELDAVIK.Contracts;
 

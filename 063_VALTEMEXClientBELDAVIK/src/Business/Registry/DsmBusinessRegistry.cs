@@ -15,662 +15,658 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Registry
         /// Each call pairs an interface from the Contracts namespace with the implementation of the
         /// same name from the Processes or Entities namespace. Keep that naming pairing when adding
         /// entries, so a reader can find the implementation from the interface alone. Every entry
-        /// passes transientLifeStyle explicitly rather than relying on a default, so the lifetime
+        /// passes isSingleton explicitly rather than relying on a default, so the lifetime
         /// of each binding is visible here.
         /// </summary>
         public void Register(IContainer container)
         {
             #region Processes
-            // Process registrations all pass transientLifeStyle false, so they share one
-            // non-transient lifetime. A process that keeps per-call or per-user state in fields
-            // would carry it across every caller that resolves it. Keep such state in method
-            // locals or parameters instead.
+            // Process registrations all pass isSingleton false, so each resolve gets its own
+            // instance.
             container.Register<
                 Contracts.Processes.IActivityLogProcess,
-                Processes.ActivityLogProcess>(transientLifeStyle: false);
+                Processes.ActivityLogProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IClassProcess,
-                Processes.ClassProcess>(transientLifeStyle: false);
+                Processes.ClassProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ICustomerProcess,
-                Processes.CustomerProcess>(transientLifeStyle: false);
+                Processes.CustomerProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDataChangeHistoryProcess,
-                Processes.DataChangeHistoryProcess>(transientLifeStyle: false);
+                Processes.DataChangeHistoryProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDeviceProcess,
-                Processes.DeviceProcess>(transientLifeStyle: false);
+                Processes.DeviceProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDeviceWeighingConfigurationProcess,
-                Processes.DeviceWeighingConfigurationProcess>(transientLifeStyle: false);
+                Processes.DeviceWeighingConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEccentricityProcess,
-                Processes.EccentricityProcess>(transientLifeStyle: false);
+                Processes.EccentricityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEquipmentProcess,
-                Processes.EquipmentProcess>(transientLifeStyle: false);
+                Processes.EquipmentProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEquipmentTypeProcess,
-                Processes.EquipmentTypeProcess>(transientLifeStyle: false);
+                Processes.EquipmentTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEquipmentClassProcess,
-                Processes.EquipmentClassProcess>(transientLifeStyle: false);
+                Processes.EquipmentClassProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ICertificationCaseProcess,
-                Processes.CertificationCaseProcess>(transientLifeStyle: false);
+                Processes.CertificationCaseProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEventTypeProcess,
-                Processes.EventTypeProcess>(transientLifeStyle: false);
+                Processes.EventTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IExtendedSessionProcess,
-                Processes.ExtendedSessionProcess>(transientLifeStyle: false);
+                Processes.ExtendedSessionProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IFamilyProcess,
-                Processes.FamilyProcess>(transientLifeStyle: false);
+                Processes.FamilyProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IFamilyHierarchyProcess,
-                Processes.FamilyHierarchyProcess>(transientLifeStyle: false);
+                Processes.FamilyHierarchyProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IFileDownloadDataProcess,
-                Processes.FileDownloadDataProcess>(transientLifeStyle: false);
+                Processes.FileDownloadDataProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ILinearityProcess,
-                Processes.LinearityProcess>(transientLifeStyle: false);
+                Processes.LinearityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IManufacturerProcess,
-                Processes.ManufacturerProcess>(transientLifeStyle: false);
+                Processes.ManufacturerProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelProcess,
-                Processes.ModelProcess>(transientLifeStyle: false);
+                Processes.ModelProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelWeighingConfigurationProcess,
-                Processes.ModelWeighingConfigurationProcess>(transientLifeStyle: false);
+                Processes.ModelWeighingConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelTypeProcess,
-                Processes.ModelTypeProcess>(transientLifeStyle: false);
+                Processes.ModelTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IPlatterShapeProcess,
-                Processes.PlatterShapeProcess>(transientLifeStyle: false);
+                Processes.PlatterShapeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IRangeTypeProcess,
-                Processes.RangeTypeProcess>(transientLifeStyle: false);
+                Processes.RangeTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IRepeatabilityProcess,
-                Processes.RepeatabilityProcess>(transientLifeStyle: false);
+                Processes.RepeatabilityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISensitivityProcess,
-                Processes.SensitivityProcess>(transientLifeStyle: false);
+                Processes.SensitivityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceDocumentQueueProcess,
-                Processes.ServiceDocumentQueueProcess>(transientLifeStyle: false);
+                Processes.ServiceDocumentQueueProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceDocumentTypeProcess,
-                Processes.ServiceDocumentTypeProcess>(transientLifeStyle: false);
+                Processes.ServiceDocumentTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceEventProcess,
-                Processes.ServiceEventProcess>(transientLifeStyle: false);
+                Processes.ServiceEventProcess>(isSingleton: false);
                 
             container.Register<
                 Contracts.Processes.IServiceTaskProcess,
-                Processes.ServiceTaskProcess>(transientLifeStyle: false);
+                Processes.ServiceTaskProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceToolProcess,
-                Processes.ServiceToolProcess>(transientLifeStyle: false);
+                Processes.ServiceToolProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISpecificationProcess,
-                Processes.SpecificationProcess>(transientLifeStyle: false);
+                Processes.SpecificationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITaskTypeProcess,
-                Processes.TaskTypeProcess>(transientLifeStyle: false);
+                Processes.TaskTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITemperatureProcess,
-                Processes.TemperatureProcess>(transientLifeStyle: false);
+                Processes.TemperatureProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITemperatureToleranceProcess,
-                Processes.TemperatureToleranceProcess>(transientLifeStyle: false);
+                Processes.TemperatureToleranceProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITemperatureUnitOfMeasureProcess,
-                Processes.TemperatureUnitOfMeasureProcess>(transientLifeStyle: false);
+                Processes.TemperatureUnitOfMeasureProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITerritoryProcess,
-                Processes.TerritoryProcess>(transientLifeStyle: false);
+                Processes.TerritoryProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITransactionProcess,
-                Processes.TransactionProcess>(transientLifeStyle: false);
+                Processes.TransactionProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IUnitOfMeasureProcess,
-                Processes.UnitOfMeasureProcess>(transientLifeStyle: false);
+                Processes.UnitOfMeasureProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IVersionProcess,
-                Processes.VersionProcess>(transientLifeStyle: false);
+                Processes.VersionProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelTypeProcess,
-                Processes.ModelTypeProcess>(transientLifeStyle: false);
+                Processes.ModelTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IFamilyProcess,
-                Processes.FamilyProcess>(transientLifeStyle: false);
+                Processes.FamilyProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelProcess,
-                Processes.ModelProcess>(transientLifeStyle: false);
+                Processes.ModelProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IProposedCustomerChangeProcess,
-                Processes.ProposedCustomerChangeProcess>(transientLifeStyle: false);
+                Processes.ProposedCustomerChangeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDataUpdateTrackingProcess,
-                Processes.DataUpdateTrackingProcess>(transientLifeStyle: false);
+                Processes.DataUpdateTrackingProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IEvnovikDataUpdateTrackingProcess,
-                Processes.EvnovikDataUpdateTrackingProcess>(transientLifeStyle: false);
+                Processes.EvnovikDataUpdateTrackingProcess>(isSingleton: false);
 
             // From here on, entity interfaces are bound as well, each usually just before the
-            // process that works with it. They use the same non-transient flag as the processes.
-            // An entity resolved from the container is therefore not a fresh object per resolve
-            // unless the container treats false differently. Construct entities directly where
-            // independent instances are needed.
+            // process that works with it. They use the same flag as the processes, so an entity
+            // resolved from the container is a fresh object per resolve.
             container.Register<
                 Contracts.Entities.IAccountingIndicator,
-                Entities.AccountingIndicator>(transientLifeStyle: false);
+                Entities.AccountingIndicator>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IAccountingIndicatorProcess,
-                Processes.AccountingIndicatorProcess>(transientLifeStyle: false);
+                Processes.AccountingIndicatorProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IInstrumentType,
-                Entities.InstrumentType>(transientLifeStyle: false);
+                Entities.InstrumentType>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IInstrumentTypeProcess,
-                Processes.InstrumentTypeProcess>(transientLifeStyle: false);
+                Processes.InstrumentTypeProcess>(isSingleton: false);
             #endregion
 
-            // This is the only registration in the method that passes transientLifeStyle true.
+            // This is the only registration in the method that passes isSingleton true.
             // Every other binding uses false, so ICache is the one service here whose lifetime
             // differs from the rest. Changing this flag changes how many MemoryCache instances
             // exist and whether cached entries are visible across the components that resolve
             // ICache.
             container.Register<
                 ICache,
-                MemoryCache>(transientLifeStyle: true);
+                MemoryCache>(isSingleton: true);
 
             // The break-fix group (repair, cause, component) is registered together. Keep the
             // three in step when one of them is renamed or replaced, so the related interfaces
             // stay bound.
             container.Register<
                 Contracts.Processes.IBreakFixRepairProcess,
-                Processes.BreakFixRepairProcess>(transientLifeStyle: false);
+                Processes.BreakFixRepairProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IBreakFixCauseProcess,
-                Processes.BreakFixCauseProcess>(transientLifeStyle: false);
+                Processes.BreakFixCauseProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IBreakFixComponentProcess,
-                Processes.BreakFixComponentProcess>(transientLifeStyle: false);
+                Processes.BreakFixComponentProcess>(isSingleton: false);
 
             // Assignment reference data (status, type, attachment type) is bound before
             // IAssignmentProcess further down. Registration order inside this method does not
             // change how the container builds objects: all bindings exist once Register returns.
             container.Register<
                 Contracts.Processes.IAssignmentStatusProcess,
-                Processes.AssignmentStatusProcess>(transientLifeStyle: false);
+                Processes.AssignmentStatusProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IAssignmentTypeProcess,
-                Processes.AssignmentTypeProcess>(transientLifeStyle: false);
+                Processes.AssignmentTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IAssignmentAttachmentTypeProcess,
-                Processes.AssignmentAttachmentTypeProcess>(transientLifeStyle: false);
+                Processes.AssignmentAttachmentTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IItemCategoryProcess,
-                Processes.ItemCategoryProcess>(transientLifeStyle: false);
+                Processes.ItemCategoryProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceBundleProcess,
-                Processes.ServiceBundleProcess>(transientLifeStyle: false);
+                Processes.ServiceBundleProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ILanguageProcess,
-                Processes.LanguageProcess>(transientLifeStyle: false);
+                Processes.LanguageProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartProcess,
-                Processes.SparePartProcess>(transientLifeStyle: false);
+                Processes.SparePartProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceSubTypeProcess,
-                Processes.ServiceSubTypeProcess>(transientLifeStyle: false);
+                Processes.ServiceSubTypeProcess>(isSingleton: false);
 
             // Central process for service assignments. Its data carrier on the client side is
             // AssignmentContract.
             container.Register<
                 Contracts.Processes.IAssignmentProcess,
-                 Processes.AssignmentProcess>(transientLifeStyle: false);
+                 Processes.AssignmentProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ICountryProcess,
-                Processes.CountryProcess>(transientLifeStyle: false);
+                Processes.CountryProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IStateProvinceProcess,
-                Processes.StateProvinceProcess>(transientLifeStyle: false);
+                Processes.StateProvinceProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceHierarchyProcess,
-                Processes.ServiceHierarchyProcess>(transientLifeStyle: false);
+                Processes.ServiceHierarchyProcess>(isSingleton: false);
 
             // Attachment entities are bound through the container, so a class that depends on
             // IAssignmentAttachment receives the Entities.AssignmentAttachment implementation.
             container.Register<
                 Contracts.Entities.IAssignmentAttachment,
-                Entities.AssignmentAttachment>(transientLifeStyle: false);
+                Entities.AssignmentAttachment>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ICustomerSignatureReasonProcess,
-                Processes.CustomerSignatureReasonProcess>(transientLifeStyle: false);
+                Processes.CustomerSignatureReasonProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISalesOrg,
-                Entities.SalesOrg>(transientLifeStyle: false);
+                Entities.SalesOrg>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISalesOrgProcess,
-                Processes.SalesOrgProcess>(transientLifeStyle: false);
+                Processes.SalesOrgProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IBestMeasurementCapability,
-                Entities.BestMeasurementCapability>(transientLifeStyle: false);
+                Entities.BestMeasurementCapability>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IBestMeasurementCapabilityProcess,
-                Processes.BestMeasurementCapabilityProcess>(transientLifeStyle: false);
+                Processes.BestMeasurementCapabilityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISensitivityDriftUnitOfMeasure,
-                Entities.SensitivityDriftUnitOfMeasure>(transientLifeStyle: false);
+                Entities.SensitivityDriftUnitOfMeasure>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISensitivityDriftUnitOfMeasureProcess,
-                Processes.SensitivityDriftUnitOfMeasureProcess>(transientLifeStyle: false);
+                Processes.SensitivityDriftUnitOfMeasureProcess>(isSingleton: false);
 
             // Entity and process for application settings. The plain data carrier for the same
             // values is ApplicationSettingContract.
             container.Register<
                 Contracts.Entities.IApplicationSetting,
-                Entities.ApplicationSetting>(transientLifeStyle: false);
+                Entities.ApplicationSetting>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IApplicationSettingProcess,
-                Processes.ApplicationSettingProcess>(transientLifeStyle: false);
+                Processes.ApplicationSettingProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IModelTypeInstrument,
-                Entities.ModelTypeInstrument>(transientLifeStyle: false);
+                Entities.ModelTypeInstrument>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelTypeInstrumentProcess,
-                Processes.ModelTypeInstrumentProcess>(transientLifeStyle: false);
+                Processes.ModelTypeInstrumentProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ITechnicianTask,
-                Entities.TechnicianTask>(transientLifeStyle: false);
+                Entities.TechnicianTask>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ITechnicianTaskProcess,
-                Processes.TechnicianTaskProcess>(transientLifeStyle: false);
+                Processes.TechnicianTaskProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IModelTypeLocalization,
-                Entities.ModelTypeLocalization>(transientLifeStyle: false);
+                Entities.ModelTypeLocalization>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelTypeLocalizationProcess,
-                Processes.ModelTypeLocalizationProcess>(transientLifeStyle: false);
+                Processes.ModelTypeLocalizationProcess>(isSingleton: false);
 
             // Sub-status has two entity bindings, the status itself and its localization, but a
             // single process. Register any new localized entity in the same way, next to its base
             // entity.
             container.Register<
                 Contracts.Entities.IServiceSubStatus,
-                Entities.ServiceSubStatus>(transientLifeStyle: false);
+                Entities.ServiceSubStatus>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IServiceSubStatusLocalization,
-                Entities.ServiceSubStatusLocalization>(transientLifeStyle: false);
+                Entities.ServiceSubStatusLocalization>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceSubStatusProcess,
-                Processes.ServiceSubStatusProcess>(transientLifeStyle: false);
+                Processes.ServiceSubStatusProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IContractCoverage,
-                Entities.ContractCoverage>(transientLifeStyle: false);
+                Entities.ContractCoverage>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContractCoverageProcess,
-                Processes.ContractCoverageProcess>(transientLifeStyle: false);
+                Processes.ContractCoverageProcess>(isSingleton: false);
 
             // Legal verification uses two entity types, an action and its options, served by one
             // process.
             container.Register<
                 Contracts.Entities.ILegalVerificationAction,
-                Entities.LegalVerificationAction>(transientLifeStyle: false);
+                Entities.LegalVerificationAction>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ILegalVerificationActionOption,
-                Entities.LegalVerificationActionOption>(transientLifeStyle: false);
+                Entities.LegalVerificationActionOption>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ILegalVerificationActionProcess,
-                Processes.LegalVerificationActionProcess>(transientLifeStyle: false);
+                Processes.LegalVerificationActionProcess>(isSingleton: false);
 
             // The FD_ names are kept exactly as the contract interfaces declare them. The
             // interface and class names must match the declared types, or the binding will not
             // compile.
             container.Register<
                 Contracts.Entities.IFD_File,
-                Entities.FD_File>(transientLifeStyle: false);
+                Entities.FD_File>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IFD_FileProcess,
-                Processes.FD_FileProcess>(transientLifeStyle: false);
+                Processes.FD_FileProcess>(isSingleton: false);
 
             // FD_FileAccessed and FD_SearchConditions are bound as entities only. No process
             // interface of their own is registered here.
             container.Register<
                 Contracts.Entities.IFD_FileAccessed,
-                Entities.FD_FileAccessed>(transientLifeStyle: false);
+                Entities.FD_FileAccessed>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IFD_SearchConditions,
-                Entities.FD_SearchConditions>(transientLifeStyle: false);
+                Entities.FD_SearchConditions>(isSingleton: false);
 
             // The sales-lead group has no entity bindings here. Only its processes are registered.
             container.Register<
                 Contracts.Processes.ISalesLeadTypeProcess,
-                Processes.SalesLeadTypeProcess>(transientLifeStyle: false);
+                Processes.SalesLeadTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISalesLeadAttachmentProcess,
-                Processes.SalesLeadAttachmentProcess>(transientLifeStyle: false);
+                Processes.SalesLeadAttachmentProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISalesLeadProcess,
-                Processes.SalesLeadProcess>(transientLifeStyle: false);
+                Processes.SalesLeadProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISalesLeadProductProcess,
-                Processes.SalesLeadProductProcess>(transientLifeStyle: false);
+                Processes.SalesLeadProductProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISalesLeadServiceTypeProcess,
-                Processes.SalesLeadServiceTypeProcess>(transientLifeStyle: false);
+                Processes.SalesLeadServiceTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IServiceDocumentData,
-                Entities.ServiceDocumentData>(transientLifeStyle: false);
+                Entities.ServiceDocumentData>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceDocumentDataProcess,
-                Processes.ServiceDocumentDataProcess>(transientLifeStyle: false);
+                Processes.ServiceDocumentDataProcess>(isSingleton: false);
 
 
             container.Register<
                 Contracts.Entities.ICertificateSpecData,
-                Entities.CertificateSpecData>(transientLifeStyle: false);
+                Entities.CertificateSpecData>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ICertificateSpecDataProcess,
-                Processes.CertificateSpecDataProcess>(transientLifeStyle: false);
+                Processes.CertificateSpecDataProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ILengthUnitOfMeasureProcess,
-                Processes.LengthUnitOfMeasureProcess>(transientLifeStyle: false);
+                Processes.LengthUnitOfMeasureProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISpeedUnitOfMeasureProcess,
-                Processes.SpeedUnitOfMeasureProcess>(transientLifeStyle: false);
+                Processes.SpeedUnitOfMeasureProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IReportingProcess,
-                Processes.ReportingProcess>(transientLifeStyle: false);
+                Processes.ReportingProcess>(isSingleton: false);
 
             // Dimensioning configuration is split into device level and model level, each with its
             // own process, mirroring the weighing pair registered earlier.
             container.Register<
                 Contracts.Processes.IDeviceDimensioningConfigurationProcess,
-                Processes.DeviceDimensioningConfigurationProcess>(transientLifeStyle: false);
+                Processes.DeviceDimensioningConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDimensionerTypeLocalizationProcess,
-                 Processes.DimensionerTypeLocalizationProcess>(transientLifeStyle: false);
+                 Processes.DimensionerTypeLocalizationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelDimensioningConfigurationProcess,
-                Processes.ModelDimensioningConfigurationProcess>(transientLifeStyle: false);
+                Processes.ModelDimensioningConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDimensionerTypeProcess,
-                Processes.DimensionerTypeProcess>(transientLifeStyle: false);
+                Processes.DimensionerTypeProcess>(isSingleton: false);
 
             // Barcode configuration follows the same device/model split as weighing and
             // dimensioning, plus an instrument-type binding.
             container.Register<
                 Contracts.Entities.IBarcodeInstrumentType,
-                Entities.BarcodeInstrumentType>(transientLifeStyle: false);
+                Entities.BarcodeInstrumentType>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IBarcodeInstrumentTypeProcess,
-                Processes.BarcodeInstrumentTypeProcess>(transientLifeStyle: false);
+                Processes.BarcodeInstrumentTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IDeviceBarcodeConfiguration,
-                Entities.DeviceBarcodeConfiguration>(transientLifeStyle: false);
+                Entities.DeviceBarcodeConfiguration>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IDeviceBarcodeConfigurationProcess,
-                Processes.DeviceBarcodeConfigurationProcess>(transientLifeStyle: false);
+                Processes.DeviceBarcodeConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IModelBarcodeConfiguration,
-                Entities.ModelBarcodeConfiguration>(transientLifeStyle: false);
+                Entities.ModelBarcodeConfiguration>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IModelBarcodeConfigurationProcess,
-                Processes.ModelBarcodeConfigurationProcess>(transientLifeStyle: false);
+                Processes.ModelBarcodeConfigurationProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IProductFile,
-                Entities.ProductFile>(transientLifeStyle: false);
+                Entities.ProductFile>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IProductFileProcess,
-                Processes.ProductFileProcess>(transientLifeStyle: false);
+                Processes.ProductFileProcess>(isSingleton: false);
 
             // Spare-part order bindings: the order, its details, status, serial numbers, ship-to
             // type, shipping method and tracking. Each entity is bound next to its process.
             container.Register<
                 Contracts.Entities.ISparePartsOrder,
-                Entities.SparePartsOrder>(transientLifeStyle: false);
+                Entities.SparePartsOrder>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartsOrderProcess,
-                Processes.SparePartsOrderProcess>(transientLifeStyle: false);
+                Processes.SparePartsOrderProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISparePartOrderDetail,
-                Entities.SparePartOrderDetail>(transientLifeStyle: false);
+                Entities.SparePartOrderDetail>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartOrderDetailProcess,
-                Processes.SparePartOrderDetailProcess>(transientLifeStyle: false);
+                Processes.SparePartOrderDetailProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISparePartOrderStatus,
-                Entities.SparePartOrderStatus>(transientLifeStyle: false);
+                Entities.SparePartOrderStatus>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartOrderStatusProcess,
-                Processes.SparePartOrderStatusProcess>(transientLifeStyle: false);
+                Processes.SparePartOrderStatusProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISparePartSerialNumber,
-                Entities.SparePartSerialNumber>(transientLifeStyle: false);
+                Entities.SparePartSerialNumber>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartSerialNumberProcess,
-                Processes.SparePartSerialNumberProcess>(transientLifeStyle: false);
+                Processes.SparePartSerialNumberProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IShipToType,
-                Entities.ShipToType>(transientLifeStyle: false);
+                Entities.ShipToType>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IShipToTypeProcess,
-                Processes.ShipToTypeProcess>(transientLifeStyle: false);
+                Processes.ShipToTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IShippingMethod,
-                Entities.ShippingMethod>(transientLifeStyle: false);
+                Entities.ShippingMethod>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IShippingMethodProcess,
-                Processes.ShippingMethodProcess>(transientLifeStyle: false);
+                Processes.ShippingMethodProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.ISparePartOrderTracking,
-                Entities.SparePartOrderTracking>(transientLifeStyle: false);
+                Entities.SparePartOrderTracking>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.ISparePartOrderTrackingProcess,
-                Processes.SparePartOrderTrackingProcess>(transientLifeStyle: false);
+                Processes.SparePartOrderTrackingProcess>(isSingleton: false);
 
             // Contact change data. ContactChange_Function is an entity with no process registered
             // for it in this method.
             container.Register<
                 Contracts.Entities.IContactFunction,
-                Entities.ContactFunction>(transientLifeStyle: false);
+                Entities.ContactFunction>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContactFunctionProcess,
-                Processes.ContactFunctionProcess>(transientLifeStyle: false);
+                Processes.ContactFunctionProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IContactChange,
-                Entities.ContactChange>(transientLifeStyle: false);
+                Entities.ContactChange>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContactChangeProcess,
-                Processes.ContactChangeProcess>(transientLifeStyle: false);
+                Processes.ContactChangeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IContactChange_Function,
-                Entities.ContactChange_Function>(transientLifeStyle: false);
+                Entities.ContactChange_Function>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IGender,
-                Entities.Gender>(transientLifeStyle: false);
+                Entities.Gender>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IGenderProcess,
-                Processes.GenderProcess>(transientLifeStyle: false);
+                Processes.GenderProcess>(isSingleton: false);
 
             // Contract reference data (change type, change priority, contract type, month) is
             // registered before IContractProcess.
             container.Register<
                 Contracts.Entities.IContractChangeType,
-                Entities.ContractChangeType>(transientLifeStyle: false);
+                Entities.ContractChangeType>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContractChangeTypeProcess,
-                Processes.ContractChangeTypeProcess>(transientLifeStyle: false);
+                Processes.ContractChangeTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IContractChangePriority,
-                Entities.ContractChangePriority>(transientLifeStyle: false);
+                Entities.ContractChangePriority>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContractChangePriorityProcess,
-                Processes.ContractChangePriorityProcess>(transientLifeStyle: false);
+                Processes.ContractChangePriorityProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IContractType,
-                Entities.ContractType>(transientLifeStyle: false);
+                Entities.ContractType>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContractTypeProcess,
-                Processes.ContractTypeProcess>(transientLifeStyle: false);
+                Processes.ContractTypeProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IMonth,
-                Entities.Month>(transientLifeStyle: false);
+                Entities.Month>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IMonthProcess,
-                Processes.MonthProcess>(transientLifeStyle: false);
+                Processes.MonthProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IContractProcess,
-                Processes.ContractProcess>(transientLifeStyle: false);
+                Processes.ContractProcess>(isSingleton: false);
 
             container.Register<
                 Contracts.Entities.IServiceSubStatusChangeReason,
-                Entities.ServiceSubStatusChangeReason>(transientLifeStyle: false);
+                Entities.ServiceSubStatusChangeReason>(isSingleton: false);
 
             container.Register<
                 Contracts.Processes.IServiceSubStatusChangeReasonProcess,
-                Processes.ServiceSubStatusChangeReasonProcess>(transientLifeStyle: false);
+                Processes.ServiceSubStatusChangeReasonProcess>(isSingleton: false);
 
             // Last binding in the method. New registrations can go after it, because order here
             // does not affect resolution.
             container.Register<
                 Contracts.Processes.ICalibrationAndMeasurementCapabilitiesProcess,
-                Processes.CalibrationAndMeasurementCapabilitiesProcess>(transientLifeStyle: false);
+                Processes.CalibrationAndMeasurementCapabilitiesProcess>(isSingleton: false);
         }
     }
 }

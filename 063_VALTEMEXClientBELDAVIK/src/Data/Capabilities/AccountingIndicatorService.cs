@@ -6,7 +6,6 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.Interfaces;
-using VALTEMEX.Core.Extensions;
 using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using VALTEMEX.Client.BELDAVIK.Data.Common;
 

@@ -59,7 +59,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
         public long AddUpdateApplicationSetting(IApplicationSetting setting)
         {
-            ApplicationSettingContract contract = new ApplicationSettingContract(setting.ServerId, setting.IsTechnicianSpecific, setting.Application, setting.Key1, setting.Key2, setting.Value, setting.DataHasChanged);
+            ApplicationSettingContract contract = new ApplicationSettingContract(setting.ServerId, setting.IsTechnicianSpecific, setting.Application, setting.Key1, setting.Key2, setting.Value, setting.DataHasChanged, setting.LastUpdateTimeUtc);
             return AddUpdateApplicationSettingDownload(contract);
 
         }

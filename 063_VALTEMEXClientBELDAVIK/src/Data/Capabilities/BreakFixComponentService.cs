@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VALTEMEX.Client.BELDAVIK.Data.Capabilities.Common;
 using VALTEMEX.Client.BELDAVIK.Data.Common;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
@@ -9,6 +8,7 @@ using VALTEMEX.Client.BELDAVIK.Data.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Data;
 using VALTEMEX.Data.Core;
+using VALTEMEX.Data.Core.Interfaces;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using VALTEMEX.Client.BELDAVIK.Data.Capabilities.Common;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
-using VALTEMEX.Client.BELDAVIK.Data.Contracts.Services;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Data;
 using VALTEMEX.Data.Core;

@@ -5,7 +5,6 @@ using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.Interfaces;
-using VALTEMEX.Core.Extensions;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 {

@@ -35,5 +35,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         public virtual string Address5 { get; set; }
         public virtual string Name4 { get; set; }
         public virtual string ServiceEmailAddress { get; set; }
+        public virtual string AccountSiteId { get; set; }
     }
 }

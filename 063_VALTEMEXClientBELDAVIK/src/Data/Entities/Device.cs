@@ -1,5 +1,6 @@
 #region Using statements
 using System;
+using System.Collections.Generic;
 using System.Security.Principal;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Core;
@@ -89,5 +90,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         public virtual string IpAddress { get; set; }
         public virtual DateTime? VerifiedUntilDate { get; set; }
         public virtual ISalesOrg SalesOrg { get; set; }
+
+        public virtual string StickerId { get; set; }
+        public virtual IList<IDeviceEnvironmentalFactor> DeviceEnvironmentalFactors { get; set; }
     }
 }

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System;
 
-using VALTEMEX.Client.BELDAVIK.Data.Entities.Base;
 using VALTEMEX.Data.Core;
-using VALTEMEX.Data.Core.Database;
-using VALTEMEX.Data.Core.DependencyInjection;
 using VALTEMEX.Data.Core.DomainDriven;
-using VALTEMEX.Data.Core.Model;
 
 namespace VALTEMEX.Client.BELDAVIK.Data.Entities
 {

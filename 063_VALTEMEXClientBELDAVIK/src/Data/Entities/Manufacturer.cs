@@ -15,5 +15,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         public virtual string Name { get; set; }
         public virtual long? ServerId { get; set; }
         public virtual IStatus Status { get; set; }
+        public virtual bool Approved { get; set; }
     }
 }

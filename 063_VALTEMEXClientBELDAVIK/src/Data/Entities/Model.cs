@@ -23,5 +23,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         public virtual bool SAPDefined { get; set; }
         public virtual IStatus Status { get; set; }
         public virtual bool IsGeneric { get; set; }
+        public virtual bool Approved { get; set; }
     }
 }

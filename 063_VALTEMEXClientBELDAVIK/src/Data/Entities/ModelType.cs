@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 #region Using Statements
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;
 using VALTEMEX.Core;
@@ -11,5 +12,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
     public class ModelType : DataEntityBase<IModelType>, IModelType
     {
         public virtual string Name { get; set; }
+        public virtual IList<ModelTypeLocalization> Localizations { get; set; }
     }
 }

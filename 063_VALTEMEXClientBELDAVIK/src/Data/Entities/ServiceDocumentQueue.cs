@@ -152,5 +152,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         /// </summary>
         public ServiceDocumentQueue() { }
         #endregion
+        public virtual string AssignmentId { get; set; }
+        public virtual string ServiceOrder { get; set; }
     }
 }

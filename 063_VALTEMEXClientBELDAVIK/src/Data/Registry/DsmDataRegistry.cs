@@ -371,6 +371,45 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Registry
 
 			container.Register<IServiceSubStatusChangeReason, Entities.ServiceSubStatusChangeReason>(false);
 			container.Register<IServiceSubStatusChangeReasonService, Capabilities.ServiceSubStatusChangeReasonService>(false);
+
+			// The services and records of the data layer that the business processes of 040 reach and that
+			// the pairs above do not name yet (automatic weighing, environmental factors, event log,
+			// contact titles, speed units, test sample leads and some localizations).
+			container.Register<IAutomaticWeighingClassService, Capabilities.AutomaticWeighingClassService>(false);
+			container.Register<IAutomaticWeighingTypeService, Capabilities.AutomaticWeighingTypeService>(false);
+			container.Register<IContactTitleService, Capabilities.ContactTitleService>(false);
+			container.Register<IDeviceAutomaticWeighingConfigurationService, Capabilities.DeviceAutomaticWeighingConfigurationService>(false);
+			container.Register<IEnvironmentalFactorService, Capabilities.EnvironmentalFactorService>(false);
+			container.Register<IEventLogService, Capabilities.EventLogService>(false);
+			container.Register<IModelAutomaticWeighingConfigurationService, Capabilities.ModelAutomaticWeighingConfigurationService>(false);
+			container.Register<ISpeedLengthUnitOfMeasureService, Capabilities.SpeedLengthUnitOfMeasureService>(false);
+			container.Register<ISpeedTimeUnitOfMeasureService, Capabilities.SpeedTimeUnitOfMeasureService>(false);
+			container.Register<ITestSampleLeadMaterialService, Capabilities.TestSampleLeadMaterialService>(false);
+			container.Register<ITestSampleLeadMaterialSizeService, Capabilities.TestSampleLeadMaterialSizeService>(false);
+			container.Register<ITestSampleLeadTypeService, Capabilities.TestSampleLeadTypeService>(false);
+			container.Register<IAccountingIndicatorLocalization, Entities.AccountingIndicatorLocalization>(false);
+			container.Register<IAssignmentAttachmentTypeLocalization, Entities.AssignmentAttachmentTypeLocalization>(false);
+			container.Register<IAssignmentTypeLocalization, Entities.AssignmentTypeLocalization>(false);
+			container.Register<IAutomaticWeighingClass, Entities.AutomaticWeighingClass>(false);
+			container.Register<IAutomaticWeighingType, Entities.AutomaticWeighingType>(false);
+			container.Register<IAutomaticWeighingTypeLocalization, Entities.AutomaticWeighingTypeLocalization>(false);
+			container.Register<IContactTitle, Entities.ContactTitle>(false);
+			container.Register<ICustomerTerritory, Entities.CustomerTerritory>(false);
+			container.Register<IDeviceAutomaticWeighingConfiguration, Entities.DeviceAutomaticWeighingConfiguration>(false);
+			container.Register<IDeviceEnvironmentalFactor, Entities.DeviceEnvironmentalFactor>(false);
+			container.Register<IDimensionerTypeLocalization, Entities.DimensionerTypeLocalization>(false);
+			container.Register<IEnvironmentalFactor, Entities.EnvironmentalFactor>(false);
+			container.Register<IEnvironmentalFactorLocalization, Entities.EnvironmentalFactorLocalization>(false);
+			container.Register<IEventLog, Entities.EventLog>(false);
+			container.Register<IModelAutomaticWeighingConfiguration, Entities.ModelAutomaticWeighingConfiguration>(false);
+			container.Register<ISpeedLengthUnitOfMeasure, Entities.SpeedLengthUnitOfMeasure>(false);
+			container.Register<ISpeedTimeUnitOfMeasure, Entities.SpeedTimeUnitOfMeasure>(false);
+			container.Register<ITestSampleLeadMaterial, Entities.TestSampleLeadMaterial>(false);
+			container.Register<ITestSampleLeadMaterialLocalization, Entities.TestSampleLeadMaterialLocalization>(false);
+			container.Register<ITestSampleLeadMaterialSize, Entities.TestSampleLeadMaterialSize>(false);
+			container.Register<ITestSampleLeadType, Entities.TestSampleLeadType>(false);
+			container.Register<ITestSampleLeadTypeLocalization, Entities.TestSampleLeadTypeLocalization>(false);
+			container.Register<IInstrumentTypeLocalization, Entities.InstrumentTypeLocalization>(false);
 		}
 	}
 }

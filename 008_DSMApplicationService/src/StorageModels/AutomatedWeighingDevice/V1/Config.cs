@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using MT.ValueMap;
+using PRIRONOR.ValueMap;
 using PRIRONOR.TD.Contracts.Devices.AutomaticWeighing;
 using System.CodeDom.Compiler;
 using PRIRONOR.VersionedXml;

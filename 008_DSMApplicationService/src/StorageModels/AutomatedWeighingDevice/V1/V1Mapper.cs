@@ -1,6 +1,6 @@
 using PRIRONOR.TD.Contracts.Devices;
 using PRIRONOR.TD.Contracts.Devices.Enums;
-using MT.ValueMap;
+using PRIRONOR.ValueMap;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,10 +21,10 @@ namespace DSMApplication.Service.StorageModels.AutomatedWeighingDevice.V1
         private static readonly Map<PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType, V1.InstrumentType> InstrumentTypeMap = new Map<PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType, V1.InstrumentType>(
             new Dictionary<PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType, V1.InstrumentType>
             {
-                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MI, V1.InstrumentType.MI },
-                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MR, V1.InstrumentType.MR },
-                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.SR, V1.InstrumentType.SR },
-                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.WC, V1.InstrumentType.WC },
+                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MultiInterval, V1.InstrumentType.MI },
+                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.MultipleRange, V1.InstrumentType.MR },
+                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.SingleRange, V1.InstrumentType.SR },
+                { PRIRONOR.TD.Contracts.Devices.Enums.InstrumentType.WindowComparator, V1.InstrumentType.WC },
             });
 
         /// <summary>

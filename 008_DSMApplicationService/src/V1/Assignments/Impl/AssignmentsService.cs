@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.Search;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.CSA;
 using VALTEMEX.Service.Proxy;
 using PRIRONOR.TD.Contracts.Assignments;
 using System.Linq;
-using VALTEMEX.Service.Proxy.ExtensionMethods;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
 using BELDAVIK.Core.Extensions;
-using PRIRONOR.TD.Contracts.Assignments.Faults;
 using Castle.Core.Logging;
 using DSMUtilities;
 

@@ -10,7 +10,7 @@ namespace DSMApplication.Service.V1.Counter.Impl
     {
         /// <summary>
         /// Recursion is allowed so the same thread can take the lock again. Callers must pair
-        /// EnterLock with ExitLock; Dispose releases one level and throws if the lock is not held.
+        /// EnterLock with ExitLock; Dispose releases one level when the calling thread holds it.
         /// </summary>
         private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
 
@@ -24,7 +24,11 @@ namespace DSMApplication.Service.V1.Counter.Impl
         /// <inheritdoc />
         public void Dispose()
         {
-            ExitLock();
+            // The container disposes this singleton when it shuts down, without holding the lock.
+            if (_lock.IsWriteLockHeld)
+            {
+                ExitLock();
+            }
         }
 
         /// <inheritdoc />

@@ -1,5 +1,5 @@
 using DSMApplication.Service.V1.DirectConnect;
-using PRIRONOR.LARS.Contracts.Clients.Client.DirectConnect;
+using PRIRONOR.LARS.Contracts.Clients.DirectConnect;
 
 namespace DSMApplication.Service.V1.DirectConnect.Impl
 {

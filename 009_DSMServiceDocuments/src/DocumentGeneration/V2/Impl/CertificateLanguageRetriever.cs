@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using PRIRONOR.Certificates.Metadata;
-using MT.ValueMap.EnumConverting;
+using PRIRONOR.ValueMap.EnumConverting;
 using Newtonsoft.Json;
 
 namespace DSMServiceDocuments.DocumentGeneration.V2.Impl

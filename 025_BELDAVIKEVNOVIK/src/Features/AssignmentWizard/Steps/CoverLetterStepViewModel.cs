@@ -7,7 +7,7 @@ using BELDAVIK.EVNOVIK.Core.MVVM;
 using VALTEMEX.Core;
 using FluentValidation;
 using GalaSoft.MvvmLight.CommandWpf;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities.Localization;
 using BELDAVIK.EVNOVIK.CrystalReport;
 using BELDAVIK.EVNOVIK.Features.Signatures;
 using BELDAVIK.EVNOVIK.Core.Rx;

@@ -1,5 +1,5 @@
 using FluentValidation;
-using BELDAVIKUtilities.Localization;
+using DSMUtilities.Localization;
 
 namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 {

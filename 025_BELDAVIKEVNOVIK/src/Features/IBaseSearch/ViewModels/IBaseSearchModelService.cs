@@ -2,7 +2,7 @@ using System;
 using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Core.Bootstrap;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch.Domain;
-using BELDAVIKUtilities;
+using DSMUtilities;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.WinForms;
 using GalaSoft.MvvmLight.CommandWpf;

@@ -53,7 +53,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
         /// <param name="customerName">The Customer Name to filter by</param>
         /// <param name="modelName">The Model to filter by</param>
         /// <param name="manufacturerName">The Manufacturer to filter by</param>
-        /// <param name="description">The Description to filter by</param>
         /// <param name="assetNumber">The Asset Number to filter by</param>
         /// <param name="building">The Building to filter by</param>
         /// <param name="floor">The Floor to filter by</param>
@@ -63,7 +62,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
         /// <param name="hasChanges">If true, only changed devices will be returned</param>
         /// <param name="threeLetterLanguageCode">The desired language to get the device's model and manufacturer names in</param>
         /// <returns>The list of all devices filtered by these parameters</returns>
-        IList<IDevice> GetAllDevicesByFilter(string serialNumber = null, string customerLocationNumber = null, string customerName = null, string modelName = null, string modelType = null, string manufacturerName = null, string description = null, string assetNumber = null, string building = null, string floor = null, string room = null, string altAssetId = null, string departmentName = null, string systemName = null, string salesOrg = null, bool hasChanges = false, string threeLetterLanguageCode = null, int max = 150000);
+        IList<IDevice> GetAllDevicesByFilter(string serialNumber = null, string customerLocationNumber = null, string customerName = null, string modelName = null, string modelType = null, string manufacturerName = null, string assetNumber = null, string building = null, string floor = null, string room = null, string altAssetId = null, string departmentName = null, string systemName = null, bool hasChanges = false, int max = 150000, string threeLetterLanguageCode = null);
 
         /// <summary>
         /// Gets all the devices by the Model Type Name
@@ -258,5 +257,24 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
         /// <param name="deviceServerIds">The device server ids.</param>
         /// <returns>A list of tuples with the device server id and customer location number.</returns>
         IList<Tuple<long, string>> GetCustomerLocationNumbersForDevices(IList<long> deviceServerIds);
+
+        /// <summary>
+        /// Gets the devices whose server ids are in the given list.
+        /// </summary>
+        /// <param name="serverIds">The server ids.</param>
+        /// <returns>The devices found; server ids without a local device are left out.</returns>
+        IList<IDevice> GetDevicesByServerIds(IEnumerable<long> serverIds);
+
+        /// <summary>
+        /// Tells whether the local database record of a device differs from the device as the CSA
+        /// assignment describes it. The record is found by the SAP object id, else by customer
+        /// location number and serial number (including proposed changes).
+        /// </summary>
+        /// <param name="csaDevice">The device built from the assignment.</param>
+        /// <param name="sapIObjectId">The SAP object id of the device.</param>
+        /// <param name="customerLocationNumber">The customer location number.</param>
+        /// <param name="serialNumber">The serial number.</param>
+        /// <returns>True when a local record exists and differs; false otherwise.</returns>
+        bool CompareCSADeviceToBELDAVIKDevice(IDevice csaDevice, string sapIObjectId, string customerLocationNumber, string serialNumber);
     }
 }

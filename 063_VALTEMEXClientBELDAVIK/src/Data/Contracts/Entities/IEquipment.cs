@@ -11,7 +11,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Test equipment used by a technician. ServerId is null until the equipment is known on the
     /// server, and Details holds extra data as XML.
     /// </summary>
-    public interface IEquipment : IEntity<IEquipment>
+    public interface IEquipment : IEntity, IEntity<IEquipment>
     {
         long? ServerId { get; set; }
         IEquipmentType EquipmentType { get; set; }

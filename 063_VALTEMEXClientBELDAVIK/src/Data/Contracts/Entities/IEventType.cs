@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Lookup of named event types.
     /// </summary>
-    public interface IEventType : IEntity<IEventType>
+    public interface IEventType : IEntity, IEntity<IEventType>
     {
         string Name { get; set; }
     }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Per-customer sync position for a data type. A null TimeStamp means it has not been synced
     /// yet.
     /// </summary>
-    public interface IEvnovikDataUpdateTracking : IEntity<IEvnovikDataUpdateTracking>
+    public interface IEvnovikDataUpdateTracking : IEntity, IEntity<IEvnovikDataUpdateTracking>
     {
         string DataType { get; set; }
         string CustomerLocationNumber { get; set; }

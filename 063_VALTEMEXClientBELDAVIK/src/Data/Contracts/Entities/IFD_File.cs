@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Metadata of a file available for download. The server assigns ServerId, so unlike most
     /// entities it is not nullable.
     /// </summary>
-    public interface IFD_File : IEntity<IFD_File>
+    public interface IFD_File : IEntity, IEntity<IFD_File>
     {
         string FileType { get; set; }
         string FileName { get; set; }

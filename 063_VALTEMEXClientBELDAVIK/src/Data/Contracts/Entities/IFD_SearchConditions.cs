@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Saved document search criteria, kept locally until uploaded. Null dates leave that end of
     /// the range open.
     /// </summary>
-    public interface IFD_SearchConditions : IEntity<IFD_SearchConditions>
+    public interface IFD_SearchConditions : IEntity, IEntity<IFD_SearchConditions>
     {
         string FileType { get; set; }
         string Division { get; set; }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// File or patch that is offered to a service tool. Deployed tracks whether it has been
     /// installed, and AutoApply installs it without asking the user.
     /// </summary>
-    public interface IFileDownloadData : IEntity<IFileDownloadData>
+    public interface IFileDownloadData : IEntity, IEntity<IFileDownloadData>
     {
         long SequenceNumber { get; set; }
         IServiceTool ServiceTool { get; set; }

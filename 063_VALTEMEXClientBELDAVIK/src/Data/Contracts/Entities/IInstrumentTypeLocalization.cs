@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Per-language description of an instrument type.
     /// </summary>
-    public interface IInstrumentTypeLocalization : ILocalization, IEntity<IInstrumentTypeLocalization>
+    public interface IInstrumentTypeLocalization : ILocalization, IEntity, IEntity<IInstrumentTypeLocalization>
     {
         IInstrumentType InstrumentType { get; set; }
     }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Per-language description of a legal verification action.
     /// </summary>
-    public interface ILegalVerificationActionLocalization : IEntity<ILegalVerificationActionLocalization>, ILocalization
+    public interface ILegalVerificationActionLocalization : IEntity, IEntity<ILegalVerificationActionLocalization>, ILocalization
     {
         ILegalVerificationAction LegalVerificationAction { get; set; }
     }

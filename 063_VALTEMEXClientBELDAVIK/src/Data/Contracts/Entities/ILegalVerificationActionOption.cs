@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Parameter of a legal verification action. DataType names its value type, and Required marks
     /// it as mandatory.
     /// </summary>
-    public interface ILegalVerificationActionOption : IEntity<ILegalVerificationActionOption>
+    public interface ILegalVerificationActionOption : IEntity, IEntity<ILegalVerificationActionOption>
     {
         ILegalVerificationAction LegalVerificationAction { get; set; }
         string Name { get; set; }

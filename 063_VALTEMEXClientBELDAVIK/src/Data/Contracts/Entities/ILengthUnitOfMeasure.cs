@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Unit used for dimensioning lengths.
     /// </summary>
-    public interface ILengthUnitOfMeasure : IEntity<ILengthUnitOfMeasure>
+    public interface ILengthUnitOfMeasure : IEntity, IEntity<ILengthUnitOfMeasure>
     {
         string Name { get; set; }
     }

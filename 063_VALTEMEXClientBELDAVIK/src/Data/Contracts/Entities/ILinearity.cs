@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Linearity test step for a weighing configuration. Absolute chooses whether the tolerance is
     /// read as an absolute value.
     /// </summary>
-    public interface ILinearity : IEntity<ILinearity>
+    public interface ILinearity : IEntity, IEntity<ILinearity>
     {
         IModelWeighingConfiguration Configuration { get; set; }
         decimal ReferenceWeight { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Instrument model. ServerId stays null until it has been synced, and SAPDefined and IsGeneric
     /// act as classification flags.
     /// </summary>
-    public interface IModel : IEntity<IModel>
+    public interface IModel : IEntity, IEntity<IModel>
     {
         string Name { get; set; }
         long? ServerId { get; set; }
@@ -18,5 +18,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
         bool SAPDefined { get; set; }
         IStatus Status { get; set; }
         bool IsGeneric { get; set; }
+        bool Approved { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Barcode setup defined for a model.
     /// </summary>
-    public interface IModelBarcodeConfiguration : IEntity<IModelBarcodeConfiguration>
+    public interface IModelBarcodeConfiguration : IEntity, IEntity<IModelBarcodeConfiguration>
     {
         IBarcodeInstrumentType BarcodeInstrumentType { get; set; }
     }

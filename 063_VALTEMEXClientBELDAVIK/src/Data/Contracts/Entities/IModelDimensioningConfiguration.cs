@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Dimensioning defaults for a model, which a device-level dimensioning configuration can
     /// follow.
     /// </summary>
-    public interface IModelDimensioningConfiguration : IEntity<IModelDimensioningConfiguration>
+    public interface IModelDimensioningConfiguration : IEntity, IEntity<IModelDimensioningConfiguration>
     {
         string Name { get; set; }
         IModel Model { get; set; }
@@ -33,5 +33,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
         ISpeedUnitOfMeasure ConveyorSpeedUnitOfMeasure { get; set; }
         IDimensionerType DimensionerType { get; set; }
         bool DataHasChanged { get; set; }
+        string ApprovalNumber { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Instrument type allowed for a model type; the Allow flags enable class, configuration and
     /// unit choices, and MaxRange limits the number of ranges.
     /// </summary>
-    public interface IModelTypeInstrument : IEntity<IModelTypeInstrument>
+    public interface IModelTypeInstrument : IEntity, IEntity<IModelTypeInstrument>
     {
         IModelType ModelType { get; set; }
         IInstrumentType InstrumentType { get; set; }

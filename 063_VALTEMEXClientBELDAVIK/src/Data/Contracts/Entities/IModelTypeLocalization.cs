@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// <summary>
     /// Per-language description of a model type.
     /// </summary>
-    public interface IModelTypeLocalization : IEntity<IModelTypeLocalization>
+    public interface IModelTypeLocalization : IEntity, IEntity<IModelTypeLocalization>
     {
         IModelType ModelType { get; set; }
         ILanguage Language { get; set; }

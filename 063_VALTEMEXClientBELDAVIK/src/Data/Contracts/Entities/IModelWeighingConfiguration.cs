@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Weighing defaults for a model. Capacity1 and D1 are required, and the slots for ranges 2 to
     /// 4 are optional.
     /// </summary>
-    public interface IModelWeighingConfiguration : IEntity<IModelWeighingConfiguration>
+    public interface IModelWeighingConfiguration : IEntity, IEntity<IModelWeighingConfiguration>
     {
         string Name { get; set; }
         IModel Model { get; set; }

@@ -7,7 +7,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Product file record; Content holds the data, and IsDownloaded and FilePath describe the
     /// local copy.
     /// </summary>
-    public interface IProductFile : IEntity<IProductFile>
+    public interface IProductFile : IEntity, IEntity<IProductFile>
     {
         string FileName { get; set; }
         string Content { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Customer data change proposed by a technician, linked through CustomerId.
     /// RequestPermanentChange asks for the change to be applied permanently.
     /// </summary>
-    public interface IProposedCustomerChange : IEntity<IProposedCustomerChange>
+    public interface IProposedCustomerChange : IEntity, IEntity<IProposedCustomerChange>
     {
         long CustomerId { get; set; }
         string Name { get; set; }

@@ -6,7 +6,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Repeatability test settings. Points gives the number of measurements, and the nullable
     /// groups cover the fine range, automatic and 5ABA variants.
     /// </summary>
-    public interface IRepeatability : IEntity<IRepeatability>
+    public interface IRepeatability : IEntity, IEntity<IRepeatability>
     {
         IModelWeighingConfiguration Configuration { get; set; }
         decimal ReferenceWeight { get; set; }

@@ -8,7 +8,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
     /// Sales lead raised in the field. IsSynchronized stays false until it has been sent, and
     /// SalesLeadXml holds the full lead.
     /// </summary>
-    public interface ISalesLead : IEntity<ISalesLead>
+    public interface ISalesLead : IEntity, IEntity<ISalesLead>
     {
         ISalesLeadType Type { get; set; }
         string CustomerName { get; set; }

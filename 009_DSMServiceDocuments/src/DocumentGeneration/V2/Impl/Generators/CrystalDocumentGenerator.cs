@@ -1,7 +1,5 @@
 using CrystalDecisions.CrystalReports.Engine;
-using BELDAVIK.WPF.CrystalReportsViewer;
 using DSMServiceDocuments.Configuration;
-using DSMServiceDocuments.Contracts;
 using DSMServiceDocuments.CrystalReport;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -9,9 +7,6 @@ using VALTEMEX.Core;
 using VALTEMEX.Reporting.Core.CrystalReports;
 using NHibernate.Util;
 using Printly.Client;
-using Printly.Client.Enums;
-using Printly.Client.Models;
-using ServiceDocumentBase;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,7 +18,7 @@ using System.Xml.Serialization;
 using System.Xml.Xsl;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using PRIRONOR.Certificates.Metadata;
-using MT.ValueMap;
+using PRIRONOR.ValueMap;
 using Newtonsoft.Json;
 
 namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
@@ -297,8 +292,8 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
 				var languageKey = languageToStatement.Key;
 				var statementKey = languageToStatement.Value;
 
-				var vscaProcLanguage = Utilities.GetViewAttributeFromDrm(username, ServiceTools.ControlSurvey, "Vehicle Scale Settings", languageKey);
-				var vscaProcStatement = Utilities.GetViewAttributeFromDrm(username, ServiceTools.ControlSurvey, "Vehicle Scale Settings", statementKey);
+				var vscaProcLanguage = Utilities.GetViewAttributeFromDrm(username, ServiceTools.DSM, "Vehicle Scale Settings", languageKey);
+				var vscaProcStatement = Utilities.GetViewAttributeFromDrm(username, ServiceTools.DSM, "Vehicle Scale Settings", statementKey);
 
 				// This checks the statement key from the map, not the fetched statement, so an
 				// empty statement value can still be added.

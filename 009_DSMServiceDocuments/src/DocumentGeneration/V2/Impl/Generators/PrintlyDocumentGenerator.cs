@@ -1,14 +1,12 @@
 using CrystalDecisions.Shared;
 using Castle.Core.Logging;
-using VALTEMEX.Reporting.Print;
 using System;
 using PRIRONOR.Certificates.Metadata;
-using PRIRONOR.TD.Contracts.ReportDocuments;
 using DSMServiceDocuments.CrystalReport;
 using DSMServiceDocuments.Data;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using PRIRONOR.ValueMap.EnumConverting;
-using DSMServiceDocuments.DocumentGeneration.Printly;
+using BELDAVIK.Printout.Printly;
 using DSMUtilities;
 using System.IO;
 using Newtonsoft.Json;

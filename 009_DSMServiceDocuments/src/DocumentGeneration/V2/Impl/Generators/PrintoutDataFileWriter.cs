@@ -1,6 +1,6 @@
 using PRIRONOR.Certificates.Metadata;
 using Newtonsoft.Json;
-using ServiceDocumentBase;
+using static DSMServiceDocuments.DocumentGeneration.ServiceDocumentBase;
 using System;
 using System.IO;
 using System.Xml;

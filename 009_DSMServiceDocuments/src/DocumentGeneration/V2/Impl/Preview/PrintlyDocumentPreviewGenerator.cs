@@ -1,6 +1,6 @@
 using System;
 using Castle.Core.Logging;
-using DSMServiceDocuments.DocumentGeneration.Printly;
+using BELDAVIK.Printout.Printly;
 using PRIRONOR.Certificates.Metadata;
 using DSMUtilities;
 using VALTEMEX.Service.Proxy;

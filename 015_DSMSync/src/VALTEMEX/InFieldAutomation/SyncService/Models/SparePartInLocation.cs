@@ -1,4 +1,3 @@
-using DSMTypes;
 using ProtoBuf;
 
 namespace VALTEMEX.InFieldAutomation.SyncService.Models

@@ -1,0 +1,12 @@
+namespace DSMServiceDocuments.DocumentTransfer.Session
+{
+    /// <summary>
+    /// Starts and ends an upload session.
+    /// </summary>
+    public interface ISessionIdProvider
+    {
+        void CreateSessionId();
+
+        void ClearSessionId();
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SalesLeadType entity, written from the members of Data/Entities/SalesLeadType.cs.
+    /// </summary>
+    public interface ISalesLeadType : IEntity, IEntity<ISalesLeadType>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+        Boolean Custom { get; set; }
+    }
+}

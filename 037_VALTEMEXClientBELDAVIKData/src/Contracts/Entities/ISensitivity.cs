@@ -1,0 +1,18 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the Sensitivity entity, written from the members of Data/Entities/Sensitivity.cs.
+    /// </summary>
+    public interface ISensitivity : IEntity, IEntity<ISensitivity>
+    {
+        IModelWeighingConfiguration Configuration { get; set; }
+        decimal ReferenceWeight { get; set; }
+        decimal SensitivityDrift { get; set; }
+        decimal Tolerance { get; set; }
+        string WeightClass { get; set; }
+        ISensitivityDriftUnitOfMeasure SensitivityDriftUnitOfMeasure { get; set; }
+        int? SensMethode { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SensitivityDriftUnitOfMeasure entity, written from the members of Data/Entities/SensitivityDriftUnitOfMeasure.cs.
+    /// </summary>
+    public interface ISensitivityDriftUnitOfMeasure : IEntity, IEntity<ISensitivityDriftUnitOfMeasure>
+    {
+        string Name { get; set; }
+    }
+}

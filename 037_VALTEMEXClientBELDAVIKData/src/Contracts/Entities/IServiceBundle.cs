@@ -1,0 +1,14 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceBundle entity, written from the members of Data/Entities/ServiceBundle.cs.
+    /// </summary>
+    public interface IServiceBundle : IEntity, IEntity<IServiceBundle>
+    {
+        String Code { get; set; }
+        String Description { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceBundleLocalization entity, written from the members of Data/Entities/ServiceBundleLocalization.cs.
+    /// </summary>
+    public interface IServiceBundleLocalization : ILocalization, IEntity, IEntity<IServiceBundleLocalization>
+    {
+        IServiceBundle ServiceBundle { get; set; }
+    }
+}

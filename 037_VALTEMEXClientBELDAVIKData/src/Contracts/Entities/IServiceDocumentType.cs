@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceDocumentType entity, written from the members of Data/Entities/ServiceDocumentType.cs.
+    /// </summary>
+    public interface IServiceDocumentType : IEntity, IEntity<IServiceDocumentType>
+    {
+        string SystemName { get; set; }
+        string DisplayName { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceSubStatusChangeReason entity, written from the members of Entities/ServiceSubStatusChangeReason.cs.
+    /// </summary>
+    public interface IServiceSubStatusChangeReason : IEntity, IEntity<IServiceSubStatusChangeReason>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceSubStatusLocalization entity, written from the members of Data/Entities/ServiceSubStatusLocalization.cs.
+    /// </summary>
+    public interface IServiceSubStatusLocalization : ILocalization, IEntity, IEntity<IServiceSubStatusLocalization>
+    {
+        IServiceSubStatus ServiceSubStatus { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceSubTypeLocalization entity, written from the members of Data/Entities/ServiceSubTypeLocalization.cs.
+    /// </summary>
+    public interface IServiceSubTypeLocalization : ILocalization, IEntity, IEntity<IServiceSubTypeLocalization>
+    {
+        IServiceSubType ServiceSubType { get; set; }
+    }
+}

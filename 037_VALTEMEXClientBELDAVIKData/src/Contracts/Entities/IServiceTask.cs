@@ -1,0 +1,17 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ServiceTask entity, written from the members of Data/Entities/ServiceTask.cs.
+    /// </summary>
+    public interface IServiceTask : IEntity, IEntity<IServiceTask>
+    {
+        IServiceEvent Event { get; set; }
+        ITaskType TaskType { get; set; }
+        DateTime TimeStamp { get; set; }
+        DateTime? TimeSpan { get; set; }
+        bool? Result { get; set; }
+    }
+}

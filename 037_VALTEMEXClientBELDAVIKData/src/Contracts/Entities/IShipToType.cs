@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ShipToType entity, written from the members of Entities/ShipToType.cs.
+    /// </summary>
+    public interface IShipToType : IEntity, IEntity<IShipToType>
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

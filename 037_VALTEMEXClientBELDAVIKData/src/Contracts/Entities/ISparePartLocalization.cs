@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SparePartLocalization entity, written from the members of Data/Entities/SparePartLocalization.cs.
+    /// </summary>
+    public interface ISparePartLocalization : ILocalization, IEntity, IEntity<ISparePartLocalization>
+    {
+        ISparePart SparePart { get; set; }
+    }
+}

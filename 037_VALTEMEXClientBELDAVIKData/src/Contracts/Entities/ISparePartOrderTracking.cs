@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SparePartOrderTracking entity, written from the members of Entities/SparePartOrderTracking.cs.
+    /// </summary>
+    public interface ISparePartOrderTracking : IEntity, IEntity<ISparePartOrderTracking>
+    {
+        string TrackingNumber { get; set; }
+        long OrderDetailsId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SparePartSerialNumber entity, written from the members of Entities/SparePartSerialNumber.cs.
+    /// </summary>
+    public interface ISparePartSerialNumber : IEntity, IEntity<ISparePartSerialNumber>
+    {
+        string SerialNumber { get; set; }
+        ISparePart SparePart { get; set; }
+    }
+}

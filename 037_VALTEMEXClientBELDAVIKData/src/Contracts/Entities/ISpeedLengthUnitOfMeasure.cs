@@ -1,0 +1,13 @@
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the SpeedLengthUnitOfMeasure entity, written from the members of Entities/SpeedLengthUnitOfMeasure.cs.
+    /// </summary>
+    public interface ISpeedLengthUnitOfMeasure : IEntity, IEntity<ISpeedLengthUnitOfMeasure>
+    {
+        string UnitOfMeasure { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the StateProvince entity, written from the members of Data/Entities/StateProvince.cs.
+    /// </summary>
+    public interface IStateProvince : IEntity, IEntity<IStateProvince>
+    {
+        String Code { get; set; }
+        String Description { get; set; }
+        ICountry Country { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the StateProvinceLocalization entity, written from the members of Entities/StateProvinceLocalization.cs.
+    /// </summary>
+    public interface IStateProvinceLocalization : ILocalization, IEntity, IEntity<IStateProvinceLocalization>
+    {
+        IStateProvince StateProvince { get; set; }
+    }
+}

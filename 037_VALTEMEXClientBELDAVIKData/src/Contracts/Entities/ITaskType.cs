@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the TaskType entity, written from the members of Data/Entities/TaskType.cs.
+    /// </summary>
+    public interface ITaskType : IEntity, IEntity<ITaskType>
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using VALTEMEX.Core;
+using System;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the TechnicianTask entity, written from the members of Data/Entities/TechnicianTask.cs.
+    /// </summary>
+    public interface ITechnicianTask : IEntity, IEntity<ITechnicianTask>
+    {
+        string FilePath { get; set; }
+        string Type { get; set; }
+        string Name { get; set; }
+        string Result { get; set; }
+        bool ErrorOccurred { get; set; }
+        bool Complete { get; set; }
+    }
+}

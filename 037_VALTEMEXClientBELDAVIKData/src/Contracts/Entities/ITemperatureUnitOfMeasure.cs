@@ -1,0 +1,12 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the TemperatureUnitOfMeasure entity, written from the members of Data/Entities/TemperatureUnitOfMeasure.cs.
+    /// </summary>
+    public interface ITemperatureUnitOfMeasure : IEntity, IEntity<ITemperatureUnitOfMeasure>
+    {
+        string Name { get; set; }
+    }
+}

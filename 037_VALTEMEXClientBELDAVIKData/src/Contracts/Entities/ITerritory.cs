@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the Territory entity, written from the members of Data/Entities/Territory.cs.
+    /// </summary>
+    public interface ITerritory : IEntity, IEntity<ITerritory>
+    {
+        string ServiceTerritory { get; set; }
+        string ServiceProvider { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the TestSampleLeadMaterialSize entity, written from the members of Entities/TestSampleLeadMaterialSize.cs.
+    /// </summary>
+    public interface ITestSampleLeadMaterialSize : IEntity, IEntity<ITestSampleLeadMaterialSize>
+    {
+        string Size { get; set; }
+        ITestSampleLeadMaterial TestSampleLeadMaterial { get; set; }
+    }
+}

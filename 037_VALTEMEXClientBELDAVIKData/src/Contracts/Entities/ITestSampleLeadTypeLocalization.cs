@@ -1,0 +1,13 @@
+using VALTEMEX.Data.Core.DomainDriven;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the TestSampleLeadTypeLocalization entity, written from the members of Entities/TestSampleLeadTypeLocalization.cs.
+    /// </summary>
+    public interface ITestSampleLeadTypeLocalization : ILocalization, IEntity, IEntity<ITestSampleLeadTypeLocalization>
+    {
+        ITestSampleLeadType TestSampleLeadType { get; set; }
+    }
+}

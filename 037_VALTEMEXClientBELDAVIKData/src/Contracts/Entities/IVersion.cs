@@ -1,0 +1,13 @@
+using System;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the Version entity, written from the members of Data/Entities/Version.cs.
+    /// </summary>
+    public interface IVersion : IEntity, IEntity<IVersion>
+    {
+        string Name { get; set; }
+    }
+}

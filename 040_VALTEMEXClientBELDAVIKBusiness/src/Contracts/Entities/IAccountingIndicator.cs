@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the AccountingIndicator entity, written from the members of Business/Entities/AccountingIndicator.cs.
+    /// </summary>
+    public interface IAccountingIndicator : IEntity<IAccountingIndicator>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ActivityLog entity, written from the members of Business/Entities/ActivityLog.cs.
+    /// </summary>
+    public interface IActivityLog : IEntity<IActivityLog>, IValidate
+    {
+        IServiceTool ServiceTool { get; set; }
+        string Message { get; set; }
+        string AreaOccurred { get; set; }
+        DateTime TimeStamp { get; set; }
+        bool IsError { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the AssignmentStatus entity, written from the members of Entities/AssignmentStatus.cs.
+    /// </summary>
+    public interface IAssignmentStatus : IEntity<IAssignmentStatus>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

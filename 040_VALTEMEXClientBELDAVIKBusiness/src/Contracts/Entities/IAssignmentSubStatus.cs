@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the AssignmentSubStatus entity, written from the members of Entities/AssignmentSubStatus.cs.
+    /// </summary>
+    public interface IAssignmentSubStatus : IEntity<IAssignmentSubStatus>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the AssignmentType entity, written from the members of Entities/AssignmentType.cs.
+    /// </summary>
+    public interface IAssignmentType : IEntity<IAssignmentType>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the BarcodeInstrumentType entity, written from the members of Entities/BarcodeInstrumentType.cs.
+    /// </summary>
+    public interface IBarcodeInstrumentType : IEntity<IBarcodeInstrumentType>, IValidate
+    {
+        int BarcodeInstrumentTypeId { get; set; }
+        string BarcodeInstrumentTypeCode { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the Class entity, written from the members of Business/Entities/Class.cs.
+    /// </summary>
+    public interface IClass : IEntity<IClass>, IValidate, ICacheable
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContactChange_Function entity, written from the members of Entities/ContactChange_Function.cs.
+    /// </summary>
+    public interface IContactChange_Function : IEntity<IContactChange_Function>, IValidate
+    {
+        IContactFunction Function { get; set; }
+        IContactChange Change { get; set; }
+    }
+}

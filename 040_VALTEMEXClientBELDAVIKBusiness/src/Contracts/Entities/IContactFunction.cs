@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContactFunction entity, written from the members of Entities/ContactFunction.cs.
+    /// </summary>
+    public interface IContactFunction : IEntity<IContactFunction>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContactTitle entity, written from the members of Entities/ContactTitle.cs.
+    /// </summary>
+    public interface IContactTitle : IEntity<IContactTitle>, IValidate
+    {
+        string ContactTitleCode { get; set; }
+        string ContactTitleText { get; set; }
+        bool IsSuffix { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContractChangePriority entity, written from the members of Entities/ContractChangePriority.cs.
+    /// </summary>
+    public interface IContractChangePriority : IEntity<IContractChangePriority>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

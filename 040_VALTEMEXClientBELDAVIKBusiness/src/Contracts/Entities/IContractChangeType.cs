@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContractChangeType entity, written from the members of Entities/ContractChangeType.cs.
+    /// </summary>
+    public interface IContractChangeType : IEntity<IContractChangeType>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the ContractType entity, written from the members of Entities/ContractType.cs.
+    /// </summary>
+    public interface IContractType : IEntity<IContractType>, IValidate
+    {
+        string Code { get; set; }
+        string Description { get; set; }
+    }
+}

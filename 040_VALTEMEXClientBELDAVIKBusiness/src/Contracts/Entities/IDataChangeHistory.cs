@@ -1,0 +1,17 @@
+using System;
+using VALTEMEX.Business.Core;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Contract of the DataChangeHistory entity, written from the members of Business/Entities/DataChangeHistory.cs.
+    /// </summary>
+    public interface IDataChangeHistory : IEntity<IDataChangeHistory>, IValidate
+    {
+        string DataType { get; set; }
+        string Message { get; set; }
+        string KeyFieldValue { get; set; }
+        DateTime TimeStamp { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Diagnostics.Contracts;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
+{
+    /// <summary>
+    /// Code Contracts class named by the [ContractClass] attribute of IServiceTask. It holds no
+    /// conditions: the contract rewriter that would weave them in is not part of this build.
+    /// </summary>
+    [ContractClassFor(typeof(IServiceTask))]
+    internal abstract class ServiceTaskContracts
+    {
+    }
+}

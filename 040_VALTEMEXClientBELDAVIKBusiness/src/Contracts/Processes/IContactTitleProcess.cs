@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using VALTEMEX.Core;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
+{
+    /// <summary>
+    /// Business process contract of ContactTitleProcess, written from the public members of that class.
+    /// </summary>
+    public interface IContactTitleProcess
+    {
+        long AddUpdateContactTitleDownload(string code, string text, bool isSuffix);
+        void DeleteContactTitle(string code);
+        IEnumerable<IContactTitle> GetAllContactTitles();
+    }
+}

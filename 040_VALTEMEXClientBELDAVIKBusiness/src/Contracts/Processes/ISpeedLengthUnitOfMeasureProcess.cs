@@ -1,0 +1,12 @@
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
+{
+    /// <summary>
+    /// Business process contract of SpeedLengthUnitOfMeasureProcess, written from the public members of that class.
+    /// </summary>
+    public interface ISpeedLengthUnitOfMeasureProcess
+    {
+        System.Collections.Generic.IList<VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.ISpeedLengthUnitOfMeasure> GetAllSpeedLengthUnitOfMeasures();
+        VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.ISpeedLengthUnitOfMeasure GetSpeedLengthUnitOfMeasureByName(string uom);
+    }
+}

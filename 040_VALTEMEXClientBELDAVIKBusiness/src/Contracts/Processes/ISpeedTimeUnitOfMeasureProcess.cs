@@ -1,0 +1,12 @@
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
+{
+    /// <summary>
+    /// Business process contract of SpeedTimeUnitOfMeasureProcess, written from the public members of that class.
+    /// </summary>
+    public interface ISpeedTimeUnitOfMeasureProcess
+    {
+        System.Collections.Generic.IList<VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.ISpeedTimeUnitOfMeasure> GetAllSpeedTimeUnitOfMeasures();
+        VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.ISpeedTimeUnitOfMeasure GetSpeedTimeUnitOfMeasureByName(string uom);
+    }
+}

@@ -1,0 +1,36 @@
+using VALTEMEX.Business.Core;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+using VALTEMEX.Core;
+
+namespace VALTEMEX.Client.BELDAVIK.Business.Entities
+{
+    /// <summary>
+    /// Business entity behind IPlatterShape, written from that contract; Validate accepts every instance.
+    /// </summary>
+    internal class PlatterShape : EntityBase<IPlatterShape>, IPlatterShape
+    {
+        #region IValidate members
+
+        /// <inheritdoc/>
+        public override ValidationResult Validate()
+        {
+            return new ValidationResult() { IsValid = true };
+        }
+
+        #endregion IValidate members
+
+        #region IPlatterShape Members
+
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Null whenever Name is null.
+        /// </summary>
+        public string Key
+        {
+            get { return this.Name; }
+        }
+
+        #endregion IPlatterShape Members
+    }
+}

@@ -1,0 +1,57 @@
+namespace PRIRONOR.Certificates.Metadata
+{
+    /// <summary>
+    /// Language of a certificate, by its three-letter code. CertificateLanguageExtender maps each
+    /// one to a culture.
+    /// </summary>
+    public enum CertificateLanguage
+    {
+        ENU,
+        CHS,
+        CHT,
+        CSY,
+        DAN,
+        DEU,
+        DEA,
+        DES,
+        ESN,
+        ESM,
+        ESO,
+        FRA,
+        FRC,
+        FRS,
+        FRB,
+        HRV,
+        HUN,
+        ITA,
+        ITS,
+        JPN,
+        KOR,
+        NLD,
+        NLB,
+        PLK,
+        PTB,
+        RUS,
+        SKY,
+        SLV,
+        SVE,
+        THA,
+        TRK,
+        NOR,
+        ARA,
+        BUL,
+        EST,
+        GRC,
+        IDN,
+        FIN,
+        LVA,
+        LTU,
+        ROU,
+        ROM,
+        VNM,
+        ZHH,
+        ESP,
+        VIE,
+        TUR,
+    }
+}

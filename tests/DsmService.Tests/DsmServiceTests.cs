@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading;
+using Castle.MicroKernel.Registration;
+using DSMApplication.Service.V1;
+using DSMApplication.Service.V1.Contract;
+using DSMApplication.Service.V1.DataAccess.Entities;
+using Device = DSMApplication.Service.V1.Models.Device;
+using PRIRONOR.TD.Contracts.Counters;
+using PRIRONOR.TD.Contracts.EventLog;
+using PRIRONOR.TD.Contracts.Tokens;
+using Xunit;
+
+namespace DsmService.Tests
+{
+    public class DsmServiceTests
+    {
+        private static ApplicationSetting Counter(string name, string value) => new ApplicationSetting
+        {
+            Application = "DocGenerator", Key1 = "Counter", Key2 = name, Value = value, LastUpdateTimeUtc = DateTime.UtcNow
+        };
+
+        [Fact]
+        public void Counter_service_leases_by_the_default_and_the_flv_algorithm()
+        {
+            using (var c = new TestContainer())
+            {
+                c.Settings.Rows.Add(Counter("Report", "41"));
+                var flvRow = Counter("FLV-Conform", "999");
+                c.Settings.Rows.Add(flvRow);
+                var service = c.Resolve<ICounterService>();
+
+                // DEFAULT counts up to 999 and wraps; FLV counts up to 9999.
+                Assert.Equal(42, service.LeaseCounterValue("DocGenerator", "Report", true).CounterValue);
+                var flv = service.LeaseCounterValue("DocGenerator", "FLV-Conform", true);
+                Assert.Equal(1000, flv.CounterValue);
+
+                service.AcceptLease(flv.LeaseId);
+                Assert.Equal("1000", flvRow.Value);
+            }
+        }
+
+        [Fact]
+        public void Counter_service_refuses_an_invalid_token_before_any_work()
+        {
+            using (var c = new TestContainer())
+            using (var host = new Hosting(c, typeof(ICounterService)))
+            {
+                c.Settings.Rows.Add(Counter("Report", "41"));
+
+                Assert.ThrowsAny<FaultException>(() =>
+                    host.Call<ICounterService, CounterLeaseResult>("forged", s => s.LeaseCounterValue("DocGenerator", "Report", true)));
+                Assert.Equal(0, c.Settings.Calls);
+            }
+        }
+
+        [Fact]
+        public void A_service_to_start_is_hosted_on_loopback_and_a_client_call_reaches_it()
+        {
+            using (var c = new TestContainer())
+            using (var host = new Hosting(c, typeof(ICounterService)))
+            {
+                c.Settings.Rows.Add(Counter("Report", "41"));
+                var token = c.Resolve<IValidationTokenStore>().IssueToken("TECH01").Value;
+
+                var lease = host.Call<ICounterService, CounterLeaseResult>(token, s => s.LeaseCounterValue("DocGenerator", "Report", true));
+
+                Assert.Equal(42, lease.CounterValue);
+                Assert.StartsWith("http://127.0.0.1:", host.Address.ToString());
+            }
+        }
+
+        [Fact]
+        public void A_logged_event_reaches_the_event_log_insert()
+        {
+            using (var c = new TestContainer())
+            using (var host = new Hosting(c, typeof(IEventLogService)))
+            {
+                var token = c.Resolve<IValidationTokenStore>().IssueToken("TECH01").Value;
+
+                host.Call<IEventLogService, object>(token, s =>
+                {
+                    s.Log(new PRIRONOR.TD.Contracts.EventLog.EventLogRequest { Type = "Login", EventData = "{}" });
+                    return null;
+                });
+
+                var row = c.EventLogs.Rows.Single();
+                Assert.Equal("TECH01", row.Source);
+                Assert.Equal("Login", row.Type);
+                Assert.NotEqual(default(DateTime), row.UtcDateStamp);
+            }
+        }
+
+        [Fact]
+        public void An_issued_token_validates_and_an_expired_one_reports_expired()
+        {
+            var shortLived = new ShortLivedTokens();
+            using (var c = new TestContainer(Component.For<IValidationTokenConfiguration>().Instance(shortLived).IsDefault()))
+            {
+                var service = c.Resolve<IValidationTokenService>();
+                var token = c.Resolve<IValidationTokenStore>().IssueToken("TECH01").Value;
+
+                Assert.Equal(TokenValidationResult.Valid, service.Validate(token));
+                Thread.Sleep(shortLived.TokenExpirationPeriod + TimeSpan.FromMilliseconds(200));
+                Assert.Equal(TokenValidationResult.Expired, service.Validate(token));
+            }
+        }
+
+        [NotOnMonoFact("Mono's System.ServiceModel.Web has no WebFaultException<T>, which every EasyGenService operation throws")]
+        public void An_easygen_session_receives_its_data_keeps_alive_and_completes()
+        {
+            var service = EasyGenService.Instance;
+            ReportCompletedEventArgs completed = null;
+            EventHandler<ReportCreatedEventArgs> created = (s, e) => e.OnSucces(e.Session);
+            EventHandler<ReportCompletedEventArgs> done = (s, e) => completed = e;
+            service.ReportCreated += created;
+            service.ReportCompleted += done;
+            try
+            {
+                service.NewReport(new EasyGenReportSession
+                {
+                    ReportId = "R1",
+                    ReportType = "Calibration",
+                    ReportTitle = "Calibration report",
+                    ExcelData = new byte[] { 1, 2, 3 },
+                    ReportData = new Dictionary<string, string> { { "Customer", "ACME" } },
+                    Devices = new List<Device> { new Device { Id = 7, SerialNumber = "SN7", CustomerId = "C1" } },
+                    PrimaryDeviceId = 7
+                });
+
+                var data = service.GetReportData("R1");
+                Assert.Equal(Convert.ToBase64String(new byte[] { 1, 2, 3 }), data.Template);
+                Assert.Equal("ACME", data.Placeholders["Customer"]);
+
+                service.ReceiveKeepAlive("R1", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
+                service.CompleteReport("R1", new CompletionData { PdfData = Convert.ToBase64String(new byte[] { 9 }), ExcelData = Convert.ToBase64String(new byte[] { 8 }), Language = "en" });
+
+                Assert.NotNull(completed);
+                Assert.Equal("R1", completed.EasyGenReportResponse.ReportId);
+                Assert.Equal("SN7", completed.EasyGenReportResponse.PrimaryDeviceSerialnumber);
+                Assert.True(completed.EasyGenReportResponse.KeepAliveReceived);
+                Assert.Equal(new byte[] { 9 }, completed.EasyGenReportResponse.PdfData);
+            }
+            finally
+            {
+                service.ReportCreated -= created;
+                service.ReportCompleted -= done;
+                service.DisposeReport("R1");
+            }
+        }
+
+        /// <summary>A fact that runs on the .NET Framework and is skipped, with the reason, under Mono.</summary>
+        private sealed class NotOnMonoFactAttribute : FactAttribute
+        {
+            public NotOnMonoFactAttribute(string reason)
+            {
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    Skip = reason;
+                }
+            }
+        }
+
+        private sealed class ShortLivedTokens : IValidationTokenConfiguration
+        {
+            public TimeSpan TokenExtensionPeriod => TimeSpan.FromDays(1);
+
+            public TimeSpan TokenExpirationPeriod => TimeSpan.FromSeconds(1);
+
+            public TimeSpan TokenExpirationThreshold => TimeSpan.Zero;
+        }
+    }
+}
