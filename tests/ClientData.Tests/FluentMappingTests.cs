@@ -30,6 +30,8 @@ namespace ClientData.Tests
 
             Assert.NotNull(configuration.GetClassMapping(typeof(VALTEMEX.Client.BELDAVIK.Data.Entities.Device)));
             Assert.True(configuration.ClassMappings.Count > 100);
+            // The associations that name entity interfaces resolve to their entity classes.
+            configuration.BuildMappings();
         }
     }
 }
