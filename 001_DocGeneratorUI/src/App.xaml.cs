@@ -2,7 +2,6 @@ using DocGenerator.Core;
 using DocGenerator.Core.Common;
 using DocGenerator.Core.Exceptions;
 using DocGenerator.Core.Model;
-using DocGenerator.Core.Proxy;
 using DocGenerator.Core.Service;
 using DocGenerator.Core.Service.ArmService;
 using DocGenerator.Core.Service.Clients;

@@ -16,7 +16,6 @@ using DSMApplication.ViewModel;
 using BELDAVIK.Devices.Mapping;
 using BELDAVIK.WPF;
 using BELDAVIK.WPF.Core;
-using BELDAVIK.WPF.Core.UI;
 using BELDAVIK.WPF.Helper;
 using BELDAVIK.EVNOVIK.Mapping;
 using DSMUtilities;
@@ -26,7 +25,6 @@ using QuickConverter;
 using Microsoft.Practices.ServiceLocation;
 using DSMApplication.Properties;
 using BELDAVIK.Customers.Mapping;
-using DSMApplication.Interfaces.MapConfig;
 using Castle.Core.Logging;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 
@@ -57,19 +55,19 @@ namespace DSMApplication
                     switch (defaultTouch)
                     {
                         // user has requested ENABLED touch mode, always show as touchscreen
-                        case Utilities.TouchscreenMode.Enabled:
+                        case Utilities.TouchscreenMode.On:
                             // Setting IsTouchscreenMode also swaps the signature template
                             // dictionary, so it must run after InitializeComponent has loaded the
                             // merged dictionaries.
                             application.IsTouchscreenMode = true;
                             break;
                         // user has requested DISABLED touch mode, always show in mouse only
-                        case Utilities.TouchscreenMode.Disabled:
+                        case Utilities.TouchscreenMode.Off:
                             application.IsTouchscreenMode = false;
                             break;
                         // user has requested automatic detection, if a touch device is detected switch
                         // mark as a touch device and show touch screen controls
-                        case Utilities.TouchscreenMode.Automatic:
+                        case Utilities.TouchscreenMode.Auto:
                             // Only a device of type Touch counts; a stylus-only tablet leaves
                             // mouse mode on.
                             application.IsTouchscreenMode = Tablet.TabletDevices.Cast<TabletDevice>().Any(tabletDevice => tabletDevice.Type == TabletDeviceType.Touch);
@@ -110,87 +108,6 @@ namespace DSMApplication
                 //Do nothing on failure.
             }
         }
-        /// <summary>
-        /// Existing files are never overwritten, so files a user has edited survive a repeat copy;
-        /// subfolders are copied recursively.
-        /// </summary>
-        private static void CopyDirectory(string sourcePath, string destPath)
-        {
-            if (!Directory.Exists(destPath))
-            {
-                Directory.CreateDirectory(destPath);
-            }
-
-            foreach (var file in Directory.GetFiles(sourcePath))
-            {
-                var dest = Path.Combine(destPath, Path.GetFileName(file));
-                if (!File.Exists(dest))
-                {
-                    File.Copy(file, dest);
-                }
-            }
-
-            foreach (var folder in Directory.GetDirectories(sourcePath))
-            {
-                var dest = Path.Combine(destPath, Path.GetFileName(folder));
-                CopyDirectory(folder, dest);
-            }
-        }
-
-        /// <summary>
-        /// Runs only when DSMRecord.txt is missing. That file is written last, so if any earlier
-        /// step throws, the whole setup is retried on the next start.
-        /// </summary>
-        private static void CopyUserFilesToUserData()
-        {
-            // The DSMFT build uses its own folder, both under CommonApplicationData (the marker)
-            // and under the per-user ApplicationData (the data).
-            var programDataFolderPath = "Synerex Alnolor\\DSM";
-            if (Utilities.ConfigurationData.ApplicationName == "DSMFT")
-            {
-                programDataFolderPath = "Synerex Alnolor\\DSMFT";
-            }
-
-            var programDataPath =
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                    programDataFolderPath);
-
-            var recordPath = Path.Combine(programDataPath, "DSMRecord.txt");
-            if (!File.Exists(recordPath))
-            {
-
-                var mtUserData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                    programDataFolderPath);
-                Directory.CreateDirectory(mtUserData);
-                Directory.CreateDirectory(Path.Combine(mtUserData, @"DSM\AssignmentReports"));
-                Directory.CreateDirectory(Path.Combine(mtUserData,
-                    @"GeneratedDocuments\ServiceAssignments"));
-                Directory.CreateDirectory(Path.Combine(mtUserData, @"DSM\AssignmentAttachments"));
-                Directory.CreateDirectory(Path.Combine(mtUserData, @"Config"));
-                Directory.CreateDirectory(Path.Combine(mtUserData, @"Setup"));
-
-                var appLogPath = Path.Combine(
-                    Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                    @"Synerex Alnolor\Logs");
-                Directory.CreateDirectory(appLogPath);
-
-                // Source folders are relative to the working directory, so starting the program
-                // from another directory makes these copies fail.
-                var appPath = Environment.CurrentDirectory;
-                CopyDirectory(Path.Combine(appPath, @"DSM\EULA"), Path.Combine(mtUserData, @"DSM\EULA"));
-                CopyDirectory(Path.Combine(appPath, @"Config\ServiceAssignments"),
-                    Path.Combine(mtUserData, @"Config\ServiceAssignments"));
-
-                Directory.CreateDirectory(programDataPath);
-                var sw = new StreamWriter(recordPath, true);
-                DateTime now = DateTime.Now;
-                // The format string gets the millisecond count appended as literal text, for
-                // example "MM/dd/yyyy HH:mm:ss.42" becomes "05/03/2020 10:15:30.42".
-                sw.WriteLine(now.ToString("MM/dd/yyyy HH:mm:ss." + DateTime.Now.Millisecond.ToString()));
-                sw.Close();
-            }
-        }
-
         /// <summary>
         /// Runs the work on a thread-pool delegate so the UI thread stays free while the retry loop
         /// sleeps.
@@ -299,27 +216,6 @@ namespace DSMApplication
                 && ex.StackTrace.IndexOf("CompositionTarget", StringComparison.Ordinal) >= 0;
         }
 
-        private static bool UserFilesInstalled()
-        {
-            var programDataFolderPath = "Synerex Alnolor\\DSM";
-            if (Utilities.ConfigurationData.ApplicationName == "DSMFT")
-            {
-                programDataFolderPath = "Synerex Alnolor\\DSMFT";
-            }
-
-            var programDataPath =
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                    programDataFolderPath);
-
-            var recordPath = Path.Combine(programDataPath, "DSMRecord.txt");
-
-            if (!File.Exists(recordPath))
-            {
-                return false;
-            }
-            return true;
-        }
-
         public App()
         {
             // Must run on the UI thread before anything depends on DispatcherHelper.
@@ -404,9 +300,9 @@ namespace DSMApplication
                     ShowInTaskbar = false
                 };
 
-                if (!UserFilesInstalled())
+                if (!UserFiles.UserFilesInstalled())
                 {
-                    CopyUserFilesToUserData();
+                    UserFiles.CopyUserFilesToUserData();
                     ClearBulkLoadData();
                 }
 

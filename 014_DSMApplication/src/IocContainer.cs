@@ -28,14 +28,12 @@ using VALTEMEX.Core.Registry;
 using VALTEMEX.Data.Core.Registry;
 using VALTEMEX.Service.Proxy.Registry;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
+using PRIRONOR.CertificatePrintouts.MetaInfo.Windsor;
+using PRIRONOR.CastleWindsor.Extensions.Config;
 using PRIRONOR.ValueMap.Windsor;
 using PRIRONOR.VersionedXml;
 using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
 using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Options;
-using BELDAVIK.WPF.Core.Events;
-using BELDAVIK.WPF.Core.Readiness;
-using BELDAVIK.WPF.Core.Readiness.ReadinessClasses;
-using BELDAVIK.WPF.Core.Session;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,10 +48,7 @@ using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Inspection;
 using BELDAVIK.EVNOVIK.Views.Pdi;
 using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Inspection.Impl;
 using DSMApplication.View;
-using VALTEMEX.Core.Extensions;
 using VALTEMEX.Server.DSM.Service.Contracts;
-using VALTEMEX.Client.BELDAVIK.Business.Caching;
-using DSMSync.DataHarvest;
 using BELDAVIK.Utilities;
 using BELDAVIK.EVNOVIK.DataModels.Factories;
 
@@ -268,6 +263,24 @@ namespace DSMApplication
       // depend on those services can resolve them.
       InstallModules();
 
+      // The printout metadata (ICertPrintoutDefinitionsReader, loaded below) and the Printly service that
+      // 009's generators use: installed here unless one of the modules above has done it. Printly finds its
+      // packages through 030's IStiPathsProvider, which DSM.exe implements (004's StiPathsProvider).
+      if (!_container.Kernel.HasComponent(typeof(ICertPrintoutDefinitionsReader)))
+      {
+        _container.InstallPrintoutsMetaData();
+      }
+      if (!_container.Kernel.HasComponent(typeof(BELDAVIK.Printout.IStiPathsProvider)))
+      {
+        _container.Register(Component.For<BELDAVIK.Printout.IStiPathsProvider>().ImplementedBy<DSMApplication.Utility.StiPathsProvider>().LifestyleSingleton());
+      }
+      if (!_container.Kernel.HasComponent(typeof(BELDAVIK.Printout.Printly.IPrintlyService)))
+      {
+        _container.Register(
+          Component.For<BELDAVIK.Printout.Printly.IPrintlyConfig>().FromAppSettings(),
+          Component.For<BELDAVIK.Printout.Printly.IPrintlyService>().ImplementedBy<BELDAVIK.Printout.Printly.PrintlyService>());
+      }
+
       RegistryInitialization();
 
       // Register the container as the service locator provider.
@@ -286,7 +299,7 @@ namespace DSMApplication
       DSMUtilities.Proxy.Current.Register<VALTEMEX.Core.Registry.CoreRegistry>();
       DSMUtilities.Proxy.Current.Register<VALTEMEX.Data.Core.Registry.DataCoreRegistry>();
       DSMUtilities.Proxy.Current.Register<VALTEMEX.Service.Proxy.Registry.ServiceProxyRegistry>();
-      DSMUtilities.Proxy.Current.Register<VALTEMEX.Client.BELDAVIK.Business.Registry.DsmBusinessRegistry>();
+      DSMUtilities.Proxy.Current.Register<VALTEMEX.Client.BELDAVIK.Business.Registry.BeldavikBusinessRegistry>();
       DSMUtilities.Proxy.Current.Register<VALTEMEX.Client.BELDAVIK.Data.Registry.DsmDataRegistry>();
       DSMUtilities.Proxy.Current.Register<BELDAVIK.Utilities.Registry.UtilitiesRegistry>();
     }

@@ -26,6 +26,12 @@ namespace DSMApplication
             // Hooked on Loaded because DataContext is only set after construction. A DataContext
             // that is not a MainWindowViewModel throws here.
             Closing += _viewModel.View_Closing;
+            _viewModel.LoadIconCommand.Execute(myIcon);
+            DashboardFrame.Navigating += (s, args) => _viewModel.WebBrowserNavigatingCommand.Execute(args);
+            DSMTabs.SelectionChanged += (s, args) =>
+            {
+                if (args.OriginalSource == DSMTabs) _viewModel.RefreshViewModelCommand.Execute(DSMTabs.SelectedIndex);
+            };
         }
 
         private void MainWindow_StateChanged(object sender, EventArgs e)

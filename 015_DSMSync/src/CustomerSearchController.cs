@@ -58,14 +58,14 @@ namespace DSMSync
 				// Cached after the first non-empty lookup; an empty id is fetched again on every
 				// read.
 				if (string.IsNullOrEmpty(technicianNumber))
-					technicianNumber = Utilities.GetUserInformation().TechnicianId;
+					technicianNumber = DSMUtilities.Utilities.GetUserInformation().TechnicianId;
 				return technicianNumber;
 			}
 		}
 
 		private bool ShouldFilterDivisions()
 		{
-			var userInfo = Utilities.GetUserInformation();
+			var userInfo = DSMUtilities.Utilities.GetUserInformation();
 			// Division filtering applies only to distributors who are also allowed iBase search.
 			if (userInfo.IsDistributor && userInfo.AllowIBaseSearch)
 				return true;
@@ -87,9 +87,9 @@ namespace DSMSync
 
 		public void SetProcessList()
 		{
-			int batchUploadSize = Utilities.ConfigurationData.BatchUploadSize; //This is not used in iBaseSearch
+			int batchUploadSize = DSMUtilities.Utilities.ConfigurationData.BatchUploadSize; //This is not used in iBaseSearch
 			// The configured size is scaled by 100 for this download.
-			int batchDownloadSize = Utilities.ConfigurationData.BatchDownloadSize * 100;
+			int batchDownloadSize = DSMUtilities.Utilities.ConfigurationData.BatchDownloadSize * 100;
 
 			// Four items per page with 500 between download calls; these values are fixed here and
 			// not configurable.

@@ -2,7 +2,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using System.Collections.Generic;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMApplication.Service.Utilities;
-using ProcessList = DSMSync.Models.ProcessList;
 using DSMSync.Processes.FileDistribution;
 
 namespace DSMSync

@@ -162,6 +162,7 @@ namespace DSMSync
 				new ContractChangeTypeLocalizationDownloadProcess(initialDownloadBatchSize, maxProcessedAttemptsCount, objectsInSingleSaveTransaction),
 				new ContractTypeDownloadProcess(initialDownloadBatchSize, maxProcessedAttemptsCount, objectsInSingleSaveTransaction),
 				new ContractTypeLocalizationDownloadProcess(initialDownloadBatchSize, maxProcessedAttemptsCount, objectsInSingleSaveTransaction),
+				new ContractDetailsDownloadProcess(),
 				new ServiceSubStatusChangeReasonDownloadProcess(initialDownloadBatchSize, maxProcessedAttemptsCount, objectsInSingleSaveTransaction),
 				new ServiceSubStatusChangeReasonLocalizationDownloadProcess(initialDownloadBatchSize, maxProcessedAttemptsCount, objectsInSingleSaveTransaction),
 				new ContactChangeUploadProcess(initialUploadBatchSize, maxProcessedAttemptsCount),
@@ -173,6 +174,7 @@ namespace DSMSync
 				new AutomaticWeighingTypeDownloadProcess(),
 				new AutomaticWeighingTypeLocalizationDownloadProcess(),
 				new DeviceAutomaticWeighingConfigurationUploadProcess(),
+				new ModelAutomaticWeighingConfigurationUploadProcess(),
 				new ModelAutomaticWeighingConfigurationDownloadProcess(initialDownloadBatchSize, bulkLoadFilesDirectory), 
 
 				new SurveyDownloadProcess(),
@@ -650,13 +652,13 @@ namespace DSMSync
 					case EntityType.AutomaticWeighingTypeLocalization:
 						processList.Add(ProcessTypes.AutomaticWeighingTypeLocalizationDownload, availableDownload.Count);
 						break;
-                    case EntityType.EnvironmentalFactors:
+                    case EntityType.EnvironmentalFactor:
                         processList.Add(ProcessTypes.EnvironmentalFactorsDownload, availableDownload.Count);
                         break;
-                    case EntityType.EnvironmentalFactorsLocalization:
+                    case EntityType.EnvironmentalFactorLocalization:
                         processList.Add(ProcessTypes.EnvironmentalFactorsLocalizationDownload, availableDownload.Count);
                         break;
-                    case EntityType.DeviceEnvironmentalFactors:
+                    case EntityType.DeviceEnvironmentalFactor:
                         processList.Add(ProcessTypes.DeviceEnvironmentalFactorsDownload, availableDownload.Count);
                         break;
                 }

@@ -146,9 +146,9 @@ namespace DSMSync
 			{
 				// The temporary file is deleted on success, failure and connection loss alike, so
 				// no partial file is left for the next run.
-				if (File.Exists(bulkFilePath))
+				if (System.IO.File.Exists(bulkFilePath))
 				{
-					File.Delete(bulkFilePath);
+					System.IO.File.Delete(bulkFilePath);
 				}
 			}
 		}

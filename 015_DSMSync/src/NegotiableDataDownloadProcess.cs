@@ -97,7 +97,7 @@ namespace DSMSync
 				};
 			}
 			
-			List<Utilities.ServiceProvider> assignedServiceProviders = Utilities.GetServiceProvidersForUser(Utilities.ConfigurationData.UserName);
+			List<DSMUtilities.Utilities.ServiceProvider> assignedServiceProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
 			// Empty territories become null so that they match tracking rows whose territory is
 			// null in the join below.
 			assignedServiceProviders.Where(x => x.ServiceTerritory == string.Empty).ToList().ForEach(g => g.ServiceTerritory = null);

@@ -109,7 +109,7 @@ namespace DSMSync
                 // take a look at previous attempt results and see whether we succeeded or not
                 if (lastAttemptSucceeded.Value)
                 {
-                    var maxExecutionTimeInMilliseconds = Utilities.ConfigurationData.ServiceBindingTimeout.TotalMilliseconds;
+                    var maxExecutionTimeInMilliseconds = DSMUtilities.Utilities.ConfigurationData.ServiceBindingTimeout.TotalMilliseconds;
                     var previousOperationExecutionTime = previousProcessedProcessedTimeSpan.TotalMilliseconds;
                     // Example: with a 60000 ms binding timeout and the default 0.10 threshold, the
                     // tolerated band is 6000 ms, so calls taking 54000 to 66000 ms keep the

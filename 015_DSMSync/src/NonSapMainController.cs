@@ -70,7 +70,7 @@ namespace DSMSync
         {
             // This throws if the user information or SapUserType is null, and the comparison is
             // case-sensitive.
-            return Utilities.GetUserInformation().SapUserType.Equals("SAP Preparation");
+            return DSMUtilities.Utilities.GetUserInformation().SapUserType.Equals("SAP Preparation");
         }
 
         protected override void AddChildProcessToList(IList<IProcess> processList, int maxProcessedItemsNegotiationAttempts, int initialDownloadBatchSize, int objectsInSingleSaveTransaction)
@@ -181,7 +181,7 @@ namespace DSMSync
             // The provider and territory arrays are read only after both methods have finished
             // adding rows, so they line up with every sequence number array in requestData.
             var availableDownloads = _serviceLifeManager.InitializeServiceClient<IUserService>().GetAvailableDownloads(
-                Utilities.ConfigurationData.UserName,
+                DSMUtilities.Utilities.ConfigurationData.UserName,
                 combinedData.Select(x => x.ServiceProviderId).ToArray(),
                 combinedData.Select(x => x.ServiceTerritory).ToArray(),
                 requestData,

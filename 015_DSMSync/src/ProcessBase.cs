@@ -80,7 +80,7 @@ namespace DSMSync
 		/// Pass cleanListeners false to report a non-fatal error and keep sending progress and
 		/// completion afterwards.
 		/// </summary>
-		protected void OnError(string message, Exception e, bool cleanListeners = true)
+		protected void OnError(string message, Exception e = null, bool cleanListeners = true)
 		{
 			EventUtilities.ProcessDelegate(ErrorEvent, this, new ErrorEventArgs(message, MessageKey, e));
 			if (cleanListeners)

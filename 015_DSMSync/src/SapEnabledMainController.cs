@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 
 namespace DSMSync
 {
@@ -53,7 +54,7 @@ namespace DSMSync
         void SapEnabledMainController_ConfigurationDownloadedEvent(object sender, EventArgs e)
         {
 
-            var userInfo = Utilities.GetUserInformation();
+            var userInfo = DSMUtilities.Utilities.GetUserInformation();
             /* Option 0: If AllowIBaseSearch is diabled, don't create the SAP related processes.
              * Option 1: If user is DistributorService with iBaseSearchCapability then search only his Divisions (CurrentDivision)
              * Option 2: If user is a user with delegated assignments then search all Divisions.
@@ -390,7 +391,7 @@ namespace DSMSync
             int initialDownloadBatchSize,
             int objectsInSingleSaveTransaction)
         {
-            var userInfo = Utilities.GetUserInformation();
+            var userInfo = DSMUtilities.Utilities.GetUserInformation();
             /* Option 0: If AllowIBaseSearch is diabled, don't create the SAP related processes.
              * Option 1: If user is DistributorService with iBaseSearchCapability then search only his Divisions (CurrentDivision)
              * Option 2: If user is a user with delegated assignments then search all Divisions.
@@ -834,7 +835,7 @@ namespace DSMSync
             result =
                   userService
                   .GetAvailableDownloads(
-                      Utilities.ConfigurationData.UserName,
+                      DSMUtilities.Utilities.ConfigurationData.UserName,
                       entries
                           .Select(x => x.ServiceProviderId)
                           .ToArray(),
@@ -913,7 +914,7 @@ namespace DSMSync
                     SequenceNumber = y.SequenceNumber
                 })).ToList();
             
-            var userInfo = Utilities.GetUserInformation();
+            var userInfo = DSMUtilities.Utilities.GetUserInformation();
 
              // Distributors without iBase search get only the common downloads. The tracking rows
              // are still seeded and read above, but they are not sent.

@@ -47,6 +47,7 @@ namespace DSMSync
         ContractTypeLocalization,
         ServiceSubStatusChangeReason,
         ServiceSubStatusChangeReasonLocalization,
-        EventLog
+        EventLog,
+        StateProvinceLocalization
     }
 }

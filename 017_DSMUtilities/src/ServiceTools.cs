@@ -88,5 +88,25 @@ namespace DSMUtilities
         [FT]
         [Description("ManagerPatcher")]
         ManagerPatcher = 22,
+        // Named by callers (their DRM application settings and server tool names) and held by no version of
+        // this enum; the member name stands as the description.
+        [NonFT]
+        [Description("EVNOVIK")]
+        EVNOVIK = 23,
+        [NonFT]
+        [Description("DSMPro")]
+        DSMPro = 24,
+        [NonFT]
+        [Description("ImportClinky")]
+        ImportClinky = 25,
+        [NonFT]
+        [Description("VALTEMEXServiceTool")]
+        VALTEMEXServiceTool = 26,
+        [NonFT]
+        [Description("StimulsoftReport")]
+        StimulsoftReport = 27,
+        [NonFT]
+        [Description("ServiceAssistantMobile")]
+        ServiceAssistantMobile = 28,
     }
 }

@@ -19,6 +19,7 @@ using VALTEMEX.WPF.Core;
 using VALTEMEX.WPF.Core.DataModels;
 using Microsoft.Win32;
 using TechnicianDashboardDiagnosticTool.Common;
+using Encryption = VALTEMEX.Core.Encryption;
 
 namespace TechnicianDashboardDiagnosticTool.ViewModel
 {
@@ -545,7 +546,7 @@ namespace TechnicianDashboardDiagnosticTool.ViewModel
         private DiagnosticsResult RetrieveAppDataDirectoryDiagnostics()
         {
             string dsmExecutableName = FieldTestMode ? "DSMFT" : "DSM";
-            var applicationDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("PelnoTro/{0}", dsmExecutableName));
+            var applicationDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("Synerex Alnolor/{0}", dsmExecutableName));
 
             if (!Directory.Exists(applicationDataPath))
             {
@@ -570,7 +571,7 @@ namespace TechnicianDashboardDiagnosticTool.ViewModel
         private DiagnosticsResult RetrieveServiceDocumentsDirectoryDiagnostics()
         {
             string dsmExecutableName = FieldTestMode ? "DSMFT" : "DSM";
-            var servicesDocumentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("PelnoTro/{0}/Config/ServiceDocuments", dsmExecutableName));
+            var servicesDocumentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("Synerex Alnolor/{0}/Config/ServiceDocuments", dsmExecutableName));
 
             if (!Directory.Exists(servicesDocumentPath))
             {
@@ -624,7 +625,7 @@ namespace TechnicianDashboardDiagnosticTool.ViewModel
             var errors = new List<string>();
             var logFileTypes = new[] { "error", "mcp-error", "printout_generation" };
 
-            var logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"PelnoTro\Logs");
+            var logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Synerex Alnolor\Logs");
 
             var diagnosticsResult = new DiagnosticsResult { Pass = false };
 

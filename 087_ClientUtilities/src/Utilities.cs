@@ -7,7 +7,7 @@ namespace ClientUtilities
     /// <summary>
     /// Version and platform helpers of the DSM client.
     /// </summary>
-    public static class Utilities
+    public static partial class Utilities
     {
         /// <summary>The version of the running program.</summary>
         public static string SoftwareVersion =>

@@ -25,6 +25,52 @@ namespace DsmUtilities.Tests
         }
     }
 
+    public class ValidationTemplateOnPropertyChangeTests
+    {
+        [Fact]
+        public void ValidationTemplate_ReportsTheRefusedFieldThroughIDataErrorInfo_UntilItIsMended()
+        {
+            TestEnvironment.Ensure();
+            var model = new ContactModel();
+
+            Assert.False(model.IsValid);
+            Assert.Equal("Email is required", ((System.ComponentModel.IDataErrorInfo)model)[nameof(ContactModel.Email)]);
+
+            model.Email = "tech@example.org";
+
+            Assert.True(model.IsValid);
+            Assert.Equal("", ((System.ComponentModel.IDataErrorInfo)model)[nameof(ContactModel.Email)]);
+        }
+    }
+
+    public class ContactModel : BELDAVIK.Core.MVVM.Validation.ValidatedViewModelBase
+    {
+        private string _email;
+
+        public ContactModel()
+        {
+            InitValidation();
+        }
+
+        public string Email
+        {
+            get { return _email; }
+            set
+            {
+                _email = value;
+                OnPropertyChanged();
+            }
+        }
+    }
+
+    public class ContactModelValidator : AbstractValidator<ContactModel>
+    {
+        public ContactModelValidator()
+        {
+            RuleFor(x => x.Email).NotEmpty().WithMessage("Email is required");
+        }
+    }
+
     public class CustomerModel : ValidatedViewModel
     {
         private string _name;

@@ -35,7 +35,7 @@ namespace DocGenerator.Core.Model
         public DocGeneratorDocument()
         {
 
-            dsmWrapper = Service.Proxy.Current.Factory.CreateProxy<IDsmUtilitiesWrapper>();
+            dsmWrapper = Proxy.Current.Factory.CreateProxy<IDsmUtilitiesWrapper>();
             _reportStorageLocationPath = Path.Combine(dsmWrapper.Call(x => x.LocalUserAppDataPath), "DSM/ServiceReports");
         }
 
@@ -43,7 +43,7 @@ namespace DocGenerator.Core.Model
         {
             get
             {
-                return _serviceClient ?? (_serviceClient = Service.Proxy.Current.Get<IServiceClientFactory>());
+                return _serviceClient ?? (_serviceClient = Proxy.Current.Get<IServiceClientFactory>());
             }
         }
         #endregion

@@ -1,5 +1,5 @@
 using BELDAVIK.Printout;
-using DSMUtilities.Utilities;
+using static DSMUtilities.Utilities;
 using System;
 using System.IO;
 using System.Linq;

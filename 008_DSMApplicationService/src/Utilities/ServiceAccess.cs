@@ -13,7 +13,6 @@ using PRIRONOR.TD.Contracts.Devices;
 using PRIRONOR.TD.Contracts.DirectConnectProxy;
 using PRIRONOR.TD.Contracts.Documents;
 using PRIRONOR.TD.Contracts.EventLog;
-using PRIRONOR.TD.Contracts.Printing;
 using PRIRONOR.TD.Contracts.Tokens;
 
 namespace DSMApplication.Service.Utilities
@@ -60,21 +59,20 @@ namespace DSMApplication.Service.Utilities
         }
 
         /// <summary>
-        /// The services DSM hosts when it starts.
+        /// The services DSM hosts when it starts. PsdFileService and PrintingService require ASP.NET
+        /// compatibility, which a self-hosted ServiceHost refuses, so they are not among them.
         /// </summary>
         public static IEnumerable<ServiceItem> ServicesToStart { get; } = new List<ServiceItem>
         {
             new ServiceItem("arm", 1, typeof(ArmService), typeof(IArmService), BindingType.Basic),
             new ServiceItem("utilities", 1, typeof(UtilitiesService), typeof(IUtilitiesService), BindingType.Basic),
             new ServiceItem("message", 1, typeof(MessageService), typeof(IMessageService), BindingType.Basic),
-            new ServiceItem("psdfile", 1, typeof(PsdFileService), typeof(IPsdFileService), BindingType.Basic),
             new ServiceItem("easygen", 1, typeof(EasyGenService), typeof(IEasyGenService), BindingType.Web),
             new ServiceItem("counter", 1, typeof(CounterService), typeof(ICounterService), BindingType.Basic),
             new ServiceItem("counterlogging", 1, typeof(CounterLoggingService), typeof(ICounterLoggingService), BindingType.Basic),
             new ServiceItem("eventlog", 1, typeof(V1.EventLog.Impl.EventLogService), typeof(IEventLogService), BindingType.Basic),
             new ServiceItem("device", 1, typeof(DeviceService), typeof(IDeviceService), BindingType.Basic),
             new ServiceItem("documentrepository", 1, typeof(DocumentRepositoryService), typeof(IServiceDocumentRepositoryService), BindingType.Basic),
-            new ServiceItem("printing", 1, typeof(PrintingService), typeof(IPrintingService), BindingType.Basic),
             new ServiceItem("directconnectproxy", 1, typeof(DirectConnectProxyService), typeof(IDirectConnectProxyService), BindingType.Basic),
             new ServiceItem("validationtoken", 1, typeof(ValidationTokenService), typeof(IValidationTokenService), BindingType.Basic),
             new ServiceItem("assignments", 1, typeof(V1.Assignments.Impl.AssignmentsService), typeof(IAssignmentsService), BindingType.Basic),

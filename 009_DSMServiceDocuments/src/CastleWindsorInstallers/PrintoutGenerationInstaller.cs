@@ -2,6 +2,7 @@ using Castle.Facilities.TypedFactory;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
+using DSMServiceDocuments.DocumentGeneration;
 using DSMServiceDocuments.DocumentGeneration.V2;
 using DSMServiceDocuments.DocumentGeneration.V2.Impl;
 using DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators;
@@ -18,7 +19,10 @@ namespace DSMServiceDocuments.CastleWindsorInstallers
             container.Register(Component.For<IDocumentDataPreparationService>().ImplementedBy<DocumentDataPreparationService>(),
                 Component.For<IDocumentDataFileReaderProvider>().ImplementedBy<DocumentDataFileReaderProvider>(),
                 Component.For<IReportConfigProvider>().ImplementedBy<ReportConfigProvider>(),
-                Component.For<IDocGenFixService>().ImplementedBy<DocGenFixService>()
+                // DocGenFixService is built into DocGenerator.Core (it runs the DocGenerator's view
+                // models), so it is found by name when a DocGenerator document first needs it.
+                Component.For<IDocGenFixService>().UsingFactoryMethod(() => (IDocGenFixService)System.Activator.CreateInstance(
+                    System.Type.GetType("DSMServiceDocuments.DocumentGeneration.V2.Impl.DocGenFixService, DocGenerator.Core", true)))
                 );
 
             // Each generator is also registered under its own concrete type, so a specific one can
@@ -37,7 +41,8 @@ namespace DSMServiceDocuments.CastleWindsorInstallers
                 Component.For<IReportsFileManagerFactory>().AsFactory(),
                 Component.For<IServiceEventsManager>().ImplementedBy<ServiceEventsManager>().LifestyleTransient(),
                 Component.For<IServiceDocumentQueueWriter>().ImplementedBy<ServiceDocumentQueueWriter>(),
-                Component.For<ICertificateLanguageRetriever>().ImplementedBy<CertificateLanguageRetriever>().LifestyleSingleton());
+                Component.For<ICertificateLanguageRetriever>().ImplementedBy<CertificateLanguageRetriever>().LifestyleSingleton(),
+                Component.For<IStiPathsProvider>().ImplementedBy<StiPathsProvider>().LifestyleSingleton());
 
             // Every closed IRequestValidator<> type in this assembly is registered as a singleton
             // under its generic interface.

@@ -32,7 +32,7 @@ namespace DSMServiceDocuments.Common
 
     /// <summary>
     /// Opens or prints PDFs through the program registered for the file extension. "/p" is passed
-    /// as the print switch.
+    /// as the print switch, or "/t" followed by the printer when a printer is named.
     /// </summary>
     public static class DefaultPrintPDF
     {
@@ -56,9 +56,9 @@ namespace DSMServiceDocuments.Common
             InternalOpen(pdfFileLocation, callback, parameters);
         }
 
-        public static void Print(string pdfFileLocation, EventHandler callback = null)
+        public static void Print(string pdfFileLocation, EventHandler callback = null, string printerName = null)
         {
-            Open(pdfFileLocation, callback, "/p ");
+            Open(pdfFileLocation, callback, string.IsNullOrEmpty(printerName) ? "/p " : "/t ", printerName);
         }
 
         public static void Show(string pdfFileLocation, EventHandler callback = null)
@@ -70,9 +70,9 @@ namespace DSMServiceDocuments.Common
         /// Blocks the caller for at least several seconds, then closes the viewer. The callback
         /// fires only after the viewer has been closed or killed.
         /// </summary>
-        private static void Open(string pdfFileLocation, EventHandler callback, string parameters = null)
+        private static void Open(string pdfFileLocation, EventHandler callback, string parameters = null, string printerName = null)
         {
-            var openProcess = InternalOpen(pdfFileLocation, null, parameters);
+            var openProcess = InternalOpen(pdfFileLocation, null, parameters, printerName);
             if (openProcess == null)
                 return;
 
@@ -104,7 +104,7 @@ namespace DSMServiceDocuments.Common
         }
 
 
-        private static System.Diagnostics.Process InternalOpen(string pdfFileLocation, EventHandler callback, string parameters = null)
+        private static System.Diagnostics.Process InternalOpen(string pdfFileLocation, EventHandler callback, string parameters = null, string printerName = null)
         {
             // A null or empty path returns null, and both callers then do nothing.
             if (string.IsNullOrEmpty(pdfFileLocation))
@@ -134,14 +134,14 @@ namespace DSMServiceDocuments.Common
                     {
                         var readerPath = readerOpen.GetSubKeyNames()[0];
                         openProcessInfo.FileName = readerPath;
-                        openProcessInfo.Arguments = parameters + " \"" + pdfFileLocation + "\"";
+                        openProcessInfo.Arguments = parameters + " \"" + pdfFileLocation + "\"" + (string.IsNullOrEmpty(printerName) ? string.Empty : " \"" + printerName + "\"");
                         openProcess.Start();
                         return openProcess;
                     }
                 }
             }
             openProcessInfo.FileName = pdfFileLocation;
-            openProcessInfo.Arguments = parameters + " \"" + pdfFileLocation + "\"";
+            openProcessInfo.Arguments = parameters + " \"" + pdfFileLocation + "\"" + (string.IsNullOrEmpty(printerName) ? string.Empty : " \"" + printerName + "\"");
             openProcess.Start();
             return openProcess;
         }

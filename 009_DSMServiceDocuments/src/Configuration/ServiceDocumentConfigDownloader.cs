@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Xml;
 using System.IO;
-using DSMServiceDocuments.DSMDocumentService;
 using VALTEMEX.Reporting.Core.ServiceDocuments;
 using DSMServiceDocuments.Services;
 using DSMUtilities;
@@ -139,7 +138,7 @@ namespace DSMServiceDocuments.Configuration
                 string strEncryptedConfig = sr.ReadToEnd();
                 sr.Close();
 
-                string strConfig = ClientUtilities.Encryption.Decrypt(strEncryptedConfig);
+                string strConfig = VALTEMEX.Core.Encryption.Decrypt(strEncryptedConfig);
 
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(strConfig);

@@ -197,7 +197,7 @@ namespace DSMServiceDocuments.Configuration
                 // version makes int.Parse throw FormatException.
                 if (currentMasterConfig.HasServiceDocument(serviceDocument.ID) &&
                     int.Parse(serviceDocument.Version) > int.Parse(currentMasterConfig.Version(serviceDocument.ID)) &&
-                    Utilities.CompareVersions(Utilities.SoftwareVersion, serviceDocument.DSMMinVersion) >= 0)
+                    ClientUtilities.Utilities.CompareVersions(ClientUtilities.Utilities.SoftwareVersion, serviceDocument.DSMMinVersion) >= 0)
                 {
                     var serviceTool = serviceDocument.ServiceTool.GetValueFromNameOrDescription<ServiceTools>();
                     string configZipFilePath = ServiceDocumentsCommonConstants.ServicedocConfigStageFolderPath + "\\" +
@@ -240,7 +240,7 @@ namespace DSMServiceDocuments.Configuration
                 // Documents that need a newer software version than the one installed are skipped
                 // until the software is upgraded.
                 if (!currentMasterConfig.HasServiceDocument(serviceDocument.ID) &&
-                    Utilities.CompareVersions(Utilities.SoftwareVersion, serviceDocument.DSMMinVersion) >= 0)
+                    ClientUtilities.Utilities.CompareVersions(ClientUtilities.Utilities.SoftwareVersion, serviceDocument.DSMMinVersion) >= 0)
                 {
                     // The type is registered before the files are unpacked, and this does not
                     // depend on the zip being present.

@@ -216,7 +216,7 @@ namespace DSMServiceDocuments.Configuration
                     // Preview identities leave the signature out. The check compares against the
                     // single static preview Id, so only that exact instance, or a deserialized
                     // copy carrying its Id, gets null here.
-                    if(userIdentity.Id == PreviewTechnicianIdentity.Instance.Id)
+                    if((userIdentity as PreviewTechnicianIdentity)?.Id == ((PreviewTechnicianIdentity)PreviewTechnicianIdentity.Instance).Id)
                         return null;
                     return Utilities.GetUserInformation().SignatureImage;
                 case "TechnicianID":

@@ -88,10 +88,10 @@ namespace DSMServiceDocuments.CrystalReport
         /// <returns>A DataSet of image and string parameter to indicate whether to include signature</returns>
         public static DataSet BuildSignatureDataSet(bool includeSignature)
         {
-            // The signature path is read even when includeSignature is false; the overload gets
+            // The signature image is read even when includeSignature is false; the overload gets
             // both.
-            string signatureImagePath = Utilities.GetUserInformation().SignatureImage;
-            return BuildSignatureDataSet(signatureImagePath, includeSignature);
+            byte[] signatureImage = Utilities.GetUserInformation().SignatureImage;
+            return BuildSignatureDataSet(signatureImage, includeSignature);
         }
     }
 }

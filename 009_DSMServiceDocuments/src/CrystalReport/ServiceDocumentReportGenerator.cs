@@ -1,4 +1,4 @@
-using ClientUtilities;
+using VALTEMEX.Core;
 using CrystalDecisions.CrystalReports.Engine;
 using System;
 using System.Collections.Generic;
@@ -154,7 +154,7 @@ namespace DSMServiceDocuments.CrystalReport
             // back to any translation in that language.
             var translation = docConfig.AvailableTranslations.FirstOrDefault(t =>
                 string.Equals(t.ReportCode, serviceDocument.ServiceDocumentType.SystemName, StringComparison.InvariantCultureIgnoreCase)
-                && string.Equals(t.Language, reportLanguage, StringComparison.CurrentCultureIgnoreCase))?.FileName;
+                && string.Equals(t.Language, reportLanguage, StringComparison.CurrentCultureIgnoreCase)).FileName;
 
             if (translation == null)
             {

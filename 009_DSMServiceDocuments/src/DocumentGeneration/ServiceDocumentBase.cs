@@ -477,7 +477,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 
 					InputServiceDocumentFile.IsPrinted = true;
 					ServiceDocumentQueueProxy.Call(x => x.SaveServiceDocumentQueue(InputServiceDocumentFile));
-				});
+				}, printerName);
 		}
 
 		/// <summary>

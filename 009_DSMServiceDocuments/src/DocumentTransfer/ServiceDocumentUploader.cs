@@ -262,8 +262,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
 
     /// <summary>
     /// Metadata for easyGen comes entirely from the queue entry, and PrimaryDevice, Customer and
-    /// Model must not be null. The key "IObjectID " includes a trailing space exactly as the server
-    /// receives it.
+    /// Model must not be null. The iObject ids go under the same "IObjectID" key as for other documents.
     /// </summary>
     public DocumentManifest GenerateEasyGenDocumentManifest(IServiceDocumentQueue item, string technicianID)
     {
@@ -280,7 +279,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
                     ? item.PrimaryDevice.ProposedSerialNumber : item.PrimaryDevice.SerialNumber},
                 { "Manufacturer", item.PrimaryDevice.Model.Manufacturer.Name },
                 {"Model",item.PrimaryDevice.Model.Name },
-                {"IObjectID ", string.Join(Separator, _deviceDataAccessService.GetSapIObjectsStringsFromIServiceDocumentQueueElement(item))},
+                {"IObjectID", string.Join(Separator, _deviceDataAccessService.GetSapIObjectsStringsFromIServiceDocumentQueueElement(item))},
                 {"DocumentLanguage",item.AlternateId ?? "ENU"},
                 {"ServiceProviderID", item.ServiceProviderNumber}
             };

@@ -13,6 +13,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using UserInformation = DSMUtilities.UserInformation;
+using ServiceProvider = DSMServiceDocuments.Data.ServiceProvider;
+using Device = DSMApplication.Service.V1.Models.Device;
 
 namespace DSMServiceDocuments.EasyGen
 {

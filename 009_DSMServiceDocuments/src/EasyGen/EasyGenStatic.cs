@@ -8,7 +8,7 @@ namespace DSMServiceDocuments.EasyGen
 {
     public class EasyGenStatic
     {
-        public static string ServiceToolName = DSMApplication.Service.V1.Models.ServiceTools.EasyGen.ToString();
+        public static string ServiceToolName = DSMUtilities.ServiceTools.EasyGen.ToString();
         public static string FileStorageUri = ConfigurationManager.AppSettings["EasyGenFileStorageUri"];
         public static string FileStorageSecret = ConfigurationManager.AppSettings["EasyGenFileStorageSecret"];
         /// <summary>

@@ -110,9 +110,9 @@ namespace DSMApplication.Custom
                     // Local and global settings are combined, so a package runs only if at least
                     // one Enabled setting exists and every value is "true", in any case.
                     var settings = _applicationSettingDataAccessService
-                        .Get(AppName, CustomKeyPrefix + package.Key, EnabledKey, global: false)
+                        .Get(AppName, CustomKeyPrefix + package.Key, EnabledKey, isGlobal: false)
                         .Concat(_applicationSettingDataAccessService.Get(AppName, CustomKeyPrefix + package.Key,
-                            EnabledKey, global: true)).ToArray();
+                            EnabledKey, isGlobal: true)).ToArray();
 
                     if (settings.Length == 0 ||
                         !settings.All(s =>

@@ -49,7 +49,7 @@ namespace DSMApplication.ViewModel
             set
             {
                 _eulaText = value;
-                this.RaisePropertyChanged(() => EULAHeader);
+                this.RaisePropertyChanged(() => EULAText);
             }
         }
         public bool AcceptEULA
@@ -208,7 +208,7 @@ namespace DSMApplication.ViewModel
                         // The default agreement is accepted automatically, since the user never
                         // sees a choice for it.
                         Utilities.SetLatestEula("", _serviceTool, ver);
-                        AcceptEULA = false;
+                        AcceptEULA = true;
                     }
                     WPFWindowManager.Instance.CloseWindow(this);
                 }

@@ -23,7 +23,6 @@ using DSMServiceDocuments.EasyGen;
 using DSMServiceDocuments.View;
 using DSMServiceDocuments.ViewModel;
 using DSMSync;
-using DSMSync.EntityFramework;
 using DSMSync.Events;
 using DSMSync.Utilities;
 using DSMUtilities;
@@ -420,7 +419,7 @@ namespace DSMApplication.ViewModel
             {
                 ServiceTools serviceTool = ServiceTools.EasyGen;
                 ServiceToolUtilities.ServiceToolLaunchActions launchAction =
-                    ServiceToolUtilities.ServiceToolLaunchActions.Default;
+                    ServiceToolUtilities.ServiceToolLaunchActions.New;
                 // A reconnection reuses the running tool. A new session launches EasyGen with the
                 // report id, and failing to start it ends the session.
                 if (
@@ -647,7 +646,7 @@ namespace DSMApplication.ViewModel
                 // The tool directory is tried first, then the working directory. An empty string
                 // means neither copy of the page exists. Distributors get the indirect page,
                 // direct users the direct page, and a missing user the generic page.
-                string serviceToolCommonDir = Utilities.GetServiceToolDirectory(ServiceTools.DashboardTechDashboard);
+                string serviceToolCommonDir = Utilities.GetServiceToolDirectory(ServiceTools.DSM);
                 string url;
                 UserInformation userInformation = Utilities.GetUserInformation();
                 if (userInformation == null)
@@ -993,7 +992,7 @@ namespace DSMApplication.ViewModel
         {
             try
             {
-                var preferedServiceTool = ServiceTools.DashboardTechDashboard;
+                var preferedServiceTool = ServiceTools.DSM;
 
                 if (connected)
                 {
@@ -1041,7 +1040,7 @@ namespace DSMApplication.ViewModel
         {
             if (startConnection)
             {
-                WriteActivity(ServiceTools.DashboardTechDashboard, "User turned on DSM connection");
+                WriteActivity(ServiceTools.DSM, "User turned on DSM connection");
                 ConnectionEnabled = true;
                 // Due time 0 makes the first connection check run at once, then every 2 minutes.
                 // Each tick is pushed to the thread pool so the timer callback returns
@@ -1073,7 +1072,7 @@ namespace DSMApplication.ViewModel
 
                 // WriteActivity rethrows, so a failure here leaves the timers already disposed
                 // while the flags below stay unchanged.
-                WriteActivity(ServiceTools.DashboardTechDashboard, "User turned off DSM connection");
+                WriteActivity(ServiceTools.DSM, "User turned off DSM connection");
                 lock (_boolLock)
                 {
                     ServiceAccess.ConnectionLost = true;
@@ -1180,7 +1179,7 @@ namespace DSMApplication.ViewModel
                 _isPatchChecking = true;
                 // The dashboard itself is excluded here because StartPatchCheckAsync handles it.
                 // Tools are patched one after another, and each can show its own dialogs.
-                var stpToPatch = ServiceToolPaths.Instance.GetServiceTools().Where(t => t.Name != ServiceTools.DashboardTechDashboard).ToArray();
+                var stpToPatch = ServiceToolPaths.Instance.GetServiceTools().Where(t => t.Name != ServiceTools.DSM).ToArray();
                 foreach (var serviceToolPath in stpToPatch)
                 {
                     await PatchServiceToolAsync(serviceToolPath);
@@ -1204,7 +1203,7 @@ namespace DSMApplication.ViewModel
             try
             {
                 _isPatchChecking = true;
-                Patches = PatchDeployment.GetAvailablePatchFiles(ServiceToolPaths.Instance.GetSTPByName(ServiceTools.DashboardTechDashboard));
+                Patches = PatchDeployment.GetAvailablePatchFiles(ServiceToolPaths.Instance.GetSTPByName(ServiceTools.DSM));
                 if (Patches != null && Patches.Count > 0)
                 {
                     var currentDate = DateTime.Now;
@@ -1261,7 +1260,7 @@ namespace DSMApplication.ViewModel
                                                                               Math.Abs((currentDate - x.NotificationDate.Value).Days) > NotificationDatePeriod.TotalDays) != null);
 
                 //Patch DSM version first
-                var patchedItems = Patches.Where(p => p.ServiceTool != ServiceTools.DsmPatcher.ToString()).ToList();
+                var patchedItems = Patches.Where(p => p.ServiceTool != ServiceTools.ManagerPatcher.ToString()).ToList();
 
                 if (hasAutoApply || hasNotificationDatePassed)
                 {
@@ -1472,7 +1471,7 @@ namespace DSMApplication.ViewModel
                 // and nothing is launched.
                 if (isAgentAvailable == 0)
                 {
-                    var messageViewModel = new MessageViewModel(ServiceTools.DashboardTechDashboard.GetDescription(),
+                    var messageViewModel = new MessageViewModel(ServiceTools.DSM.GetDescription(),
                         TranslationFactory.Instance.TranslationSupport.GetText("MSGBOX_PATCHERROR_NOAGENT"), "",
                         TranslationFactory.Instance.TranslationSupport.GetText("AUTH_BTN_OK"));
                     WPFWindowManager.Instance.ShowDialogWindow(DSMViewList.Message, messageViewModel);
@@ -1480,7 +1479,7 @@ namespace DSMApplication.ViewModel
                     return;
                 }
 
-                ServiceToolUtilities.StartServiceTool(ServiceTools.DsmPatcher);
+                ServiceToolUtilities.StartServiceTool(ServiceTools.ManagerPatcher);
 
                 // The application shuts down straight after launching the patcher, so the
                 // dashboard's own files are not held open while they are replaced.
@@ -1494,7 +1493,7 @@ namespace DSMApplication.ViewModel
 
         private async Task<bool> PatchManagerPatcherAsync()
         {
-            int deployResult = await PatchDeployment.DeployPatchesAsync(ServiceToolPaths.Instance.GetSTPByName(ServiceTools.DsmPatcher));
+            int deployResult = await PatchDeployment.DeployPatchesAsync(ServiceToolPaths.Instance.GetSTPByName(ServiceTools.ManagerPatcher));
             return deployResult > 0;
         }
 
@@ -1514,7 +1513,7 @@ namespace DSMApplication.ViewModel
             {
                 // The patcher is never prompted for. It is deployed silently, and the method
                 // returns whether that deployment succeeded.
-                if (serviceToolPath.Name == ServiceTools.DsmPatcher)
+                if (serviceToolPath.Name == ServiceTools.ManagerPatcher)
                 {
                     //Patch DsmPatcher
                     return await PatchManagerPatcherAsync();
@@ -1956,7 +1955,7 @@ namespace DSMApplication.ViewModel
             // window.
             if (window as MainWindow != null && window != null)
                 UpdateWindowVisibility();
-            ServiceToolUtilities.StartServiceTool(serviceToolVW.ServiceToolsName, 0, 0, "");
+            ServiceToolUtilities.StartServiceTool(serviceToolVW.ServiceToolsName, 0, 0, "", 0);
         }
 
         private void OnWebBrowserNavigating(NavigatingCancelEventArgs args)

@@ -1,5 +1,5 @@
 using BELDAVIK.WPF.Core;
-using static DSMUtilities.ServiceTool;
+using DSMUtilities.ServiceTool;
 using DSMUtilities;
 using VALTEMEX.Core;
 

@@ -1,3 +1,4 @@
+using DSMServiceDocuments.Services;
 using DSMSync.Contracts;
 using VALTEMEX.Server.DSM.Service.Contracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;

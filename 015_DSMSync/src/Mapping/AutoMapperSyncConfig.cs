@@ -3,8 +3,10 @@ using AutoMapper;
 namespace DSMSync.Mapping {
 	public static class AutoMapperSyncConfig {
 		public static void Configure() {
-			Mapper.AddProfile(new DeviceAutomaticWeighingConfigurationProfile());
-			Mapper.AddProfile(new ModelAutomaticWeighingConfigurationProfile());
+			Mapper.Initialize(cfg => {
+				cfg.AddProfile(new DeviceAutomaticWeighingConfigurationProfile());
+				cfg.AddProfile(new ModelAutomaticWeighingConfigurationProfile());
+			});
 			// Fails at startup if either profile leaves destination members unmapped.
 			Mapper.AssertConfigurationIsValid();
 		}

@@ -10,14 +10,14 @@ namespace DSMSync.Mapping
     {
         #region Protected Methods
 
-        protected override void Configure()
+        public DeviceAutomaticWeighingConfigurationProfile()
         {
             #region AutomaticWeighingConfiguration
 
             // Maps the device configuration onto the transfer model. Members that are ignored here
             // keep their default values on the destination.
             CreateMap<IDeviceAutomaticWeighingConfiguration, AutomaticWeighingConfiguration>()
-                .ForMember(dst => dst.Conveyors, opt => opt.UseValue(new ConveyorList
+                .ForMember(dst => dst.Conveyors, opt => opt.MapFrom(src => new ConveyorList
                 {
                     Conveyors = new List<Conveyor>()
                 }.Conveyors))

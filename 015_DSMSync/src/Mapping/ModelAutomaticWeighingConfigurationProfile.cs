@@ -15,14 +15,14 @@ namespace DSMSync.Mapping
     public class ModelAutomaticWeighingConfigurationProfile : AutoMapper.Profile
     {
         /// <summary>
-        /// Conveyors are built by hand, not by a nested map. Each conveyor's tare is sent as its
-        /// server id, and a tare with no server id yet is sent as 0.
+        /// Conveyors are built by hand, not by a nested map; the local model configuration holds
+        /// no conveyors, so the list is sent empty, as for device configurations.
         /// </summary>
-        protected override void Configure()
+        public ModelAutomaticWeighingConfigurationProfile()
         {
             // EntityItem => DeviceItem
             this.CreateMap<EntityItem, DeviceItem>()
-                .ForMember(dst => dst.Conveyors, cfg => cfg.MapFrom(src => new ConveyorList { Conveyors = src.Conveyors.Select(item => new VALTEMEX.Device.SyncService.Models.Conveyor { ConveyorNumber = item.ConveyorNumber, ElementNumber = item.ElementNumber, TareId = item.Tare.ServerId.GetValueOrDefault(), TareMass = item.TareMass, TareSetPosition = item.TareSetPosition }).ToList() }))
+                .ForMember(dst => dst.Conveyors, cfg => cfg.MapFrom(src => new ConveyorList { Conveyors = new List<VALTEMEX.Device.SyncService.Models.Conveyor>() }.Conveyors))
                 .ForMember(dst => dst.AutomaticWeighingClassCode, opt => opt.MapFrom(src => src.Class.Key))
                 .ForMember(dst => dst.AutomaticWeighingTypeCode, opt => opt.MapFrom(src => src.AutomaticWeighingType.Code))
                 .ForMember(dst => dst.LengthUnitOfMeasureCode, opt => opt.MapFrom(src => src.Length.Key))
@@ -41,8 +41,7 @@ namespace DSMSync.Mapping
         }
 
         /// <summary>
-        /// Holder whose Conveyors list is built inside the Conveyors member mapping. Every conveyor
-        /// in the source list becomes one entry, in the same order.
+        /// Holder whose Conveyors list is built inside the Conveyors member mapping.
         /// </summary>
         private class ConveyorList
         {

@@ -23,6 +23,7 @@ namespace DSMSync.Windsor
                 Classes.FromThisAssembly().BasedOn(typeof(IRequestHandler<>)).WithServiceAllInterfaces().LifestyleTransient(),
                 Classes.FromThisAssembly().BasedOn(typeof(IRequestHandler<,>)).WithServiceAllInterfaces().LifestyleTransient(),
                 Classes.FromThisAssembly().BasedOn(typeof(INotificationHandler<>)).WithServiceBase().LifestyleTransient(),
+                Component.For<IGatewayAddressProvider>().ImplementedBy<GatewayAddressProvider>().LifestyleSingleton(),
                 Component.For<HttpClient>().UsingFactoryMethod(
                     (kernel, ctx) =>
                     {

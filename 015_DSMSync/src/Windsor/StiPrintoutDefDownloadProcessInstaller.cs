@@ -24,7 +24,8 @@ namespace DSMSync.Windsor
             // The downloader is transient, so each sync run resolves its own instance.
             container.Register(
                 Component.For<IStiPrintoutDefDownloader>().ImplementedBy<StiPrintoutDefDownloader>()
-                .LifestyleTransient()
+                .LifestyleTransient(),
+                Component.For<IPdrAddressProvider>().ImplementedBy<PdrAddressProvider>().LifestyleSingleton()
             );
         }
     }

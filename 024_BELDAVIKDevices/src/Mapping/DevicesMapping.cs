@@ -12,6 +12,7 @@ using System.Linq;
 using PRIRONOR.TD.Contracts.Devices;
 using PRIRONOR.TD.Contracts.Devices.AutomaticWeighing;
 using Newtonsoft.Json;
+using Device = VALTEMEX.Client.BELDAVIK.Business.Entities.Device;
 
 namespace BELDAVIK.Devices.Mapping
 {

@@ -3,8 +3,6 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
-using VALTEMEX.Client.BELDAVIK.Business.Filters;
-using VALTEMEX.Client.BELDAVIK.Business.Filters.Base;
 using VALTEMEX.Core;
 using VALTEMEX.Reporting.Core.CrystalReports;
 using BELDAVIK.EVNOVIK.Model;
@@ -13,9 +11,7 @@ using System.Linq;
 using BELDAVIK.EVNOVIK.Features.AssignmentWizard;
 using BELDAVIK.EVNOVIK.Features.Signatures;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Core.Extensions;
-using BELDAVIK.EVNOVIK.Core.Helpers;
-using BELDAVIK.EVNOVIK.Core.Reporting;
+using static VALTEMEX.Core.Extensions;
 using Microsoft.Practices.ServiceLocation;
 
 namespace BELDAVIK.EVNOVIK.CrystalReport

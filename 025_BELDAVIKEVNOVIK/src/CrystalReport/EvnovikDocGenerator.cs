@@ -180,11 +180,11 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
             if (type == EvnovikReportTypes.Confirmation)
             {
-                category = confirmation.IsCustomerSignatureRequired ? DocumentCategory.SERVICE_ASSIGNMENT : DocumentCategory.ASSIGNMENT_COPY;
+                category = confirmation.IsCustomerSignatureRequired ? DocumentCategory.SCSA : DocumentCategory.NCSA;
             }
             else if (type == EvnovikReportTypes.CoverPage)
             {
-                category = wizardVm.CoverLetterStep.IsCustomerSignatureCaptured ? DocumentCategory.COVER_PAGE : DocumentCategory.COVER_PAGE_BLANK;
+                category = wizardVm.CoverLetterStep.IsCustomerSignatureCaptured ? DocumentCategory.SCVR : DocumentCategory.NCVR;
             }
 
             // The sequence number is the current attachment count plus one, e.g. three attachments

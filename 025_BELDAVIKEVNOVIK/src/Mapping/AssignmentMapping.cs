@@ -11,7 +11,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
 {
     public class AssignmentMappingProfile : Profile
     {
-        protected override void Configure()
+        public AssignmentMappingProfile()
         {
             // Self-maps like this one let an instance be copied into a new object of the same
             // type.

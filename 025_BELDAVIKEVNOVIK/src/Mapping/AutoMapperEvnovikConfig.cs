@@ -5,13 +5,13 @@ namespace BELDAVIK.EVNOVIK.Mapping
 {
     public class NullStringConverter : ITypeConverter<string, string>
     {
-        public string Convert(ResolutionContext context)
+        public string Convert(string source, string destination, ResolutionContext context)
         {
             // A null source string is mapped to an empty string instead of null.
-            if (context.IsSourceValueNull)
+            if (source == null)
                 return string.Empty;
 
-            return context.SourceValue.ToString();
+            return source.ToString();
         }
     }
 
@@ -19,11 +19,14 @@ namespace BELDAVIK.EVNOVIK.Mapping
     {
         public static void Configure()
         {
-            Mapper.AddProfile(new AssignmentMappingProfile());
-            Mapper.AddProfile(new CustomerMappingProfile());
-            Mapper.AddProfile(new DeviceMappingProfile());
-            Mapper.AddProfile(new ServiceMappingProfile());
-            Mapper.AddProfile(new EmailMappingProfile());
+            Mapper.Initialize(cfg =>
+            {
+            cfg.AddProfile(new AssignmentMappingProfile());
+            cfg.AddProfile(new CustomerMappingProfile());
+            cfg.AddProfile(new DeviceMappingProfile());
+            cfg.AddProfile(new ServiceMappingProfile());
+            cfg.AddProfile(new EmailMappingProfile());
+            });
 
             // This throws if any profile leaves a destination member unmapped, so it must run
             // after every profile is added.

@@ -31,7 +31,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
         /// state is looked up only together with its country, so the same state name under a
         /// different country does not match.
         /// </summary>
-        protected override void Configure()
+        public CustomerMappingProfile()
         {
             // CSA Customer to Customer Details
             CreateMap<CSAAssignment_headerCustomer, CustomerDetails>()
@@ -41,7 +41,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                 .ForMember(dest => dest.ServiceEmailAddress, opts => opts.MapFrom(src => src.email))
                 .ForMember(dest => dest.Address1, opts => opts.MapFrom(src => src.address))
                 .ForMember(dest => dest.StateProvince, opts => opts.MapFrom(src => src.state))
-                .ForAllMembers(opts => opts.NullSubstitute(string.Empty));
+                .ForAllMembers(opts => { if ((opts.DestinationMember as System.Reflection.PropertyInfo)?.PropertyType == typeof(string)) opts.NullSubstitute(string.Empty); });
 
             // Customer Details to CSA Customer
             CreateMap<CustomerDetails, CSAAssignment_headerCustomer>()
@@ -51,7 +51,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                 .ForMember(dest => dest.email, opts => opts.MapFrom(src => src.ServiceEmailAddress))
                 .ForMember(dest => dest.address, opts => opts.MapFrom(src => src.Address1))
                 .ForMember(dest => dest.state, opts => opts.MapFrom(src => src.StateProvince))
-                .ForAllMembers(opts => opts.NullSubstitute(string.Empty));
+                .ForAllMembers(opts => { if ((opts.DestinationMember as System.Reflection.PropertyInfo)?.PropertyType == typeof(string)) opts.NullSubstitute(string.Empty); });
 
             // Customer Entity to Customer Details
             CreateMap<Customer, CustomerDetails>()
@@ -60,7 +60,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                     opts => opts.MapFrom(src => ReferenceData.Instance.Countries.FirstOrDefault(x => x.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code))
                 .ForMember(dest => dest.StateProvince,
                     opts => opts.MapFrom(src => !string.IsNullOrEmpty(src.StateProvince) ? ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Description.Equals(src.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code : string.Empty))
-                .ForAllMembers(opts => opts.NullSubstitute(string.Empty));
+                .ForAllMembers(opts => { if ((opts.DestinationMember as System.Reflection.PropertyInfo)?.PropertyType == typeof(string)) opts.NullSubstitute(string.Empty); });
 
             // Customer Change to Customer Details
             CreateMap<IProposedCustomerChange, CustomerDetails>()
@@ -71,7 +71,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                 .ForMember(dest => dest.StateProvince,
                     opts => opts.MapFrom(src => !string.IsNullOrEmpty(src.StateProvince) ? ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Description.Equals(src.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code : string.Empty))
                 .ForMember(dest => dest.Address1, opts => opts.MapFrom(src => src.Address))
-                .ForAllMembers(opts => opts.Condition(src => !src.IsSourceValueNull));
+                .ForAllMembers(opts => opts.Condition((src, dest, srcMember) => srcMember != null));
 
             // Customer Details to Customer Entity
             CreateMap<CustomerDetails, Customer>()
@@ -80,7 +80,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                     opts => opts.MapFrom(src => ReferenceData.Instance.Countries.FirstOrDefault(x => x.Code.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Description))
                 .ForMember(dest => dest.StateProvince,
                     opts => opts.MapFrom(src => !string.IsNullOrEmpty(src.StateProvince) ? ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Code.Equals(src.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Code.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Description : null))
-                .ForAllMembers(opts => opts.NullSubstitute(string.Empty));
+                .ForAllMembers(opts => { if ((opts.DestinationMember as System.Reflection.PropertyInfo)?.PropertyType == typeof(string)) opts.NullSubstitute(string.Empty); });
         }
     }
 

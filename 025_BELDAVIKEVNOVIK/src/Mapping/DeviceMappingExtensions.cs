@@ -2,7 +2,6 @@ using AutoMapper;
 using BELDAVIK.EVNOVIK.Model;
 using DSMUtilities;
 using DSMUtilities.Localization;
-using DSMUtilities.ViewModel;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;

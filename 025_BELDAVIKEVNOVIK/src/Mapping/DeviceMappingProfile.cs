@@ -14,7 +14,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
     /// </summary>
     public class DeviceMappingProfile : AutoMapper.Profile
     {
-        protected override void Configure()
+        public DeviceMappingProfile()
         {
             // internal to internal
             CreateMap<DeviceDetails, DeviceDetails>()

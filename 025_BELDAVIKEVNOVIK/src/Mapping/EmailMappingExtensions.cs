@@ -18,9 +18,9 @@ namespace BELDAVIK.EVNOVIK.Mapping
         public static WorkConfirmationEmail ToWorkConfirmationEmail(this CSAeMailRequest emailRequest, IEnumerable<Attachment> csaAttachments)
         {
             var email = Mapper.Map<CSAeMailRequest, WorkConfirmationEmail>(emailRequest);
-            // Keeps only attachments whose SystemName equals a requested file name; one matching
-            // twice is added twice, and an unmatched name adds nothing.
-            email.Attachments = csaAttachments.Join(emailRequest.FilesToAttach, a => a.SystemName, file => file.name, (a, file) => a).ToList(); 
+            // Keeps only attachments whose SystemName equals a requested file's SystemName; one
+            // matching twice is added twice, and an unmatched name adds nothing.
+            email.Attachments = csaAttachments.Join(emailRequest.FilesToAttach, a => a.SystemName, file => file.SystemName, (a, file) => a).ToList(); 
             return email;
         }
     }

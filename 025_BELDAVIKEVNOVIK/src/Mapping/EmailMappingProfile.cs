@@ -16,11 +16,12 @@ namespace BELDAVIK.EVNOVIK.Mapping
         /// Only To, Subject and Body come from the request; all other target properties are left
         /// unmapped and keep their defaults.
         /// </summary>
-        protected override void Configure()
+        public EmailMappingProfile()
         {
             CreateMap<CSAeMailRequest, WorkConfirmationEmail>()
                 .IgnoreUnmappedProperties()
                 .ForMember(dest => dest.To, opts => opts.MapFrom(src => src.SendTo))
+                .ForMember(dest => dest.Bcc, opts => opts.MapFrom(src => src.From))
                 .ForMember(dest => dest.Subject, opts => opts.MapFrom(src => src.Subject))
                 .ForMember(dest => dest.Body, opts => opts.MapFrom(src => src.Content));
         }

@@ -9,7 +9,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
 {
     public class ServiceMappingProfile : Profile
     {
-        protected override void Configure()
+        public ServiceMappingProfile()
         {
             CreateMap<Model.Service, Model.Service>()
                 .IgnoreUnmappedProperties();

@@ -11,7 +11,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.ReferenceData;
 
 #endregion
 

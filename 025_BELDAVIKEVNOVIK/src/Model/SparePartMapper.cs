@@ -6,7 +6,6 @@ using DSMUtilities.Localization;
 using FluentValidation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Contracts;
-using VALTEMEX.Core.ReferenceData;
 
 #endregion
 

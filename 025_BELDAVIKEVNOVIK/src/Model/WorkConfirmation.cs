@@ -7,7 +7,7 @@ namespace BELDAVIK.EVNOVIK.Model
     using BELDAVIK.Customers.Dto;
     using BELDAVIK.EVNOVIK.Core.MVVM;
     using BELDAVIK.EVNOVIK.CrystalReport;
-    using BELDAVIK.WPF.Core.Common.TranslationDictionary;
+    using static BELDAVIK.WPF.Core.Common.TranslationDictionary;
     using DSMUtilities;
     using VALTEMEX.Client.BELDAVIK.Business;
     using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Reactive.Linq;
+using System.Threading;
 using BELDAVIK.Core.MVVM;
 using BELDAVIK.Customers.Dto;
 using BELDAVIK.Customers.Service;
@@ -34,7 +35,7 @@ namespace BELDAVIK.Customers.Features
             Disposables.Add(_customerService.AllCustomers.Connect()
                 .Filter(filterChanged)
                 .Sort(SortExpressionComparer<ICustomer>.Ascending(c => c.CustomerLocationNumber))
-                .ObserveOnDispatcher()
+                .ObserveOn(SynchronizationContext.Current ?? new SynchronizationContext())
                 .Bind(out _customers)
                 .Subscribe(_ => IsBusy = false));
             Disposables.Add(_customerService);

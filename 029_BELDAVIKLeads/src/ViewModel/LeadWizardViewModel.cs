@@ -7,7 +7,6 @@ using BELDAVIK.Leads.Interface;
 using BELDAVIK.Leads.Model;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIK.WPF.Core.Util.ModelDataValidation;
 using DSMUtilities;
 using FluentValidation;
 using MahApps.Metro.Controls;
@@ -22,6 +21,7 @@ using System.Windows.Input;
 using System.Windows.Data;
 using System.Windows.Controls;
 using BELDAVIK.Leads.Util;
+using BELDAVIK.Core.Extensions;
 using System.Diagnostics;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 
@@ -101,7 +101,7 @@ namespace BELDAVIK.Leads.ViewModel
             var servicesProcess = Factory.CreateProxy<ISalesLeadServiceTypeProcess>();
             var typesProcess = Factory.CreateProxy<ISalesLeadTypeProcess>();
 
-            LeadTypes = typesProcess.Call(x => x.GetByLanguage(Thread.CurrentThread.CurrentCulture.ThreeLetterWindowsLanguageName))
+            LeadTypes = typesProcess.Call(x => x.GetByLanguage(Thread.CurrentThread.CurrentCulture.ThreeLetterWindowsLanguageName, false))
                 .Where(t => t.Code != "TESTSAMPLE")
                 .ToList();
             LeadProducts = new ObservableCollection<SalesLeadOption>();

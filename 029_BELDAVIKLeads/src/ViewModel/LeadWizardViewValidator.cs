@@ -1,4 +1,5 @@
 using System.Linq;
+using FluentValidation;
 
 namespace BELDAVIK.Leads.ViewModel
 {

@@ -6,7 +6,6 @@ using BELDAVIK.WPF.Core.Attributes;
 using VALTEMEX.Client.BELDAVIK.Business;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.ViewModel.SecurityModel;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.WPF.Core;

@@ -1,4 +1,3 @@
-using BELDAVIK.Core.Localization;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.Leads.Interface;
 using BELDAVIK.Leads.Model;

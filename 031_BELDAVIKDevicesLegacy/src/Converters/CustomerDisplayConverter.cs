@@ -1,6 +1,5 @@
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using DSMUtilities.Proxy;
 using System;
 using System.Globalization;
 using System.Windows.Data;

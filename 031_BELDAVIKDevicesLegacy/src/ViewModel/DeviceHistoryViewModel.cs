@@ -12,7 +12,6 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Service.Proxy.Behaviors.Retry;
 using VALTEMEX.WPF.Core;
 using System;
 using System.Windows.Input;
@@ -76,7 +75,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
 					if(!ServiceAccess.ConnectionLost)
 					{
 						string filePath = "";
-						if(DSMServiceDocuments.DocumentTransfer.ServiceDocumentDownloader.DownloadServiceDocument(evt.File, ref filePath))
+						if(DSMServiceDocuments.DocumentTransfer.ServiceDocumentDownloader.DownloadServiceDocument(evt.File, out filePath))
 							text = TranslationFactory.Instance.TranslationSupport.GetText("MB_DEVICEHISTORY_SERVICEDOCREQUESTED") + ": " + filePath;
 						else
 							text = TranslationFactory.Instance.TranslationSupport.GetText("MB_DEVICEHISTORY_SERVICEDOCUMENT_NOT_AVAILABLE");

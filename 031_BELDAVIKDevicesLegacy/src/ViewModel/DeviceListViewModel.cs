@@ -1,4 +1,3 @@
-using VALTEMEX.Client.BELDAVIK.Business.Common.Configuration;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Service.Proxy;
@@ -15,10 +14,7 @@ using System.Windows.Input;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Core.Controls;
-using BELDAVIK.WPF.Core.Messaging2;
-using BELDAVIK.WPF.Core.ModuleNavigation;
 using VALTEMEX.Core;
-using BELDAVIK.WPF.Core.Environment;
 using BELDAVIK.Devices.Legacy.Dto;
 using IDevice = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDevice;
 

@@ -11,7 +11,6 @@ using BELDAVIK.Devices.Legacy.View;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using DSMUtilities.Localization;
-using BELDAVIK.WPF.Core.DataModels.Masters;
 using System.Windows.Interop;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;

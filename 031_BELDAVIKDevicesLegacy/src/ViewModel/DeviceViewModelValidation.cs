@@ -1,4 +1,3 @@
-using BELDAVIK.Client.Service.Validation.ModelValidation;
 using FluentValidation;
 
 namespace BELDAVIK.Devices.Legacy.ViewModel

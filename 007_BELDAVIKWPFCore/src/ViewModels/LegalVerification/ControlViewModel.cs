@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using VALTEMEX.WPF.Core.Attributes;
 using BELDAVIK.WPF.Core.ViewModels.LegalVerification.Base;
-using DSM.DataModel.DataModels;
 
 namespace BELDAVIK.WPF.Core.ViewModels.LegalVerification
 {

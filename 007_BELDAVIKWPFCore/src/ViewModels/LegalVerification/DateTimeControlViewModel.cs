@@ -1,13 +1,9 @@
 using System;
 using FluentValidation;
 using VALTEMEX.WPF.Core.Attributes;
-using VALTEMEX.WPF.Core.Commands;
 using VALTEMEX.WPF.Core.Common;
-using VALTEMEX.WPF.Core.Dialogs;
-using VALTEMEX.WPF.Core.Validation;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Core.ViewModels.LegalVerification.Base;
-using DSM.DataModel.DataModels;
 
 namespace BELDAVIK.WPF.Core.ViewModels.LegalVerification
 {

@@ -1,14 +1,8 @@
 using FluentValidation;
 using VALTEMEX.WPF.Core.Attributes;
-using VALTEMEX.WPF.Core.Commands;
 using VALTEMEX.WPF.Core.Common;
-using VALTEMEX.WPF.Core.Dialogs;
-using VALTEMEX.WPF.Core.Validation;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Core.ViewModels.LegalVerification.Base;
-using DSM.DataModel.DataModels;
-using DSM.DataModel.Enumerators;
-using BELDAVIK.WPF.Core.Common.Converters;
 
 namespace BELDAVIK.WPF.Core.ViewModels.LegalVerification
 {

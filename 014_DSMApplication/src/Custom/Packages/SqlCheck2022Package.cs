@@ -9,7 +9,7 @@ using DSMApplication.Service.V1.DataAccess;
 using DSMApplication.ViewModel;
 using DSMUtilities;
 using BELDAVIK.WPF.Core;
-using BELDAVIK.WPF.Core.Common.TranslationDictionary;
+using static BELDAVIK.WPF.Core.Common.TranslationDictionary;
 using VALTEMEX.Data.Core;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 

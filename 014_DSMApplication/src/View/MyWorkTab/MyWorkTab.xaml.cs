@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELDAVIK.Core.Entity;
 using BELDAVIK.EVNOVIK.ViewModel;
 using DSMApplication.ViewModel;
 using DSMUtilities;

@@ -1,7 +1,6 @@
 namespace DSMApplication.ViewModel.MyWorkTab
 {
     // direct references
-    using PRIRONOR.VersionedXml.Generated.AssignmentServiceConfirmationGLO;
     using CrystalDecisions.CrystalReports.Engine;
     using CrystalDecisions.Shared;
     using BELDAVIK.Core.Extensions;
@@ -21,14 +20,9 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using BELDAVIK.EVNOVIK.Validators;
     using BELDAVIK.Leads;
     using BELDAVIK.Leads.ViewModel;
-    using DSM.Service.MetaInfo;
     using BELDAVIK.WPF.Core;
     using BELDAVIK.WPF.Core.Attributes;
     using BELDAVIK.WPF.Core.Common;
-    using BELDAVIK.WPF.Core.Config.DocumentMetaProperties;
-    using BELDAVIK.WPF.Core.Config.FieldErrors.Interface;
-    using BELDAVIK.WPF.Core.CustomMsgBox;
-    using DSMApplication.ViewModel.MainWindow;
     using DSMServiceDocuments;
     using DSMServiceDocuments.Configuration;
     using DSMServiceDocuments.DocumentGeneration;
@@ -48,13 +42,10 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using VALTEMEX.Service.Proxy;
     using VALTEMEX.WPF.Core;
     using VALTEMEX.WPF.Core.DataModels;
-    using VALTEMEX.WPF.Core.Interfaces;
     using VALTEMEX.WPF.Core.Triggers;
     using Microsoft.Practices.ServiceLocation;
     using Microsoft.Windows.Controls;
     using Microsoft.Windows.Controls.Primitives;
-    using PRIRONOR.VersionedXml.Generated.AssignmentServiceConfirmation_V2_0;
-    using PRIRONOR.VersionedXml.Generated.CSAGeneric;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -70,9 +61,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using System.Windows.Shapes;
     using System.Windows.Threading;
     using System.Xml.Serialization;
-    using ViewModels.Reporting.MpPowerSupplyModules;
     using MessageBox = Microsoft.Windows.Controls.MessageBox;
-    using QuickefficientsReportMainDocument = ViewModels.Reporting.QuickefficientsReport.QuickefficientsReportMainDocument;
     using CollectionExtensions = BELDAVIK.Core.Extensions.CollectionExtensions;
 
     /// <summary>
@@ -1092,7 +1081,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
                                 //This is the 2. part of the wizard
                                 var viewModel = new AssignmentWizardViewModel(creationViewModel.NewWorkAssignment);
 
-                                var controller = BELDAVIK.WPF.Core.WPFWindowManager.Instance.ShowWindow(EVNOVIKViewList.AssignmentWizard, viewModel, false);
+                                var controller = BELDAVIK.WPF.Core.WPFWindowManager.Instance.ShowWindow(EVNOVIKViewList.AssignmentWizard, viewModel, false, false);
                                 if (controller != null)
                                 {
                                     // Documents load once straight away and again when the wizard
@@ -1239,7 +1228,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
                                         // The flag stays set until the wizard window closes, and
                                         // the match command passes it on to the match dialog.
                                         IsAssignmentWizardOpened = true;
-                                        var controller = BELDAVIK.WPF.Core.WPFWindowManager.Instance.ShowWindow(EVNOVIKViewList.AssignmentWizard, viewModel, false);
+                                        var controller = BELDAVIK.WPF.Core.WPFWindowManager.Instance.ShowWindow(EVNOVIKViewList.AssignmentWizard, viewModel, false, false);
                                         if (controller != null)
                                         {
                                             controller.Closed += (x, y) =>

@@ -680,7 +680,7 @@ namespace DSMApplication.ViewModel.UserSettings
             {
                 return new DelegateCommand<ServiceToolPathsViewModel>(stp =>
                 {
-                    ServiceToolUtilities.StartServiceTool(stp.ServiceToolsName, 0, ServiceToolUtilities.ServiceToolLaunchActions.ToolManager, "");
+                    ServiceToolUtilities.StartServiceTool(stp.ServiceToolsName, 0, ServiceToolUtilities.ServiceToolLaunchActions.Settings, "", 0);
                 });
             }
         }

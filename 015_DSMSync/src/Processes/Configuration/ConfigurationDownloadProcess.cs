@@ -38,12 +38,12 @@ namespace DSMSync.Processes.Configuration {
 		/// one unknown tool never stops the others.
 		/// </summary>
 		private static void UpdateServiceTerritoryData(string technicianID) {
-			var serviceTools = Utilities.GetServiceToolsFromUserDrm(technicianID);
+			var serviceTools = DSMUtilities.Utilities.GetServiceToolsFromUserDrm(technicianID);
 
 			foreach(var serviceTool in serviceTools) {
 				try {
 					var toolId = EnumExtensions.GetValueFromNameOrDescription<ServiceTools>(serviceTool);
-					var serviceProviders = Utilities.GetServiceProvidersForUser(technicianID, toolId);
+					var serviceProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(technicianID, toolId);
 
 					// A null provider list adds nothing for that tool.
 					if(serviceProviders != null)
@@ -82,11 +82,11 @@ namespace DSMSync.Processes.Configuration {
 				// Only runs when the connection is up; otherwise the step reports a connection
 				// loss and completes nothing.
 				if(!ServiceAccess.ConnectionLost) {
-					var currentUserName = Utilities.ConfigurationData.UserName;
+					var currentUserName = DSMUtilities.Utilities.ConfigurationData.UserName;
 
 					//... check for any updates on the server or if we have as file or if current file if bad
-					bool downloadLatest = !File.Exists(Path.Combine(StaticUtilities.LocalUserAppDataConfigPath, currentUserName.ToUpper() + ".xml"))
-						|| userService.CheckForDrmData(currentUserName) || Utilities.GetUserInformation(currentUserName).IsUserFileCorrupted;
+					bool downloadLatest = !System.IO.File.Exists(Path.Combine(StaticUtilities.LocalUserAppDataConfigPath, currentUserName.ToUpper() + ".xml"))
+						|| userService.CheckForDrmData(currentUserName) || DSMUtilities.Utilities.GetUserInformation(currentUserName).IsUserFileCorrupted;
 
 					if(downloadLatest) {
 						//... download
@@ -111,7 +111,7 @@ namespace DSMSync.Processes.Configuration {
 						if(!Directory.Exists(Path.GetDirectoryName(filePath)))
 							Directory.CreateDirectory(Path.GetDirectoryName(filePath));
 
-						Utilities.WriteToFile(filePath, newUserConfigFileContent);
+						DSMUtilities.Utilities.WriteToFile(filePath, newUserConfigFileContent);
 
 						// Must run after the stage file is written, because it validates and
 						// copies that file.
@@ -122,7 +122,7 @@ namespace DSMSync.Processes.Configuration {
 
 					// Territory data is filled from local user rights only when SAP is not
 					// enabled.
-					if(!Utilities.GetUserInformation().IsSapEnabled)
+					if(!DSMUtilities.Utilities.GetUserInformation().IsSapEnabled)
 						UpdateServiceTerritoryData(currentUserName);
 
 					// The second argument tells listeners whether a new file was actually
@@ -157,7 +157,7 @@ namespace DSMSync.Processes.Configuration {
 
 			copyFileTimerCounter++;
 
-			var techId = Utilities.ConfigurationData.UserName;
+			var techId = DSMUtilities.Utilities.ConfigurationData.UserName;
 
 			var sourcePath = StaticUtilities.GetLocalUserTechnicianFileStagePath(techId);
 			var destPath = StaticUtilities.GetLocalUserTechnicianFilePath(techId);
@@ -166,7 +166,7 @@ namespace DSMSync.Processes.Configuration {
 
 			try {
 				Task.Run(() => {
-					File.Copy(sourcePath, destPath, true);
+					System.IO.File.Copy(sourcePath, destPath, true);
 				}).Wait();
 			}
 			catch(Exception e) {
@@ -183,7 +183,7 @@ namespace DSMSync.Processes.Configuration {
 
 		private static void DeleteFile(string path) {
 			try {
-				File.Delete(path);
+				System.IO.File.Delete(path);
 			}
 			catch(Exception e) {
 				Console.WriteLine(e);
@@ -208,20 +208,20 @@ namespace DSMSync.Processes.Configuration {
 		public void UpdateTechnicianFile(IUserService service) {
 			_logger.Info("Udating technician file");
 
-			var techId = Utilities.ConfigurationData.UserName;
+			var techId = DSMUtilities.Utilities.ConfigurationData.UserName;
 
 			var sourcePath = StaticUtilities.GetLocalUserTechnicianFileStagePath(techId);
 			var destPath = StaticUtilities.GetLocalUserTechnicianFilePath(techId);
 
 			// Rights are marked as downloaded only for a file that passes the check; a file that
 			// fails is deleted without that mark.
-			if(Utilities.IsDrmFileCorrect(techId, sourcePath)) {
+			if(DSMUtilities.Utilities.IsDrmFileCorrect(techId, sourcePath)) {
 				service.SetDrmRightsAsDownloaded(techId);
 
 				bool somethingWentWrong = false;
 
 				try {
-					File.Copy(sourcePath, destPath, true);
+					System.IO.File.Copy(sourcePath, destPath, true);
 				}
 				catch(Exception e) {
 					_logger.Warn("Unable to copy downloaded temp technician configuration over actual one.", e);

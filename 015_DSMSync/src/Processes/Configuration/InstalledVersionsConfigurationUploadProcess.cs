@@ -35,17 +35,17 @@ namespace DSMSync.Processes.Configuration {
 
 			var userService = this.InitializeServiceClient<IUserService>();
 			try {
-				string user = Utilities.ConfigurationData.UserName;
+				string user = DSMUtilities.Utilities.ConfigurationData.UserName;
 
-				foreach(ServiceTools serviceTool in Utilities.GetServiceToolsEnumFromUserDrm(user)) {
+				foreach(ServiceTools serviceTool in DSMUtilities.Utilities.GetServiceToolsEnumFromUserDrm(user)) {
 					// Once a call has set ConnectionLost, the remaining tools are skipped,
 					// including the local version update.
 					if(!ServiceAccess.ConnectionLost) {
-						string version = Utilities.GetAssemblyVersion(serviceTool, logger);
+						string version = DSMUtilities.Utilities.GetAssemblyVersion(serviceTool, logger);
 
 						// The local version is written before the server call, so it stays updated
 						// even when the upload fails.
-						Utilities.UpdateDrmServiceToolVersion(user, serviceTool, version);
+						DSMUtilities.Utilities.UpdateDrmServiceToolVersion(user, serviceTool, version);
 
 						try {
 							userService.UpdateUserSoftwareInfo(user, serviceTool.GetDescription(), version);

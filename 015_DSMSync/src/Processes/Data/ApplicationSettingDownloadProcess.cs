@@ -34,7 +34,7 @@ namespace DSMSync.Processes.Data
         private static long GetSequenceNumberData()
         {
             return DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                .Call(x => x.GetByTypeAndServiceTool("ApplicationSetting")).FirstOrDefault()?.SequenceNumber ?? 0;
+                .Call(x => x.GetByTypeAndServiceTool("ApplicationSetting", null)).FirstOrDefault()?.SequenceNumber ?? 0;
         }
 
         public override string MessageKey
@@ -152,7 +152,7 @@ namespace DSMSync.Processes.Data
                 }
 
                 // UPDATE LAST SEQUENCE NUMBER RECEIVED
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ApplicationSetting")).FirstOrDefault()
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ApplicationSetting", null)).FirstOrDefault()
                                          ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "ApplicationSetting";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.Core;
+using BELDAVIK.Core.Extensions;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service.Utilities;
 using DSMSync.Processes;
@@ -196,7 +197,7 @@ namespace DSMSync.Processes.Data
                     // Serial numbers from all service items are de-duplicated and joined with the
                     // separator into one string, for example "A1" and "B2" give "A1" + separator +
                     // "B2".
-                    var deviceSerializedIbases = string.Join(Constants.IObjectSeparator, serviceAssignment.serviceItem.sst.SelectMany(x => x.iObjects.Select(y => y.serialNumber)).Distinct());
+                    var deviceSerializedIbases = string.Join(BELDAVIK.EVNOVIK.Constants.IObjectSeparator, serviceAssignment.serviceItem.sst.SelectMany(x => x.iObjects.Select(y => y.serialNumber)).Distinct());
 
                     var downloadedAssignment = new AssignmentContract(
                         assignment.CSAAssignmentIdentifier,

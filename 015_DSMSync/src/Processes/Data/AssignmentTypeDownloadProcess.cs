@@ -41,7 +41,7 @@ namespace DSMSync.Processes.Data
             try
             {
                 IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                    .Call(x => x.GetByTypeAndServiceTool("AssignmentType")).FirstOrDefault();
+                    .Call(x => x.GetByTypeAndServiceTool("AssignmentType", null)).FirstOrDefault();
 
                 int currentCount = 0;
                 // Starting at 1 lets the loop run at least once. Each pass then replaces it with
@@ -134,7 +134,7 @@ namespace DSMSync.Processes.Data
 
                 // If no tracking row exists yet, as on a first sync, a new one is created here, so
                 // the assignment below never works on null.
-                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProxy.Call(x => x.GetByTypeAndServiceTool("AssignmentType")).FirstOrDefault()
+                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProxy.Call(x => x.GetByTypeAndServiceTool("AssignmentType", null)).FirstOrDefault()
                     ?? dataUpdateTrackingProxy.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "AssignmentType";
                 lastSequenceUpdate.SequenceNumber = maxSequenceNumber;

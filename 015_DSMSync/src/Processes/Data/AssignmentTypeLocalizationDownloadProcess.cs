@@ -44,7 +44,7 @@ namespace DSMSync.Processes.Data
             try
             {
                 IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                    .Call(x => x.GetByTypeAndServiceTool("AssignmentTypeLocalization")).FirstOrDefault();
+                    .Call(x => x.GetByTypeAndServiceTool("AssignmentTypeLocalization", null)).FirstOrDefault();
 
                 int currentCount = 0;
                 // This value is 1 only so the loop body runs at least once. Each pass then
@@ -144,7 +144,7 @@ namespace DSMSync.Processes.Data
 
                 // A missing tracking row is created here on the first sync. Its DataType is set
                 // explicitly so that later lookups by "AssignmentTypeLocalization" find it.
-                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProxy.Call(x => x.GetByTypeAndServiceTool("AssignmentTypeLocalization")).FirstOrDefault()
+                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProxy.Call(x => x.GetByTypeAndServiceTool("AssignmentTypeLocalization", null)).FirstOrDefault()
                     ?? dataUpdateTrackingProxy.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "AssignmentTypeLocalization";
                 lastSequenceUpdate.SequenceNumber = maxSequenceNumber;

@@ -57,7 +57,7 @@ namespace DSMSync.Processes.Data
 			{
 				var lastSequenceUpdate =
 					            DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-					                .Call(x => x.GetByTypeAndServiceTool(ClientDataUpdateTypeConstants.AutomaticWeighingType, null))
+					                .Call(x => x.GetByTypeAndServiceTool(DataUpdateTrackingType.AutomaticWeighingType, null))
 					                .FirstOrDefault();
 
 				var totalCurrent = 0;
@@ -149,10 +149,10 @@ namespace DSMSync.Processes.Data
 
 				//Update LastChanged
 				var lastSequenceUpdate =
-					dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(ClientDataUpdateTypeConstants.AutomaticWeighingType, null))
+					dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(DataUpdateTrackingType.AutomaticWeighingType, null))
 						.FirstOrDefault() ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
-				lastSequenceUpdate.DataType = ClientDataUpdateTypeConstants.AutomaticWeighingType;
+				lastSequenceUpdate.DataType = DataUpdateTrackingType.AutomaticWeighingType;
 				lastSequenceUpdate.SequenceNumber = lastSequenceNumber;
 
 				dataUpdateTrackingProcess.Call(x => x.SaveDataUpdateTracking(lastSequenceUpdate, true));

@@ -65,7 +65,7 @@ namespace DSMSync.Processes.Data
 			{
 				var lastSequenceUpdate =
 					DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-					            .Call(x => x.GetByTypeAndServiceTool(ClientDataUpdateTypeConstants.AutomaticWeighingTypeLocalization,  null))
+					            .Call(x => x.GetByTypeAndServiceTool(DataUpdateTrackingType.AutomaticWeighingTypeLocalization,  null))
 					           .FirstOrDefault();
 
 				var totalCurrent = 0;
@@ -155,10 +155,10 @@ namespace DSMSync.Processes.Data
 
 				//Update LastChanged
 				var lastSequenceUpdate =
-					           dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(ClientDataUpdateTypeConstants.AutomaticWeighingTypeLocalization, null))
+					           dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(DataUpdateTrackingType.AutomaticWeighingTypeLocalization, null))
 					               .FirstOrDefault() ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
-				lastSequenceUpdate.DataType = ClientDataUpdateTypeConstants.AutomaticWeighingTypeLocalization;
+				lastSequenceUpdate.DataType = DataUpdateTrackingType.AutomaticWeighingTypeLocalization;
 				lastSequenceUpdate.SequenceNumber = lastSequenceNumber;
 
 				dataUpdateTrackingProcess.Call(x => x.SaveDataUpdateTracking(lastSequenceUpdate, true));

@@ -56,7 +56,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         internal static List<SequenceNumberData> GetSequenceNumberData()
         {
-            List<Utilities.ServiceProvider> linkedProvider = Utilities.GetServiceProvidersForUser(Utilities.ConfigurationData.UserName);
+            List<DSMUtilities.Utilities.ServiceProvider> linkedProvider = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
 
             List<SequenceNumberData> tempSeqNumberData = new List<SequenceNumberData>();
 
@@ -77,7 +77,7 @@ namespace DSMSync.Processes.Data
 
             if (linkedProvider != null)
             {
-                foreach (Utilities.ServiceProvider provider in linkedProvider)
+                foreach (DSMUtilities.Utilities.ServiceProvider provider in linkedProvider)
                 {
                     // A provider counts as already tracked when a record has no territory or the
                     // same territory. Untracked ones start at 0 so the service sends their full
@@ -171,7 +171,7 @@ namespace DSMSync.Processes.Data
         private int Get(int current, int totalCount, ref List<SequenceNumberData> sequenceData, VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts.IEquipmentService service)
 
         {
-            var result = service.GetBestMeasurementCapabilities(sequenceData, Utilities.ConfigurationData.UserName);
+            var result = service.GetBestMeasurementCapabilities(sequenceData, DSMUtilities.Utilities.ConfigurationData.UserName);
             if (result.Any())
             {
                 SaveBestMeasurementCapability(result, ref sequenceData);

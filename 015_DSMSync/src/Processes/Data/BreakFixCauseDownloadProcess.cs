@@ -53,7 +53,7 @@ namespace DSMSync.Processes.Data
 
             try
             {
-                IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("BreakFixCause")).FirstOrDefault();
+                IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("BreakFixCause", null)).FirstOrDefault();
 
                 int skip = 0;
                 // Starts at 1 so the loop body runs at least once.
@@ -147,7 +147,7 @@ namespace DSMSync.Processes.Data
                 }
 
                 // Creates the tracking record the first time the data type is synced.
-                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool("BreakFixCause")).FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
+                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool("BreakFixCause", null)).FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "BreakFixCause";
                 lastSequenceUpdate.SequenceNumber = highestSequenceNumber;
                 dataUpdateTrackingProcessProxy.Call(x => x.SaveDataUpdateTracking(lastSequenceUpdate, true));

@@ -55,7 +55,7 @@ namespace DSMSync.Processes.Data
 
             try
             {
-                IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("BreakFixCauseLocalization")).FirstOrDefault();
+                IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("BreakFixCauseLocalization", null)).FirstOrDefault();
 
                 int skip = 0;
                 // Seeded with 1 so the first batch is always requested.
@@ -156,7 +156,7 @@ namespace DSMSync.Processes.Data
                 }
 
                 // The tracking record is created on the first sync of this data type.
-                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool("BreakFixCauseLocalization")).FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
+                IDataUpdateTracking lastSequenceUpdate = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool("BreakFixCauseLocalization", null)).FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "BreakFixCauseLocalization";
                 lastSequenceUpdate.SequenceNumber = highestSequenceNumber;
                 dataUpdateTrackingProcessProxy.Call(x => x.SaveDataUpdateTracking(lastSequenceUpdate, true));

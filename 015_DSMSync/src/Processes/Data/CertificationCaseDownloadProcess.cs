@@ -73,7 +73,7 @@ namespace DSMSync.Processes.Data
             // while there is stuff and we don't have connection problems ... keep doing.
             try
             {
-                var technicianNumber = Utilities.ConfigurationData.UserName;
+                var technicianNumber = DSMUtilities.Utilities.ConfigurationData.UserName;
                 var sequenceNumber = GetSequenceNumberData();
                 // The loop stops on an empty or short batch, a lost connection, or an exception.
                 while (currentCount > 0 && count > 0 && !ServiceAccess.ConnectionLost)
@@ -114,7 +114,7 @@ namespace DSMSync.Processes.Data
             DeleteDataProcess.DataToBeDeleted.Add(
                 new DeleteData
                 {
-                    EntityType = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.EntityType.CertificationCase,
+                    EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType.CertificationCase,
                     ServerId = certificationCase.ServerId.Value
                 });
         }

@@ -61,7 +61,7 @@ namespace DSMSync.Processes.Data
             try
             {
                 var dataUpdate = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                    .Call(x => x.GetByTypeAndServiceTool("ContactTitle")).FirstOrDefault();
+                    .Call(x => x.GetByTypeAndServiceTool("ContactTitle", null)).FirstOrDefault();
                 var totalDownloaded = 0;
                 var batchCount = 1;
                 // With no tracking row yet, the download starts from sequence 0.
@@ -144,7 +144,7 @@ namespace DSMSync.Processes.Data
                 }
 
                 // UPDATE LAST SEQUENCE NUMBER RECEIVED
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContactTitle")).FirstOrDefault()
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContactTitle", null)).FirstOrDefault()
                                          ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "ContactTitle";

@@ -104,7 +104,7 @@ namespace DSMSync.Processes.Data
         {	
 			DeleteDataProcess.DataToBeDeleted.Add(new DeleteData()
 			{
-				EntityType = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.EntityType.Customer,
+				EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType.Customer,
 				ServerId = customer.ServerId.Value,
 			});
         }
@@ -311,7 +311,7 @@ namespace DSMSync.Processes.Data
 
 			// The file is deleted only on success; after a failure it stays until the next run
 			// overwrites it.
-			File.Delete(@"C:\DSM\BulkLoadFiles\Customers.csv");
+			System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Customers.csv");
 
 		}
 

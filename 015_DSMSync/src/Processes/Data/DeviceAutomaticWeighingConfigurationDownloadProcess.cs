@@ -39,6 +39,14 @@ namespace DSMSync.Processes.Data
         int DeviceAutomaticWeighingConfigurationBatchSize { get; }
         string BulkFolderPath { get; }
 
+        public DeviceAutomaticWeighingConfigurationDownloadProcess(int batchSize, string bulkFolderPath)
+        {
+            DeviceAutomaticWeighingConfigurationBatchSize = batchSize;
+            BulkFolderPath = bulkFolderPath;
+            DeviceSyncService = new Lazy<IDeviceSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IDeviceSyncService>());
+            Logger = new Lazy<ILogger>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILogger>());
+        }
+
         /// <summary>
         /// Builds the resume points for this data type: one entry per tracked or assigned provider
         /// and territory, each with the last stored sequence number.
@@ -293,7 +301,7 @@ namespace DSMSync.Processes.Data
 
                 // The file is written after the transaction begins, so a write or load failure
                 // rolls back together with the tracking update.
-                File.WriteAllBytes(bulkFilePath, bulkData);
+                System.IO.File.WriteAllBytes(bulkFilePath, bulkData);
                 Current.Factory.CreateProxy<IDeviceAutomaticWeighingConfigurationProcess>().Call(x => x.BulkLoadDeviceAutomaticWeighingConfigurationsFromFile(bulkFilePath));
 
                 // The tracking row for this provider and territory is updated when one exists.
@@ -328,7 +336,7 @@ namespace DSMSync.Processes.Data
                 // commit.
                 try
                 {
-                    File.Delete(bulkFilePath);
+                    System.IO.File.Delete(bulkFilePath);
                 }
                 catch (Exception)
                 {

@@ -17,6 +17,12 @@ namespace DSMSync.Processes.Data
         private Lazy<ILogger> Logger;
         private const string SyncAWIDevice = "SYNC_DEVICEAUTOMATICWEIGHINGCONFIGURATION";
 
+        public DeviceAutomaticWeighingConfigurationUploadProcess()
+        {
+            DeviceSyncService = new Lazy<IDeviceSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IDeviceSyncService>());
+            Logger = new Lazy<ILogger>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILogger>());
+        }
+
         public override string MessageKey
         {
             get

@@ -15,6 +15,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Controls;
+using ServiceProvider = DSMUtilities.Utilities.ServiceProvider;
 
 namespace DSMSync.Processes.Data
 {
@@ -28,7 +29,7 @@ namespace DSMSync.Processes.Data
 
         internal static List<ServiceTerritoryProviderContract> GetSequenceNumberData()
         {
-            List<ServiceProvider> providers = Utilities.GetServiceProvidersForUser(Utilities.ConfigurationData.UserName);
+            List<ServiceProvider> providers = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
             List<ServiceTerritoryProviderContract> sequenceNumbers = new List<ServiceTerritoryProviderContract>();
 
             // Keeps a tracking row that has no territory, or whose territory belongs to one of the
@@ -147,7 +148,7 @@ namespace DSMSync.Processes.Data
         private Int32 Get(Int32 current, Int32 totalCount, Int32 numberToGet, ref List<ServiceTerritoryProviderContract> sequenceNumbers, IDeviceBarcodeConfigurationService service,
                           IDeviceService deviceService)
         {
-            IList<DeviceBarcodeConfiguration> deviceBarcodeConfigurations = service.GetBatchDeviceBarcodeConfigurationData(sequenceNumbers, numberToGet, Utilities.ConfigurationData.UserName);
+            IList<DeviceBarcodeConfiguration> deviceBarcodeConfigurations = service.GetBatchDeviceBarcodeConfigurationData(sequenceNumbers, numberToGet, DSMUtilities.Utilities.ConfigurationData.UserName);
             if (deviceBarcodeConfigurations.Any())
             {
                 SaveDeviceBarcodeConfigurations(deviceBarcodeConfigurations, ref sequenceNumbers, deviceService);
@@ -194,7 +195,7 @@ namespace DSMSync.Processes.Data
             List<ServiceTerritoryProviderContract> sequenceNumbers = new List<ServiceTerritoryProviderContract>();
             List<ITerritory> territoryList = new List<ITerritory>();
             IProxy<ITerritoryProcess> tProcess = Proxy.Current.Factory.CreateProxy<ITerritoryProcess>();
-            foreach (ServiceProvider provider in Utilities.GetServiceProvidersForUser(Utilities.ConfigurationData.UserName)) {
+            foreach (ServiceProvider provider in DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName)) {
                 sequenceNumbers.Add(new ServiceTerritoryProviderContract() {
                     Territory = provider.ServiceTerritory,
                     ProviderNumber = provider.ServiceProviderId
@@ -212,7 +213,7 @@ namespace DSMSync.Processes.Data
             try {
                 while (count > 0 && totalSoFar < count && !ServiceAccess.ConnectionLost) {
                     DateTime start = DateTime.Now;
-                    BulkLoadData data = service.GetBulkDeviceBarcodeConfigurations(sequenceNumbers.ToArray(), startId, numberToGet, Utilities.ConfigurationData.UserName);
+                    BulkLoadData data = service.GetBulkDeviceBarcodeConfigurations(sequenceNumbers.ToArray(), startId, numberToGet, DSMUtilities.Utilities.ConfigurationData.UserName);
                     TimeSpan timeSpan = (DateTime.Now - start);
                     if (data.MaxId == -1) { break; }
                     // Counts the requested size rather than the rows actually returned, so
@@ -284,7 +285,7 @@ namespace DSMSync.Processes.Data
                             ServiceTerritory = x.Territory
                         }).ToList();
 
-                        Device device = service.GetDeviceByServerID(serverDeviceBarcodeConfi.DeviceId, seqNums, Utilities.ConfigurationData.UserName);
+                        Device device = service.GetDeviceByServerID(serverDeviceBarcodeConfi.DeviceId, seqNums, DSMUtilities.Utilities.ConfigurationData.UserName);
                         device.SaveDeviceWithoutProposedCustomerChangeDataUpdate();
                     }
                     bconfigProcess.Call(c => c.AddUpdateDeviceBarcodeConfigurationDownload(clientDeviceBarcodeConfyConfi));

@@ -282,7 +282,7 @@ namespace DSMSync.Processes.Data
             {
                 // Runs even when a request or load throws, so no partial file is left behind. The
                 // exception still propagates to the caller's rollback.
-                File.Delete("C:\\DSM\\BulkLoadFiles\\DeviceDimensioningConfigurations.csv");
+                System.IO.File.Delete("C:\\DSM\\BulkLoadFiles\\DeviceDimensioningConfigurations.csv");
             }
 
             if (DSMApplication.Service.Utilities.ServiceAccess.ConnectionLost)

@@ -15,6 +15,7 @@ namespace DSMSync.Processes.Data {
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using ServiceProvider = DSMUtilities.Utilities.ServiceProvider;
 
     internal class DeviceWeighingConfigurationDownloadProcess : DataProcessBase {
         private readonly ILogger _logger;
@@ -228,7 +229,7 @@ namespace DSMSync.Processes.Data {
                     batchSize = (batchSize + (int)(batchSize * (desiredTime.TotalSeconds / runTime.TotalSeconds))) / 2;
                 }
             } finally {
-                File.Delete(@"C:\DSM\BulkLoadFiles\DeviceWeighingConfigurations.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\DeviceWeighingConfigurations.csv");
             }
 
             if(ServiceAccess.ConnectionLost) {

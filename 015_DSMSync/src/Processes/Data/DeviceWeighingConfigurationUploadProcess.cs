@@ -11,7 +11,6 @@ namespace DSMSync.Processes.Data
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Translations = DSMSync.Processes.Data.Translations;
     using Castle.Core.Logging;
 
     /// <summary>
@@ -88,7 +87,7 @@ namespace DSMSync.Processes.Data
                     if (ServiceAccess.ConnectionLost) break;
 
                     (entity.Device?.ServerId).LogIfNull(entity, _logger);
-                    (entity.Device?.ServerId).LogIfNotExist(entity, _logger);
+                    DeviceIdLogger.LogIfNotExist(entity.Device?.ServerId, entity, _logger);
 
                     // A missing device server id is only logged; the record is still translated
                     // and queued for upload.

@@ -13,6 +13,7 @@ using Microsoft.Practices.ServiceLocation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 
 namespace DSMSync.Processes.Data
 {

@@ -30,7 +30,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         private static int GetSequenceNumberData()
         {
-            return DSMUtilities.Proxy.Current.Factory.CreateProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("EventType")).FirstOrDefault()?.SequenceNumber ?? 0;
+            return DSMUtilities.Proxy.Current.Factory.CreateProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("EventType", null)).FirstOrDefault()?.SequenceNumber ?? 0;
         }
 
         #endregion
@@ -164,7 +164,7 @@ namespace DSMSync.Processes.Data
 
                 #region Save Sequence Number to tracker
                 // Find last record
-                var lastSequenceUpdate = trackingProcess.Call(x => x.GetByTypeAndServiceTool("EventType")).FirstOrDefault();
+                var lastSequenceUpdate = trackingProcess.Call(x => x.GetByTypeAndServiceTool("EventType", null)).FirstOrDefault();
 
                 // Check to see if last exists - create if needed
                 var dataUpdateTracking = lastSequenceUpdate ?? trackingProcess.Call(x => x.InitializeDataUpdateTracking());

@@ -27,7 +27,7 @@ namespace DSMSync.Processes.Data
             => SyncProcess.DeviceWeighingConfiguration;
 
         protected override EntityType EntityType
-            => EntityType.EvnovikDeviceWeighingConfigurationDownload;
+            => EntityType.DeviceWeighingConfiguration;
 
         protected override bool VerifyCountOnStart
             => false;

@@ -27,7 +27,7 @@ namespace DSMSync.Processes.Data
             => SyncProcess.ProposedCustomerChange;
 
         protected override EntityType EntityType
-            => EntityType.EvnovikProposedCustomerChangeDownload;
+            => EntityType.ProposedCustomerChange;
 
         protected override bool VerifyCountOnStart
             => false;

@@ -11,6 +11,7 @@ using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityTyp
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using ServiceEvent = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.ServiceEvent;
+using ServiceEventDownloadContract = VALTEMEX.Client.BELDAVIK.Contracts.ServiceEventDownloadContract;
 
 namespace DSMSync.Processes.Data
 {

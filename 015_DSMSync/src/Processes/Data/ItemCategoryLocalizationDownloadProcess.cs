@@ -76,7 +76,7 @@ namespace DSMSync.Processes.Data
                 // The stored tracking row is the resume point; with no row the download starts
                 // from sequence zero.
                 var lastSequenceUpdte = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                                                        .Call(x => x.GetByTypeAndServiceTool("ItemCategoryLocalization"))
+                                                        .Call(x => x.GetByTypeAndServiceTool("ItemCategoryLocalization", null))
                                                         .FirstOrDefault();
                 var current = 0;
                 var batchCount = 1;
@@ -176,7 +176,7 @@ namespace DSMSync.Processes.Data
                 }
 
                 // A tracking row is created on the first save when none exists yet.
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ItemCategoryLocalization"))
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ItemCategoryLocalization", null))
                                                                   .FirstOrDefault() ??
                                          dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 

@@ -15,6 +15,7 @@ namespace DSMSync.Processes.Data
     using Castle.Core.Logging;
     using System.Text;
     using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+    using EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType;
 
     /// <summary>
     /// Represents the download process for Manufacturer entities.
@@ -157,7 +158,7 @@ namespace DSMSync.Processes.Data
 
         private void GetBatchedManufacturers(int count, IManufacturerService service)
         {
-            IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("Manufacturer")).FirstOrDefault();
+            IDataUpdateTracking lastSequenceUpdate = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("Manufacturer", null)).FirstOrDefault();
 
             // The saved tracking row lets a download resume where the last one stopped. With no
             // row, the download starts from 0.
@@ -210,7 +211,7 @@ namespace DSMSync.Processes.Data
             {
                 // The file is deleted even when writing or loading fails, so a stale file is never
                 // loaded later.
-                File.Delete(@"C:\DSM\BulkLoadFiles\Manufacturers.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Manufacturers.csv");
             }
         }
 
@@ -239,7 +240,7 @@ namespace DSMSync.Processes.Data
                         IManufacturer clientManufacturer = manufacturerProxy.Call(x => x.InitializeManufacturer());
                         clientManufacturer.Name = mfgg.Name;
                         clientManufacturer.ServerId = mfgg.ServerId;
-                        clientManufacturer.Status = mfgg.Status;
+                        clientManufacturer.Status = (VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.Status)mfgg.Status;
                         clientManufacturer.Approved = manufacturer.Approved;
                         manufacturerProxy.Call(x => x.AddUpdateManufacturer(clientManufacturer));
                     }
@@ -249,7 +250,7 @@ namespace DSMSync.Processes.Data
                 }
                 // Creates the tracking row on first use. It is written in the same transaction, so
                 // data and position commit or roll back together.
-                IDataUpdateTracking lastSequenceUpdate = dataTrackingProxy.Call(x => x.GetByTypeAndServiceTool("Manufacturer")).FirstOrDefault();
+                IDataUpdateTracking lastSequenceUpdate = dataTrackingProxy.Call(x => x.GetByTypeAndServiceTool("Manufacturer", null)).FirstOrDefault();
                 lastSequenceUpdate = lastSequenceUpdate ?? dataTrackingProxy.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "Manufacturer";
                 lastSequenceUpdate.SequenceNumber = sequenceNumber;

@@ -11,7 +11,6 @@ namespace DSMSync.Processes.Data
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Translations = DSMSync.Processes.Data.Translations;
 
     /// <summary>
     /// Represents the Upload process for Manufacturer entities.

@@ -41,10 +41,17 @@ namespace DSMSync.Processes.Data
         //Device sync service
         private Lazy<IDeviceSyncService> DeviceSyncService;
         //Data Read Configuration
-        private int ModelAutomaticWeighingConfigurationBatchSize => UnityContainerManager.ResolveType<ISettings>().ModelAutomaticWeighingConfigurationBatchSize;
+        private int ModelAutomaticWeighingConfigurationBatchSize { get; }
 
         //Bulk folder path
-        private string BulkFolderPath => UnityContainerManager.ResolveType<ISettings>().BulkLoadFilesPath;
+        private string BulkFolderPath { get; }
+
+        public ModelAutomaticWeighingConfigurationDownloadProcess(int batchSize, string bulkFolderPath)
+        {
+            ModelAutomaticWeighingConfigurationBatchSize = batchSize;
+            BulkFolderPath = bulkFolderPath;
+            DeviceSyncService = new Lazy<IDeviceSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IDeviceSyncService>());
+        }
 
         /// <summary>
         /// Returns 0 when no tracking row exists, so the first download starts from the beginning.
@@ -53,7 +60,7 @@ namespace DSMSync.Processes.Data
         {
             //Get sequence number from DataUpdateTracking
             var dataTrackingProcess = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
-            var modelDataTrackingResults = dataTrackingProcess.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration));
+            var modelDataTrackingResults = dataTrackingProcess.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration, null));
             var modelDataTracking = modelDataTrackingResults?.FirstOrDefault();
             int sequenceNumber = modelDataTracking == null ? 0 : modelDataTracking.SequenceNumber;
             return sequenceNumber;
@@ -265,7 +272,7 @@ namespace DSMSync.Processes.Data
                 });
 
                 //Save update in DataUpdateTracking
-                var modelDataTrackingResults = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration));
+                var modelDataTrackingResults = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration, null));
                 // Creates the tracking row on the first download for this type.
                 var dataUpdateTrackingToUpdate = modelDataTrackingResults?.FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                 dataUpdateTrackingToUpdate.DataType = AWIModelConfiguration;
@@ -352,7 +359,7 @@ namespace DSMSync.Processes.Data
                     });
                 }
                 //Save update in DataUpdateTracking
-                var modelDataTrackingResults = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration));
+                var modelDataTrackingResults = dataUpdateTrackingProcessProxy.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration, null));
                 var dataUpdateTrackingToUpdate = modelDataTrackingResults?.FirstOrDefault() ?? dataUpdateTrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                 dataUpdateTrackingToUpdate.DataType = AWIModelConfiguration;
                 // The next request starts from the highest sequence number in this page, whatever

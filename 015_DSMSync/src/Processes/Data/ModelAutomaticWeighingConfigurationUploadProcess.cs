@@ -21,6 +21,11 @@ namespace DSMSync.Processes.Data
         private Lazy<IDeviceSyncService> DeviceSyncService;
         private const string SyncAWIModel = "SYNC_MODELAUTOMATICWEIGHINGCONFIGURATION";
 
+        public ModelAutomaticWeighingConfigurationUploadProcess()
+        {
+            DeviceSyncService = new Lazy<IDeviceSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IDeviceSyncService>());
+        }
+
         public override string MessageKey
         {
             get
@@ -101,7 +106,7 @@ namespace DSMSync.Processes.Data
         private int Send(int current, int totalCount, List<AutomaticWeighingConfiguration> itemsToSend, string correlationId)
         {
             // The technician id is taken from the configured user name.
-            var sendRequest = new SendAWIModelConfigurationsSendRequest() { TechnicianId = Utilities.ConfigurationData.UserName };
+            var sendRequest = new SendAWIModelConfigurationsSendRequest() { TechnicianId = DSMUtilities.Utilities.ConfigurationData.UserName };
             sendRequest.AutomaticWeighingConfigurations.AddRange(itemsToSend);
             (this.DeviceSyncService.Value.UploadAWIModelConfigurationAsync(sendRequest, correlationId)).GetAwaiter().GetResult();
             current += itemsToSend.Count;

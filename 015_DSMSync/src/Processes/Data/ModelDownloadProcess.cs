@@ -32,7 +32,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         private static void AddToDeleteQueue(Model model)
         {
-            DeleteDataProcess.DataToBeDeleted.Add(new DeleteData { EntityType = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.EntityType.Model, ServerId = model.ServerId.Value });
+            DeleteDataProcess.DataToBeDeleted.Add(new DeleteData { EntityType = VALTEMEX.Server.DSM.Service.Contracts.DataContracts.EntityType.Model, ServerId = model.ServerId.Value });
         }
 
         #region Constructors
@@ -197,7 +197,7 @@ namespace DSMSync.Processes.Data
             }
             finally
             {
-                File.Delete("C:\\DSM\\BulkLoadFiles\\Models.csv");
+                System.IO.File.Delete("C:\\DSM\\BulkLoadFiles\\Models.csv");
             }
         }
 

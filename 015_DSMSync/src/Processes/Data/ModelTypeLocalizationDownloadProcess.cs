@@ -66,7 +66,7 @@ namespace DSMSync.Processes.Data
             {
                 #region Download Data
                 // Var Init
-                var trackingEntry = DSMUtilities.Proxy.Current.Factory.CreateProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("ModelTypeLocalization")).FirstOrDefault();
+                var trackingEntry = DSMUtilities.Proxy.Current.Factory.CreateProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("ModelTypeLocalization", null)).FirstOrDefault();
                 // current counts records saved in this run and feeds the progress text.
                 var current = 0;
                 // Starts at 1 only so the loop runs at least once; after that it holds the size of
@@ -196,7 +196,7 @@ namespace DSMSync.Processes.Data
 
                 #region Save Sequence Number to tracker
                 // Find last record
-                var lastSequenceUpdate = trackingProcess.Call(x => x.GetByTypeAndServiceTool("ModelTypeLocalization")).FirstOrDefault();
+                var lastSequenceUpdate = trackingProcess.Call(x => x.GetByTypeAndServiceTool("ModelTypeLocalization", null)).FirstOrDefault();
 
                 // Check to see if last exists - create if needed
                 var dataUpdateTracking = lastSequenceUpdate ?? trackingProcess.Call(x => x.InitializeDataUpdateTracking());

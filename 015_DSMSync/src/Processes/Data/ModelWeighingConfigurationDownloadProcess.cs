@@ -265,13 +265,13 @@ namespace DSMSync.Processes.Data
             }
             finally
             {
-                File.Delete(@"C:\DSM\BulkLoadFiles\ModelWeighingConfigurations.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\Eccentricities.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\Sensitivities.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\Repeatibilities.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\Temperatures.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\Linearities.csv");
-                File.Delete(@"C:\DSM\BulkLoadFiles\TemperatureTolerances.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\ModelWeighingConfigurations.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Eccentricities.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Sensitivities.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Repeatibilities.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Temperatures.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Linearities.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\TemperatureTolerances.csv");
             }
         }
 
@@ -498,7 +498,7 @@ namespace DSMSync.Processes.Data
                     {
                         IList<ITemperature> temperatures = temperatureProxy.Call(x => x.GetTemperatureByConfiguration(config.EntityId));
 
-                        IEnumerable<long> measurements = modelWeighingConfiguration.TemperatureList.Select(x => x.Order);
+                        IEnumerable<long> measurements = modelWeighingConfiguration.TemperatureList.Select(x => (long)x.Order);
 
                         // Local steps whose Order is no longer sent by the server are deleted
                         // before the upsert loop runs. For example, local orders 1, 2 and 3 with

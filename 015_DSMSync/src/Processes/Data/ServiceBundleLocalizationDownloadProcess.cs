@@ -91,7 +91,7 @@ namespace DSMSync.Processes.Data
                 var trackingProcessClient = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
                 // Resumes after the sequence number recorded by the last committed batch; 0 when
                 // no tracking row exists.
-                var dataTracking = trackingProcessClient.Call(tracking => tracking.GetByTypeAndServiceTool("ServiceBundleLocalization")).FirstOrDefault();
+                var dataTracking = trackingProcessClient.Call(tracking => tracking.GetByTypeAndServiceTool("ServiceBundleLocalization", null)).FirstOrDefault();
                 var current = 0;
                 // Starts at 1 so the first pass of the loop always runs.
                 var totalRetrieved = 1;
@@ -185,7 +185,7 @@ namespace DSMSync.Processes.Data
                     sequenceNumber = serviceBundleLocalization.SequenceNumber;
                 }
 
-                VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDataUpdateTracking lastSequenceUpdate = dataUpdateProcess.Call(x => x.GetByTypeAndServiceTool("ServiceBundleLocalization")).FirstOrDefault()
+                VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDataUpdateTracking lastSequenceUpdate = dataUpdateProcess.Call(x => x.GetByTypeAndServiceTool("ServiceBundleLocalization", null)).FirstOrDefault()
                     ?? dataUpdateProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "ServiceBundleLocalization";

@@ -15,6 +15,7 @@ using VALTEMEX.Client.BELDAVIK.Contracts;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
+using ServiceEventDownloadContract = VALTEMEX.Client.BELDAVIK.Contracts.ServiceEventDownloadContract;
 
 namespace DSMSync.Processes.Data
 {
@@ -305,7 +306,7 @@ namespace DSMSync.Processes.Data
             {
                 // The file is deleted whether the loop finishes, stops on a lost connection or
                 // throws.
-                File.Delete(path);
+                System.IO.File.Delete(path);
             }
             //finish up
 

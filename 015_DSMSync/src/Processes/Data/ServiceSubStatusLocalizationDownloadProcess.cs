@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DSMApplication.Service.Utilities;
-using DSMUtilities;
+using static DSMUtilities.Proxy;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;

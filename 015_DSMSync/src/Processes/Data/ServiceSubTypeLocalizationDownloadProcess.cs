@@ -99,7 +99,7 @@ namespace DSMSync.Processes.Data
                 var trackingProcessClient = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
                 // The stored sequence number marks how far earlier runs got, so the download
                 // resumes after it instead of starting over.
-                var dataTracking = trackingProcessClient.Call(tracking => tracking.GetByTypeAndServiceTool("ServiceSubTypeLocalization")).FirstOrDefault();
+                var dataTracking = trackingProcessClient.Call(tracking => tracking.GetByTypeAndServiceTool("ServiceSubTypeLocalization", null)).FirstOrDefault();
                 var current = 0;
                 // Seeded with 1 so the loop body runs at least once; a real value replaces it
                 // after the first batch.
@@ -222,7 +222,7 @@ namespace DSMSync.Processes.Data
 
                 // The tracking row is created on the first run, when none exists yet for this data
                 // type.
-                var lastSequenceUpdate = dataUpdateProcess.Call(x => x.GetByTypeAndServiceTool("ServiceSubTypeLocalization")).FirstOrDefault()
+                var lastSequenceUpdate = dataUpdateProcess.Call(x => x.GetByTypeAndServiceTool("ServiceSubTypeLocalization", null)).FirstOrDefault()
                                          ?? dataUpdateProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "ServiceSubTypeLocalization";

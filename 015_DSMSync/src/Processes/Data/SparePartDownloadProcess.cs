@@ -71,7 +71,7 @@ namespace DSMSync.Processes.Data
                 int recordsReceived = 1;
                 // A missing "SparePart" tracking row means a full download from sequence 0.
                 int sequenceNumber = dataUpdateTracking == null ? 0 : dataUpdateTracking.SequenceNumber;
-                var userInformation = Utilities.GetUserInformation(Utilities.GetDsmUserName());
+                var userInformation = DSMUtilities.Utilities.GetUserInformation(DSMUtilities.Utilities.GetDsmUserName());
                 // Resolved once before the loop, so every batch uses the same plant, or the sales
                 // organisation if the plant is blank.
                 var plant = !string.IsNullOrWhiteSpace(userInformation.Plant)

@@ -37,7 +37,7 @@ namespace DSMSync.Processes.Data
 
         protected override CompressedMessage<IEnumerable<SparePartLocalization>> CallWebService(IInFieldAutomationService service, IList<SequenceNumberData> sequenceNumbers, int batchSizeToDownload)
         {
-            var userInformation = Utilities.GetUserInformation(Utilities.GetDsmUserName());
+            var userInformation = DSMUtilities.Utilities.GetUserInformation(DSMUtilities.Utilities.GetDsmUserName());
             // Plant takes precedence; the sales organisation is used only when the plant is empty
             // or whitespace.
             var plant = !string.IsNullOrWhiteSpace(userInformation.Plant)

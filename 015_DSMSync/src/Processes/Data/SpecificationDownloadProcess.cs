@@ -44,7 +44,7 @@ namespace DSMSync.Processes.Data
         /// </summary>
         internal static List<SequenceNumberData> GetSequenceNumberData()
         {
-            var providers = Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
+            var providers = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
             var seqList = new List<SequenceNumberData>();
             
             foreach (var sequence in Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("Specification")))
@@ -231,7 +231,7 @@ namespace DSMSync.Processes.Data
             var providerList = new StringBuilder();
             var territories = new List<ITerritory>();
             
-            foreach (var provider in Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName))
+            foreach (var provider in DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName))
             {
                 territoryList.Append(provider.ServiceTerritory + "|");
                 providerList.Append(provider.ServiceProviderId + "|");
@@ -309,7 +309,7 @@ namespace DSMSync.Processes.Data
             {
                 // The file is removed even when a batch or the load throws. File.Delete does not
                 // throw when the file was never created.
-                File.Delete(@"C:\DSM\BulkLoadFiles\Specifications.csv");
+                System.IO.File.Delete(@"C:\DSM\BulkLoadFiles\Specifications.csv");
             }
             if (ServiceAccess.ConnectionLost)
             {

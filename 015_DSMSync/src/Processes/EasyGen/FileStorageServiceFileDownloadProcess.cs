@@ -145,7 +145,7 @@ namespace DSMSync.Processes.EasyGen
             var files = Directory.GetFiles(EasyGenStatic.DevReportSourceFolder, "*.json");
             foreach(var file in files)
             {
-                var content = File.ReadAllText(file);
+                var content = System.IO.File.ReadAllText(file);
                 var parsedContent = JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
                 var fullName = parsedContent["FullName"];
                 var shortName = parsedContent["ShortName"];
@@ -160,8 +160,8 @@ namespace DSMSync.Processes.EasyGen
         {
             var filePath = Path.Combine(EasyGenStatic.DevReportSourceFolder, fileName);
             // An already missing file is ignored.
-            if (!File.Exists(filePath)) return;
-            File.Delete(filePath);
+            if (!System.IO.File.Exists(filePath)) return;
+            System.IO.File.Delete(filePath);
         }
 
         private async Task<bool> DownloadFile(HttpClient http, string uriPath, string fileName)
@@ -175,7 +175,7 @@ namespace DSMSync.Processes.EasyGen
             }
             var bytes = await (await http.GetAsync(uriPath).ConfigureAwait(false))
                 .Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-            File.WriteAllBytes(filePath, bytes);
+            System.IO.File.WriteAllBytes(filePath, bytes);
             return true;
         }
 

@@ -24,6 +24,12 @@ namespace DSMSync.Processes.EnvironmentalFactors
     private readonly Lazy<IEnvironmentalFactorSyncService> _efSyncService;
     private readonly Lazy<ILogger> _logger;
 
+    public DeviceEnvironmentalFactorDownloadProcess()
+    {
+        _efSyncService = new Lazy<IEnvironmentalFactorSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEnvironmentalFactorSyncService>());
+        _logger = new Lazy<ILogger>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILogger>());
+    }
+
     public override string MessageKey => TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR") + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
 
     public override ProcessTypes ProcessType => ProcessTypes.DeviceEnvironmentalFactorsDownload;

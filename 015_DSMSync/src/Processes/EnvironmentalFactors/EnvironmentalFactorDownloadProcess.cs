@@ -31,6 +31,12 @@ namespace DSMSync.Processes.EnvironmentalFactors
         /// </summary>
         private readonly Lazy<ILogger> _logger;
 
+        public EnvironmentalFactorDownloadProcess()
+        {
+            _efSyncService = new Lazy<IEnvironmentalFactorSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEnvironmentalFactorSyncService>());
+            _logger = new Lazy<ILogger>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILogger>());
+        }
+
         #endregion
 
         #region Process overrides
@@ -91,7 +97,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                 var efSequence = (
                     Proxy.Current.Factory
                         .CreateProxy<IDataUpdateTrackingProcess>()
-                        .Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactor")))
+                        .Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactor", null)))
                     .FirstOrDefault();
                 var current = 0;
                 // Starts at 1 only so the loop is entered once.
@@ -115,7 +121,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                 if (ServiceAccess.ConnectionLost)
                 {
                     var message = TranslationDictionary.GetText("SYNC_CONNECTIONLOST");
-                    OnError(message, showMessageBox: true);
+                    OnError(message, cleanListeners: true);
                     _logger.Value.Error($"{correlationId}: {message}");
                 }
                 else
@@ -196,7 +202,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                     sequence = ef.SequenceNumber;
                 }
 
-                var lastSequenceUpdate = (dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactor"))).FirstOrDefault();
+                var lastSequenceUpdate = (dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactor", null))).FirstOrDefault();
                 // The tracking row is created on the first save for this data type.
                 lastSequenceUpdate = lastSequenceUpdate ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "EnvironmentalFactor";

@@ -31,6 +31,12 @@ namespace DSMSync.Processes.EnvironmentalFactors
         /// </summary>
         private readonly Lazy<ILogger> _logger;
 
+        public EnvironmentalFactorLocalizationDownloadProcess()
+        {
+            _efSyncService = new Lazy<IEnvironmentalFactorSyncService>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEnvironmentalFactorSyncService>());
+            _logger = new Lazy<ILogger>(() => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILogger>());
+        }
+
         #endregion
 
         #region Process Overrides
@@ -93,7 +99,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                 // with no tracking row yet, the download starts from 0.
                 var efSequence = (
                     dataUpdateTrackingProcess
-                        .Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization")))
+                        .Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization", null)))
                     .FirstOrDefault();
                 var current = 0;
                 // Starts at 1 only so the loop is entered once.
@@ -113,7 +119,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                     // Save has just stored the last sequence of this batch, so reading it back
                     // moves the next request past the items already saved. The row exists here
                     // because a full batch was saved.
-                    efSequence = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization")).FirstOrDefault();
+                    efSequence = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization", null)).FirstOrDefault();
                     sequence = efSequence.SequenceNumber;
                 }
 
@@ -122,7 +128,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                 if (ServiceAccess.ConnectionLost)
                 {
                     var message = TranslationDictionary.GetText("SYNC_CONNECTIONLOST");
-                    OnError(message, showMessageBox: true);
+                    OnError(message, cleanListeners: true);
                     _logger.Value.Error($"{correlationId}: {message}");
                 }
                 else
@@ -205,7 +211,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
                     sequence = efl.SequenceNumber;
                 }
 
-                var lastSequenceUpdate = (dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization"))).FirstOrDefault();
+                var lastSequenceUpdate = (dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactorLocalization", null))).FirstOrDefault();
                 // The tracking row is created on the first save for this data type.
                 if (lastSequenceUpdate == null)
                 {

@@ -950,7 +950,7 @@ namespace DSMSync.Processes.File
 			List<FileDownload> sourceData = new List<FileDownload>();
 			// startFromScratch asks the server from sequence 0, both for the tool as a whole and
 			// for each provider.
-			int typeSequenceNumber = startFromScratch ? 0 : FileSequenceNumbers.GetTypeSequenceNumberFromConfig("File", serviceTool);
+			int typeSequenceNumber = startFromScratch ? 0 : FileSequenceNumbers.GetTypeSequenceNumberFromConfig("File", serviceTool, null);
 			var serviceProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(_userName, serviceTool);
 			var sequenceNumbers = new List<SequenceNumberData>();
 			if (serviceProviders != null)

@@ -171,7 +171,7 @@ namespace DSMSync.Processes.FileDistribution
         {
             FD_File fileDistributionFile = service.DownloadFileToTechnician(file.ServerId);
 
-            string url = Utilities.ConfigurationData.GetUrlForSchemeSetting(fileDistributionFile.FileDSMUrl);
+            string url = DSMUtilities.Utilities.ConfigurationData.GetUrlForSchemeSetting(fileDistributionFile.FileDSMUrl);
             string localBaseFolder = Path.Combine(StaticUtilities.LocalUserAppDataPath, LocalDirectoryFolderName);
             // RelativePath may be null for files at the repository root; treating it as empty
             // keeps Path.Combine from throwing.
@@ -233,16 +233,16 @@ namespace DSMSync.Processes.FileDistribution
 
         private void RemoveReadOnlyFileToBeDownloadedIfAlreadyExists(string saveToPath)
         {
-            if (File.Exists(saveToPath) && new FileInfo(saveToPath).IsReadOnly)
+            if (System.IO.File.Exists(saveToPath) && new FileInfo(saveToPath).IsReadOnly)
             {
-                File.SetAttributes(saveToPath, FileAttributes.Normal);
-                File.Delete(saveToPath);
+                System.IO.File.SetAttributes(saveToPath, FileAttributes.Normal);
+                System.IO.File.Delete(saveToPath);
             }
         }
 
         private static void MakeFileReadOnly(string pathToFile)
         {
-            if (File.Exists(pathToFile))
+            if (System.IO.File.Exists(pathToFile))
             {
                 FileInfo file = new FileInfo(pathToFile);
                 file.IsReadOnly = true;

@@ -44,7 +44,7 @@ namespace DSMSync.Processes.FileDistribution
                             string newSBU = ReadNewPermissions(row, "SBU");
                             string fileDistributionAllowed = ReadNewPermissions(row, "Allowed");
 
-                            UserInformation currentUser = Utilities.GetUserInformation(Utilities.ConfigurationData.UserName);
+                            UserInformation currentUser = DSMUtilities.Utilities.GetUserInformation(DSMUtilities.Utilities.ConfigurationData.UserName);
 
                             if (currentUser != null)
                             {

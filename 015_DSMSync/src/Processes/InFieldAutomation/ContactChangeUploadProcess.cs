@@ -42,7 +42,7 @@ namespace DSMSync.Processes.InFieldAutomation
 			message.DecompressData();
 			// The technician's user name is sent alongside the message as well as set on each
 			// change.
-			service.SendContactFunctions(message, Utilities.ConfigurationData.UserName);
+			service.SendContactFunctions(message, DSMUtilities.Utilities.ConfigurationData.UserName);
 		}
 
 		protected override List<ContactChange> GetDataToSend()
@@ -61,7 +61,7 @@ namespace DSMSync.Processes.InFieldAutomation
 					ContactLastName = navItem.ContactLastName,
 					ContactPhone = navItem.ContactPhone,
 					ContactID = navItem.ContactID,
-					TechnicianNumber = Utilities.ConfigurationData.UserName,
+					TechnicianNumber = DSMUtilities.Utilities.ConfigurationData.UserName,
 					WorkAddressId = navItem.WorkAddressId,
 					Language = navItem.Language,
 					GenderCode = navItem.Gender?.Code,

@@ -57,7 +57,7 @@ namespace DSMSync.Processes.InFieldAutomation
             try
             {
                 var proxyDataUpdateTrackingProcess = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
-                var lastSequenceUpdate = proxyDataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverage")).FirstOrDefault();
+                var lastSequenceUpdate = proxyDataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverage", null)).FirstOrDefault();
 
                 // currentSequence counts downloaded records for progress; sequenceNumber is the
                 // server position to continue from.
@@ -138,7 +138,7 @@ namespace DSMSync.Processes.InFieldAutomation
 
                 // Creates a tracking record on the first run, when none exists for
                 // "ContractCoverage".
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverage")).FirstOrDefault()
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverage", null)).FirstOrDefault()
                                             ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
                 lastSequenceUpdate.DataType = "ContractCoverage";
                 lastSequenceUpdate.SequenceNumber = sequenceUpdate;

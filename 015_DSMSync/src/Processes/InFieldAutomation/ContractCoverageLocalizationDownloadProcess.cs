@@ -65,7 +65,7 @@ namespace DSMSync.Processes.InFieldAutomation
             try
             {
                 // Resume point; with no tracking row yet the download starts from sequence zero.
-                var lastSequence = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("ContractCoverageLocalization")).FirstOrDefault(); //using this method because this is the convention the others use (for possibly rewriting the Down/Up header later)
+                var lastSequence = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("ContractCoverageLocalization", null)).FirstOrDefault(); //using this method because this is the convention the others use (for possibly rewriting the Down/Up header later)
                 var previous = 0;
                 var result = 1;
                 var lastSequenceNumber = lastSequence == null ? 0 : lastSequence.SequenceNumber;
@@ -149,7 +149,7 @@ namespace DSMSync.Processes.InFieldAutomation
                 }
 
                 //First try to get tracking from database, there should only be one if its initialized.
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverageLocalization")).FirstOrDefault();
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("ContractCoverageLocalization", null)).FirstOrDefault();
 
                 //If it doesnt exist, create it.
                 if (lastSequenceUpdate == null)

@@ -63,7 +63,7 @@ namespace DSMSync.Processes.InFieldAutomation
             try
             {
                 //We must get the last sequence number downloaded for Country Localization 
-                var lastSequence = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("CountryLocalization")).FirstOrDefault(); //using this method because this is the convention the others use (for possibly rewriting the Down/Up header later)
+                var lastSequence = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByTypeAndServiceTool("CountryLocalization", null)).FirstOrDefault(); //using this method because this is the convention the others use (for possibly rewriting the Down/Up header later)
                 var previous = 0;
                 var result = 1;
                 // Zero when no tracking row exists, so the first run requests everything.
@@ -146,7 +146,7 @@ namespace DSMSync.Processes.InFieldAutomation
                 }
 
                 //First try to get tracking from database, there should only be one if its initialized.
-                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("CountryLocalization")).FirstOrDefault();
+                var lastSequenceUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool("CountryLocalization", null)).FirstOrDefault();
 
                 //If it doesnt exist, create it.
                 if (lastSequenceUpdate == null)

@@ -41,7 +41,7 @@ namespace DSMSync.Processes.InFieldAutomation
             try
             {
                 var lastUpdateRecord = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(
-                    x => x.GetByTypeAndServiceTool(SyncProcess.SparePartDetail)).FirstOrDefault();
+                    x => x.GetByTypeAndServiceTool(SyncProcess.SparePartDetail.ToString(), null)).FirstOrDefault();
 
                 var current = 0;
                 var batchDownload = 1;
@@ -74,7 +74,7 @@ namespace DSMSync.Processes.InFieldAutomation
         /// </summary>
         private int Get(int current, int totalCount, ref int sequenceNumber, IInFieldAutomationService service)
         {
-            var result = service.GetSparePartsInLocation(Utilities.GetDsmUserName());
+            var result = service.GetSparePartsInLocation(DSMUtilities.Utilities.GetDsmUserName());
             // DecompressData is called twice, once for the null check and once to read the data.
             if (result?.DecompressData() != null)
             {
@@ -157,10 +157,10 @@ namespace DSMSync.Processes.InFieldAutomation
                     if (sp.SequenceNumber > 0)
                         maxSequenceNumber = sp.SequenceNumber;
                 }
-                lastSequenceUpdate = updateProcess.Call(x => x.GetByTypeAndServiceTool(SyncProcess.SparePartDetail)).FirstOrDefault();
+                lastSequenceUpdate = updateProcess.Call(x => x.GetByTypeAndServiceTool(SyncProcess.SparePartDetail.ToString(), null)).FirstOrDefault();
                 lastSequenceUpdate = lastSequenceUpdate ?? updateProcess.Call(x => x.InitializeDataUpdateTracking());
 
-                lastSequenceUpdate.DataType = SyncProcess.SparePartDetail;
+                lastSequenceUpdate.DataType = SyncProcess.SparePartDetail.ToString();
                 lastSequenceUpdate.SequenceNumber = (int) maxSequenceNumber;
                 
                 // The tracking record is only saved when some item had a positive sequence number.

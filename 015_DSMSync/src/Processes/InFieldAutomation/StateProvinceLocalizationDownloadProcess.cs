@@ -54,7 +54,7 @@ namespace DSMSync.Processes.InFieldAutomation
             try
             {
                 var lastUpdateRecord = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(
-                    x => x.GetByTypeAndServiceTool(SyncProcess.StateProvinceLocalization)).FirstOrDefault();
+                    x => x.GetByTypeAndServiceTool(SyncProcess.StateProvinceLocalization.ToString(), null)).FirstOrDefault();
 
                 var current = 0;
                 var batchDownload = 1;
@@ -150,9 +150,9 @@ namespace DSMSync.Processes.InFieldAutomation
                     }
                 }
 
-                var lastSequenceUpdate = updateProcess.Call(x => x.GetByTypeAndServiceTool(SyncProcess.StateProvinceLocalization)).FirstOrDefault();
+                var lastSequenceUpdate = updateProcess.Call(x => x.GetByTypeAndServiceTool(SyncProcess.StateProvinceLocalization.ToString(), null)).FirstOrDefault();
                 lastSequenceUpdate = lastSequenceUpdate ?? updateProcess.Call(x => x.InitializeDataUpdateTracking());
-                lastSequenceUpdate.DataType = SyncProcess.StateProvinceLocalization;
+                lastSequenceUpdate.DataType = SyncProcess.StateProvinceLocalization.ToString();
                 // Saved in the same transaction as the localizations. A rollback therefore leaves
                 // both the data and the resume point unchanged.
                 lastSequenceUpdate.SequenceNumber = maxSequenceNumber;

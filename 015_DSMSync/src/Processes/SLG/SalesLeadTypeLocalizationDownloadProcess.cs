@@ -53,7 +53,7 @@ namespace DSMSync.Processes.SLG
                 var dataUpdate =
                     DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
                         .Call<IList<IDataUpdateTracking>>(x =>
-                            x.GetByTypeAndServiceTool("SalesLeadTypeLocalization")).FirstOrDefault();
+                            x.GetByTypeAndServiceTool("SalesLeadTypeLocalization", null)).FirstOrDefault();
                 var totalCount = 0;
                 var nextResultsSize = 1;
                 // With no tracking row yet the download starts from sequence 0.
@@ -143,7 +143,7 @@ namespace DSMSync.Processes.SLG
                 }
 
                 // Creates the tracking row on first use.
-                var lastSequenceUpdate = dataUpdateTrackingServ.Call(x => x.GetByTypeAndServiceTool("SalesLeadTypeLocalization")).FirstOrDefault() ?? dataUpdateTrackingServ.Call(x => x.InitializeDataUpdateTracking());
+                var lastSequenceUpdate = dataUpdateTrackingServ.Call(x => x.GetByTypeAndServiceTool("SalesLeadTypeLocalization", null)).FirstOrDefault() ?? dataUpdateTrackingServ.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "SalesLeadTypeLocalization";
                 lastSequenceUpdate.SequenceNumber = sequenceNumber;

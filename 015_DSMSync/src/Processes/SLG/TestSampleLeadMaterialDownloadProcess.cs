@@ -61,7 +61,7 @@ namespace DSMSync.Processes.SLG
             {
                 var dataUpdate =
                     DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>()
-                        .Call(x => x.GetByTypeAndServiceTool("TestSampleLeadMaterial")).FirstOrDefault();
+                        .Call(x => x.GetByTypeAndServiceTool("TestSampleLeadMaterial", null)).FirstOrDefault();
                 var totalCount = 0;
                 var nextResultsSize = 1;
                 // Without a tracking row the download starts from sequence 0.
@@ -167,7 +167,7 @@ namespace DSMSync.Processes.SLG
                 }
 
                 var lastSequenceUpdate =
-                    dataUpdateTrackingServ.Call(x => x.GetByTypeAndServiceTool("TestSampleLeadMaterial"))
+                    dataUpdateTrackingServ.Call(x => x.GetByTypeAndServiceTool("TestSampleLeadMaterial", null))
                         .FirstOrDefault() ?? dataUpdateTrackingServ.Call(x => x.InitializeDataUpdateTracking());
 
                 lastSequenceUpdate.DataType = "TestSampleLeadMaterial";

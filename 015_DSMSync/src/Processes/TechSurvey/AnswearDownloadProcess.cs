@@ -4,6 +4,7 @@ using System;
 using DSMSync.Events;
 using DSMSync.Entities;
 using BELDAVIK.EVNOVIK;
+using BELDAVIK.EVNOVIK.Features.TechSurvey.SyncEntitiies;
 
 namespace DSMSync.Processes.TechSurvey
 {

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using BELDAVIK.EVNOVIK.Features.TechSurvey.SyncEntitiies;
 
 namespace DSMSync.Processes.TechSurvey
 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using DSMSync.Events;
+using BELDAVIK.EVNOVIK.Features.TechSurvey.SyncEntitiies;
 
 namespace DSMSync.Processes.TechSurvey
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Castle.Core.Logging;
+using BELDAVIK.EVNOVIK.Features.TechSurvey.SyncEntitiies;
 using DSMSync.Utilities;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;

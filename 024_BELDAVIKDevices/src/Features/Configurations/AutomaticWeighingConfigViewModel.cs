@@ -9,7 +9,6 @@ using DynamicData.Binding;
 using FluentValidation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Data.Core.Entities;
 using VALTEMEX.Service.Proxy;
 using PRIRONOR.TD.Contracts.Devices;
 using PRIRONOR.TD.Contracts.Devices.AutomaticWeighing;
@@ -707,14 +706,14 @@ namespace BELDAVIK.Devices.Features.Configurations
 
         private InstrumentType GetInstrumentTypeByCode(string code)
         {
-            // Any unknown or null code maps to StaticReconciliation, which pairs with "SR" in
+            // Any unknown or null code maps to SingleRange, which pairs with "SR" in
             // GetInstrumentTypeCode.
             switch (code)
             {
-                case "MI": return InstrumentType.MotionIndex;
-                case "MR": return InstrumentType.MotionReconciliation;
-                case "WC": return InstrumentType.WaywiseCombined;
-                default: return InstrumentType.StaticReconciliation;
+                case "MI": return InstrumentType.MultiInterval;
+                case "MR": return InstrumentType.MultipleRange;
+                case "WC": return InstrumentType.WindowComparator;
+                default: return InstrumentType.SingleRange;
             }
         }
 
@@ -722,9 +721,9 @@ namespace BELDAVIK.Devices.Features.Configurations
         {
             switch (instrumentType)
             {
-                case InstrumentType.MotionIndex: return "MI";
-                case InstrumentType.MotionReconciliation: return "MR";
-                case InstrumentType.WaywiseCombined: return "WC";
+                case InstrumentType.MultiInterval: return "MI";
+                case InstrumentType.MultipleRange: return "MR";
+                case InstrumentType.WindowComparator: return "WC";
                 default: return "SR";
             }
         }

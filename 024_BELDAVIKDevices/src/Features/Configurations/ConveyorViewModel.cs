@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.Core.MVVM;
+using BELDAVIK.Core.MVVM.Validation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using DSMUtilities;

@@ -76,7 +76,7 @@ namespace BELDAVIK.Devices.Features.Configurations
             var unitOfMesureProcess    = Proxy.Current.Factory.CreateProxy<ILengthUnitOfMeasureProcess>();
 
             ApprovalNumberItems = GetApprovalNumberItems();
-            DimensionerTypes    = dimensionerTypeProcess.Call(x => x.GetAllDimensionerType(TranslationFactory.Instance.TranslationSupport.CurrentLanguage.Code))
+            DimensionerTypes    = dimensionerTypeProcess.Call(x => x.GetAllDimensionerType())
                                                               .OrderBy(x => x.Type)
                                                               .ToList();
 

@@ -5,6 +5,7 @@ using BELDAVIK.Devices.Dto;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Helper;
 using FluentValidation;
+using Common = BELDAVIK.WPF.Core.Common;
 
 namespace BELDAVIK.Devices.Features.Edit
 {

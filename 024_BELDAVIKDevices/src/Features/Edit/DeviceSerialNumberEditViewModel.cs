@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BELDAVIK.Core.Extensions;
-using BELDAVIK.Core.Logging;
 using BELDAVIK.Core.MVVM;
 using BELDAVIK.Devices.Dto;
 using BELDAVIK.Devices.Service;
@@ -17,10 +16,10 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Service.Proxy;
 using DSMUtilities;
 using DSMUtilities.Localization;
-using DSMUtilities.View;
 using Microsoft.Practices.ServiceLocation;
 using System.Collections.Generic;
 using System.Linq;
+using Common = BELDAVIK.WPF.Core.Common;
 
 namespace BELDAVIK.Devices.Features.Edit
 {

@@ -2,11 +2,11 @@ using System.Windows.Input;
 using BELDAVIK.Core.MVVM;
 using BELDAVIK.Devices.Dto;
 using System;
-using BELDAVIK.Core.Logging;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.MVVM;
 using FluentValidation;
 using DSMUtilities;
+using Common = BELDAVIK.WPF.Core.Common;
 
 namespace BELDAVIK.Devices.Features.Edit
 {

@@ -32,7 +32,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using BELDAVIK.Devices.Features.LinkedDevices;
-using BELDAVIK.WPF.Theme.Properties;
 using VALTEMEX.Service.Proxy;
 using BELDAVIK.Core.MVVM;
 using DSMUtilities;
@@ -41,7 +40,6 @@ using DynamicData.Binding;
 using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts;
 using VALTEMEX.Core;
-using ValidationContext = FluentValidation.ValidationContext;
 using Mapper = AutoMapper.Mapper;
 
 namespace BELDAVIK.Devices.Features.Edit

@@ -6,15 +6,12 @@ using BELDAVIK.Core.MVVM;
 using BELDAVIK.Devices.Features.Model;
 using BELDAVIK.WPF.Core;
 using DSMApplication.Service.StorageModels;
-using DSMApplication.Service.StorageModels.Enums;
-using DSMApplication.Service.StorageModels.Indentification;
 using DSMApplication.Service.V1;
 using DSMServiceDocuments.DocumentTransfer;
 using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core;
-using VALTEMEX.Data.Core.DomainDriven.SortBy;
 using VALTEMEX.WPF.Core;
 using Microsoft.Practices.ServiceLocation;
 using BELDAVIK.Core;
@@ -22,12 +19,9 @@ using VALTEMEX.Business.Core;
 using VALTEMEX.Data.Core;
 using VALTEMEX.Data.Core.DomainDriven;
 using VALTEMEX.Service.Proxy;
-using VALTEMEX.Utils;
 using DSMUtilities;
 using DSMServiceDocuments;
-using DSMApplication.Client.ApplicationService;
 using DSMApplication.Service;
-using DSMApplication.Service.StorageModels.ServiceEvent;
 using DSMApplication.Service.Utilities;
 
 namespace BELDAVIK.Devices.Features.History
@@ -67,7 +61,7 @@ namespace BELDAVIK.Devices.Features.History
                         var armServiceName = file.Substring(0, file.IndexOf("\\", StringComparison.Ordinal));
                         file = file.Substring(file.IndexOf("\\", StringComparison.Ordinal) + 1);
 
-                        var serviceTool = armServiceName.GetValueFromNameOrDescription<ServiceTools>();
+                        var serviceTool = armServiceName.GetValueFromNameOrDescription<DSMUtilities.ServiceTools>();
 
                         //The user is requesting a specific service document for this service event
                         var serviceWrapper = ServiceAccess.GetCurrentArmService();

@@ -152,7 +152,7 @@ namespace BELDAVIK.Devices.Features.List
                     }
                     try
                     {
-                        var printerTool = ServiceToolPaths.Instance.GetSTPByName(ServiceTools.Printer);
+                        var printerTool = ServiceToolPaths.Instance.GetSTPByName(ServiceTools.VALTEMEXServiceTool);
                         // Checks for a configured printer path; an empty path shows the "no
                         // worksheet" message.
                         if (printerTool.LaunchPath.Length > 0)
@@ -172,7 +172,7 @@ namespace BELDAVIK.Devices.Features.List
                         Logger.Error("Error with Blank Certificate", ex);
                     }
                 },
-                () => SelectedDevice != null && ServiceToolPaths.Instance.IsServiceToolSetup(ServiceTools.Printer));
+                () => SelectedDevice != null && ServiceToolPaths.Instance.IsServiceToolSetup(ServiceTools.VALTEMEXServiceTool));
 
             LaunchServiceDocWizard = new Command(
                 () =>

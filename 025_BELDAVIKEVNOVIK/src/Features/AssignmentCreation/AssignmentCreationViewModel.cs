@@ -30,7 +30,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentCreation
     /// assignment pair is unused, then saves an assignment with a blank work confirmation built
     /// from the chosen customer and the current user.
     /// </summary>
-    public class AssignmentCreationViewModel : ValidatedViewModel
+    public class AssignmentCreationViewModel : BELDAVIK.EVNOVIK.Core.MVVM.ValidatedViewModel
     {
         #region Private vars
 

@@ -2,27 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using BELDAVIK.EVNOVIK.Core.Attributes;
 using BELDAVIK.EVNOVIK.Core.Client.Business;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Data.Extensions;
 using BELDAVIK.EVNOVIK.Features.AutomaticLead;
 using BELDAVIK.EVNOVIK.Features.TechSurvey;
 using BELDAVIK.EVNOVIK.Model;
-using BELDAVIK.EVNOVIK.Validations;
 using BELDAVIK.Leads.Util;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Attributes;
 using DSMServiceDocuments;
 using DSMUtilities;
-using DSMUtilities.Entity;
 using DSMUtilities.Localization;
 using GalaSoft.MvvmLight.CommandWpf;
 using VALTEMEX.Business.Core;
 using VALTEMEX.Client.BELDAVIK.Business;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Contracts.Entities;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;
 using MaterialDesignThemes.Wpf;
@@ -41,7 +37,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentMatch {
                 var canUse = false;
                 // A missing or unparsable setting leaves canUse false, so the lead feature is off
                 // unless the value reads as a boolean true.
-                bool.TryParse(Utilities.GetViewAttributeFromDrm(Utilities.GetDsmUserName(), ServiceTools.ImportClinky, "SAP Settings", "Setting3"), out canUse);
+                bool.TryParse(Utilities.GetViewAttributeFromDrm(Utilities.GetDsmUserName(), DSMUtilities.ServiceTools.EVNOVIK, "SAP Settings", "Setting3"), out canUse);
                 return canUse;
             }
         }

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using BELDAVIK.Leads.Model;
 using BELDAVIK.Leads.Util;
 using BELDAVIK.EVNOVIK.Core.MVVM;
-using BELDAVIK.EVNOVIK.Core.Services;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
@@ -519,7 +518,7 @@ namespace BELDAVIK.EVNOVIK.Features.AutomaticLead
             ContactEmail = SalesLead.Details.ContactEmail;
             // Urgency is always set to the description of Urgency.Immediately, regardless of the
             // XML.
-            SalesLead.Details.Urgency = Urgencies.FirstOrDefault(u => u.Key == (int)BELDAVIK.Leads.Model.Urgency.Immediately).Value;
+            SalesLead.Details.Urgency = Urgencies.FirstOrDefault(u => u.Key == (int)BELDAVIK.Leads.Model.Urgency.Immediate).Value;
 
 
             // Null when the lead types fetched for the current language contain no spare-parts

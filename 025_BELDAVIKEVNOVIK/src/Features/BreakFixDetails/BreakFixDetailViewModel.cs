@@ -7,13 +7,9 @@ using BELDAVIK.EVNOVIK.Model;
 using FluentValidation;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using DSMUtilities;
-using BELDAVIK.WPF.UC;
-using DSMUtilities.DTO;
 using DSMUtilities.ServiceTool;
 using BELDAVIK.WPF;
-using BELDAVIK.EVNOVIK.Model.Enums;
 using DSMUtilities.Localization;
-using DSMUtilities.Extensions;
 
 namespace BELDAVIK.EVNOVIK.Features.BreakFixDetails
 {

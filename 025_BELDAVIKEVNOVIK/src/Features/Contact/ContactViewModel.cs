@@ -7,6 +7,7 @@ namespace BELDAVIK.EVNOVIK.Features.Contact
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Reactive.Linq;
+    using FluentValidation;
 
     using BELDAVIK.Core.Extensions;
     using BELDAVIK.EVNOVIK.Core.MVVM;

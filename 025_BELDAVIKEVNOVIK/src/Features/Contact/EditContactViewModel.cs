@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Core.MVVM;
-using BELDAVIK.EVNOVIK.Features.Common;
 using BELDAVIK.WPF.Core.Common;
 using GalaSoft.MvvmLight.CommandWpf;
 

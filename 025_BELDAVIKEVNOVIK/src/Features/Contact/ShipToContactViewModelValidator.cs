@@ -1,5 +1,4 @@
 using BELDAVIK.Customers.Legacy.Features.Edit;
-using BELDAVIK.EVNOVIK.Features.Edit;
 using FluentValidation;
 
 namespace BELDAVIK.EVNOVIK.Features.Contact

@@ -1,6 +1,5 @@
 using System;
 using Castle.Core.Logging;
-using BELDAVIK.Leads.CustomerAssets;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Service.Proxy;

@@ -23,7 +23,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch
             container.Register(Component.For<IBaseSearchViewModel>().LifestyleTransient());
             container.Register(Component.For<IBaseSearchFilterModel>().LifestyleTransient());
             container.Register(Component.For<IBaseSearchDownloadModelFactory>().LifestyleSingleton());
-            container.Register(Component.For<IIBaseSearchCustomerSelector>().ImplementedBy<IBaseSearchCustomerSelectorModel>().LifestyleTransient());
+            container.Register(Component.For<ViewModels.IIBaseSearchCustomerSelector, ViewModels.Impl.IIBaseSearchCustomerSelector>().ImplementedBy<IBaseSearchCustomerSelectorModel>().LifestyleTransient());
             container.Register(Component.For<IIBaseSearchModelService>().ImplementedBy<IBaseSearchModelService>().LifestyleTransient());
         }
     }

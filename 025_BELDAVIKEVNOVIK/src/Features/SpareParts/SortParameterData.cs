@@ -15,10 +15,13 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
 
         public SortParameterData()
         {
+            // Descriptions are "<column> <direction>", as the lookup views match them on sorting.
             SortItems = new List<SortContainer>
             {
-                new SortContainer(nameof(SparePart.PartNumber), SortExpressionComparer<SparePart>.Ascending(p => p.PartNumber)),
-                new SortContainer(nameof(SparePart.Description), SortExpressionComparer<SparePart>.Ascending(p => p.Description))
+                new SortContainer("PartNumber Ascending", SortExpressionComparer<SparePart>.Ascending(p => p.PartNumber)),
+                new SortContainer("PartNumber Descending", SortExpressionComparer<SparePart>.Descending(p => p.PartNumber)),
+                new SortContainer("Description Ascending", SortExpressionComparer<SparePart>.Ascending(p => p.Description)),
+                new SortContainer("Description Descending", SortExpressionComparer<SparePart>.Descending(p => p.Description))
             };
             selectedItem = SortItems[0];
         }

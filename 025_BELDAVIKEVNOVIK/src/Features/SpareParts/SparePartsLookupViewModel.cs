@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Core.Rx;
-using BELDAVIK.EVNOVIK.Core.Service;
 using BELDAVIK.EVNOVIK.Features.SpareParts.Service;
 using BELDAVIK.EVNOVIK.Features.SparePartsOrder;
 using BELDAVIK.EVNOVIK.Model;

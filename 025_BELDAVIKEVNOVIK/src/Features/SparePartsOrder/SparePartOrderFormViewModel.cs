@@ -12,7 +12,8 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Extensions;
+using static VALTEMEX.Core.Extensions;
+using BELDAVIK.Core.Extensions;
 using GalaSoft.MvvmLight.CommandWpf;
 using SparePart = BELDAVIK.EVNOVIK.Model.SparePart;
 
@@ -80,7 +81,7 @@ namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
                     {
                         // Tracking numbers are sorted before they are attached, so the first one
                         // of each part is the lowest.
-                        part.TrackingNumbers.AddRange(singlePart.TrackingNumbers.OrderBy(x => x.TrackingNumber).Select(h => new TrackingInfo { Number = h.TrackingNumber }));
+                        part.TrackingNumbers.AddRange(singlePart.TrackingNumbers.OrderBy(x => x.TrackingNumber).Select(h => new Model.TrackingInfo { Number = h.TrackingNumber }));
                     }
                     part.QuantityTaken = singlePart.Quantity;
                     part.Description = partDto.Description;
@@ -227,9 +228,9 @@ namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
             {
                 if (IsEditable)
                 {
-                    return Localization.TranslationSupport.GetText("EVNOVIK_ORDERPARTS_BACK");
+                    return DSMUtilities.Localization.TranslationSupport.GetText("EVNOVIK_ORDERPARTS_BACK");
                 }
-                return Localization.TranslationSupport.GetText("EVNOVIK_ORDERPARTS_CLOSE");
+                return DSMUtilities.Localization.TranslationSupport.GetText("EVNOVIK_ORDERPARTS_CLOSE");
             }
         }
 
@@ -613,7 +614,7 @@ namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
                 {
                     // LookupViewModel must already be set by the caller when the form is editable;
                     // nothing in this class assigns it.
-                    LookupViewModel.Header = Common.TranslationDictionary.GetText("EVNOVIK_PARTS_ORDER");
+                    LookupViewModel.Header = BELDAVIK.WPF.Core.Common.TranslationDictionary.GetText("EVNOVIK_PARTS_ORDER");
                     LookupViewModel.ClearCache();
                     CurrentViewModel = LookupViewModel;
                 }

@@ -13,11 +13,9 @@ using DSMUtilities;
 using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-using VALTEMEX.Client.BELDAVIK.Business.Contracts.Services;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.WPF.Core;
 using VALTEMEX.WPF.Core.DataModels;
-using VALTEMEX.WPF.Core.Services;
 
 namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
 {

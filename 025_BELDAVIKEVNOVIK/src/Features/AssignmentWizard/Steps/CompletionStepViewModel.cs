@@ -1,7 +1,6 @@
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
-using VALTEMEX.Core.ServiceOrderSerialization;
 using VALTEMEX.WPF.Core.Converters;
 using VALTEMEX.WPF.Core.Triggers;
 using BELDAVIK.Core.Extensions;
@@ -32,7 +31,6 @@ using VALTEMEX.Service.Proxy;
 using Castle.Core.Logging;
 using MaterialDesignThemes.Wpf;
 using BELDAVIK.WPF.Core;
-using BELDAVIK.EVNOVIK.Model.Converter;
 
 namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 {
@@ -321,10 +319,8 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
                                 nextIndex++;
                             } while (fileExists);
 
-                            // The extension from FileInfo already carries its leading dot, and it
-                            // is appended after the generated name, so the final path is built
-                            // from this concatenation exactly as written here.
-                            filePath += "/" + newFileName + "." + selectedFileInfo.Extension;
+                            // The generated name already ends with the file's extension.
+                            filePath += "/" + newFileName;
 
                             var sourceChecksum = _checkSumService.GetFileCheckSum(fileList[index]);
                             var sourceLength = selectedFileInfo.Length;
@@ -473,10 +469,8 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
                         });
 
                         CSA csa = null;
-                        // The presence check uses AssignmentXml while CSAXml is what gets
-                        // deserialized; without a CSA, sales org and distribution channel are sent
-                        // as "0".
-                        if (!string.IsNullOrEmpty(_assignment.AssignmentXml))
+                        // Without a CSA, sales org and distribution channel are sent as "0".
+                        if (!string.IsNullOrEmpty(_assignment.CSAXml))
                             csa = CSA.Deserialize(_assignment.CSAXml);
 
                         EmailParser emailConverter = new EmailParser();

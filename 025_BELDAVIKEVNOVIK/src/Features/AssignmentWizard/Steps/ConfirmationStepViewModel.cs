@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using BELDAVIK.Core.Extensions;
-using BELDAVIK.EVNOVIK.Core.InstallationTracking;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Core.Rx;
 using BELDAVIK.EVNOVIK.CrystalReport;

@@ -295,7 +295,9 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
             }
         }
 
-        public ICommand PrintCertificateWorksheet { get; }
+        // The wizard offers no worksheet printing (AllowPrintWorksheet stays false), so the
+        // device actions get a command that is never enabled.
+        public ICommand PrintCertificateWorksheet { get; } = new RelayCommand(() => { }, () => false);
 
         public ICommand ClearFilter
         {
@@ -1018,7 +1020,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
         private void ExecLaunchServiceTool(ServiceToolsViewModel serviceToolVm)
         {
             // Passes the assignment's service order number along to the started tool.
-            ServiceToolUtilities.StartServiceTool(serviceToolVm.ServiceToolsName, SelectedDeviceVm.Device.EntityId.Id, csaServiceOrderNumber: _wizard?.Assignment?.CSAServiceOrderIdentifier);
+            ServiceToolUtilities.StartServiceTool(serviceToolVm.ServiceToolsName, SelectedDeviceVm.Device.EntityId.Id, ServiceToolUtilities.ServiceToolLaunchActions.New, string.Empty, 0, serviceOrderNumber: _wizard?.Assignment?.CSAServiceOrderIdentifier);
         }
 
         private void ExecLaunchServiceDocWizard()

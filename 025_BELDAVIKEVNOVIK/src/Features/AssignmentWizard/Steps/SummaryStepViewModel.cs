@@ -12,7 +12,6 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 	using BELDAVIK.Core.Extensions;
 	using BELDAVIK.Core.Logging;
 	using BELDAVIK.Customers.Dto;
-	using BELDAVIK.EVNOVIK.Enum;
 	using BELDAVIK.EVNOVIK.Features.Contact;
 	using BELDAVIK.EVNOVIK.Mapping;
 	using BELDAVIK.EVNOVIK.Model;
@@ -27,9 +26,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 
 	using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 	using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
-	using VALTEMEX.Client.Helpers.Operations;
 	using VALTEMEX.Core;
-	using VALTEMEX.Service.Operations.Customers;
 	using VALTEMEX.WPF.Core.DataModels;
 
 	using DSMBusinessEntities = VALTEMEX.Client.BELDAVIK.Business.Entities;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using BELDAVIK.EVNOVIK.Core.Bootstrap;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch.Domain;
 using DSMUtilities;
 using BELDAVIK.WPF.Core;

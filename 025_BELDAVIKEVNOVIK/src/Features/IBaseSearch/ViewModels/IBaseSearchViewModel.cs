@@ -14,7 +14,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels
     /// Window view model: relays the selector's current customer or device to the download command
     /// and locks the search while a download runs.
     /// </summary>
-    public class IBaseSearchViewModel : Core.MVVM.ViewModel
+    public class IBaseSearchViewModel : BELDAVIK.Core.MVVM.ViewModel
     {
         private readonly IBaseSearchDownloadModelFactory _downloadModelFactory;
 
@@ -127,7 +127,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels
             // Reset on success and on error alike.
             DownloadInProgress.Value = false;
 
-            var deviceService = ServiceLocator.Current.GetInstance<Devices.Service.IDeviceService>();
+            var deviceService = ServiceLocator.Current.GetInstance<BELDAVIK.Devices.Service.IDeviceService>();
             // Fire-and-forget: the device list refresh is not awaited, so the window can close
             // before it ends.
             deviceService.Refresh().ConfigureAwait(false);

@@ -140,14 +140,17 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts.Service
                     partsToDisplay = partsToDisplay.OrderByDescending(x => x.QuantityTaken).ToList();
 
                     _sparePartsSource.Clear();
-                    _sparePartsSource.Edit(innerCache => { innerCache.AddOrUpdate(partsToDisplay); },
-                        exception =>
+                    try
+                    {
+                        _sparePartsSource.Edit(innerCache => { innerCache.AddOrUpdate(partsToDisplay); });
+                    }
+                    catch (Exception exception)
                             {
                                 Logger.Error("FilterDevices cache update failed", exception);
                                 // Rethrowing sends the error to the outer catch, which logs it a
                                 // second time.
                                 throw exception;
-                            });
+                            }
                 }
                 catch (Exception ex)
                 {

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Remotion.Linq.Collections;
+using System.Collections.ObjectModel;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Features.TechSurvey.Entities;
 

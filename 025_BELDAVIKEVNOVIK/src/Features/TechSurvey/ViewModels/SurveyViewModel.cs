@@ -6,7 +6,7 @@ using BELDAVIK.EVNOVIK.Features.TechSurvey.Entities;
 using BELDAVIK.WPF.Core;
 using DSMUtilities;
 using GalaSoft.MvvmLight.CommandWpf;
-using Remotion.Linq.Collections;
+using System.Collections.ObjectModel;
 
 namespace BELDAVIK.EVNOVIK.Features.TechSurvey.ViewModels
 {

@@ -186,7 +186,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
 
 			// Only the first translation matching the selected language is used; no match throws
 			// below, before the PDF is produced.
-			string translationFileName = request.ServiceDocumentConfiguration.AvailableTranslations.FirstOrDefault(t => t.Language == request.SelectedLanguage)?.FileName;
+			string translationFileName = request.ServiceDocumentConfiguration.AvailableTranslations.FirstOrDefault(t => t.Language == request.SelectedLanguage).FileName;
 
 			if (String.IsNullOrEmpty(translationFileName))
 			{
@@ -211,9 +211,9 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
 			// LARS repeater data is derived from the data set just built, so this merge must
 			// follow BuildDataSetFromXML.
 			dataSet.Merge(request.ServiceDocument.Name.StartsWith("LARS") ? CrystalReportUtility.BuildLarsRepeaterDataSet(dataSet) : CrystalReportUtility.BuildRepeaterDataSet());
-			// The PDF build uses the signature data set with isPdf true; the printed copy rebuilds
-			// it with isPdf false.
-			dataSet.Merge(CrystalReportUtility.BuildSignatureDataSet(isPdf: true));
+			// The PDF build includes the signature; the printed copy rebuilds the data set without
+			// it.
+			dataSet.Merge(CrystalReportUtility.BuildSignatureDataSet(includeSignature: true));
 
 			ReportDocument reportDoc;
 			if (isControlSurveyVerification)
@@ -250,7 +250,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
 							dataSet.Merge(CrystalReportUtility.BuildRepeaterDataSet());
 						}
 
-						dataSet.Merge(CrystalReportUtility.BuildSignatureDataSet(isPdf: false));
+						dataSet.Merge(CrystalReportUtility.BuildSignatureDataSet(includeSignature: false));
 
 						// Printing always uses CreateCrystalReport, even for DocGenerator
 						// documents that used the other factory for the PDF.

@@ -19,7 +19,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Impl
     /// Runs paged searches against the query client. Paging, page size and filter changes trigger
     /// the search from BeforeChange handlers, and a failed search rolls the value back.
     /// </summary>
-    public class IBaseSearchCustomerSelectorModel : IIBaseSearchCustomerSelector
+    public class IBaseSearchCustomerSelectorModel : IIBaseSearchCustomerSelector, ViewModels.IIBaseSearchCustomerSelector
     {
         public ViewModelProperty<bool> LoadsData { get; } = new ViewModelProperty<bool>(false);
 

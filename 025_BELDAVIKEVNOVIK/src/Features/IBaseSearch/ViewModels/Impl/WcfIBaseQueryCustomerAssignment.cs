@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Castle.Core.Logging;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels;
-using BELDAVIK.Leads.CustomerAssets;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using DSMUtilities;
 

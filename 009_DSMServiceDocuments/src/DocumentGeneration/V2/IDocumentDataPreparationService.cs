@@ -1,7 +1,7 @@
 using DSMServiceDocuments.Configuration;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 
-namespace DSMServiceDocuments.DocumentGeneration.V2.Impl
+namespace DSMServiceDocuments.DocumentGeneration.V2
 {
    /// <summary>
    /// Reads a queued document's input into the service document data the generators use.

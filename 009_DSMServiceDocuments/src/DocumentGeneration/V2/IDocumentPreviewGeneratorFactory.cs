@@ -1,4 +1,4 @@
-namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
+namespace DSMServiceDocuments.DocumentGeneration.V2
 {
     /// <summary>
     /// Chooses the preview generator for a document's data file.
