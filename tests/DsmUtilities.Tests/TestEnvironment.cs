@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Runtime.InteropServices;
 using Castle.Core.Logging;
 using ClientUtilities;
 using Utilities = DSMUtilities.Utilities;
@@ -38,8 +39,13 @@ namespace DsmUtilities.Tests
                 { "UserName", TechnicianId }
             });
 
-            Directory.CreateDirectory(ConfigDirectory);
+            // On Windows "config" (install files) and "Config" (user files) are one folder. On a
+            // case-sensitive file system "config" is made a link to "Config", so that both names still
+            // mean one folder; two folders differing only in case would also let MONO_IOMAP=all put a
+            // new file in the other one than File.Exists looks in.
             Directory.CreateDirectory(UserConfigDirectory);
+            if (!Directory.Exists(ConfigDirectory) && symlink("Config", ConfigDirectory) != 0)
+                throw new IOException("Could not link " + ConfigDirectory + " to Config.");
 
             File.WriteAllText(Path.Combine(UserConfigDirectory, TechnicianId + ".xml"), Encryption.Encrypt(
                 "<DRM><UserDetails><TechnicianID>" + TechnicianId + "</TechnicianID><IsDirectTechnician>1</IsDirectTechnician>" +
@@ -57,6 +63,9 @@ namespace DsmUtilities.Tests
                 "PATCH_FORMULA = a=b "
             });
         }
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int symlink(string target, string linkPath);
 
         /// <summary>Runs the static set-up above.</summary>
         public static void Ensure()
