@@ -79,7 +79,7 @@ namespace BELDAVIK.Devices.Features.Models
                     .Sort(SortExpressionComparer<IModel>.Ascending(t => t.Status).ThenByAscending(t => t.Name),
                         SortOptimisations.ComparesImmutableValuesOnly)
                     .ObserveOnDispatcher()
-                    .Filter(g => g.Status != Status.Invalid)
+                    .Filter(g => g.Status != Status.Rejected)
                     .Bind(out _models)
                     .DisposeMany()
                     .Subscribe(b =>
@@ -98,18 +98,18 @@ namespace BELDAVIK.Devices.Features.Models
                               new Manufacturer
                               {
                                   Name = ManufacturerName?.Trim(),
-                                  Status = Status.Active
+                                  Status = Status.Current
 
                               };
                     // This fallback compares the untrimmed text exactly, unlike the
                     // case-insensitive match used for selection.
                     SavedModel = SelectedModel
                                  ?? _models.FirstOrDefault(x => x.Name == ModelName)
-                                 ?? new Model
+                                 ?? new VALTEMEX.Client.BELDAVIK.Business.Entities.Model
                                  {
                                      Name = ModelName?.Trim(),
                                      SAPDefined = false,
-                                     Status = Status.Active
+                                     Status = Status.Current
                                  };
                     // This overwrites the manufacturer even on an existing model.
                     SavedModel.Manufacturer = man;
@@ -118,7 +118,7 @@ namespace BELDAVIK.Devices.Features.Models
                          && (SelectedModel != null || !string.IsNullOrEmpty(ModelName)));
 
             Cancel = new BELDAVIK.WPF.MVVM.Command(() => WPFWindowManager.Instance.CloseWindow(this));
-            Disposables.AddRange(subOner, sub2, sub3, sub1);
+            Disposables.AddRange(new[] { subOner, sub2, sub3, sub1 });
 
         }
 
@@ -235,8 +235,8 @@ namespace BELDAVIK.Devices.Features.Models
         /// </summary>
         private Func<IManufacturer, bool> FilterManuf(string filter)
             => string.IsNullOrEmpty(filter)
-                ? (new Func<IManufacturer, bool>(manuf => manuf.Status != Status.Invalid))
+                ? (new Func<IManufacturer, bool>(manuf => manuf.Status != Status.Rejected))
                 : (new Func<IManufacturer, bool>(manuf => manuf.Name.Trim().StartsWith(filter.Trim(), StringComparison.OrdinalIgnoreCase)
-                                                          && manuf.Status != Status.Invalid));
+                                                          && manuf.Status != Status.Rejected));
     }
 }

@@ -99,7 +99,7 @@ namespace DSMSync
         protected override void GetAvailableProcessesForDownload(Dictionary<ProcessTypes, int> processList)
         {
             // The server call and both passes run inside one Wrap call, so the service client
-            // built in GetAvailableDownloads lives for this wrap. The manager is per-thread.
+            // built in GetAvailableDownloads lives for this wrap. The manager reuses its clients.
             _serviceLifeManager.Wrap(() =>
             {
                 var availableDownloads = GetAvailableDownloads();

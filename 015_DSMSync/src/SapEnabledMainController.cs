@@ -41,7 +41,7 @@ namespace DSMSync
         private SapEnabledMainController()
         {
              this.ConfigurationDownloadedEvent += SapEnabledMainController_ConfigurationDownloadedEvent;
-            // RequestLife is the lifestyle used by the service clients initialized in
+            // Recreate is the lifestyle used by the service clients initialized in
             // GetAvailableDownloads.
             _serviceLifeManager = new ServiceLifeManager(ServiceLifeStyle.Recreate, false);
         }
@@ -82,7 +82,7 @@ namespace DSMSync
                         p.ProcessType == ProcessTypes.CustomerDownload)
                     == false)
                 {
-                    // Only the customer process receives an explicit RequestLife service
+                    // Only the customer process receives an explicit Recreate service
                     // lifestyle.
                     ProcessList.Add(
                         new EvnovikCustomerDownloadProcess(
@@ -403,7 +403,7 @@ namespace DSMSync
                 var shouldSyncSpareParts =
                     true;
 
-                // Only the customer process receives an explicit RequestLife service lifestyle, as
+                // Only the customer process receives an explicit Recreate service lifestyle, as
                 // in the configuration handler.
                 processList.Add(new EvnovikCustomerDownloadProcess(initialDownloadBatchSize,
                                                                maxProcessedItemsNegotiationAttempts,

@@ -108,5 +108,9 @@ namespace DSMUtilities
         [NonFT]
         [Description("ServiceAssistantMobile")]
         ServiceAssistantMobile = 28,
+        // The tool that DSMApplication.Service's ToUtility falls back to for a tool it can't name.
+        [NonFT]
+        [Description("AXION")]
+        AXION = 29,
     }
 }

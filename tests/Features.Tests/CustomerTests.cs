@@ -63,6 +63,21 @@ namespace Features.Tests
         }
 
         [Fact]
+        public void Country_and_state_are_kept_as_codes_as_the_customer_details_read_them()
+        {
+            using (var customer = new CustomerViewModel())
+            {
+                customer.Country = customer.Countries.Single(c => c.Description == "United States");
+                Assert.Equal("US", customer.CustomerDetailsToSave.Country);
+                Assert.Equal("United States", customer.Country.Description);
+
+                customer.StateProvince = customer.StateProvinces.Single(s => s.Description == "Ohio");
+                Assert.Equal("OH", customer.CustomerDetailsToSave.StateProvince);
+                Assert.Equal("Ohio", customer.CustomerDetailsToSave.LocalizedState);
+            }
+        }
+
+        [Fact]
         public void Customer_selection_list_filters_the_customers_by_name_prefix()
         {
             DataFakes.On<ICustomerService>("GetAllCustomers", _ => new List<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.ICustomer>

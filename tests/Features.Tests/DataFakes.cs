@@ -18,6 +18,7 @@ namespace Features.Tests
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
         private static readonly Dictionary<string, Func<object[], object>> Handlers = new Dictionary<string, Func<object[], object>>();
+        private static readonly Dictionary<string, Func<object[], object>> Defaults = new Dictionary<string, Func<object[], object>>();
 
         public static readonly List<Tuple<string, object[]>> Calls = new List<Tuple<string, object[]>>();
 
@@ -37,6 +38,12 @@ namespace Features.Tests
         public static void On<TService>(string method, Func<object[], object> handler)
         {
             lock (Handlers) Handlers[typeof(TService).Name + "." + method] = handler;
+        }
+
+        /// <summary>Answers calls of TService.method with the handler for the whole run (reference data).</summary>
+        public static void Default<TService>(string method, Func<object[], object> handler)
+        {
+            lock (Handlers) Defaults[typeof(TService).Name + "." + method] = handler;
         }
 
         public static void Reset()
@@ -64,7 +71,10 @@ namespace Features.Tests
                 var key = _service.Name + "." + invocation.Method.Name;
                 lock (Calls) Calls.Add(Tuple.Create(key, invocation.Arguments));
                 Func<object[], object> handler;
-                lock (Handlers) Handlers.TryGetValue(key, out handler);
+                lock (Handlers)
+                {
+                    if (!Handlers.TryGetValue(key, out handler)) Defaults.TryGetValue(key, out handler);
+                }
                 invocation.ReturnValue = handler != null ? handler(invocation.Arguments) : Empty(invocation.Method.ReturnType);
             }
 

@@ -61,6 +61,18 @@ namespace Features.Tests
             // ITestSampleLeadTypeProcess) and which 014 leaves out.
             Proxy.Current.Register<VALTEMEX.Client.BELDAVIK.Business.Registry.BeldavikBusinessRegistry>();
             DataFakes.Install();
+            // The reference data the customer screens pick countries and states from.
+            var unitedStates = new VALTEMEX.Client.BELDAVIK.Data.Entities.Country { Code = "US", Description = "United States" };
+            DataFakes.Default<VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities.ICountryService>("GetAll", _ =>
+                new List<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.ICountry>
+                {
+                    unitedStates, new VALTEMEX.Client.BELDAVIK.Data.Entities.Country { Code = "DE", Description = "Germany" }
+                });
+            DataFakes.Default<VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities.IStateProvinceService>("GetAll", _ =>
+                new List<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IStateProvince>
+                {
+                    new VALTEMEX.Client.BELDAVIK.Data.Entities.StateProvince { Code = "OH", Description = "Ohio", Country = unitedStates }
+                });
             Proxy.Current.Register<BELDAVIK.Utilities.Registry.UtilitiesRegistry>();
         }
 

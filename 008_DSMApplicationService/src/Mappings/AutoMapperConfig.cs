@@ -52,8 +52,8 @@ namespace DSMApplication.Service.Mappings
                 .ForMember(y => y.ServerPath, m => m.Ignore())
                 .ForMember(y => y.RelativeServerPath, m => m.Ignore());
 
-            // IsDownloaded is carried into the interface, but FilePath is left unmapped and keeps
-            // its default.
+            // IsDownloaded is carried into the interface, but FilePath and EntityId are left
+            // unmapped and keep their defaults.
             cfg.CreateMap<Models.ProductFile, IProductFile>()
                 .ForMember(y => y.FileName, m => m.MapFrom(p => p.FileName))
                 .ForMember(y => y.Content, m => m.MapFrom(p => p.Content))
@@ -66,7 +66,8 @@ namespace DSMApplication.Service.Mappings
                 .ForMember(y => y.Validation, m => m.MapFrom(p => p.Validation))
                 .ForMember(y => y.SerialNumber, m => m.MapFrom(p => p.SerialNumber))
                 .ForMember(y => y.IsDownloaded, m => m.MapFrom(p => p.IsDownloaded))
-                .ForMember(y => y.FilePath, m => m.Ignore());
+                .ForMember(y => y.FilePath, m => m.Ignore())
+                .ForMember(y => y.EntityId, m => m.Ignore());
             });
 
             // Throws if any destination member is neither mapped nor ignored. This includes the

@@ -16,6 +16,7 @@ using System.Windows;
 using DSMUtilities;
 using BELDAVIK.Customers.Dto;
 using BELDAVIK.EVNOVIK.Features.CheckSum;
+using DSMServiceDocuments;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Service.Proxy;
 using Microsoft.Practices.ServiceLocation;

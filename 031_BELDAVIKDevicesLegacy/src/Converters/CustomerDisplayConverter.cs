@@ -1,5 +1,6 @@
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
+using static DSMUtilities.Proxy;
 using System;
 using System.Globalization;
 using System.Windows.Data;

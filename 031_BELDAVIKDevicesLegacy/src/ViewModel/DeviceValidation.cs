@@ -29,8 +29,8 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
 
             // The null guard inside Must is needed because Must still runs after NotNull fails;
             // without it an unset manufacturer would throw instead of reporting.
-            RuleFor(x => x.Manufacturer).NotNull().Must(x => x != null && x.Status != Status.Inactive);
-            RuleFor(x => x.Model).NotNull().Must(x => x != null && x.Status != Status.Inactive);
+            RuleFor(x => x.Manufacturer).NotNull().Must(x => x != null && x.Status != Status.Rejected);
+            RuleFor(x => x.Model).NotNull().Must(x => x != null && x.Status != Status.Rejected);
 
             RuleFor(x => x.SerialNumber).Length(1, 40);
             RuleFor(x => x.LocationNotes).Length(0, 60);

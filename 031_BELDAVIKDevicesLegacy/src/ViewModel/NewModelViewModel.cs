@@ -353,8 +353,8 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
         /// </summary>
         private bool SaveCanExecute(object parameters)
         {
-            return !((_selectedManufacturer != null && _selectedManufacturer.Status == Status.Deleted) || 
-                (_selectedModel != null && _selectedModel.Status == Status.Deleted)) &&
+            return !((_selectedManufacturer != null && _selectedManufacturer.Status == Status.Rejected) || 
+                (_selectedModel != null && _selectedModel.Status == Status.Rejected)) &&
                 ((_selectedManufacturer != null || !string.IsNullOrEmpty(_newManufacturerName)) && !string.IsNullOrEmpty(_newModelName));
         }
         #endregion

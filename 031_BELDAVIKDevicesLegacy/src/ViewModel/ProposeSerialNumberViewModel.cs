@@ -4,6 +4,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using BELDAVIK.WPF.Core.FormValidation;
+using static DSMUtilities.Proxy;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -741,7 +741,7 @@ namespace DSMApplication.ViewModel.FileDistribution
 
             // Only the file distribution sync updates the status message. Other sync types are
             // handled by the base class alone.
-            if (eventArgs.ProcessType == ProcessTypes.SyncFileDistribution)
+            if (eventArgs.ProcessType == ProcessTypes.FileDistributionFileDownload)
             {
                 SyncStatusMessage = String.Format(TranslationDictionary.GetText("SYNC_FD_SYNCCOMPLETEDAT"),
                     DateTime.Now.ToShortTimeString());

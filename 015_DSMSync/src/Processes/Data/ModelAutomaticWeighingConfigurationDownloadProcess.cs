@@ -263,7 +263,7 @@ namespace DSMSync.Processes.Data
                 });
 
                 //Save csv in temp folder
-                File.WriteAllBytes(bulkFilePath, bulkData);
+                System.IO.File.WriteAllBytes(bulkFilePath, bulkData);
 
                 //Insert or update in DB
                 DSMUtilities.Proxy.Current.Factory.CreateProxy<IModelAutomaticWeighingConfigurationProcess>().Call(x =>
@@ -304,7 +304,7 @@ namespace DSMSync.Processes.Data
                 //Delete csv after operation
                 try
                 {
-                    File.Delete(bulkFilePath);
+                    System.IO.File.Delete(bulkFilePath);
                 }
                 catch (Exception)
                 {
@@ -350,8 +350,8 @@ namespace DSMSync.Processes.Data
                             downloadedModelAutomaticWeighingConfiguration.LengthUnitOfMeasureCode,
                             false,
                             JsonConvert.SerializeObject(new { Conveyors = downloadedModelAutomaticWeighingConfiguration.Conveyors }),
-                            downloadedModelAutomaticWeighingConfiguration.LaneWidth,
-                            downloadedModelAutomaticWeighingConfiguration.MaxBeltSpeed,
+                            (decimal)downloadedModelAutomaticWeighingConfiguration.LaneWidth,
+                            (decimal)downloadedModelAutomaticWeighingConfiguration.MaxBeltSpeed,
                             downloadedModelAutomaticWeighingConfiguration.IsBidirectional);
                     modelAutomaticWeighingConfigurationProcessProxy.Call(x =>
                     {

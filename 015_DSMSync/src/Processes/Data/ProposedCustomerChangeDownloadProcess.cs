@@ -38,7 +38,7 @@ namespace DSMSync.Processes.Data
         #region Methods
         internal static SequenceNumberData[] GetSequenceNumberData()
         {
-            List<Utilities.ServiceProvider> userProviders = Utilities.GetServiceProvidersForUser(Utilities.ConfigurationData.UserName);
+            List<DSMUtilities.Utilities.ServiceProvider> userProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
             List<SequenceNumberData> sequenceNumberData = new List<SequenceNumberData>();
             foreach (var dataUpdateTracking in DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("ProposedCustomerChange")))
             {
@@ -150,7 +150,7 @@ namespace DSMSync.Processes.Data
 
         private Int32 Get(int current, Int32 totalCount, ref SequenceNumberData[] sequenceNumbers, ICustomerService service)
         {
-            var data = service.GetBatchProposedCustomerChangeData(sequenceNumbers, BatchDownloadSize, Utilities.ConfigurationData.UserName);
+            var data = service.GetBatchProposedCustomerChangeData(sequenceNumbers, BatchDownloadSize, DSMUtilities.Utilities.ConfigurationData.UserName);
             if (data.Any())
             {
                 SaveCustomers(data, ref sequenceNumbers);

@@ -25,7 +25,7 @@ namespace DSMSync.Processes.FileDistribution
         {
             bool havePermissionChanged = false;
 
-            using (var stream = new System.IO.StringReader(ClientUtilities.Encryption.Decrypt(xmlDoc)))
+            using (var stream = new System.IO.StringReader(VALTEMEX.Core.Encryption.Decrypt(xmlDoc)))
             using (var xmlReader = System.Xml.XmlReader.Create(stream))
             {
                 DataSet dsPermissions = new DataSet();

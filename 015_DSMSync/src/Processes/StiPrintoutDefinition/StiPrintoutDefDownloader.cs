@@ -256,9 +256,9 @@ namespace DSMSync.Processes.StiPrintoutDefinition
             {
                 // filePath stays null if creating the folder failed. Otherwise the archive is
                 // removed whether or not the download and unpack succeeded.
-                if (!string.IsNullOrEmpty(filePath) && File.Exists(filePath))
+                if (!string.IsNullOrEmpty(filePath) && System.IO.File.Exists(filePath))
                 {
-                    File.Delete(filePath);
+                    System.IO.File.Delete(filePath);
                 }
             }
         }

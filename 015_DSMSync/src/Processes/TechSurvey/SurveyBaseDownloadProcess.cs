@@ -18,14 +18,13 @@ namespace DSMSync.Processes.TechSurvey
     /// </summary>
     internal abstract class SurveyBaseDownloadProcess : DataProcessBase
     {
-        protected readonly ISurveyService _surveyService;
-        protected readonly ITechSurveyRepository _repository;
+        /// <summary>
+        /// Resolved when a download runs, so the controllers can create the process before the
+        /// container holds the survey components.
+        /// </summary>
+        protected ISurveyService _surveyService => ServiceLocator.Current.GetInstance<ISurveyService>();
 
-        protected SurveyBaseDownloadProcess()
-        {
-            _surveyService = ServiceLocator.Current.GetInstance<ISurveyService>();
-            _repository = ServiceLocator.Current.GetInstance<ITechSurveyRepository>();
-        }
+        protected ITechSurveyRepository _repository => ServiceLocator.Current.GetInstance<ITechSurveyRepository>();
 
         /// <summary>
         /// Translation key of the entity set, e.g. "SYNC_SURVEYQUESTION".

@@ -1,6 +1,5 @@
 using BELDAVIK.WPF;
 using BELDAVIK.WPF.Core.Common;
-using BELDAVIKWin = BELDAVIK.WPF.Core.WinForms;
 using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;

@@ -8,7 +8,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
     /// <summary>
     /// Explicit values start at 1, so a zero or unset value matches no status.
     /// </summary>
-    public enum ServiceDocumentStatus { InProgress = 1, Finished = 2, Suspended = 3 }
+    public enum ServiceDocumentStatus
+    {
+        InProgress = 1, Finished = 2, Suspended = 3,
+        // The names DSMApplication.Service uses for the document queue and the document repository.
+        Initialized = InProgress, Processing = InProgress, Processed = Finished, Sealed = 4, NotProcessable = 5
+    }
 
     /// <summary>
     /// Local record of a service document and the files, devices and customer details it is tied

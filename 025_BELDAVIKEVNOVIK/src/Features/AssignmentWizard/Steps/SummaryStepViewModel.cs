@@ -10,7 +10,6 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 	using Castle.Core.Logging;
 
 	using BELDAVIK.Core.Extensions;
-	using BELDAVIK.Core.Logging;
 	using BELDAVIK.Customers.Dto;
 	using BELDAVIK.EVNOVIK.Features.Contact;
 	using BELDAVIK.EVNOVIK.Mapping;

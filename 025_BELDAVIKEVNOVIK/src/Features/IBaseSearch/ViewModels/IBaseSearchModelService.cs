@@ -3,7 +3,6 @@ using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch.Domain;
 using DSMUtilities;
 using BELDAVIK.WPF.Core;
-using BELDAVIK.WPF.Core.WinForms;
 using GalaSoft.MvvmLight.CommandWpf;
 using Microsoft.Practices.ServiceLocation;
 
