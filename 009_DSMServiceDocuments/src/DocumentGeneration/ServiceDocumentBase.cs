@@ -552,9 +552,9 @@ namespace DSMServiceDocuments.DocumentGeneration
 			var serviceDocumnetType = ServiceDocumentTypeProcessProxy.Call(x => x.GetServiceDocumentTypeBySystemName(ServiceDocumentDefinition.Name));
 			InputServiceDocumentFile.ServiceDocumentType = serviceDocumnetType;
 
-			if (InputServiceDocumentFile.Status == ServiceDocumentStatus.Initial)
+			if (InputServiceDocumentFile.Status == ServiceDocumentStatus.InProgress)
 			{
-				InputServiceDocumentFile.Status = ServiceDocumentStatus.Generated;
+				InputServiceDocumentFile.Status = ServiceDocumentStatus.Finished;
 			}
 
 			var saved = ServiceDocumentQueueProxy.Call(x => x.SaveServiceDocumentQueue(InputServiceDocumentFile));

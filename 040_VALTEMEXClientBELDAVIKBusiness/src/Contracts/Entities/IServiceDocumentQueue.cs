@@ -12,7 +12,9 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
     {
         InProgress = 1, Finished = 2, Suspended = 3,
         // The names DSMApplication.Service uses for the document queue and the document repository.
-        Initialized = InProgress, Processing = InProgress, Processed = Finished, Sealed = 4, NotProcessable = 5
+        Initialized = InProgress, Processing = InProgress, Processed = Finished, Sealed = 4, NotProcessable = 5,
+        // The states DSMServiceDocuments' queue writer gives a V2 document before and after it is created.
+        PendingDocumentCreation = 6, PendingRemoteOperation = 7
     }
 
     /// <summary>

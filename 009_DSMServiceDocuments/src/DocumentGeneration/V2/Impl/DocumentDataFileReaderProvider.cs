@@ -33,7 +33,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl
 
          // Cancelled documents from the document generator are repaired first and read with the
          // same settings.
-         if (serviceTool == ServiceToolType.DocGenerator && serviceDocument.Status == ServiceDocumentStatus.Canceled)
+         if (serviceTool == ServiceToolType.DocGenerator && serviceDocument.IsCanceled)
          {
             return _docGenFixService.FixDocGenDocument(serviceDocument, settings, printoutConfigInfo);
          }
