@@ -6,6 +6,7 @@ using DocGenerator.Core.Service;
 using DocGenerator.Core.Service.ArmService;
 using DocGenerator.Core.Service.Clients;
 using DocGenerator.Core.Service.UtilitiesService;
+using ServiceTools = DocGenerator.Core.Service.UtilitiesService.ServiceTools;
 using DocGenerator.Core.ViewModels;
 using VALTEMEX.Core;
 using VALTEMEX.Service.Proxy;

@@ -33,24 +33,15 @@ using PRIRONOR.CastleWindsor.Extensions.Config;
 using PRIRONOR.ValueMap.Windsor;
 using PRIRONOR.VersionedXml;
 using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Options;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels;
-using BELDAVIK.EVNOVIK.Features.IBaseSearch.Views;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.ConfigurationSetup;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Options.Impl;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.PartsOptions;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Inspection;
-using BELDAVIK.EVNOVIK.Views.Pdi;
-using BELDAVIK.EVNOVIK.Features.Pdi.ViewModels.Inspection.Impl;
 using DSMApplication.View;
 using VALTEMEX.Server.DSM.Service.Contracts;
 using BELDAVIK.Utilities;
-using BELDAVIK.EVNOVIK.DataModels.Factories;
 
 #endregion
 

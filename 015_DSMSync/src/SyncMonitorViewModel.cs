@@ -56,7 +56,7 @@ namespace DSMSync
 			
 			_activityLogProcess = Proxy.Current.Factory.CreateProxy<IActivityLogProcess>();
 			_techDashboardServiceTool = Proxy.Current.Factory.CreateProxy<IServiceToolProcess>()
-				.Call(x => x.GetServiceToolByName(DSMUtilities.ServiceTools.TechDashboard.GetDescription()));
+				.Call(x => x.GetServiceToolByName(DSMUtilities.ServiceTools.DSM.GetDescription()));
 		}
 
 		public string ProcessesInQueue => _controller.ProcessesInQueue;
@@ -220,7 +220,7 @@ namespace DSMSync
 						Application.Current.Dispatcher.Invoke(action);
 						EventUtilities.ProcessDelegate(SyncStartedEvent, null, EventArgs.Empty);
 						Log = DateTime.Now.ToLocalTime() + ": " + TranslationDictionary.GetText("SYNC_STARTINGSYNC") + "\n";
-						ArmClient.UpdateLastSyncDate(DSMUtilities.Utilities.ConfigurationData.UserName, ServiceTools.TechDashboard.ToContract());
+						ArmClient.UpdateLastSyncDate(DSMUtilities.Utilities.ConfigurationData.UserName, ServiceTools.DSM.ToContract());
 						_lastSyncStart = DateTime.Now;
 						// Error flag is reset per sync so the Success field reflects only this
 						// run.

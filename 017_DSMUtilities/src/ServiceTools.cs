@@ -112,5 +112,9 @@ namespace DSMUtilities
         [NonFT]
         [Description("AXION")]
         AXION = 29,
+        // The tool whose provider assignments ServiceAssistantMobile shares (DSMSync's patch transfer).
+        [NonFT]
+        [Description("Scanner")]
+        Scanner = 30,
     }
 }

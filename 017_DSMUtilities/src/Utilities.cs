@@ -651,6 +651,9 @@ namespace DSMUtilities
 
 		    return Path.Combine(installDirectory, subDirectory);
 		}
+		/// <summary>The technician's user name, as GetDsmUserName reads it (the first technicianID in the users file).</summary>
+		public static string GetBeldavikUserName() => GetDsmUserName();
+
 		public static string GetDsmUserName()
 		{
 			var result = "";

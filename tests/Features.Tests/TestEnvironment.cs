@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Runtime.InteropServices;
 using Castle.Core.Logging;
 using ClientUtilities;
 using CommonServiceLocator;
@@ -28,6 +29,9 @@ namespace Features.Tests
 
         private static readonly Dictionary<Type, Func<object>> Services = new Dictionary<Type, Func<object>>();
 
+        [DllImport("libc", SetLastError = true)]
+        private static extern int symlink(string target, string linkPath);
+
         static TestEnvironment()
         {
             ServiceLocator.SetLocatorProvider(() => new Locator());
@@ -38,8 +42,10 @@ namespace Features.Tests
             });
             var config = Path.Combine(InstallDirectory, "config");
             var userConfig = Path.Combine(InstallDirectory, "Config");
-            Directory.CreateDirectory(config);
+            // "config" and "Config" are one folder on Windows: here "config" links to "Config" (see DsmUtilities.Tests).
             Directory.CreateDirectory(userConfig);
+            if (!Directory.Exists(config) && symlink("Config", config) != 0)
+                throw new IOException("Could not link " + config + " to Config.");
             File.WriteAllText(Path.Combine(userConfig, TechnicianId + ".xml"), Encryption.Encrypt(
                 "<DRM><UserDetails><TechnicianID>" + TechnicianId + "</TechnicianID><IsDirectTechnician>1</IsDirectTechnician>" +
                 "<FirstName>Ana</FirstName><LastName>Field</LastName><ActiveDirectoryID>afield</ActiveDirectoryID>" +

@@ -1,9 +1,7 @@
 using System.IO;
 using System.Collections.Generic;
 using VALTEMEX.Core;
-using VALTEMEX.Core.Interfaces;
 using DocGenerator.Core.Exceptions;
-using VALTEMEX.Core.Common;
 
 namespace DocGenerator.Core.Common
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using DocGenerator.Core.AutoMapperUtils;
-using DocGenerator.Core.Model.HistoryData.Envelope;
 using DocGenerator.Core.ViewModels.Templates;
 using DocGenerator.Core.ViewModels.DocGeneratorDocLevels;
 using DocGenerator.Core.ViewModels.Factory;

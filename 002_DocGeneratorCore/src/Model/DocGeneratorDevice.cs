@@ -226,6 +226,21 @@ namespace DocGenerator.Core.Model
             SelectedDeviceType = devType;
         }
 
+        /// <summary>
+        /// Takes the device data (serial number, model, capacities, dates ...) of another device.
+        /// </summary>
+        public void CopyAttributesFromOtheDevice(DocGeneratorDevice other)
+        {
+            if (other == null)
+                return;
+            foreach (var prop in typeof(DocGeneratorDevice).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                var type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+                if (prop.CanRead && prop.CanWrite && prop.GetIndexParameters().Length == 0 && (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)))
+                    prop.SetValue(this, prop.GetValue(other));
+            }
+        }
+
         #region Used for data binding from retrieved Document
         public List<XmlServiceEvent> RetrievedServiceEvents { get; set; }
         public string RetrievedDeviceType { get; set; }

@@ -42,7 +42,7 @@ namespace DocGenerator.Core.Model
         {
             get
             {
-                return _serviceClient ?? (_serviceClient = Service.Proxy.Current.Get<IServiceClientFactory>());
+                return _serviceClient ?? (_serviceClient = Proxy.Current.Get<IServiceClientFactory>());
             }
         }
 

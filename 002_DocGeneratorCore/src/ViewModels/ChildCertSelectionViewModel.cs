@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using VALTEMEX.Core;
-using VALTEMEX.Core.DataModels;
 using DocGenerator.Core.Service.ArmService;
 using VALTEMEX.WPF.Core.DataModels;
 using VALTEMEX.WPF.Core;

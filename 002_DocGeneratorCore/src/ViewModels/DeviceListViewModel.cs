@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using VALTEMEX.Core;
-using VALTEMEX.Core.DataModels;
 using DocGenerator.Core.Service.ArmService;
 using VALTEMEX.WPF.Core.DataModels;
 using VALTEMEX.WPF.Core;

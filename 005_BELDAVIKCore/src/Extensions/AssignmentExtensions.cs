@@ -23,6 +23,9 @@ namespace BELDAVIK.Core.Extensions
 
         public static DateTime SetTimePart(this DateTime? value, DateTime time) => (value ?? time).Date + time.TimeOfDay;
 
+        /// <summary>The date of the value at the given time of day.</summary>
+        public static DateTime SetTimePart(this DateTime value, int hour, int minute, int second) => value.Date + new TimeSpan(hour, minute, second);
+
         /// <summary>The date in the given format; null when there is no date.</summary>
         public static string ToString(this DateTime? value, string format) => value?.ToString(format);
 

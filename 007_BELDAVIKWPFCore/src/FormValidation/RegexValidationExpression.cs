@@ -6,15 +6,15 @@ namespace BELDAVIK.WPF.Core.FormValidation
     public static class RegexValidationExpression
     {
         /// <summary>
-        /// Customer and location attributes: letters, digits, spaces and common punctuation;
-        /// characters such as &lt; &gt; { } [ ] | \ ^ ~ ` " * ? ! $ % = are rejected.
+        /// Customer and location attributes: any text without a pipe, double quote, tab or line
+        /// break (the characters the device details form rejects as special).
         /// </summary>
-        public const string SAPAttributeRegexExpression = @"^[\p{L}\p{N}\s.,;:'&()/#+@_-]*$";
+        public const string SAPAttributeRegexExpression = "^[^|\"\t\r\n]*$";
 
         /// <summary>
-        /// Serial numbers: letters, digits, dashes, dots, slashes and underscores, no spaces.
+        /// Serial numbers: as the attributes, and without any white space.
         /// </summary>
-        public const string DeviceSerialNumberRegexExpression = @"^[\p{L}\p{N}./_-]*$";
+        public const string DeviceSerialNumberRegexExpression = "^[^|\"\\s]*$";
 
         /// <summary>
         /// A dotted IPv4 address, each part 0 to 255.

@@ -1,5 +1,5 @@
 // The DSM server's service document service (ServiceDocumentService.svc) as this client's service
-// reference sees it: the master configuration download.
+// reference sees it: the master configuration download and the download of a generated service document.
 namespace DSMServiceDocuments.DSMDocumentService
 {
     [System.Runtime.Serialization.DataContractAttribute(Name = "File")]
@@ -20,6 +20,12 @@ namespace DSMServiceDocuments.DSMDocumentService
         /// </summary>
         [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IServiceDocumentService/GetMasterConfiguration", ReplyAction = "http://tempuri.org/IServiceDocumentService/GetMasterConfigurationResponse")]
         File GetMasterConfiguration(string[] serviceDocumentIds);
+
+        /// <summary>
+        /// A service document stored on the server, by the file name its service event holds.
+        /// </summary>
+        [System.ServiceModel.OperationContractAttribute(Action = "http://tempuri.org/IServiceDocumentService/GetServiceDocument", ReplyAction = "http://tempuri.org/IServiceDocumentService/GetServiceDocumentResponse")]
+        File GetServiceDocument(string fileName);
     }
 
     public partial class ServiceDocumentServiceClient : System.ServiceModel.ClientBase<IServiceDocumentService>, IServiceDocumentService
@@ -30,5 +36,7 @@ namespace DSMServiceDocuments.DSMDocumentService
         }
 
         public File GetMasterConfiguration(string[] serviceDocumentIds) => Channel.GetMasterConfiguration(serviceDocumentIds);
+
+        public File GetServiceDocument(string fileName) => Channel.GetServiceDocument(fileName);
     }
 }

@@ -12,8 +12,9 @@ namespace VALTEMEX.WPF.Core.DataModels
     {
         /// <summary>
         /// The text of the value's DescriptionAttribute, or the value's name when it has none.
+        /// Called as Helpers.GetDescription; as an extension VALTEMEX.Core.EnumExtensions.GetDescription does the same.
         /// </summary>
-        public static string GetDescription(this Enum value)
+        public static string GetDescription(Enum value)
         {
             var field = value.GetType().GetField(value.ToString());
             var description = field?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();

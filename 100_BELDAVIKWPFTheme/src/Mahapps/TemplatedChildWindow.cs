@@ -14,8 +14,9 @@ namespace BELDAVIK.WPF.Theme.Mahapps
     /// </summary>
     public class TemplatedChildWindow : ChildWindow
     {
-        public TemplatedChildWindow(object viewModel, PackIconKind icon)
+        public TemplatedChildWindow(object viewModel, PackIconKind icon, bool isModal = true)
         {
+            IsModal = isModal;
             DataContext = viewModel;
             Icon = icon;
             if (viewModel is INotifyPropertyChanged && viewModel.GetType().GetProperty("Title") != null)
@@ -43,5 +44,8 @@ namespace BELDAVIK.WPF.Theme.Mahapps
         }
 
         public PackIconKind Icon { get; }
+
+        /// <summary>False for a child window that leaves the window beneath it usable.</summary>
+        public bool IsModal { get; }
     }
 }

@@ -15,14 +15,12 @@ using DocGenerator.Core.ViewModels.Factory;
 using DocGenerator.Core.ViewModels.Templates;
 using VALTEMEX.Core;
 using VALTEMEX.WPF.Core;
-using VALTEMEX.WPF.Core.Constants;
-using VALTEMEX.WPF.Core.Extensions;
 using VALTEMEX.WPF.Core.Common;
-using VALTEMEX.WPF.Core.Validation;
 using DocGenerator.Core.Validation;
 using DocGenerator.Core.Utils;
 using FluentValidation;
 using FluentValidation.Results;
+using ValidationResult = FluentValidation.Results.ValidationResult;
 
 namespace DocGenerator.Core.ViewModels.DocGeneratorControls
 {

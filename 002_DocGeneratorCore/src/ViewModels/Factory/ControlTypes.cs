@@ -13,18 +13,6 @@ namespace DocGenerator.Core.ViewModels.Factory
     }
 
     /// <summary>
-    /// The kind of value a control holds, written as its DataType into the report XML.
-    /// </summary>
-    public enum DataType
-    {
-        String,
-        Decimal,
-        Date,
-        DateTime,
-        Base
-    }
-
-    /// <summary>
     /// The document model object a control is bound to, read from the control's type in the template;
     /// a type naming none of them gives None.
     /// </summary>

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELDAVIK.EVNOVIK.ViewModel;
 using DSMApplication.ViewModel;
 using DSMUtilities;
 

@@ -5,7 +5,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using CrystalDecisions.Shared;
     using BELDAVIK.Core.Extensions;
     using BELDAVIK.EVNOVIK;
-    using BELDAVIK.EVNOVIK.Constants;
+    using static BELDAVIK.EVNOVIK.Constants;
     using BELDAVIK.EVNOVIK.CrystalReport;
     using BELDAVIK.EVNOVIK.Features.AssignmentCreation;
     using BELDAVIK.EVNOVIK.Features.AssignmentDetails;
@@ -13,11 +13,9 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using BELDAVIK.EVNOVIK.Features.AssignmentWizard;
     using BELDAVIK.EVNOVIK.Features.SpareParts;
     using BELDAVIK.EVNOVIK.Features.SparePartsOrder;
-    using BELDAVIK.EVNOVIK.Interface;
     using BELDAVIK.EVNOVIK.Messages;
     using BELDAVIK.EVNOVIK.Model;
     using BELDAVIK.EVNOVIK.Parsing;
-    using BELDAVIK.EVNOVIK.Validators;
     using BELDAVIK.Leads;
     using BELDAVIK.Leads.ViewModel;
     using BELDAVIK.WPF.Core;

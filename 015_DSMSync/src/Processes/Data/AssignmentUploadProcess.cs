@@ -162,7 +162,7 @@ namespace DSMSync.Processes.Data
             ServiceOrderIdentifier = itemToSend.CSAServiceOrderIdentifier,
             TechnicianUsername = DSMUtilities.Utilities.ConfigurationData.UserName,
             DocumentType = IsCsaAttachment(attachment?.AssignmentAttachmentType?.Code)
-                           ? VALTEMEX.Server.DSM.Service.Contracts.DataContracts.AssignmentDocumentType.Csa
+                           ? VALTEMEX.Server.DSM.Service.Contracts.DataContracts.AssignmentDocumentType.CsaPdf
                            : VALTEMEX.Server.DSM.Service.Contracts.DataContracts.AssignmentDocumentType.Attachment,
             FileExtension = System.IO.Path.GetExtension(attachment.FilePath),
             FileName = attachment.SystemName,

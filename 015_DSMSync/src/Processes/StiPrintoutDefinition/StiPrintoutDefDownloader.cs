@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BELDAVIK.WPF.Core.Common;
+using BELDAVIK.Core.Extensions;
 
 namespace DSMSync.Processes.StiPrintoutDefinition
 {

@@ -35,7 +35,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
         string _header;
         string _languageCode;
         IEnumerable<SparePart> _parts;
-        readonly string technicianId = Utilities.GetBeldavikUserName();
+        readonly string technicianId = Utilities.GetDsmUserName();
 
         public SparePartFilter Filter { get; } = new SparePartFilter();
 

@@ -141,7 +141,7 @@ namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
         /// <summary>
         /// Read once when the instance is created; LastUpdateDate depends on it.
         /// </summary>
-        private readonly string technicianId = Utilities.GetBeldavikUserName();
+        private readonly string technicianId = Utilities.GetDsmUserName();
 
         public DateTime LastUpdateDate
         {

@@ -23,7 +23,7 @@ namespace BELDAVIK.EVNOVIK.Features.SparePartsOrder
     /// View model for the spare-parts order list. It holds every uncancelled order and derives the
     /// visible, filtered list from the five filter properties.
     /// </summary>
-    public class TrackingListViewModel : BELDAVIKBaseViewModel
+    public class TrackingListViewModel : DSMBaseViewModel
     {
         protected IProxyFactory Factory;
         private IList<ISparePartsOrder> _ordersList;
