@@ -137,7 +137,7 @@ namespace DSMApplication
         foreach (var host in _hosts)
         {
           host.Close();
-          host.Dispose();
+          ((IDisposable)host).Dispose();
         }
       }
     }
@@ -209,7 +209,7 @@ namespace DSMApplication
 
       // The device service is a singleton so that all consumers share one device state.
       _container.Register(
-          Component.For<IDeviceService>().ImplementedBy<DeviceService>().LifestyleSingleton()
+          Component.For<IDeviceService>().ImplementedBy<BELDAVIK.Devices.Service.DeviceService>().LifestyleSingleton()
         );
 
       _container.Register(Component.For<IThreadSyncHelper>().ImplementedBy<ThreadSyncHelper>().LifestyleSingleton());

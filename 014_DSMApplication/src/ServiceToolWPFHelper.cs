@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using DSMUtilities;
 using DSMUtilities.ServiceTool;
+using VALTEMEX.Core;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 
 namespace DSMApplication

@@ -18,5 +18,9 @@ namespace BELDAVIK.Customers.Legacy.Features
         /// Empty when there is no customer, so callers can match on it without a null check.
         /// </summary>
         public string Name => _customer?.Name ?? string.Empty;
+
+        public string Country => _customer?.Country;
+
+        public string StateProvince => _customer?.StateProvince;
     }
 }

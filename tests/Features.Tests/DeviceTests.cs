@@ -57,13 +57,17 @@ namespace Features.Tests
         {
             var filter = new DeviceFilter { ModelType = new ModelTypeModel { Name = "Weighing" }, Room = "2" };
             filter.Reset();
-            Assert.Null(filter.ModelTypeName);
+            // Reset sets every string to "" (ModelTypeLocalizedName too); IsActive and the device
+            // data service take null and "" alike as "no model type".
+            Assert.True(string.IsNullOrEmpty(filter.ModelTypeName));
             Assert.False(filter.IsActive);
         }
 
         private static DataDevice Device(long id, string serialNumber, string sapiObjectId, DateTime lastMaintenance)
         {
-            var device = new DataDevice { SerialNumber = serialNumber, SapiObjectId = sapiObjectId, LastMaintenanceDate = lastMaintenance };
+            // NHibernate hands the devices over with an empty environmental factor bag, never null.
+            var device = new DataDevice { SerialNumber = serialNumber, SapiObjectId = sapiObjectId, LastMaintenanceDate = lastMaintenance,
+                DeviceEnvironmentalFactors = new List<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IDeviceEnvironmentalFactor>() };
             device.EntityId.Id = id;
             return device;
         }

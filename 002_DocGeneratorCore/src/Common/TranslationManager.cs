@@ -1,6 +1,7 @@
 using System.IO;
 using System.Xml;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using VALTEMEX.WPF.Core.Common;
 using System.Collections.Generic;
 

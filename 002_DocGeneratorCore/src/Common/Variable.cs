@@ -1,4 +1,5 @@
 using VALTEMEX.Core;using System;using System.Collections.Generic;using System.Globalization;using System.Linq;
+using VALTEMEX.Data.Core;
 using System.Threading;
 using NCalc;
 

@@ -9,6 +9,8 @@ namespace DocGenerator.Core.ViewModels
     using DocGenerator.Core.ViewModels.DocGeneratorDocLevels;
     using DocGenerator.Core.ViewModels.Templates;
     using VALTEMEX.Core;
+    using BELDAVIK.Core.Extensions;
+    using VALTEMEX.Data.Core;
     using VALTEMEX.WPF.Core;
     using VALTEMEX.WPF.Core.Common;
     using System;

@@ -6,6 +6,7 @@ namespace DocGenerator.Core.ViewModels
     using DocGenerator.Core.Service.ArmService;
     using DocGenerator.Core.ViewModels.Templates;
     using VALTEMEX.Core;
+    using BELDAVIK.Core.Extensions;
     using VALTEMEX.WPF.Core;
     using System;
     using System.Collections.Generic;

@@ -31,5 +31,8 @@ namespace DocGenerator.Core.Service.ArmService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         DocGenerator = 8,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Certificate = 9,
     }
 }

@@ -31,6 +31,9 @@ namespace DocGenerator.Core.Service.UtilitiesService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         DocGenerator = 8,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Certificate = 9,
     }
     
     /// <summary>
@@ -69,6 +72,9 @@ namespace DocGenerator.Core.Service.UtilitiesService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         DashboardApps = 10,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ServiceDoc = 31,
     }
     
     /// <summary>

@@ -33,6 +33,7 @@ using Hardcodet.Wpf.TaskbarNotification;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using VALTEMEX.Reporting.Core;
 using VALTEMEX.Reporting.Core.ServiceDocuments;
 using VALTEMEX.WPF.Core;

@@ -1,6 +1,7 @@
 using BELDAVIK.WPF.Core;
 using DSMUtilities;
 using DSMUtilities.Localization;
+using Localization = DSMUtilities.Localization;
 using VALTEMEX.WPF.Core;
 using System;
 using System.Diagnostics;

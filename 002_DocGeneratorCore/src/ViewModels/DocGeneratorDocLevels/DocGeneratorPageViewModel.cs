@@ -2,6 +2,7 @@ using DocGenerator.Core.Common;
 using DocGenerator.Core.ViewModels.DocGeneratorControls;
 using DocGenerator.Core.ViewModels.Templates;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using VALTEMEX.WPF.Core;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using DocGenerator.Core.ViewModels.DocGeneratorDocLevels;
 using DocGenerator.Core.ViewModels.DocGeneratorControls;
 using DocGenerator.Core.ViewModels.Factory;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using VALTEMEX.WPF.Core.Common;
 using System.Linq;
 using System.Windows;

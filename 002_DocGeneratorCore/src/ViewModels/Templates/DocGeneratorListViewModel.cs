@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DocGenerator.Core.Model;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using System.Linq;
 using System.Linq.Expressions;
 using DocGenerator.Core.ViewModels.Factory;

@@ -27,6 +27,7 @@ using DSMUtilities.Localization;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core;
+using VALTEMEX.Data.Core;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using VALTEMEX.Service.Proxy;
 using VALTEMEX.WPF.Core;

@@ -22,6 +22,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
     using BELDAVIK.WPF.Core.Attributes;
     using BELDAVIK.WPF.Core.Common;
     using DSMServiceDocuments;
+    using PrintPDF = DSMServiceDocuments.Common.DefaultPrintPDF;
     using DSMServiceDocuments.Configuration;
     using DSMServiceDocuments.DocumentGeneration;
     using DSMServiceDocuments.DocumentGeneration.V2;
