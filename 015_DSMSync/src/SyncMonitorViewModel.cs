@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using BELDAVIK.WPF.Core;
 using BELDAVIK.WPF.Core.Common;
 using DSMApplication.Service;

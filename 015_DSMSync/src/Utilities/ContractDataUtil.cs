@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Collections.Generic;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities;

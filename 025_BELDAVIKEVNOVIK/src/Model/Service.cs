@@ -1,5 +1,6 @@
 #region Using Directives
 
+using VALTEMEX.Data.Core;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

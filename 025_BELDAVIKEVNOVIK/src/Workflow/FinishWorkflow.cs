@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Linq;
 
 namespace BELDAVIK.EVNOVIK.Workflow

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Collections.ObjectModel;
 using BELDAVIK.Devices.Legacy;
 using BELDAVIK.Devices.Legacy.Dto;

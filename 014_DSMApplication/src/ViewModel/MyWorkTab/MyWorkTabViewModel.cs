@@ -1,6 +1,7 @@
 namespace DSMApplication.ViewModel.MyWorkTab
 {
     // direct references
+    using VALTEMEX.Data.Core;
     using CrystalDecisions.CrystalReports.Engine;
     using CrystalDecisions.Shared;
     using BELDAVIK.Core.Extensions;

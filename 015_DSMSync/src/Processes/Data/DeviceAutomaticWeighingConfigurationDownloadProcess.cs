@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using AutoMapper;
 using Castle.Core.Logging;
 using BELDAVIK.WPF.Core.Common;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Runtime.CompilerServices;
 using AutoMapper;
 using DSMApplication.Service.Utilities;

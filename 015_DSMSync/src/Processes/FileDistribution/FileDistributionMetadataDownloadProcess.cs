@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 namespace DSMSync.Processes.FileDistribution
 {
     #region reference

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using Castle.Core.Logging;
 using DSMServiceDocuments.Configuration;
 using DSMServiceDocuments.DocumentGeneration;

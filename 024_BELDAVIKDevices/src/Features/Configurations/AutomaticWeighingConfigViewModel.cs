@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using BELDAVIK.Core.Extensions;
 using BELDAVIK.Core.MVVM;
 using BELDAVIK.Devices.Features.Edit;

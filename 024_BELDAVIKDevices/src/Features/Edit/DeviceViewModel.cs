@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using AutoMapper;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Windows.Input;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.WPF.Core.Common;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

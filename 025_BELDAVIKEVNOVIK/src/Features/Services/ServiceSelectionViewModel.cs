@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using BELDAVIK.Core.Extensions;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Mapping;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 namespace BELDAVIK.EVNOVIK.Features.Services
 {
     using System;

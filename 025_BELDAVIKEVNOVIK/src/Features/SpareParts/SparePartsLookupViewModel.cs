@@ -1,5 +1,6 @@
 #region using directives
 
+using VALTEMEX.Data.Core;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using BELDAVIK.EVNOVIK.Core.MVVM;
 using BELDAVIK.EVNOVIK.Core.Rx;
 using BELDAVIK.EVNOVIK.Features.ServicedDevices;

@@ -1,3 +1,4 @@
+using VALTEMEX.Data.Core;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
