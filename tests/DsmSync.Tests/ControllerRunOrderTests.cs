@@ -10,7 +10,9 @@ namespace DsmSync.Tests
     /// <summary>
     /// The SAP and the non-SAP controller as DSM creates them: their queue of processes, released
     /// the way Controller.Start releases them (a process runs once CanRun sees all of its
-    /// dependencies completed).
+    /// dependencies completed). Sync() and Start themselves cannot run here: the queue is built
+    /// from the local tracking in SQL Server (MainController.GetCommonRequestedItems), and under
+    /// Mono every process event goes through EventUtilities, which needs WPF's PresentationFramework.
     /// </summary>
     public class ControllerRunOrderTests
     {

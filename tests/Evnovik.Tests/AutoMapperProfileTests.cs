@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Evnovik.Tests
 {
-    /// <summary>AutoMapperEvnovikConfig.Configure, as 014's App runs it (TestEnvironment), then the maps as the code uses them.</summary>
+    /// <summary>AutoMapperEvnovikConfig.Configure and AutoMapperSyncConfig.Configure, as 014's App runs them (TestEnvironment), then the maps as the code uses them.</summary>
     public class AutoMapperProfileTests
     {
         public AutoMapperProfileTests()
@@ -51,6 +51,14 @@ namespace Evnovik.Tests
             Assert.NotSame(device.Details, copy.Details);
             Assert.Equal("B123456789", copy.Details.SerialNumber);
             Assert.Equal("10001", copy.Details.SAPIObjectId);
+        }
+
+        [Fact]
+        public void SyncProfiles_StandBesideTheEvnovikProfiles()
+        {
+            // The second configuration of App's start-up keeps the first one's maps.
+            Assert.NotNull(AutoMapper.Mapper.Configuration.FindTypeMapFor<VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDeviceAutomaticWeighingConfiguration, VALTEMEX.Device.SyncService.Models.AutomaticWeighingConfiguration>());
+            Assert.NotNull(AutoMapper.Mapper.Configuration.FindTypeMapFor<CustomerDetails, VALTEMEX.Core.ServiceAssignmentSerialization.CSAAssignment_headerCustomer>());
         }
     }
 }

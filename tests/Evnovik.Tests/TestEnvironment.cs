@@ -17,7 +17,7 @@ namespace Evnovik.Tests
     /// <summary>
     /// The process set-up of DSM.exe as 014's IocContainer makes it: a DSM install folder with the
     /// technician's files, the ServiceLocator, Proxy.Current with the registries 014 registers (the
-    /// SQL data services replaced by DataFakes) and the AutoMapper configuration of 014's App.
+    /// SQL data services replaced by DataFakes) and the AutoMapper configurations of 014's App.
     /// </summary>
     internal static class TestEnvironment
     {
@@ -59,8 +59,9 @@ namespace Evnovik.Tests
             // DSM.exe loads the reference data from the database; here its lists start empty.
             DataFakes.SetReferenceData(new VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IAssignmentStatus[0]);
 
-            // 014's App runs this once at start-up.
+            // 014's App runs these once at start-up, one after the other.
             BELDAVIK.EVNOVIK.Mapping.AutoMapperEvnovikConfig.Configure();
+            DSMSync.Mapping.AutoMapperSyncConfig.Configure();
         }
 
         /// <summary>Runs the static set-up above.</summary>

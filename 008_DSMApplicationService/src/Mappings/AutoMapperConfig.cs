@@ -29,7 +29,7 @@ namespace DSMApplication.Service.Mappings
             if (_isConfigured)
                 return;
 
-            Mapper.Initialize(cfg =>
+            DSMUtilities.SharedMapperConfiguration.Initialize(cfg =>
             {
             cfg.AddProfile<ReportElementContractMappingProfile>();
             cfg.AddProfile<ValueListModelMappingProfile>();

@@ -3,7 +3,7 @@ using AutoMapper;
 namespace DSMSync.Mapping {
 	public static class AutoMapperSyncConfig {
 		public static void Configure() {
-			Mapper.Initialize(cfg => {
+			DSMUtilities.SharedMapperConfiguration.Initialize(cfg => {
 				cfg.AddProfile(new DeviceAutomaticWeighingConfigurationProfile());
 				cfg.AddProfile(new ModelAutomaticWeighingConfigurationProfile());
 			});

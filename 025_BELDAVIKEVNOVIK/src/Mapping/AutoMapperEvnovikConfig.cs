@@ -19,7 +19,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
     {
         public static void Configure()
         {
-            Mapper.Initialize(cfg =>
+            DSMUtilities.SharedMapperConfiguration.Initialize(cfg =>
             {
             cfg.AddProfile(new AssignmentMappingProfile());
             cfg.AddProfile(new CustomerMappingProfile());
