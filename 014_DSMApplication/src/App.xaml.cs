@@ -258,7 +258,7 @@ namespace DSMApplication
                 _isTouchscreenMode = value;
                 // Replaces the dictionary in place at the same index, so lookup precedence among
                 // merged dictionaries stays the same.
-                SwapResourceDictionary("/DSM.WPF.Core;component/DataTemplates/CaptureSignatureTemplate");
+                SwapResourceDictionary("/BELDAVIK.WPF.Core;component/DataTemplates/CaptureSignatureTemplate");
             }
         }
 

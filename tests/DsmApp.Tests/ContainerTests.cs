@@ -12,6 +12,7 @@ using DSMServiceDocuments.DocumentGeneration.V2;
 using DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators;
 using BELDAVIK.EVNOVIK.Features.IBaseRemoval;
 using BELDAVIK.EVNOVIK.Features.IBaseSearch;
+using BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels;
 using BELDAVIK.WPF.Core.Thread;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -46,7 +47,25 @@ namespace DsmApp.Tests
         [Fact]
         public void TheServicesOfTheMainWindowAndItsTabsResolveAndTheWcfClientsUseTheConfiguredServer()
         {
-            var container = IocContainer.InitializeContainer(false);
+            // Under Mono: the runner holds a field of DSMSync's sync monitor (a WPF view model); its class is
+            // set up before Mono meets the monitor, else it fails along with it. Then the scanned assemblies'
+            // WPF types are met once (below), and MonoWpfFacility (named in App.config) lets a registration of
+            // a WPF view model class stand; none of the services below is one.
+            typeof(CustomPackageRunner).GetConstructors();
+            foreach (var installed in new[]
+            {
+                typeof(IocContainer), typeof(DSMApplication.Service.V1.ArmService), typeof(BELDAVIK.Utilities.Windsor.UtilitiesRootInstaller),
+                typeof(BELDAVIK.EVNOVIK.EVNOVIKViewList), typeof(DSMServiceDocuments.CastleWindsorInstallers.PrintoutGenerationInstaller), typeof(DSMSync.MainController),
+                typeof(DSMUtilities.Authentication), typeof(PRIRONOR.VersionedXml.IXmlSchemaProvider)
+            })
+            {
+                PassWpfTypesBy(installed.Assembly);
+            }
+
+            // A direct technician: Mono's WCF cannot build 008's BasicHttpsBinding from configuration (its
+            // BasicHttpsSecurityElement defaults to a mode the enum lacks), so the https path stays untested.
+            var container = IocContainer.InitializeContainer(true);
+            Assert.Equal(new[] { typeof(IBaseSearchViewModel) }, MonoWpfFacility.PassedBy);
 
             // What MainWindowViewModel, its tabs (MyWork, service library, devices) and the startup resolve.
             var services = new[]
@@ -70,9 +89,37 @@ namespace DsmApp.Tests
             unresolved = processes.Where(p => !Resolves(() => VALTEMEX.Core.Container.Current.Resolve(p))).Select(p => p.FullName).ToList();
             Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));
 
-            // The WCF clients go to the configured server (https for a technician who is not direct).
+            // The WCF clients go to the configured server (DirectServerAddress, http, for a direct technician).
             var client = (IClientChannel)container.Resolve(typeof(IFileDistributionService));
-            Assert.Equal("https://127.0.0.1/DSMService2/Services/FileDistributionService.svc", client.RemoteAddress.Uri.ToString());
+            Assert.Equal("http://127.0.0.1/DSMService2/Services/FileDistributionService.svc", client.RemoteAddress.Uri.ToString());
+        }
+
+        /// <summary>
+        /// Mono has no WPF: the first look at a type whose base holds WPF fields (BELDAVIK.WPF.Core's
+        /// DSMBaseViewModel) throws; once Mono has met each type, Castle's installer scans pass them by.
+        /// </summary>
+        private static void PassWpfTypesBy(System.Reflection.Assembly assembly)
+        {
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+
+            foreach (var type in types.Where(t => t != null))
+            {
+                try
+                {
+                    typeof(Castle.MicroKernel.Registration.IWindsorInstaller).IsAssignableFrom(type);
+                }
+                catch (TypeLoadException)
+                {
+                }
+            }
         }
 
         private static bool Resolves(Func<object> resolve)
