@@ -10,6 +10,7 @@ using DocGenerator.Core.Service.Processess;
 using DocGenerator.Core.ViewModels;
 using DocGenerator.Core.ViewModels.DocGeneratorControls;
 using DocGenerator.Core.ViewModels.DocGeneratorDocLevels;
+using Tests.Shared;
 using Xunit;
 
 namespace DocGenerator.Tests
