@@ -17,6 +17,7 @@ using BELDAVIK.WPF.Core.Thread;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
+using Tests.Shared;
 using Xunit;
 
 namespace DsmApp.Tests
@@ -59,7 +60,7 @@ namespace DsmApp.Tests
                 typeof(DSMUtilities.Authentication), typeof(PRIRONOR.VersionedXml.IXmlSchemaProvider)
             })
             {
-                PassWpfTypesBy(installed.Assembly);
+                WpfTypeScan.PassWpfTypesBy(installed.Assembly);
             }
 
             // A direct technician: Mono's WCF cannot build 008's BasicHttpsBinding from configuration (its
@@ -92,34 +93,6 @@ namespace DsmApp.Tests
             // The WCF clients go to the configured server (DirectServerAddress, http, for a direct technician).
             var client = (IClientChannel)container.Resolve(typeof(IFileDistributionService));
             Assert.Equal("http://127.0.0.1/DSMService2/Services/FileDistributionService.svc", client.RemoteAddress.Uri.ToString());
-        }
-
-        /// <summary>
-        /// Mono has no WPF: the first look at a type whose base holds WPF fields (BELDAVIK.WPF.Core's
-        /// DSMBaseViewModel) throws; once Mono has met each type, Castle's installer scans pass them by.
-        /// </summary>
-        private static void PassWpfTypesBy(System.Reflection.Assembly assembly)
-        {
-            Type[] types;
-            try
-            {
-                types = assembly.GetTypes();
-            }
-            catch (System.Reflection.ReflectionTypeLoadException e)
-            {
-                types = e.Types;
-            }
-
-            foreach (var type in types.Where(t => t != null))
-            {
-                try
-                {
-                    typeof(Castle.MicroKernel.Registration.IWindsorInstaller).IsAssignableFrom(type);
-                }
-                catch (TypeLoadException)
-                {
-                }
-            }
         }
 
         private static bool Resolves(Func<object> resolve)

@@ -13,6 +13,7 @@ using ClientUtilities;
 using CommonServiceLocator.WindsorAdapter;
 using DSMSync;
 using Microsoft.Practices.ServiceLocation;
+using Tests.Shared;
 
 namespace DsmSync.Tests
 {
@@ -107,31 +108,7 @@ namespace DsmSync.Tests
             });
             // Mono has no WPF: the first look at DSMSync's types fails on the monitor view model
             // (a WPF view model); once Mono has met it, the installer scan passes it by.
-            Type[] types;
-            try
-            {
-                types = typeof(MainController).Assembly.GetTypes();
-            }
-            catch (System.Reflection.ReflectionTypeLoadException e)
-            {
-                types = e.Types;
-            }
-
-            foreach (var type in types)
-            {
-                if (type == null)
-                {
-                    continue;
-                }
-
-                try
-                {
-                    typeof(Castle.MicroKernel.Registration.IWindsorInstaller).IsAssignableFrom(type);
-                }
-                catch (TypeLoadException)
-                {
-                }
-            }
+            WpfTypeScan.PassWpfTypesBy(typeof(MainController).Assembly);
 
             var container = new WindsorContainer();
             container.Register(Component.For<ILogger>().Instance(NullLogger.Instance));

@@ -5,6 +5,7 @@ using BELDAVIK.EVNOVIK.Model;
 using BELDAVIK.EVNOVIK.Parsing;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using Xunit;
+using Tests.Shared;
 
 namespace Evnovik.Tests
 {

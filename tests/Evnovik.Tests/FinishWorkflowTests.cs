@@ -12,6 +12,7 @@ using Castle.Windsor;
 using DSMUtilities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using Xunit;
+using Tests.Shared;
 
 namespace Evnovik.Tests
 {

@@ -8,6 +8,7 @@ using BELDAVIK.WPF.Core.Prop;
 using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
 using Xunit;
+using Tests.Shared;
 
 namespace Evnovik.Tests
 {

@@ -9,6 +9,7 @@ using DSMUtilities;
 using VALTEMEX.Core;
 using Xunit;
 using Utilities = DSMUtilities.Utilities;
+using Tests.Shared;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 

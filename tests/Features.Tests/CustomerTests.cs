@@ -6,6 +6,7 @@ using BELDAVIK.Customers.Features;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using Xunit;
 using DataCustomer = VALTEMEX.Client.BELDAVIK.Data.Entities.Customer;
+using Tests.Shared;
 
 namespace Features.Tests
 {

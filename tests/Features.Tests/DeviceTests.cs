@@ -8,6 +8,7 @@ using Xunit;
 using DataDevice = VALTEMEX.Client.BELDAVIK.Data.Entities.Device;
 using IDataDevice = VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IDevice;
 using IDataDeviceService = VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities.IDeviceService;
+using Tests.Shared;
 
 namespace Features.Tests
 {

@@ -9,6 +9,7 @@ using DataSalesLead = VALTEMEX.Client.BELDAVIK.Data.Entities.SalesLead;
 using DataSalesLeadType = VALTEMEX.Client.BELDAVIK.Data.Entities.SalesLeadType;
 using DataSparePart = VALTEMEX.Client.BELDAVIK.Data.Entities.SparePart;
 using SalesLeadDetails = VALTEMEX.Client.BELDAVIK.Business.Entities.SalesLeadDetails;
+using Tests.Shared;
 
 namespace Features.Tests
 {

@@ -6,16 +6,21 @@ using System.Linq;
 using Castle.DynamicProxy;
 using VALTEMEX.Core;
 
-namespace Evnovik.Tests
+namespace Tests.Shared
 {
     /// <summary>
-    /// In-memory stand-ins for the SQL data services (VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities):
-    /// a call answers from the handler a test set for that method, else with an empty result.
+    /// In-memory stand-ins for the SQL data services (every interface of
+    /// VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities): a call answers from the handler a test
+    /// set for that method, else with an empty result (no rows, an empty list, null, false). Every
+    /// call is recorded. Used by the Features and EVNOVIK tests.
     /// </summary>
     internal static class DataFakes
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
         private static readonly Dictionary<string, Func<object[], object>> Handlers = new Dictionary<string, Func<object[], object>>();
+        private static readonly Dictionary<string, Func<object[], object>> Defaults = new Dictionary<string, Func<object[], object>>();
+
+        public static readonly List<Tuple<string, object[]>> Calls = new List<Tuple<string, object[]>>();
 
         public static void Install()
         {
@@ -24,7 +29,7 @@ namespace Evnovik.Tests
             foreach (var type in assembly.GetTypes().Where(t => t.IsInterface && t.IsPublic
                          && t.Namespace == "VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities"))
             {
-                var fake = Generator.CreateInterfaceProxyWithoutTarget(type, new Answer(type.Name));
+                var fake = Generator.CreateInterfaceProxyWithoutTarget(type, new Answer(type));
                 register.MakeGenericMethod(type).Invoke(Container.Current, new[] { fake });
             }
         }
@@ -40,7 +45,7 @@ namespace Evnovik.Tests
             foreach (var type in assembly.GetTypes().Where(t => t.IsInterface && t.IsPublic
                          && t.Namespace == "VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes" && !Container.Current.CanResolve(t)))
             {
-                var fake = Generator.CreateInterfaceProxyWithoutTarget(type, new Answer(type.Name));
+                var fake = Generator.CreateInterfaceProxyWithoutTarget(type, new Answer(type));
                 register.MakeGenericMethod(type).Invoke(Container.Current, new[] { fake });
             }
         }
@@ -48,7 +53,7 @@ namespace Evnovik.Tests
         /// <summary>An object of interface T whose calls are answered by the handlers given by method name.</summary>
         public static T Fake<T>(IDictionary<string, Func<object[], object>> handlers) where T : class
         {
-            return (T)Generator.CreateInterfaceProxyWithoutTarget(typeof(T), new Answer(typeof(T).Name, handlers));
+            return (T)Generator.CreateInterfaceProxyWithoutTarget(typeof(T), new Answer(typeof(T), handlers));
         }
 
         /// <summary>An object of interface T whose properties keep what is set on them.</summary>
@@ -104,12 +109,35 @@ namespace Evnovik.Tests
             }
         }
 
+        /// <summary>Answers calls of TService.method with the handler, until Reset.</summary>
+        public static void On<TService>(string method, Func<object[], object> handler)
+        {
+            lock (Handlers) Handlers[typeof(TService).Name + "." + method] = handler;
+        }
+
+        /// <summary>Answers calls of TService.method with the handler for the whole run (reference data).</summary>
+        public static void Default<TService>(string method, Func<object[], object> handler)
+        {
+            lock (Handlers) Defaults[typeof(TService).Name + "." + method] = handler;
+        }
+
+        public static void Reset()
+        {
+            lock (Handlers) Handlers.Clear();
+            lock (Calls) Calls.Clear();
+        }
+
+        public static IList<object[]> CallsTo<TService>(string method)
+        {
+            lock (Calls) return Calls.Where(c => c.Item1 == typeof(TService).Name + "." + method).Select(c => c.Item2).ToList();
+        }
+
         private class Answer : IInterceptor
         {
-            private readonly string _service;
+            private readonly Type _service;
             private readonly IDictionary<string, Func<object[], object>> _own;
 
-            public Answer(string service, IDictionary<string, Func<object[], object>> own = null)
+            public Answer(Type service, IDictionary<string, Func<object[], object>> own = null)
             {
                 _service = service;
                 _own = own;
@@ -117,10 +145,15 @@ namespace Evnovik.Tests
 
             public void Intercept(IInvocation invocation)
             {
+                var key = _service.Name + "." + invocation.Method.Name;
+                lock (Calls) Calls.Add(Tuple.Create(key, invocation.Arguments));
                 Func<object[], object> handler = null;
                 if (_own == null || !_own.TryGetValue(invocation.Method.Name, out handler))
                 {
-                    lock (Handlers) Handlers.TryGetValue(_service + "." + invocation.Method.Name, out handler);
+                    lock (Handlers)
+                    {
+                        if (!Handlers.TryGetValue(key, out handler)) Defaults.TryGetValue(key, out handler);
+                    }
                 }
                 invocation.ReturnValue = handler != null ? handler(invocation.Arguments) : Empty(invocation.Method.ReturnType);
             }
@@ -131,7 +164,8 @@ namespace Evnovik.Tests
                 if (type == typeof(DataTable)) return new DataTable();
                 if (type.IsGenericType && typeof(IEnumerable).IsAssignableFrom(type))
                 {
-                    var list = typeof(List<>).MakeGenericType(type.GetGenericArguments()[0]);
+                    var item = type.GetGenericArguments()[0];
+                    var list = typeof(List<>).MakeGenericType(item);
                     if (type.IsAssignableFrom(list)) return Activator.CreateInstance(list);
                 }
                 return type.IsValueType ? Activator.CreateInstance(type) : null;
