@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using IDevice = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IDevice;
 
 namespace BELDAVIK.EVNOVIK.Features.Devices
 {
@@ -24,6 +26,32 @@ namespace BELDAVIK.EVNOVIK.Features.Devices
                 ? System.ComponentModel.ListSortDirection.Ascending
                 : System.ComponentModel.ListSortDirection.Descending;
 
+        }
+
+        /// <summary>
+        /// The rows picked in the search results are the devices AssignDevices adds.
+        /// </summary>
+        private void LookupDatagridSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (DataContext is AddDeviceViewModel vm)
+                Follow(vm.DevicesToAdd, e);
+        }
+
+        /// <summary>
+        /// The rows picked in the assigned devices are the devices RemoveDevices takes out.
+        /// </summary>
+        private void AssignedDatagridSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (DataContext is AddDeviceViewModel vm)
+                Follow(vm.DevicesToRemove, e);
+        }
+
+        private static void Follow(ICollection<IDevice> devices, SelectionChangedEventArgs e)
+        {
+            foreach (IDevice device in e.RemovedItems)
+                devices.Remove(device);
+            foreach (IDevice device in e.AddedItems)
+                devices.Add(device);
         }
 
         /// <summary>
