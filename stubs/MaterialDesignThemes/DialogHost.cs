@@ -1,5 +1,6 @@
 // Stand-in for MaterialDesignThemes.Wpf.DialogHost: a host control named by an identifier; Show puts content in the
-// loaded host of that identifier and completes with the parameter given to CloseDialogCommand.
+// loaded host of that identifier, which draws it over its own content while open, and completes with the parameter
+// given to CloseDialogCommand (or null when IsOpen is set to false).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
+using System.Windows.Media;
 
 [assembly: XmlnsDefinition("http://materialdesigninxaml.net/winfx/xaml/themes", "MaterialDesignThemes.Wpf")]
 
@@ -24,7 +26,8 @@ namespace MaterialDesignThemes.Wpf
             DependencyProperty.Register(nameof(Identifier), typeof(object), typeof(DialogHost), new PropertyMetadata(null));
 
         public static readonly DependencyProperty IsOpenProperty =
-            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(DialogHost), new PropertyMetadata(false));
+            DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(DialogHost),
+                new PropertyMetadata(false, (d, e) => { if (!(bool)e.NewValue) ((DialogHost)d).Close(null); }));
 
         public static readonly DependencyProperty DialogContentProperty =
             DependencyProperty.Register(nameof(DialogContent), typeof(object), typeof(DialogHost), new PropertyMetadata(null));
@@ -33,6 +36,7 @@ namespace MaterialDesignThemes.Wpf
 
         public DialogHost()
         {
+            Template = CreateTemplate();
             Loaded += (s, e) => { if (!LoadedInstances.Contains(this)) LoadedInstances.Add(this); };
             Unloaded += (s, e) => LoadedInstances.Remove(this);
             CommandBindings.Add(new CommandBinding(CloseDialogCommand, (s, e) => Close(e.Parameter)));
@@ -82,12 +86,42 @@ namespace MaterialDesignThemes.Wpf
             return _session.Task;
         }
 
+        /// <summary>Ends the open session, if any, with the given result.</summary>
         private void Close(object result)
         {
-            if (!IsOpen) return;
+            var session = _session;
+            if (session == null) return;
+            _session = null;
             IsOpen = false;
             DialogContent = null;
-            _session?.TrySetResult(result);
+            session.TrySetResult(result);
+        }
+
+        /// <summary>The host's content and, while IsOpen, a shaded cover over it that holds DialogContent.</summary>
+        private static ControlTemplate CreateTemplate()
+        {
+            var content = new FrameworkElementFactory(typeof(ContentPresenter), "PART_Content");
+            var dialog = new FrameworkElementFactory(typeof(ContentPresenter));
+            dialog.SetValue(ContentPresenter.ContentProperty, new TemplateBindingExtension(DialogContentProperty));
+            var card = new FrameworkElementFactory(typeof(Border));
+            card.SetValue(Border.BackgroundProperty, SystemColors.WindowBrush);
+            card.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            card.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            card.AppendChild(dialog);
+            var cover = new FrameworkElementFactory(typeof(Grid), "PART_Cover");
+            cover.SetValue(Panel.BackgroundProperty, new SolidColorBrush(Color.FromArgb(0x80, 0, 0, 0)));
+            cover.SetValue(VisibilityProperty, Visibility.Collapsed);
+            cover.AppendChild(card);
+            var root = new FrameworkElementFactory(typeof(Grid));
+            root.AppendChild(content);
+            root.AppendChild(cover);
+
+            var template = new ControlTemplate(typeof(DialogHost)) { VisualTree = root };
+            var open = new Trigger { Property = IsOpenProperty, Value = true };
+            open.Setters.Add(new Setter(VisibilityProperty, Visibility.Visible, "PART_Cover"));
+            open.Setters.Add(new Setter(IsEnabledProperty, false, "PART_Content"));
+            template.Triggers.Add(open);
+            return template;
         }
     }
 }
