@@ -195,9 +195,7 @@ namespace DSMServiceDocuments.MultiServiceDocumentGeneration.ViewModel
         {
             get
             {
-                // Screens.Count is used instead of Count - 1, so on the last screen this guard
-                // does not stop the move. The result then depends only on ScreenCompleted.
-                if(CurrentScreen.Key >= Screens.Count || LockButtons)
+                if(CurrentScreen.Key >= Screens.Count - 1 || LockButtons)
                     return false;
                 return CurrentScreen.Value?.ScreenCompleted ?? false;
             }
