@@ -7,7 +7,7 @@ namespace BELDAVIK.Devices.Features.Edit
 	{
 		public DeviceView()
 		{
-			// Loads the XAML that defines the flyout host and the empty DeviceEditRoot grid.
+			// Loads the XAML that defines the flyout host and the DeviceEditRoot grid with the form.
 			InitializeComponent();
 		}
 	}
