@@ -75,7 +75,8 @@ namespace DsmApp.Tests
                 typeof(IIBaseRemovalService), typeof(IIBaseSearchModelService), typeof(ILogger), typeof(IFileDistributionService),
                 typeof(IServiceDocumentQueueWriter), typeof(IServiceEventsManager), typeof(IDocumentPreviewGeneratorFactory),
                 typeof(BELDAVIK.Devices.Service.IDeviceService), typeof(IThreadSyncHelper), typeof(ICertPrintoutDefinitionsReader),
-                typeof(DSMServiceDocuments.DocumentGeneration.IStiPathsProvider), typeof(BELDAVIK.Printout.IStiPathsProvider)
+                typeof(DSMServiceDocuments.DocumentGeneration.IStiPathsProvider), typeof(BELDAVIK.Printout.IStiPathsProvider),
+                typeof(IDocumentDataPreparationService) // its DocGenFixService is loaded by name from DocGenerator.Core.dll
             };
             var unresolved = services.Where(s => !Resolves(() => container.Resolve(s))).Select(s => s.FullName).ToList();
             Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));

@@ -8,9 +8,11 @@ using DSMApplication.Service.V1;
 using DSMApplication.Service.V1.Contract;
 using DSMApplication.Service.V1.DataAccess.Entities;
 using Device = DSMApplication.Service.V1.Models.Device;
+using ServiceTools = DSMApplication.Service.V1.Models.ServiceTools;
 using PRIRONOR.TD.Contracts.Counters;
 using PRIRONOR.TD.Contracts.EventLog;
 using PRIRONOR.TD.Contracts.Tokens;
+using VALTEMEX.Core;
 using Xunit;
 
 namespace DsmService.Tests
@@ -96,7 +98,7 @@ namespace DsmService.Tests
         [Fact]
         public void An_issued_token_validates_and_an_expired_one_reports_expired()
         {
-            var shortLived = new ShortLivedTokens();
+            var shortLived = new ShortLivedTokens(TimeSpan.FromSeconds(1), TimeSpan.Zero);
             using (var c = new TestContainer(Component.For<IValidationTokenConfiguration>().Instance(shortLived).IsDefault()))
             {
                 var service = c.Resolve<IValidationTokenService>();
@@ -105,6 +107,39 @@ namespace DsmService.Tests
                 Assert.Equal(TokenValidationResult.Valid, service.Validate(token));
                 Thread.Sleep(shortLived.TokenExpirationPeriod + TimeSpan.FromMilliseconds(200));
                 Assert.Equal(TokenValidationResult.Expired, service.Validate(token));
+            }
+        }
+
+        [Fact]
+        public void A_tools_launch_token_is_accepted_by_IsTokenValid_and_a_wrong_or_old_one_refused()
+        {
+            using (var c = new TestContainer())
+            {
+                var service = c.Resolve<IUtilitiesService>();
+                // As ServiceToolUtilities.StartServiceTool computes it for the DocGenerator it starts.
+                var token = LaunchToken.ComputeToken(DateTime.Now, DSMUtilities.ServiceTools.DocGenerator);
+
+                Assert.True(service.IsTokenValid(ServiceTools.DocGenerator, token));
+                Assert.False(service.IsTokenValid(ServiceTools.DocGenerator, LaunchToken.ComputeToken(DateTime.Now, DSMUtilities.ServiceTools.MiraCal)));
+                Assert.False(service.IsTokenValid(ServiceTools.DocGenerator, LaunchToken.ComputeToken(DateTime.Now.AddMinutes(-10), DSMUtilities.ServiceTools.DocGenerator)));
+            }
+        }
+
+        [Fact]
+        public void A_token_in_its_last_hour_is_expiring_and_is_extended()
+        {
+            var halfHour = new ShortLivedTokens(TimeSpan.FromMinutes(30), TimeSpan.FromHours(1));
+            using (var c = new TestContainer(Component.For<IValidationTokenConfiguration>().Instance(halfHour).IsDefault()))
+            using (var host = new Hosting(c, typeof(IValidationTokenService)))
+            {
+                var store = c.Resolve<IValidationTokenStore>();
+                var token = store.IssueToken("DocGenerator");
+                var expires = store.CheckTokenValidTime(token);
+                Assert.Equal(TokenValidationResult.Expiring, store.Validate(token));
+
+                var extendedTo = host.Call<IValidationTokenService, DateTime>(token.Value, s => s.ExtendToken(token.Value));
+
+                Assert.True(extendedTo > expires);
             }
         }
 
@@ -165,11 +200,17 @@ namespace DsmService.Tests
 
         private sealed class ShortLivedTokens : IValidationTokenConfiguration
         {
+            public ShortLivedTokens(TimeSpan expiration, TimeSpan threshold)
+            {
+                TokenExpirationPeriod = expiration;
+                TokenExpirationThreshold = threshold;
+            }
+
             public TimeSpan TokenExtensionPeriod => TimeSpan.FromDays(1);
 
-            public TimeSpan TokenExpirationPeriod => TimeSpan.FromSeconds(1);
+            public TimeSpan TokenExpirationPeriod { get; }
 
-            public TimeSpan TokenExpirationThreshold => TimeSpan.Zero;
+            public TimeSpan TokenExpirationThreshold { get; }
         }
     }
 }

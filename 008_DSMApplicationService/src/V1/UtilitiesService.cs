@@ -512,7 +512,10 @@ namespace DSMApplication.Service.V1
         {
             try
             {
-                return AcceptableValidationResults.Contains(_tokenFacade.Validate(serviceTool.GetDescription(), token));
+                // A tool DSM started holds the launch token it was started with (LaunchToken.ComputeToken for the
+                // tool); any other caller holds a token of the store.
+                return LaunchToken.IsTokenValid(serviceTool.GetDescription(), token)
+                    || AcceptableValidationResults.Contains(_tokenFacade.Validate(serviceTool.GetDescription(), token));
             }
             catch
             {

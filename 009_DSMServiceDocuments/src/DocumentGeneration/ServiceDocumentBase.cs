@@ -552,7 +552,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 			var serviceDocumnetType = ServiceDocumentTypeProcessProxy.Call(x => x.GetServiceDocumentTypeBySystemName(ServiceDocumentDefinition.Name));
 			InputServiceDocumentFile.ServiceDocumentType = serviceDocumnetType;
 
-			if (InputServiceDocumentFile.Status == ServiceDocumentStatus.InProgress)
+			if (InputServiceDocumentFile.Status == ServiceDocumentStatus.Initialized)
 			{
 				InputServiceDocumentFile.Status = ServiceDocumentStatus.Finished;
 			}

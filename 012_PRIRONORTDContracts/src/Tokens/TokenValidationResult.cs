@@ -40,8 +40,8 @@ namespace PRIRONOR.TD.Contracts.Tokens
         /// <summary>Same as <see cref="Valid"/>.</summary>
         Ok = Valid,
 
-        /// <summary>Same as <see cref="Valid"/>.</summary>
-        Found = Valid,
+        /// <summary>Same as <see cref="Expiring"/>: about to expire, but still valid (the lists name it beside <see cref="Ok"/>).</summary>
+        Found = Expiring,
 
         /// <summary>Same as <see cref="Valid"/>.</summary>
         IsValid = Valid,

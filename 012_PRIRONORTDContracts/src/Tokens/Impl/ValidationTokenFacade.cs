@@ -46,7 +46,11 @@ namespace PRIRONOR.TD.Contracts.Tokens.Impl
         {
             if (acceptableResults == null)
                 throw new ArgumentNullException(nameof(acceptableResults));
-            return acceptableResults.Contains(Validate());
+            // An expiring token is still valid: where Valid is accepted, so is Expiring (the counters' and the
+            // event log's lists name Valid beside Expired or Invalidated).
+            var result = Validate();
+            return acceptableResults.Contains(result)
+                || (result == TokenValidationResult.Expiring && acceptableResults.Contains(TokenValidationResult.Valid));
         }
     }
 }

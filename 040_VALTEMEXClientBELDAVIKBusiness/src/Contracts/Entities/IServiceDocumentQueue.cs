@@ -11,8 +11,9 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
     public enum ServiceDocumentStatus
     {
         InProgress = 1, Finished = 2, Suspended = 3,
-        // The names DSMApplication.Service uses for the document queue and the document repository.
-        Initialized = InProgress, Processing = InProgress, Processed = Finished, Sealed = 4, NotProcessable = 5,
+        // The names DSMApplication.Service uses for the document queue and the document repository; a new entry
+        // starts initialized, which is New below.
+        Initialized = New, Processing = InProgress, Processed = Finished, Sealed = 4, NotProcessable = 5,
         // The states DSMServiceDocuments' queue writer gives a V2 document before and after it is created.
         PendingDocumentCreation = 6, PendingRemoteOperation = 7,
         // The names DSM's MyWork tab uses: a document created and not yet taken up in a tool, and a finished one.
