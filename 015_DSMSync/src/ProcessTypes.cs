@@ -170,34 +170,6 @@ namespace DSMSync
         EnvironmentalFactorsDownload,
         EnvironmentalFactorsLocalizationDownload,
         DeviceEnvironmentalFactorsUpload,
-        DeviceEnvironmentalFactorsDownload,
-        /// <summary>
-        /// The sync kinds the DSM main window and the file distribution view react to when a
-        /// completed step reports changes.
-        /// </summary>
-        DeviceSync,
-        ApplicationSync,
-        ServiceToolSync,
-        ProductInfoSync,
-        ProductLineProductSync,
-        SoftwareDeploySync,
-        CustomerSync,
-        ContactSync,
-        StandardOperationProcedureSync,
-        ServiceManualSync,
-        WorkInstructionCategorySync,
-        ServiceManualProductSync,
-        DistributorSync,
-        DistributorDirectorSync,
-        DistributorCustomerSync,
-        DistributorUserSync,
-        RefreshCachedObjects,
-        AppSettings,
-        UserSync,
-        UserInformationSync,
-        UserAttributeSync,
-        DSMPlus,
-        DCSScheduleSync,
-        SyncFileDistribution
+        DeviceEnvironmentalFactorsDownload
     }
 }

@@ -20,7 +20,7 @@ namespace DsmSync.Tests
     /// </summary>
     public class GatewaySyncTests
     {
-        private static byte[] Proto<T>(T value)
+        internal static byte[] Proto<T>(T value)
         {
             using (var memory = new MemoryStream())
             {
@@ -29,7 +29,7 @@ namespace DsmSync.Tests
             }
         }
 
-        private static T FromProto<T>(byte[] bytes)
+        internal static T FromProto<T>(byte[] bytes)
         {
             using (var memory = new MemoryStream(bytes))
             {

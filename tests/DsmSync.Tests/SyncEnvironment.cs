@@ -94,17 +94,24 @@ namespace DsmSync.Tests
 
     internal static class SyncContainer
     {
+        private static readonly string InstallDirectory = Path.Combine(Path.GetTempPath(), "dsmsync-tests-" + Guid.NewGuid().ToString("N"));
+
         /// <summary>
         /// The settings DSM reads point at the gateway; the container holds a logger and what the
         /// DSMSync installers register (as DSM's IocContainer installs them).
         /// </summary>
         public static IWindsorContainer Create(string gatewayAddress)
         {
+            // The processes' messages are DSM's translations, read from the user files' DSM/Translations
+            // (off Windows the user files are in the install folder).
+            Directory.CreateDirectory(Path.Combine(InstallDirectory, "DSM", "Translations"));
+            File.WriteAllText(Path.Combine(InstallDirectory, "DSM", "Translations", "ENU-Translations.dat"), "SYNC_DOWNLOAD=Download");
             DSMUtilities.Utilities.ConfigurationData = new DsmConfigurationData(new NameValueCollection
             {
                 { "GatewayServiceAddress", gatewayAddress },
                 { "DmzGatewayServiceAddress", gatewayAddress },
-                { "UserName", "tech1" }
+                { "UserName", "tech1" },
+                { "DsmInstallDirectory", InstallDirectory }
             });
             // Mono has no WPF: the first look at DSMSync's types fails on the monitor view model
             // (a WPF view model); once Mono has met it, the installer scan passes it by.

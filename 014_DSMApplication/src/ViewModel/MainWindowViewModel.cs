@@ -1791,50 +1791,28 @@ namespace DSMApplication.ViewModel
 
         private void SyncMonitorViewModelSyncProcessCompletedEvent(object sender, CompletedEventArgs eventArgs)
         {
-            // Reacts only when the finished process changed data. Most sync types only mark cached
-            // reference data for refresh.
+            // Reacts only when the finished process changed data. A process reports its own type,
+            // e.g. DeviceDownload for the devices.
             if (eventArgs?.ChangesMade == true)
             {
                 switch (eventArgs.ProcessType)
                 {
-                    case ProcessTypes.DeviceSync:
+                    case ProcessTypes.DeviceDownload:
                         RefreshDevices();
                         ReferenceData.MarkForRefresh();
                         break;
-                    case ProcessTypes.ApplicationSync:
-                    case ProcessTypes.ServiceToolSync:
-                    case ProcessTypes.ProductInfoSync:
-                    case ProcessTypes.ProductLineProductSync:
-                    case ProcessTypes.SoftwareDeploySync:
-
-                    case ProcessTypes.CustomerSync:
-                    case ProcessTypes.ContactSync:
-
-                    case ProcessTypes.StandardOperationProcedureSync:
-                    case ProcessTypes.ServiceManualSync:
-                    case ProcessTypes.WorkInstructionCategorySync:
-                    case ProcessTypes.ServiceManualProductSync:
-
-                    case ProcessTypes.DistributorSync:
-                    case ProcessTypes.DistributorDirectorSync:
-                    case ProcessTypes.DistributorCustomerSync:
-                    case ProcessTypes.DistributorUserSync:
-                    case ProcessTypes.RefreshCachedObjects:
+                    case ProcessTypes.CustomerDownload:
                         ReferenceData.MarkForRefresh();
                         break;
-                    case ProcessTypes.AppSettings:
+                    case ProcessTypes.ApplicationSettingDownload:
                         RefreshDevices();
                         break;
-                    case ProcessTypes.UserSync:
+                    case ProcessTypes.ConfigurationDownload:
                         UpdateSapDependentUiItems();
                         UpdateUserSettingsServiceTools();
                         break;
-                    case ProcessTypes.UserInformationSync:
-                    case ProcessTypes.UserAttributeSync:
-                        UpdateUserSettingsServiceTools();
-                        break;
-                    case ProcessTypes.DSMPlus:
-                    case ProcessTypes.DCSScheduleSync:
+                    case ProcessTypes.FileDistributionMetadataDownload:
+                    case ProcessTypes.FileDistributionFileDownload:
                         FileDistributionViewModel.LoadFileDistributionDataAsync();
                         break;
                     default:

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
+using Newtonsoft.Json.Linq;
 
 using EntityItem = VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.IModelAutomaticWeighingConfiguration;
 using DeviceItem = VALTEMEX.Device.SyncService.Models.AutomaticWeighingConfiguration;
@@ -15,14 +16,16 @@ namespace DSMSync.Mapping
     public class ModelAutomaticWeighingConfigurationProfile : AutoMapper.Profile
     {
         /// <summary>
-        /// Conveyors are built by hand, not by a nested map; the local model configuration holds
-        /// no conveyors, so the list is sent empty, as for device configurations.
+        /// Conveyors are built by hand, not by a nested map: the local model configuration holds
+        /// them as the JSON the download wrote (ChildConfigurationsJson, a "Conveyors" array), and
+        /// every conveyor there is sent, in the same order. The destination's Conveyors has no
+        /// setter, so they are added to the list it already holds.
         /// </summary>
         public ModelAutomaticWeighingConfigurationProfile()
         {
             // EntityItem => DeviceItem
             this.CreateMap<EntityItem, DeviceItem>()
-                .ForMember(dst => dst.Conveyors, cfg => cfg.MapFrom(src => new ConveyorList { Conveyors = new List<VALTEMEX.Device.SyncService.Models.Conveyor>() }.Conveyors))
+                .ForMember(dst => dst.Conveyors, cfg => { cfg.MapFrom(src => new ConveyorList { Conveyors = JObject.Parse(src.ChildConfigurationsJson).SelectToken("Conveyors").ToObject<List<VALTEMEX.Device.SyncService.Models.Conveyor>>() }.Conveyors); cfg.UseDestinationValue(); })
                 .ForMember(dst => dst.AutomaticWeighingClassCode, opt => opt.MapFrom(src => src.Class.Key))
                 .ForMember(dst => dst.AutomaticWeighingTypeCode, opt => opt.MapFrom(src => src.AutomaticWeighingType.Code))
                 .ForMember(dst => dst.LengthUnitOfMeasureCode, opt => opt.MapFrom(src => src.Length.Key))
@@ -41,7 +44,8 @@ namespace DSMSync.Mapping
         }
 
         /// <summary>
-        /// Holder whose Conveyors list is built inside the Conveyors member mapping.
+        /// Holder whose Conveyors list is built inside the Conveyors member mapping. Every conveyor
+        /// in the source list becomes one entry, in the same order.
         /// </summary>
         private class ConveyorList
         {
