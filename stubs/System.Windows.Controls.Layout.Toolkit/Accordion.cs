@@ -26,5 +26,13 @@ namespace System.Windows.Controls
             get { return (bool)GetValue(IsSelectedProperty); }
             set { SetValue(IsSelectedProperty, value); }
         }
+
+        // A click on the item selects it in its accordion.
+        protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            if (ItemsControl.ItemsControlFromItemContainer(this) is Accordion accordion)
+                accordion.SelectedIndex = accordion.ItemContainerGenerator.IndexFromContainer(this);
+        }
     }
 }
