@@ -1,8 +1,9 @@
-// Stand-in for MahApps.Metro's MahApps.Metro.Controls: MetroWindow (a plain Window with a flyouts host), Flyout,
-// FlyoutsControl and the TreeHelper.FindChildren walk. No Metro styling.
+// Stand-in for MahApps.Metro's MahApps.Metro.Controls: MetroWindow (a plain Window that draws its Flyouts over its
+// content; an open Flyout fills it), Flyout, FlyoutsControl and the TreeHelper.FindChildren walk. No Metro styling.
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media;
 
@@ -17,16 +18,41 @@ namespace MahApps.Metro.Controls
         public static readonly DependencyProperty FlyoutsProperty =
             DependencyProperty.Register(nameof(Flyouts), typeof(FlyoutsControl), typeof(MetroWindow), new PropertyMetadata(null));
 
+        public MetroWindow()
+        {
+            Template = CreateTemplate();
+        }
+
         public FlyoutsControl Flyouts
         {
             get { return (FlyoutsControl)GetValue(FlyoutsProperty); }
             set { SetValue(FlyoutsProperty, value); }
         }
+
+        /// <summary>The content and, over it, the Flyouts (in the visual tree, so they get the DataContext).</summary>
+        private static ControlTemplate CreateTemplate()
+        {
+            var flyouts = new FrameworkElementFactory(typeof(ContentPresenter));
+            flyouts.SetValue(ContentPresenter.ContentProperty, new TemplateBindingExtension(FlyoutsProperty));
+            var root = new FrameworkElementFactory(typeof(Grid));
+            root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            root.AppendChild(flyouts);
+            var adorners = new FrameworkElementFactory(typeof(AdornerDecorator));
+            adorners.AppendChild(root);
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            border.AppendChild(adorners);
+            return new ControlTemplate(typeof(MetroWindow)) { VisualTree = border };
+        }
     }
 
-    /// <summary>Holds the flyouts of a window.</summary>
+    /// <summary>Holds the flyouts of a window, one over the other.</summary>
     public class FlyoutsControl : ItemsControl
     {
+        public FlyoutsControl()
+        {
+            ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(Grid)));
+        }
     }
 
     /// <summary>A panel that slides in: content with a header and an open state.</summary>
@@ -39,12 +65,29 @@ namespace MahApps.Metro.Controls
         public Flyout()
         {
             Visibility = Visibility.Collapsed;
+            Background = SystemColors.WindowBrush;
+            Template = CreateTemplate();
         }
 
         public bool IsOpen
         {
             get { return (bool)GetValue(IsOpenProperty); }
             set { SetValue(IsOpenProperty, value); }
+        }
+
+        /// <summary>The header above the content, on the flyout's background.</summary>
+        private static ControlTemplate CreateTemplate()
+        {
+            var header = new FrameworkElementFactory(typeof(ContentPresenter));
+            header.SetValue(ContentPresenter.ContentSourceProperty, "Header");
+            header.SetValue(DockPanel.DockProperty, Dock.Top);
+            var panel = new FrameworkElementFactory(typeof(DockPanel));
+            panel.AppendChild(header);
+            panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            border.AppendChild(panel);
+            return new ControlTemplate(typeof(Flyout)) { VisualTree = border };
         }
     }
 
