@@ -1,6 +1,8 @@
 // Stand-in for Hardcodet's TaskbarIcon: an element that stands for the tray icon. ShowBalloonTip keeps the last
 // balloon's title, text and icon; a click on it is raised through RaiseTrayBalloonTipClicked. No tray icon is drawn.
+// LeftClickCommand: the command a left click on the tray icon runs (nothing clicks here).
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://www.hardcodet.net/taskbar", "Hardcodet.Wpf.TaskbarNotification")]
@@ -22,6 +24,15 @@ namespace Hardcodet.Wpf.TaskbarNotification
 
         public static readonly DependencyProperty ToolTipTextProperty =
             DependencyProperty.Register(nameof(ToolTipText), typeof(string), typeof(TaskbarIcon), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty LeftClickCommandProperty =
+            DependencyProperty.Register(nameof(LeftClickCommand), typeof(ICommand), typeof(TaskbarIcon), new PropertyMetadata(null));
+
+        public ICommand LeftClickCommand
+        {
+            get { return (ICommand)GetValue(LeftClickCommandProperty); }
+            set { SetValue(LeftClickCommandProperty, value); }
+        }
 
         public event RoutedEventHandler TrayBalloonTipClicked
         {
