@@ -1,5 +1,5 @@
 // Stand-in for MahApps.Metro's MahApps.Metro.Controls: MetroWindow (a plain Window that draws its Flyouts over its
-// content; an open Flyout fills it), Flyout, FlyoutsControl and the TreeHelper.FindChildren walk. No Metro styling.
+// content; an open Flyout fills it), Flyout (a Close button by its header), FlyoutsControl and the TreeHelper.FindChildren walk. No Metro styling.
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -75,14 +75,22 @@ namespace MahApps.Metro.Controls
             set { SetValue(IsOpenProperty, value); }
         }
 
-        /// <summary>The header above the content, on the flyout's background.</summary>
+        /// <summary>A close button and the header above the content, on the flyout's background.</summary>
         private static ControlTemplate CreateTemplate()
         {
+            var close = new FrameworkElementFactory(typeof(Button));
+            close.SetValue(ContentControl.ContentProperty, "Close");
+            close.SetValue(DockPanel.DockProperty, Dock.Right);
+            close.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent,
+                new RoutedEventHandler((sender, e) => ((Flyout)((FrameworkElement)sender).TemplatedParent).IsOpen = false));
             var header = new FrameworkElementFactory(typeof(ContentPresenter));
             header.SetValue(ContentPresenter.ContentSourceProperty, "Header");
-            header.SetValue(DockPanel.DockProperty, Dock.Top);
+            var top = new FrameworkElementFactory(typeof(DockPanel));
+            top.SetValue(DockPanel.DockProperty, Dock.Top);
+            top.AppendChild(close);
+            top.AppendChild(header);
             var panel = new FrameworkElementFactory(typeof(DockPanel));
-            panel.AppendChild(header);
+            panel.AppendChild(top);
             panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
             var border = new FrameworkElementFactory(typeof(Border));
             border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
