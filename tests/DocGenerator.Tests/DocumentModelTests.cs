@@ -10,6 +10,7 @@ using DocGenerator.Core.Service.Processess;
 using DocGenerator.Core.ViewModels;
 using DocGenerator.Core.ViewModels.DocGeneratorControls;
 using DocGenerator.Core.ViewModels.DocGeneratorDocLevels;
+using DocGenerator.Core.ViewModels.Factory.Dev.Base;
 using Tests.Shared;
 using Xunit;
 
@@ -95,6 +96,27 @@ namespace DocGenerator.Tests
                 Assert.Equal(13m, ((DocGeneratorNumericViewModel)reopened.FindControl("result")).Value);
                 Assert.Equal(3m, ((DocGeneratorNumericViewModel)reopened.FindControl("weight")).Value);
             }
+        }
+
+        [Fact]
+        public void TemplateLabelServiceEventButtonHyperlinkAndVideoGetTheirOwnViewModels()
+        {
+            var templatePath = Path.Combine(_dir, "links.xml");
+            File.WriteAllText(templatePath, Template.Replace("<numeric name='weight'", @"<label name='title' label='Title' bold='true' />
+        <button name='event' label='Event' buttontype='device1' serviceEventIndex='2' />
+        <hyperlink name='manual' label='Manual' serviceLibraryFile='manual.pdf' />
+        <video name='howto' label='How to' serviceLibraryFile='howto.mp4' />
+        <numeric name='weight'"));
+
+            var doc = new DocGeneratorDocumentViewModel(true);
+            doc.InitDocGenerator(templatePath, null, false);
+
+            Assert.True(Assert.IsType<DocGeneratorLabelViewModel>(doc.FindControl("title")).Bold);
+            var button = Assert.IsType<DocGeneratorServiceEventButtonViewModel>(doc.FindControl("event"));
+            Assert.Equal("device1", button.ButtonTypeString);
+            Assert.Equal(2, button.ServiceEventIndex);
+            Assert.Equal("manual.pdf", Assert.IsType<DocGeneratorLinkViewModel>(doc.FindControl("manual")).ServiceLibraryFile);
+            Assert.Equal("howto.mp4", Assert.IsType<DocGeneratorVideoControlViewModel>(doc.FindControl("howto")).ServiceLibraryFile);
         }
 
         /// <summary>

@@ -57,8 +57,14 @@ namespace DocGenerator.Core.AutoMapperUtils
                 .Include<Combobox, DocGeneratorComboboxListViewModel>()
                 .Include<Checkbox, DocGeneratorCheckBoxViewModel>()
                 .Include<Radiobutton, DocGeneratorRadioButtonViewModel>()
-                .Include<Signature, DocGeneratorSignatureCaptureViewModel>();
-            CreateMap<Label, DocGeneratorLabelViewModel>();
+                .Include<Signature, DocGeneratorSignatureCaptureViewModel>()
+                .Include<button, DocGeneratorServiceEventButtonViewModel>()
+                .Include<HyperlinkControl, DocGeneratorLinkViewModel>()
+                .Include<Video, DocGeneratorVideoControlViewModel>()
+                .As<DocGeneratorLabelViewModel>();
+            // The As above sends a plain label to this map; the As here keeps the items going by
+            // their runtime type, so the other controls still take their own maps.
+            CreateMap<Label, DocGeneratorLabelViewModel>().As<DocGeneratorLabelViewModel>();
             CreateMap<Control, DocGeneratorControlViewModel>()
                 .ForMember(d => d.AffectsOnName, o => o.MapFrom(s => s.affectsOn))
                 .ForMember(d => d.DefaultValues, o => o.MapFrom(s => s.DefaultValue ?? new ControlDefaultValue[0]));
@@ -91,6 +97,14 @@ namespace DocGenerator.Core.AutoMapperUtils
                 .ForMember(d => d.CurrentItem, o => o.Ignore())
                 .ForMember(d => d.Items, o => o.MapFrom(s => s.Option ?? new ListOption[0]));
             CreateMap<Signature, DocGeneratorSignatureCaptureViewModel>();
+            CreateMap<button, DocGeneratorServiceEventButtonViewModel>()
+                .ForMember(d => d.ButtonTypeString, o => o.MapFrom(s => s.ButtonType));
+            CreateMap<HyperlinkControl, DocGeneratorLinkViewModel>()
+                .ForMember(d => d.Value, o => o.Ignore())
+                .ForMember(d => d.DefaultValueString, o => o.MapFrom(s => s.Value));
+            CreateMap<Video, DocGeneratorVideoControlViewModel>()
+                .ForMember(d => d.Value, o => o.Ignore())
+                .ForMember(d => d.DefaultValueString, o => o.MapFrom(s => s.Value));
 
             // View models -> saved (resumable) data.
             CreateMap<DocGeneratorDocumentViewModel, DocumentData>()
