@@ -103,7 +103,7 @@ namespace DocGenerator.Tests
         {
             var templatePath = Path.Combine(_dir, "links.xml");
             File.WriteAllText(templatePath, Template.Replace("<numeric name='weight'", @"<label name='title' label='Title' bold='true' />
-        <button name='event' label='Event' buttontype='device1' serviceEventIndex='2' />
+        <button name='event' label='Event' buttontype='device1' serviceEventIndex='2' affectsOn='weight' />
         <hyperlink name='manual' label='Manual' serviceLibraryFile='manual.pdf' />
         <video name='howto' label='How to' serviceLibraryFile='howto.mp4' />
         <numeric name='weight'"));
@@ -115,6 +115,7 @@ namespace DocGenerator.Tests
             var button = Assert.IsType<DocGeneratorServiceEventButtonViewModel>(doc.FindControl("event"));
             Assert.Equal("device1", button.ButtonTypeString);
             Assert.Equal(2, button.ServiceEventIndex);
+            Assert.Equal("weight", button.AffectsOnName);
             Assert.Equal("manual.pdf", Assert.IsType<DocGeneratorLinkViewModel>(doc.FindControl("manual")).ServiceLibraryFile);
             Assert.Equal("howto.mp4", Assert.IsType<DocGeneratorVideoControlViewModel>(doc.FindControl("howto")).ServiceLibraryFile);
         }

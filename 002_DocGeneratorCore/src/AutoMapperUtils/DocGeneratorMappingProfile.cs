@@ -46,12 +46,22 @@ namespace DocGenerator.Core.AutoMapperUtils
                 .ForMember(d => d.IsSpecData, o => o.MapFrom(s => s.SpecData))
                 .ForMember(d => d.DefaultValues, o => o.Ignore())
                 .Include<Label, DocGeneratorLabelViewModel>()
-                .Include<Control, DocGeneratorControlViewModel>()
+                .Include<CalculateButton, DocGeneratorCalculateButton>()
+                .Include<ComparableButton, DocGeneratorCompareButton>()
+                .Include<ShowHideButton, DocGeneratorControlViewModel>()
+                .As<DocGeneratorLabelViewModel>();
+            // The As above sends a plain label to this map; the As here keeps the items going by
+            // their runtime type, so the other controls still take their own maps.
+            CreateMap<Label, DocGeneratorLabelViewModel>().As<DocGeneratorLabelViewModel>();
+            CreateMap<ShowHideButton, DocGeneratorControlViewModel>();
+            CreateMap<Control, DocGeneratorControlViewModel>()
+                .ForMember(d => d.AffectsOnName, o => o.MapFrom(s => s.affectsOn))
+                .ForMember(d => d.AffectsOn, o => o.Ignore())
+                .ForMember(d => d.DefaultValues, o => o.MapFrom(s => s.DefaultValue ?? new ControlDefaultValue[0]))
+                .IncludeBase<Label, DocGeneratorControlViewModel>()
                 .Include<Textbox, DocGeneratorTextBoxViewModel>()
                 .Include<NumericControl, DocGeneratorNumericViewModel>()
                 .Include<ComparableNumericControl, DocGeneratorComparableViewModel>()
-                .Include<CalculateButton, DocGeneratorCalculateButton>()
-                .Include<ComparableButton, DocGeneratorCompareButton>()
                 .Include<DateControl, DocGeneratorCalendarViewModel>()
                 .Include<Photo, DocGeneratorPhotoCaptureViewModel>()
                 .Include<Combobox, DocGeneratorComboboxListViewModel>()
@@ -60,14 +70,8 @@ namespace DocGenerator.Core.AutoMapperUtils
                 .Include<Signature, DocGeneratorSignatureCaptureViewModel>()
                 .Include<button, DocGeneratorServiceEventButtonViewModel>()
                 .Include<HyperlinkControl, DocGeneratorLinkViewModel>()
-                .Include<Video, DocGeneratorVideoControlViewModel>()
-                .As<DocGeneratorLabelViewModel>();
-            // The As above sends a plain label to this map; the As here keeps the items going by
-            // their runtime type, so the other controls still take their own maps.
-            CreateMap<Label, DocGeneratorLabelViewModel>().As<DocGeneratorLabelViewModel>();
-            CreateMap<Control, DocGeneratorControlViewModel>()
-                .ForMember(d => d.AffectsOnName, o => o.MapFrom(s => s.affectsOn))
-                .ForMember(d => d.DefaultValues, o => o.MapFrom(s => s.DefaultValue ?? new ControlDefaultValue[0]));
+                .Include<ImageControl, DocGeneratorControlViewModel>();
+            CreateMap<ImageControl, DocGeneratorControlViewModel>();
             CreateMap<Textbox, DocGeneratorTextBoxViewModel>()
                 .ForMember(d => d.Value, o => o.Ignore())
                 .ForMember(d => d.DefaultValueString, o => o.MapFrom(s => s.Value))
@@ -102,9 +106,7 @@ namespace DocGenerator.Core.AutoMapperUtils
             CreateMap<HyperlinkControl, DocGeneratorLinkViewModel>()
                 .ForMember(d => d.Value, o => o.Ignore())
                 .ForMember(d => d.DefaultValueString, o => o.MapFrom(s => s.Value));
-            CreateMap<Video, DocGeneratorVideoControlViewModel>()
-                .ForMember(d => d.Value, o => o.Ignore())
-                .ForMember(d => d.DefaultValueString, o => o.MapFrom(s => s.Value));
+            CreateMap<Video, DocGeneratorVideoControlViewModel>().IncludeBase<HyperlinkControl, DocGeneratorLinkViewModel>();
 
             // View models -> saved (resumable) data.
             CreateMap<DocGeneratorDocumentViewModel, DocumentData>()
