@@ -279,7 +279,7 @@ namespace DocGenerator.UI
 
       /// <summary>
       /// Looks up the queue entry by certificate id. It throws DocumentDoesNotExist when missing
-      /// and DocumentNotResumable unless its status is Suspended, including for NewFrom.
+      /// and, when resuming, DocumentNotResumable unless its status is Suspended.
       /// </summary>
       private ServiceDocumentQueue CertificateData(DocumentStatus status, int certId)
       {
@@ -291,7 +291,7 @@ namespace DocGenerator.UI
                throw new DisplayableException("DocumentDoesNotExist");
             }
 
-            if (!queueDocument.Status.Equals(Suspended, StringComparison.InvariantCultureIgnoreCase))
+            if (status == DocumentStatus.ResumeSuspended && !queueDocument.Status.Equals(Suspended, StringComparison.InvariantCultureIgnoreCase))
             {
                throw new DisplayableException("DocumentNotResumable");
             }
