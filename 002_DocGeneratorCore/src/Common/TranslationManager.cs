@@ -36,7 +36,7 @@ namespace DocGenerator.Core.Common
 
         public ObservableDictionary<string, string> UpdateUITranslations(string languageCode, bool initialLoad = false)
         {
-            string uiFilename = $"{DefaultTranslationLanguage}-UI.xml";
+            string uiFilename = $"{languageCode}-UI.xml";
             this.LoadTranslation(uiFilename);
 
             return this.Translations;
