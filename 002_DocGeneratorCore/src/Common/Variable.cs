@@ -86,7 +86,7 @@ namespace DocGenerator.Core.Common
                 if (DependentVariables.All(x => x.Value.HasValue))
                 {
                     string generatedEquation = MathAction;
-                    foreach (var dependentVariable in DependentVariables)
+                    foreach (var dependentVariable in DependentVariables.OrderByDescending(x => x.Name.Length))
                     {
                         string name = dependentVariable.Name;
                         string formattedDependentValue = dependentVariable.Value.Value.ToUSFormatString();
