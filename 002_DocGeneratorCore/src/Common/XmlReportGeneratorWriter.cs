@@ -210,10 +210,9 @@ namespace DocGenerator.Core.Common
                     }
                 }
 
-                // Only the number of distinct data rows is used below. Row i reads cells at
-                // GridRow i + 1, so data rows are expected to be numbered consecutively from 1.
-                // Row 0 holds the headers.
-                var rows = ctrlVMs.Where(z => z.GridRow > 0).GroupBy(x => x.GridRow).Select(y => new { Row = y.Key, Values = y.Max(z => z.ValueString) });
+                // Row i reads cells at the GridRow of the i-th distinct data row, in ascending
+                // order. Row 0 holds the headers.
+                var rows = ctrlVMs.Where(z => z.GridRow > 0).GroupBy(x => x.GridRow).Select(y => new { Row = y.Key, Values = y.Max(z => z.ValueString) }).ToList();
 
                 for (int i = 0; i < rows.Count(); i++)
                 {
@@ -226,7 +225,7 @@ namespace DocGenerator.Core.Common
 
                         // SingleOrDefault throws if two table controls share the same row and
                         // column.
-                        var ctrlVM = ctrlVMs.SingleOrDefault(x => x.GridRow == (i + 1) && x.GridCol == j);
+                        var ctrlVM = ctrlVMs.SingleOrDefault(x => x.GridRow == rows[i].Row && x.GridCol == j);
                         string value = string.Empty;
                         if (ctrlVM != null)
                             value = ctrlVM.ValueString;
