@@ -29,10 +29,12 @@ namespace DocGenerator.Core.Model
         public SpecificationData Specification { get; set; }
 
         /// <summary>
-        /// Leaves AttachedServiceEvents and RetrievedServiceEvents null. AttachServiceEvents then
-        /// fails when it tries to store a match.
+        /// Starts with an empty AttachedServiceEvents and leaves RetrievedServiceEvents null.
         /// </summary>
-        public DocGeneratorDevice() { }
+        public DocGeneratorDevice()
+        {
+            AttachedServiceEvents = new Dictionary<int, ServiceEvent>();
+        }
 
         public DocGeneratorDevice(string deviceType, int index, string deviceTypeName, string mainDeviceType, DocGeneratorDevice mainDevice, int max, int order)
         {
