@@ -103,6 +103,7 @@ namespace DocGenerator.Core.ViewModels.ConstantPages
             else
             {
                 _subSectionTableViewModel.ControlViewModel.RemoveAll(x => x.GridRow > 0);
+                currentRow = 1;
             }
 
             if (runFromDocGen)
@@ -114,7 +115,7 @@ namespace DocGenerator.Core.ViewModels.ConstantPages
                 });
             }
 
-            if (displayAddDevicesScreenRemarks)
+            if (displayAddDevicesScreenRemarks && _subSectionRemarks == null)
             {
                 DrawRemarksSubSection();
             }
