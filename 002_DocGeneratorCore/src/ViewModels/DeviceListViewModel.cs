@@ -504,6 +504,7 @@ namespace DocGenerator.Core.ViewModels
         public void PeripherialDevices_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             FilterDevices();
+            this.RaisePropertyChanged(() => IsLookUpEnabled);
         }
 
         public override ValidationResult InternalValidation()
