@@ -19,6 +19,8 @@ namespace DocGenerator.Core.ViewModels.DocGeneratorControls
 
         public string LettersOnlyMessage { get; set; }
 
+        public string NoPunctuationMessage { get; set; }
+
         public string ValueGreaterThanMinMessage { get; set; }
 
         public string ValueLessEqualThanMaxMessage { get; set; }

@@ -45,7 +45,7 @@ namespace DocGenerator.Core.ViewModels.DocGeneratorControls
             {
                 RuleFor(x => x.Value)
                 .Must(ValidateNoPunctuationRegecx)
-                .WithMessage("{0}", y => y.NoPunctuation);
+                .WithMessage("{0}", y => y.NoPunctuationMessage);
             });
         }
 
