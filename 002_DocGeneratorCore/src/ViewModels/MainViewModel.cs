@@ -335,6 +335,7 @@ namespace DocGenerator.Core.ViewModels
                 var messageDialogResult = MessageBox.Show(Translations["FinishAlertMessage"], Translations["FinishDocumentCaption"], MessageBoxButton.YesNo);
                 if (messageDialogResult == MessageBoxResult.No)
                 {
+                    IsCompleted = false;
                     return;
                 }
             }
