@@ -30,9 +30,9 @@ namespace DocGenerator.Core.ViewModels.Templates
             }
             set
             {
-                // Toggles AffectsOn.Enabled when either the old or the new value is empty, unless
-                // both are null. It is a toggle, so it relies on alternating transitions.
-                if (IsEmptyValue(value) || IsEmptyValue(val))
+                // Toggles AffectsOn.Enabled when the value changes between empty and non-empty.
+                // It is a toggle, so it relies on alternating transitions.
+                if (IsEmptyValue(value) != IsEmptyValue(val))
                     if (value != null || val != null)
                         if (AffectsOn != null && CanAffectOn.Contains(AffectsOn.GetType()))
                             AffectsOn.Enabled = !AffectsOn.Enabled;
