@@ -73,7 +73,7 @@ namespace DSMApplication.ViewModel.UserSettings
                 // null instead of an empty image.
                 SignatureImage = userInfo.SignatureImage == null || userInfo.SignatureImage.Length == 0 ? null : userInfo.SignatureImage;
                 RaisePropertyChanged(() => SignatureImage);
-                ServiceProviderLogo = userInfo.ServiceProviderLogo.IsNotEmpty() ? null : userInfo.ServiceProviderLogo;
+                ServiceProviderLogo = userInfo.ServiceProviderLogo.IsNotEmpty() ? userInfo.ServiceProviderLogo : null;
                 var servicePro = new Dictionary<string, List<string>>();
                 if (userInfo.ServiceProviders != null)
                 {
