@@ -95,6 +95,10 @@ namespace BELDAVIK.Core.Validation
             var vlaidatorName = modelType.Namespace + "." + modelType.Name + "Validator";
             var typeInfo = modelType.GetTypeInfo();
             var validatorType = typeInfo.Assembly.GetType(vlaidatorName);
+            if (validatorType == null)
+            {
+                return null;
+            }
 
             Validators[modelType.TypeHandle] = validator = (IValidator)Activator.CreateInstance(validatorType);
 
@@ -107,6 +111,7 @@ namespace BELDAVIK.Core.Validation
 
         private void Validate(object sender, PropertyChangedEventArgs e)
         {
+            var previous = _validationResult;
             _validationResult = Validator.Validate(_target);
             if (this._target.IsValid != !this.HasErrors)
             {
@@ -117,10 +122,12 @@ namespace BELDAVIK.Core.Validation
             {
                 this.RaiseErrorsChanged(error.PropertyName);
             }
+            RaiseClearedErrors(previous);
         }
 
         private async void ValidateAsync(object sender, PropertyChangedEventArgs e)
         {
+            var previous = this._validationResult;
             this._validationResult = await Validator.ValidateAsync(_target);
             if (_target.IsValid != !this.HasErrors)
             {
@@ -130,6 +137,7 @@ namespace BELDAVIK.Core.Validation
             {
                 this.RaiseErrorsChanged(error.PropertyName);
             }
+            RaiseClearedErrors(previous);
         }
 
         #endregion //EventHandlers
@@ -139,16 +147,29 @@ namespace BELDAVIK.Core.Validation
         public IEnumerable GetErrors(string propertyName)
         {
             // Only the first message per property is reported.
-            return _validationResult.Errors.Where(x => x.PropertyName == propertyName).Select(x => x.ErrorMessage).Take(1);
+            return _validationResult?.Errors.Where(x => x.PropertyName == propertyName).Select(x => x.ErrorMessage).Take(1) ?? Enumerable.Empty<string>();
         }
 
-        public bool HasErrors => _validationResult.Errors.Any();
+        public bool HasErrors => _validationResult?.Errors.Any() == true;
 
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
         private void RaiseErrorsChanged(string propertyName)
         {
             ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+        }
+
+        private void RaiseClearedErrors(ValidationResult previous)
+        {
+            if (previous == null || _validationResult == null)
+            {
+                return;
+            }
+            foreach (var name in previous.Errors.Select(x => x.PropertyName).Distinct()
+                .Where(n => !_validationResult.Errors.Any(y => y.PropertyName == n)))
+            {
+                RaiseErrorsChanged(name);
+            }
         }
 
         public IValidator Validator { get; }
