@@ -89,12 +89,13 @@ namespace BELDAVIK.Core.Validation
         
         public void Validate()
         {
+            var previousNames = _validationResult?.Errors.Select(x => x.PropertyName).ToList() ?? new List<string>();
             _validationResult = _validator.Validate(_target);
-            // ErrorsChanged fires before IsValid is updated, and only for properties that
-            // currently fail.
-            foreach (var error in _validationResult.Errors)
+            // ErrorsChanged fires before IsValid is updated, for properties that failed before
+            // or fail now.
+            foreach (var propertyName in previousNames.Union(_validationResult.Errors.Select(x => x.PropertyName)))
             {
-                RaiseErrorsChanged(error.PropertyName);
+                RaiseErrorsChanged(propertyName);
             }
             _target.IsValid = !HasErrors;
         }
@@ -182,7 +183,7 @@ namespace BELDAVIK.Core.Validation
         public void Dispose()
         {
             // Repeated calls do nothing after the first.
-            if (!_disposed)
+            if (!_disposed && _target != null)
             {
                 _target.PropertyChanged-= ValidateAsync;
                 _target.PropertyChanged -= Validate;
