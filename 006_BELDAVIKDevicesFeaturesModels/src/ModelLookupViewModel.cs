@@ -44,6 +44,7 @@ namespace BELDAVIK.Devices.Features.Models
             IObservable<Func<IManufacturer, bool>> manufFilter = this
                 .WhenValueChanged(m => m.ManufacturerName)
                 .Throttle(TimeSpan.FromMilliseconds(500))
+                .ObserveOnDispatcher()
                 .Select(FilterManuf)
                 .Do(
                     async b =>
@@ -52,7 +53,7 @@ namespace BELDAVIK.Devices.Features.Models
             // Passing false skips the initial value, so the first load comes only from the
             // manufacturer pipeline; later model edits reload after 500 ms of quiet.
             IDisposable subOner = this.WhenValueChanged(m => m.ModelName, false)
-                    .Throttle(TimeSpan.FromMilliseconds(500)).Subscribe(async s=>await RefreshLists(modelService, modelTypeId));
+                    .Throttle(TimeSpan.FromMilliseconds(500)).ObserveOnDispatcher().Subscribe(async s=>await RefreshLists(modelService, modelTypeId));
 
             // The trimmed, case-insensitive guard stops a selection made by
             // UpdateManufacturerModelSelection from rewriting the user's text, which would start
