@@ -8,6 +8,9 @@ namespace BELDAVIK.WPF.Core.Common
 {
     public class RichTextBoxHelper : DependencyObject
     {
+        [System.ThreadStatic]
+        private static bool isWritingBack;
+
         public static string GetDocumentXaml(DependencyObject obj)
         {
             return (string)obj.GetValue(DocumentXamlProperty);
@@ -34,6 +37,8 @@ namespace BELDAVIK.WPF.Core.Common
                     {
                         // Only a RichTextBox can be the target; any other element fails this cast.
                         var richTextBox = (RichTextBox)obj;
+                        if (isWritingBack)
+                            return;
 
                         // Load the RTF text into a new document
                         var xaml = GetDocumentXaml(richTextBox);
@@ -54,7 +59,15 @@ namespace BELDAVIK.WPF.Core.Common
                             {
                                 MemoryStream buffer = new MemoryStream();
                                 range.Save(buffer, DataFormats.Rtf);
-                                SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+                                isWritingBack = true;
+                                try
+                                {
+                                    SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+                                }
+                                finally
+                                {
+                                    isWritingBack = false;
+                                }
                             }
                         };
                     }
