@@ -45,7 +45,7 @@ namespace BELDAVIK.WPF.Core.Common
             var firstAvailable = lItems.FirstOrDefault(t => t.Visibility == Visibility.Visible);
             if(firstAvailable != null)
             {
-                if(lItems[tabControl.SelectedIndex].Visibility==Visibility.Collapsed)
+                if(tabControl.SelectedIndex >= 0 && lItems[tabControl.SelectedIndex].Visibility==Visibility.Collapsed)
                 {
                     tabControl.SelectedIndex = lItems.IndexOf(firstAvailable);
                 }
