@@ -22,8 +22,8 @@ namespace BELDAVIK.WPF.Core.Converters
 
         public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Anything other than a boxed true, including null, yields False.
-            return (value is bool && (bool)value) ? (Inverse ? False : True) : False;
+            // Anything other than a boxed true, including null, is treated as false.
+            return (value is bool && (bool)value) ? (Inverse ? False : True) : (Inverse ? True : False);
         }
 
         public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
