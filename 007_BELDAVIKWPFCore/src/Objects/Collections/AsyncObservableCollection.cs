@@ -28,9 +28,9 @@ namespace BELDAVIK.WPF.Core.Objects.Collections
             }
             else
             {
-                // Post is asynchronous: the calling thread continues before handlers run, so
-                // handlers may see a collection that has already changed again.
-                _synchronizationContext.Post(RaiseCollectionChanged, e);
+                // Send is synchronous: the calling thread waits until handlers have run, so
+                // handlers see the collection in the state that matches the event.
+                _synchronizationContext.Send(RaiseCollectionChanged, e);
             }
         }
 
