@@ -534,6 +534,11 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
           this._proposedCustomerChangeHasChanged = false;
         }));
       }
+      else
+      {
+        this.SetIdle();
+        this.CloseWindow();
+      }
     }
 
     private void ApplyProposedCustomerChangeProperties()

@@ -675,6 +675,11 @@ namespace BELDAVIK.WPF.Core.ViewModels.Customer
                             _proposedCustomerChangeHasChanged = false;
                         }));
             }
+            else
+            {
+                SetIdle();
+                CloseWindow();
+            }
         }
         
         /// <summary>
