@@ -81,6 +81,8 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
 
         private bool _customerExists;
 
+        private string _checkedLocationNumber;
+
         public bool CustomerExists
         {
             get
@@ -108,10 +110,15 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
                 SetBusy();
                 proxy.ExceptionOccurred += AsyncExceptionOccurred;
                 // The result is used to block saving a new customer whose location number is
-                // already taken.
-                proxy.BeginCall(x => x.GetCustomerExistsByLocationNumber(CustomerLocationNumber), customerExists =>
+                // already taken. A reply for a number that has since changed is ignored.
+                var locationNumber = CustomerLocationNumber;
+                proxy.BeginCall(x => x.GetCustomerExistsByLocationNumber(locationNumber), customerExists =>
                 {
-                    CustomerExists = customerExists;
+                    if (locationNumber == CustomerLocationNumber)
+                    {
+                        CustomerExists = customerExists;
+                        _checkedLocationNumber = locationNumber;
+                    }
                     SetIdle();
                 });
             }
@@ -397,7 +404,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         {
             // A new customer is saved only when the number is not already taken. An existing
             // customer, with its ID locked, is always saved. Otherwise the click does nothing.
-            if (CustomerExists == false || !IDIsEditable)
+            if ((CustomerExists == false && _checkedLocationNumber == CustomerLocationNumber) || !IDIsEditable)
             {
                 SetBusy(TranslationDictionary.GetText("COMMON_SAVING"));
 

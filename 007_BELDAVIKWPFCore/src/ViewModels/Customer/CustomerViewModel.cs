@@ -16,6 +16,8 @@ namespace BELDAVIK.WPF.Core.ViewModels.Customer
     {
         private bool _customerExists;
 
+        private string _checkedLocationNumber;
+
         private bool _customerHasChanged;
 
         /// <summary>
@@ -60,13 +62,18 @@ namespace BELDAVIK.WPF.Core.ViewModels.Customer
                 customerProcess.ExceptionOccurred += AsyncExceptionOccurred;
 
                 // Check asynchronously if a customer exists
+                var locationNumber = CustomerLocationNumber;
                 customerProcess.BeginCall(
-                    x => x.GetCustomerExistsByLocationNumber(CustomerLocationNumber),
+                    x => x.GetCustomerExistsByLocationNumber(locationNumber),
                     (customerExists) =>
                         {
                             // This runs when the service replies. A reply for an older number can
-                            // arrive after the number has changed again.
-                            CustomerExists = customerExists;
+                            // arrive after the number has changed again, and is then ignored.
+                            if (locationNumber == CustomerLocationNumber)
+                            {
+                                CustomerExists = customerExists;
+                                _checkedLocationNumber = locationNumber;
+                            }
                             SetIdle();
                         }
                 );
@@ -503,7 +510,7 @@ namespace BELDAVIK.WPF.Core.ViewModels.Customer
             // exists, which is why !IDIsEditable lets it through. A new customer whose number is
             // taken is not saved and the window stays open, even though SaveCanExecute still
             // returns true.
-            if (!CustomerExists || !IDIsEditable)
+            if ((!CustomerExists && _checkedLocationNumber == CustomerLocationNumber) || !IDIsEditable)
             {
                 // The busy text comes from the translation key WPF_SAVINGCHANGES.
                 SetBusy(TranslationDictionary.GetText("WPF_SAVINGCHANGES"));
