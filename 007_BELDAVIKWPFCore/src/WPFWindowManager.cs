@@ -110,7 +110,7 @@ namespace BELDAVIK.WPF.Core
                 {
                     // CreateWindow has already registered the new window, so the fallback skips it
                     // to keep it from becoming its own owner.
-                    var parentWindow = parent != null && _visibleWindows[parent] != null ? _visibleWindows[parent] : _visibleWindows.Values.FirstOrDefault(w => !Equals(window, w));
+                    var parentWindow = parent != null && _visibleWindows.ContainsKey(parent) && _visibleWindows[parent] != null ? _visibleWindows[parent] : _visibleWindows.Values.FirstOrDefault(w => !Equals(window, w));
                     if (parentWindow != null)
                     {
                         // The gray rectangle dims the parent's first Grid while the dialog is
@@ -154,9 +154,9 @@ namespace BELDAVIK.WPF.Core
             {
                 if (window != null)
                 {
-                    // If parentView is null or no window of that type is open, the first tracked
-                    // window becomes the owner.
-                    var parentWindow = _visibleWindows.Values.FirstOrDefault(x => x.GetType() == parentView?.ViewName) ?? _visibleWindows.Values.FirstOrDefault();
+                    // If parentView is null or no window of that type is open, the first other
+                    // tracked window becomes the owner.
+                    var parentWindow = _visibleWindows.Values.FirstOrDefault(x => !Equals(window, x) && x.GetType() == parentView?.ViewName) ?? _visibleWindows.Values.FirstOrDefault(x => !Equals(window, x));
                     if (parentWindow != null)
                     {
                         var draggable = parentWindow.FindLogicalChildren<Grid>().FirstOrDefault();
@@ -169,6 +169,11 @@ namespace BELDAVIK.WPF.Core
                             window.DataContext = viewModel;
                             window.ShowDialog();
                         }
+                    }
+                    else
+                    {
+                        window.DataContext = viewModel;
+                        window.ShowDialog();
                     }
                 }
             }
