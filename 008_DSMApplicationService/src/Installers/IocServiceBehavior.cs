@@ -55,13 +55,21 @@ namespace DSMApplication.Service.Installers
                 var channelDispatcher = channelDispatcherBase as ChannelDispatcher;
                 if (channelDispatcher != null)
                 {
-                    // Every endpoint resolves the same type: the contract of the first endpoint in
-                    // the service description. First() throws if the description has no endpoints.
+                    // Each endpoint resolves the contract type of its matching endpoint in the
+                    // service description; endpoints without a match keep the default provider.
                     foreach (EndpointDispatcher endpointDispatcher in channelDispatcher.Endpoints)
                     {
+                        var serviceEndpoint = serviceDescription.Endpoints.OfType<ServiceEndpoint>().FirstOrDefault(
+                            e => e.Contract.Name == endpointDispatcher.ContractName
+                                && e.Contract.Namespace == endpointDispatcher.ContractNamespace);
+                        if (serviceEndpoint == null)
+                        {
+                            continue;
+                        }
+
                         // assumption is that service end point with contract name a interface/service type
                         endpointDispatcher.DispatchRuntime.InstanceProvider = new IocInstanceProvider(
-                            _container, serviceDescription.Endpoints.OfType<ServiceEndpoint>().First().Contract.ContractType);
+                            _container, serviceEndpoint.Contract.ContractType);
                     }
                 }
             }
