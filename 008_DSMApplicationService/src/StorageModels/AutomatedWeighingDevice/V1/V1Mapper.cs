@@ -47,7 +47,7 @@ namespace DSMApplication.Service.StorageModels.AutomatedWeighingDevice.V1
                 Number = conveyor.number,
                 SumScale = conveyor.sumScale,
                 Length = conveyor.length,
-                Ranges = conveyor.Range.Select(x =>
+                Ranges = (conveyor.Range ?? Enumerable.Empty<V1.Range>()).Select(x =>
                 {
                     // The XML form has no type tag, so the presence of highResD alone decides
                     // whether a range reads back as HighResolutionRange or a plain Range.
