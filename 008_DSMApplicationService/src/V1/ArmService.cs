@@ -1322,7 +1322,7 @@ namespace DSMApplication.Service.V1
             {
                 File.Delete(filePath);
             }
-            else
+
             {
                 try
                 {
