@@ -232,6 +232,11 @@ namespace DSMApplication.Service.V1.Counter
                 _leaseStorage.EnterLock();
                 // An unknown or expired lease gives null here.
                 var leaseInfo = _leaseStorage.TryGet(leaseId);
+                if (leaseInfo == null)
+                {
+                    throw new FaultException<LeaseNotFoundFault>(new LeaseNotFoundFault { LeaseId = leaseId },
+                        $"Lease {leaseId} not found");
+                }
                 Logger.Debug($"Accepting counter {leaseInfo?.CounterName} value {leaseInfo?.Value}");
                 // The stored value is written before the lease is removed, so a failed update
                 // leaves the lease pending.
