@@ -210,17 +210,23 @@ namespace DSMApplication.Service.V1.Models
                 // territories linked at the start of this call.
                 var territoryList = territoryProcess.Call(x => x.GetTerritoriesByCustomerLocationNumber(this.CustomerId));
                 customerProcess.Call(x => x.AddUpdateCustomer(cust));
-                // ServiceTerritories must be non-null here; a customer built without territory
-                // info has a null list.
-                foreach (var st in this.ServiceTerritories)
+                // A customer built without territory info has a null list, which links nothing.
+                foreach (var st in this.ServiceTerritories ?? new List<ServiceTerritoryData>())
                 {
                     // A pair is linked only when no existing link matches both provider id and
                     // territory name, so repeated saves add no duplicate links.
                     if (!territoryList.Any(x => x.ServiceProvider == st.ServiceProviderId && x.ServiceTerritory == st.ServiceTerritory))
                     {
-                        // The territory is looked up but not created here; AddServiceTerritory and
-                        // AddToTerritoryTable are the paths that create a missing one.
+                        // The territory is looked up and created when missing, as AddServiceTerritory
+                        // and AddToTerritoryTable do.
                         var territory = territoryProcess.Call(x => x.GetTerritoryByNameAndProviderId(st.ServiceTerritory, st.ServiceProviderId));
+                        if (territory == null)
+                        {
+                            territory = territoryProcess.Call(x => x.InitializeTerritory());
+                            territory.ServiceProvider = st.ServiceProviderId;
+                            territory.ServiceTerritory = st.ServiceTerritory;
+                            territoryProcess.Call(x => x.SaveTerritory(territory));
+                        }
                         customerProcess.Call(x => x.AddTerritoryToCustomer(this.CustomerId, territory));
                     }
                 }
