@@ -182,6 +182,7 @@ namespace DSMApplication.Service.V1.Models
                         default:
                             instrumentType.Code = "SR"; break;
                     }
+                    this.InstrumentType = instrumentType.Code;
 
                     // we need to use the IDeviceAutomaticWeighingConfiguration's configuration to get the range type
                     // since we cannot use the AWI service because it requires Engine
