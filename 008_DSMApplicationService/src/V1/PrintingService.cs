@@ -4,8 +4,10 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Printing;
+using System.Runtime.ExceptionServices;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -57,7 +59,7 @@ namespace DSMApplication.Service.V1
             {
                try
                {
-                  var pInfo = MapPrinter(pq, string.Equals(pq.Name, defaultPrinterQueue.Name, StringComparison.InvariantCultureIgnoreCase));
+                  var pInfo = MapPrinter(pq, string.Equals(pq.Name, defaultPrinterQueue?.Name, StringComparison.InvariantCultureIgnoreCase));
                   Logger.Debug($"Printer Info:: {pInfo}");
                   ret.Add(pInfo);
                }
@@ -176,7 +178,7 @@ namespace DSMApplication.Service.V1
             case PrintingDataType.Svg:
                return PrintSvg(printer, request.PrintData, request.Resolution, request.PageSize, request.Margin);
             case PrintingDataType.FlowDocument:
-               return PrintFlowDocument(printer, request.PrintData, request.Resolution, request.PageSize, request.Margin);
+               return RunOnStaThread(() => PrintFlowDocument(GetPrinter(request.PrinterName), request.PrintData, request.Resolution, request.PageSize, request.Margin));
             default:
                throw new NotSupportedException($"{request.DataType} printing is not supported");
          }
@@ -197,6 +199,22 @@ namespace DSMApplication.Service.V1
             throw new FaultException<PrintingFailedFault>(
                new PrintingFailedFault {FailureMessage = ex.Message}, $"Printing failed: {ex.Message}");
          }
+      }
+
+      private static T RunOnStaThread<T>(Func<T> func)
+      {
+         T result = default(T);
+         ExceptionDispatchInfo error = null;
+         var thread = new Thread(() =>
+         {
+            try { result = func(); }
+            catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); }
+         });
+         thread.SetApartmentState(ApartmentState.STA);
+         thread.Start();
+         thread.Join();
+         error?.Throw();
+         return result;
       }
 
       private void SvgPrinting(SvgDocument svgDoc, PrintPageEventArgs args)
@@ -324,7 +342,7 @@ namespace DSMApplication.Service.V1
 
       public PrintingResult EndPrint(IAsyncResult result)
       {
-         return (result as Task<PrintingResult>)?.Result;
+         return (result as Task<PrintingResult>)?.GetAwaiter().GetResult();
       }
 
       #endregion
