@@ -10,15 +10,15 @@ namespace DSMServiceDocuments.Behaviors
         protected override void OnAttached()
         {
             base.OnAttached();
-            // Passing true still receives wheel events that children have already handled, so
-            // nested controls do not stop the scrolling.
-            AssociatedObject.AddHandler(UIElement.MouseWheelEvent, new MouseWheelEventHandler(AssociatedObjectOnMouseWheel), true);
+            // The preview event reaches the scroll viewer before its children and its own wheel
+            // handling, so nested controls do not stop the scrolling.
+            AssociatedObject.AddHandler(UIElement.PreviewMouseWheelEvent, new MouseWheelEventHandler(AssociatedObjectOnMouseWheel), true);
         }
 
         protected override void OnDetaching()
         {
             base.OnDetaching();
-            AssociatedObject.RemoveHandler(UIElement.MouseWheelEvent, new MouseWheelEventHandler(AssociatedObjectOnMouseWheel));
+            AssociatedObject.RemoveHandler(UIElement.PreviewMouseWheelEvent, new MouseWheelEventHandler(AssociatedObjectOnMouseWheel));
         }
 
         private void AssociatedObjectOnMouseWheel(object sender, MouseWheelEventArgs e)
@@ -26,6 +26,7 @@ namespace DSMServiceDocuments.Behaviors
             // The raw Delta is used as the pixel offset. One notch, with Delta 120, scrolls 120
             // units, and a positive delta scrolls up.
             AssociatedObject.ScrollToVerticalOffset(AssociatedObject.VerticalOffset - e.Delta);
+            e.Handled = true;
         }
     }
 }
