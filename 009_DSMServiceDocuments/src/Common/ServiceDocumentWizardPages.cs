@@ -79,7 +79,13 @@ namespace DSMServiceDocuments.Common
             // Wait until input idle for windows to start... and wait for some more time to be sure process will terminate
             var stopWatch = new Stopwatch();
             stopWatch.Start();
-            openProcess.WaitForInputIdle();
+            try
+            {
+                openProcess.WaitForInputIdle();
+            }
+            catch (InvalidOperationException)
+            {
+            }
             openProcess.WaitForExit(MSECS_WAIT_FOR_ENOUGH_TIME_TO_PRINT);
             stopWatch.Stop();
 
