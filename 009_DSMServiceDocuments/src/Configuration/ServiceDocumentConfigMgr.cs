@@ -253,7 +253,10 @@ namespace DSMServiceDocuments.Configuration
                     {
                         var serviceDocFolder = serviceDocument.ServiceTool == "DocGenerator" ? ServiceDocumentsCommonConstants.ServicedocDocgeneratorConfigFolderPath :
                                                                                                ServiceDocumentsCommonConstants.ServicedocConfigFolderPath;
-                        UnzipConfigZipFile(configZipFilePath, serviceDocFolder + "\\" + serviceDocument.Name);
+                        if (!UnzipConfigZipFile(configZipFilePath, serviceDocFolder + "\\" + serviceDocument.Name))
+                        {
+                            continue;
+                        }
                     }
 
                     XmlDocument xmlCurrentMasterConfigDoc = new XmlDocument();
