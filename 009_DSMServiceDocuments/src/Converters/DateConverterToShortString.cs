@@ -31,7 +31,7 @@ namespace DSMServiceDocuments.Converters
         {
             if (value != null && !string.IsNullOrEmpty(value.ToString()))
             {
-                string dateValue = DateTime.Parse(value.ToString()).ToShortDateString();
+                string dateValue = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToShortDateString();
                 string[] split = dateValue.Split(new string[] { "/" }, StringSplitOptions.None);
                 if (split[0].Length == 1)
                     split[0] = split[0].Insert(0, "0");

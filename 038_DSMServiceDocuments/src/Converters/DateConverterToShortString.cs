@@ -45,7 +45,7 @@ namespace DSMServiceDocuments.Converters
             if (value != null && !string.IsNullOrEmpty(value.ToString()))
             {
                 //parse the date and correct it to proper US date time format 
-                var date = DateTime.Parse(value.ToString()).ToShortDateString();
+                var date = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToShortDateString();
                 // Assumes the culture's short date has month and day first separated by "/"; other
                 // patterns give different part order or an index error.
                 var splitDate = date.Split(new[] {"/"}, StringSplitOptions.None);
