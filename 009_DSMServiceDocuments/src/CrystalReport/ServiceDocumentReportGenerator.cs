@@ -158,9 +158,9 @@ namespace DSMServiceDocuments.CrystalReport
 
             if (translation == null)
             {
-                // Throws NullReferenceException when no translation exists for the language at
-                // all.
-                translation = docConfig.AvailableTranslations.FirstOrDefault(t => string.Equals(t.Language, reportLanguage, System.StringComparison.CurrentCultureIgnoreCase)).FileName;
+                // Uses the "ENU" translation when no translation exists for the language at all.
+                translation = docConfig.AvailableTranslations.FirstOrDefault(t => string.Equals(t.Language, reportLanguage, System.StringComparison.CurrentCultureIgnoreCase)).FileName
+                    ?? docConfig.AvailableTranslations.FirstOrDefault(t => string.Equals(t.Language, "ENU", System.StringComparison.CurrentCultureIgnoreCase)).FileName;
             }
 
             var translationPath = translation;
