@@ -108,7 +108,8 @@ namespace DSMServiceDocuments.DocumentGeneration
 
             // The suffix is appended to a unique temp name, e.g. "tmp1A2B.tmp" becomes
             // "tmp1A2B.tmp.pdf".
-            var pdfPath = Path.GetTempFileName() + ".pdf";
+            var tempFilePath = Path.GetTempFileName();
+            var pdfPath = tempFilePath + ".pdf";
 
             try
             {
@@ -126,6 +127,10 @@ namespace DSMServiceDocuments.DocumentGeneration
             catch (System.Exception ex)
             {
                 Logger.Error("PrintGeneratedDocumentWithoutTechnicianSignature error", ex);
+            }
+            finally
+            {
+                File.Delete(tempFilePath);
             }
         }
 

@@ -181,10 +181,18 @@ namespace DSMServiceDocuments.DocumentGeneration
             // GetTempFileName returns a ".tmp" path; swapping the extension gives the printer the
             // export format, for example "tmp1A.tmp" becomes "tmp1A.pdf".
             generatedDocumentPath = generatedDocumentPath.Replace(fileInfo.Extension, "." + GetExtension(fileFormatType));
-			GenerateAndStoreReport(userName, false, configuration, fileFormatType, generatedDocumentPath);
-			PrintGeneratedDocument(generatedDocumentPath, printerName);
-			// Runs only if printing returns without throwing.
-			File.Delete(generatedDocumentPath);
+			try
+			{
+				GenerateAndStoreReport(userName, false, configuration, fileFormatType, generatedDocumentPath);
+				PrintGeneratedDocument(generatedDocumentPath, printerName);
+				// Runs only if printing returns without throwing.
+				File.Delete(generatedDocumentPath);
+			}
+			finally
+			{
+				// The empty ".tmp" file that GetTempFileName created.
+				File.Delete(fileInfo.FullName);
+			}
 		}
 
 		protected virtual Dictionary<string, string> CreateAdditionalTranslationsDictionary(string userName, string selectedLanguage)
