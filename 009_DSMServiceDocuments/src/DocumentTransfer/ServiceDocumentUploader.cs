@@ -454,7 +454,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
     }
 
     /// <summary>
-    /// IsCanceled is always set to "True" because this is also the source used when a document is
+    /// IsCanceled follows the queue item, so this source reports "True" when a document is
     /// canceled. The device keys are added only when PrimaryDevice is present.
     /// </summary>
     private static KeyValuePair<string, string>[] GetMetaDataFromQueue(IServiceDocumentQueue item, string technicianId, string sapIObjectsStrings)
@@ -466,7 +466,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
                 MakePair("ServiceTool", item.ServiceTool.Name),
                 MakePair("CreateDateIso", item.DateCreated.ToString("yyyyMMdd")),
                 MakePair("TechnicianID", technicianId),
-                MakePair("IsCanceled", true.ToString()),
+                MakePair("IsCanceled", item.IsCanceled.ToString()),
                 MakePair("DocumentLanguage", item.AlternateId ?? "ENU"),
                 MakePair("ServiceProviderID", item.ServiceProviderNumber)
             };
