@@ -194,7 +194,7 @@ namespace DSMServiceDocuments.EasyGen
 
                 // == Extra Technician Info ==
                 { "Technician.ID", _techId },
-                { "Technician.Signature", Convert.ToBase64String(user.SignatureImage) },
+                { "Technician.Signature", user.SignatureImage != null ? Convert.ToBase64String(user.SignatureImage) : "" },
                 { "Technician.ReportDateFormat", _reportDateFormat }
             };
         }
