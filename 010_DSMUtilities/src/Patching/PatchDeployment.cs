@@ -192,13 +192,14 @@ namespace DSMUtilities.Patching
                 // Check Windows is Windows 7
                 if (ClientUtilities.Utilities.IsWindows7())
                 {
+                    process.StartInfo.UseShellExecute = true;
                     process.StartInfo.Verb = "runas";
                 }
 
                 process.Start();
                 process.WaitForExit();
 
-                exitCode = (process.ExitCode == 0 ? 1 : process.ExitCode);
+                exitCode = (process.ExitCode == 0 ? 1 : (process.ExitCode > 0 ? -process.ExitCode : process.ExitCode));
             }
 
             return exitCode;
