@@ -47,8 +47,34 @@ namespace DSMUtilities.ServiceTool
 
         private static bool IsMiraCalEnabledForExpiringToken()
         {
-            return System.Reflection.AssemblyName.GetAssemblyName(ServiceToolPaths.
-                Instance.GetLaunchPath(ServiceTools.MiraCal)).Version >= new Version("4.5.1.0");
+            var launchPath = ServiceToolPaths.Instance.GetLaunchPath(ServiceTools.MiraCal);
+            if (string.IsNullOrEmpty(launchPath) || !File.Exists(launchPath))
+            {
+                return false;
+            }
+            return System.Reflection.AssemblyName.GetAssemblyName(launchPath).Version >= new Version("4.5.1.0");
+        }
+
+        private static string QuoteArgument(string value)
+        {
+            if (string.IsNullOrEmpty(value) || value.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+                return value;
+
+            var sb = new System.Text.StringBuilder("\"");
+            var backslashes = 0;
+            foreach (var c in value)
+            {
+                if (c == '\\')
+                {
+                    backslashes++;
+                    continue;
+                }
+                sb.Append('\\', c == '"' ? backslashes * 2 + 1 : backslashes);
+                backslashes = 0;
+                sb.Append(c);
+            }
+            sb.Append('\\', backslashes * 2);
+            return sb.Append('"').ToString();
         }
 
         public static bool StartServiceTool(ServiceTools serviceTool, long deviceId,
@@ -69,16 +95,16 @@ namespace DSMUtilities.ServiceTool
                         case ServiceToolLaunchActions.New:
                         case ServiceToolLaunchActions.Resume:
                             launchArguments = string.Format("{0} --auth {1} --device {2} --code {3}", 
-                                viewAction, token, deviceId, documentName);
+                                viewAction, token, deviceId, QuoteArgument(documentName));
 
                             if (!string.IsNullOrWhiteSpace(serviceProvider))
                             {
-                                launchArguments = launchArguments + " --sp " + serviceProvider;
+                                launchArguments = launchArguments + " --sp " + QuoteArgument(serviceProvider);
                             }
 
                             if (!string.IsNullOrWhiteSpace(serviceOrderNumber))
                             {
-                                launchArguments = launchArguments + " --srvorder " + serviceOrderNumber;
+                                launchArguments = launchArguments + " --srvorder " + QuoteArgument(serviceOrderNumber);
                             }
 
                             if (!string.IsNullOrWhiteSpace(assignmentContactData))
@@ -90,7 +116,7 @@ namespace DSMUtilities.ServiceTool
 
                             if (!string.IsNullOrWhiteSpace(assignmentId))
                             {
-                                launchArguments = launchArguments + " --aid " + assignmentId;
+                                launchArguments = launchArguments + " --aid " + QuoteArgument(assignmentId);
                             }
 
                             if (action == ServiceToolLaunchActions.Resume)
@@ -106,7 +132,7 @@ namespace DSMUtilities.ServiceTool
                 else if (serviceTool == ServiceTools.DocGenerator)
                 {
                     launchArguments = string.Format("\"{0}\" {1} \"{2}\" {3} {4} {5}",
-                        token, viewAction, deviceId, documentName, documentId, serviceProvider);
+                        token, viewAction, deviceId, QuoteArgument(documentName), documentId, QuoteArgument(serviceProvider));
                 }
                 else if (serviceTool == ServiceTools.ISenseService)
                 {
@@ -119,7 +145,7 @@ namespace DSMUtilities.ServiceTool
                 else
                 {
                     launchArguments = string.Format("\"{0}\" {1} \"{2}\" {3} {4} {5}",
-                                                    token, viewAction, deviceId, documentName, documentId, serviceOrderNumber);
+                                                    token, viewAction, deviceId, QuoteArgument(documentName), documentId, QuoteArgument(serviceOrderNumber));
                 }
 
                 return StartServiceTool(serviceTool, launchArguments, callback);
