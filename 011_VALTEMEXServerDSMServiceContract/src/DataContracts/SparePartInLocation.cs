@@ -46,7 +46,7 @@ namespace VALTEMEX.Server.DSM.Service.Contracts.DataContracts
         public virtual decimal ReservedQty { get; set; }
 
         /// <summary>
-        ///     Gets calculated quantity.
+        ///     Gets calculated quantity, or the quantity received when deserialized.
         /// </summary>
         [ODataIgnore]
         [DataMember]
@@ -54,9 +54,16 @@ namespace VALTEMEX.Server.DSM.Service.Contracts.DataContracts
         {
             get
             {
-                return this.UnrestrictedQty - this.ReservedQty;
+                return this.quantity ?? this.UnrestrictedQty - this.ReservedQty;
+            }
+
+            private set
+            {
+                this.quantity = value;
             }
         }
+
+        private decimal? quantity;
 
         [DataMember]
         public virtual string BaseUoM { get; set; }
