@@ -104,8 +104,13 @@ namespace PRIRONOR.TD.Contracts.Assignments.Impl
 
         public void ReleaseClient(IAssignmentsServiceClient client)
         {
-            // Disposal runs only when the client is IDisposable; a null client is ignored.
-            if (client is IDisposable disposable)
+            // A faulted client is aborted. Otherwise disposal runs only when the client is IDisposable;
+            // a null client is ignored.
+            if (client is ICommunicationObject communicationObject && communicationObject.State == CommunicationState.Faulted)
+            {
+                communicationObject.Abort();
+            }
+            else if (client is IDisposable disposable)
             {
                 disposable.Dispose();
             }

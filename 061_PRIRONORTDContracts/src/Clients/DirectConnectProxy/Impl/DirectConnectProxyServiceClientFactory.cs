@@ -107,6 +107,11 @@ namespace PRIRONOR.TD.Contracts.Clients.DirectConnectProxy.Impl
     /// <inheritdoc />
     public void ReleaseClient(IDirectConnectProxyClient client)
     {
+      if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
+      {
+        channel.Abort();
+        return;
+      }
       (client as IDisposable)?.Dispose();
     }
   }
