@@ -142,15 +142,17 @@ namespace PRIRONOR.TD.Contracts.Clients.DirectConnectProxy.Impl
 
                 // Cancelling aborts the whole channel, not just this request. Other calls in
                 // flight on this client fail too.
-                token.Register(() =>
+                using (token.Register(() =>
                 {
                     Logger.Debug(requestName + " aborted");
                     Abort();
-                });
-                // ConfigureAwait(false) avoids resuming on the caller's synchronization context.
-                T result = await request.ConfigureAwait(false);
-                Logger.Debug($"{requestName} finished. with result {result}");
-                return result;
+                }))
+                {
+                    // ConfigureAwait(false) avoids resuming on the caller's synchronization context.
+                    T result = await request.ConfigureAwait(false);
+                    Logger.Debug($"{requestName} finished. with result {result}");
+                    return result;
+                }
             }
             catch (TimeoutException)
             {

@@ -72,16 +72,17 @@ namespace PRIRONOR.TD.Contracts.Clients.DirectConnectProxy.Impl
           return default(T);
         }
 
-        // Cancelling after this point aborts the whole client. The client then stops reporting
+        // Cancelling while the request runs aborts the whole client. The client then stops reporting
         // IsAvailable, so the factory replaces it on the next CreateClient.
-        token.Register(() => {
+        using (token.Register(() => {
           Logger.Debug($"{requestName} aborted");
           Abort();
-        });
-        // ConfigureAwait(false) avoids resuming on the caller's synchronization context.
-        var result = await request.ConfigureAwait(false);
-        Logger.Debug($"{requestName} finished. with result {result}");
-        return result;
+        })) {
+          // ConfigureAwait(false) avoids resuming on the caller's synchronization context.
+          var result = await request.ConfigureAwait(false);
+          Logger.Debug($"{requestName} finished. with result {result}");
+          return result;
+        }
       }
       catch (FaultException exception) {
         // Only the fault message is passed on, and the original exception is not kept as inner.
