@@ -115,6 +115,10 @@ namespace PRIRONOR.TD.Contracts.DsmReferenceData.Impl {
         }
 
         public void ReleaseClient(IDsmReferenceDataServiceClient client) {
+            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted) {
+                channel.Abort();
+                return;
+            }
             (client as IDisposable)?.Dispose();
         }  
     }
