@@ -40,7 +40,7 @@ namespace DSMApplication
             {
                 ShowWindowItem.Header = DSMUtilities.Localization.TranslationSupport.GetText("SYSTRAY_SHOW");
                 // Maximized is not handled here, so the header keeps whatever value it had before.
-                ShowInTaskbar = true;
+                ShowInTaskbar = false;
                 return;
             }
 
