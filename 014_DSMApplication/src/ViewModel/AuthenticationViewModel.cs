@@ -155,9 +155,16 @@ namespace DSMApplication.ViewModel
                         }
                         else
                         {
-                            ServiceAccess.GetCurrentArmService().ResetPassword(UserName);
-                            // ReSharper disable once SpecifyACultureInStringConversionExplicitly
-                            WPFMessageManager.Instance.DisplayMessage(_parentVm, TranslationFactory.Instance.TranslationSupport.GetText("AUTH_MESSAGE_EMAILSENT"), "");
+                            try
+                            {
+                                ServiceAccess.GetCurrentArmService().ResetPassword(UserName);
+                                // ReSharper disable once SpecifyACultureInStringConversionExplicitly
+                                WPFMessageManager.Instance.DisplayMessage(_parentVm, TranslationFactory.Instance.TranslationSupport.GetText("AUTH_MESSAGE_EMAILSENT"), "");
+                            }
+                            catch (Exception exception)
+                            {
+                                Logger.Error($"Password reset for user '{UserName}' failed.", exception);
+                            }
                         }
                         _parentVm.SetIdle();
                     }
@@ -237,7 +244,14 @@ namespace DSMApplication.ViewModel
             }
             catch (Exception exception)
             {
-                _client.WriteActivityLog(ServiceTools.DSM.ToContract(), "Error setting up user: " + exception.Message + " ::: " + exception.StackTrace, "Authentication", true);
+                try
+                {
+                    _client.WriteActivityLog(ServiceTools.DSM.ToContract(), "Error setting up user: " + exception.Message + " ::: " + exception.StackTrace, "Authentication", true);
+                }
+                catch (Exception logException)
+                {
+                    Logger.Error("Writing the activity log failed.", logException);
+                }
                 WindowsIdentity identity = WindowsIdentity.GetCurrent();
                 Logger.Error($"Logging attempt for user '{UserName}', wiht domain account '{ADName}' ('{_user?.ActiveDirectoryName}') authentication failure." + $"{Environment.NewLine}User logged to Windows as: '{Environment.UserName}', current identity '{identity.Name}' authenticated '{identity.IsAuthenticated}', authentication type: '{identity.AuthenticationType}'", exception);
             }
