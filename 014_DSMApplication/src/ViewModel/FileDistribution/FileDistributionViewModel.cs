@@ -216,17 +216,17 @@ namespace DSMApplication.ViewModel.FileDistribution
                 _selectedSowElement = value;
                 if (_selectedSowElement != null)
                 {
-                    // Division, business unit and service type match case-insensitively and
-                    // exactly, while the model name only has to be contained in the file's model
-                    // list, because a file can list several models separated by ";". A null level
+                    // Division and service type match case-insensitively and exactly, the
+                    // business unit has to be one of the file's units, and the model name only has
+                    // to be contained in the file's model list, because a file can list several
+                    // units and models separated by ";". A null level
                     // on the tree node means that level does not restrict the list.
                     VisibleFiles = AllFiles.Where(z =>
                                 (_selectedSowElement.DivName == null ||
                                 z.DivName.ToLowerInvariant() ==
                                 _selectedSowElement.DivName.ToLowerInvariant()) &&
                                 (_selectedSowElement.SBUName == null ||
-                                z.SBUName.ToLowerInvariant() ==
-                                _selectedSowElement.SBUName.ToLowerInvariant()) &&
+                                ListsSbu(z.SBUName, _selectedSowElement.SBUName)) &&
                                 (_selectedSowElement.ModelName == null ||
                                 (z.ModelName != null && z.ModelName.ToLowerInvariant().Contains(_selectedSowElement.ModelName.ToLowerInvariant()))) &&
                                 (_selectedSowElement.ServiceType == null ||
@@ -392,12 +392,12 @@ namespace DSMApplication.ViewModel.FileDistribution
                         {
                             currentSbu = new SOWTreeElement() { SBUName = singleSbu, DivName = divElement.DivName, DisplayName = singleSbu };
 
-                            // This compares the file's whole SBUName with one split business unit,
-                            // so a file listing "A;B" supplies models to neither A nor B. Model
+                            // A file supplies models to every business unit it lists, so a file
+                            // listing "A;B" supplies models to both A and B. Model
                             // names are sorted and made distinct before they are trimmed, so " X"
                             // and "X" can both appear as separate entries.
                             var listModelNames = (from x in AllFiles
-                                                  where (x.SBUName.ToLowerInvariant() == currentSbu.SBUName.ToLowerInvariant() &&
+                                                  where (ListsSbu(x.SBUName, currentSbu.SBUName) &&
                                                     x.DivName.ToLowerInvariant() == currentSbu.DivName.ToLowerInvariant())
                                                     && (x.ModelName != null)
                                                   select x.ModelName.Split(';')).SelectMany(y => y).OrderBy(y => y).Distinct();
@@ -417,7 +417,7 @@ namespace DSMApplication.ViewModel.FileDistribution
                             {
                                 var serviceTypeElements =
                                     from x in AllFiles
-                                    where (x.SBUName.ToLowerInvariant() == y.SBUName.ToLowerInvariant() &&
+                                    where (ListsSbu(x.SBUName, y.SBUName) &&
                                            x.DivName.ToLowerInvariant() == y.DivName.ToLowerInvariant() &&
                                            x.ModelName != null && x.ModelName.Contains(y.ModelName))
                                     group x by (x.ServiceType)
@@ -440,6 +440,13 @@ namespace DSMApplication.ViewModel.FileDistribution
             }
 
             RaisePropertyChanged(() => SOWTreeElements);
+        }
+
+        private static bool ListsSbu(string sbuNames, string sbuName)
+        {
+            return sbuNames != null &&
+                   sbuNames.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries)
+                       .Any(s => String.Equals(s, sbuName, StringComparison.InvariantCultureIgnoreCase));
         }
 
         public ICommand OpenHyperlinkCommand
