@@ -1121,9 +1121,10 @@ namespace DSMApplication.ViewModel.MyWorkTab
                                 IAssignment assignmentToDelete = SelectedWorkAssignment.Assignment;
 
                                 // The exception handler closes the session and logs the error. On
-                                // failure SetIdle is never reached, so the busy state is left set.
+                                // failure the busy state is cleared as well.
                                 var proxy = DSMUtilities.Proxy.Current.Factory.CreateProxy<IAssignmentProcess>();
                                 proxy.ExceptionOccurred += AsyncExceptionOccurred;
+                                proxy.ExceptionOccurred += (s, e) => SetIdle();
                                 proxy.BeginCall(x => x.DeleteAssignment(assignmentToDelete), () => //success
                                 {
                                     LoadWorkAssignments();
@@ -1150,12 +1151,21 @@ namespace DSMApplication.ViewModel.MyWorkTab
                        ?? (_printWorkAssignmentSummary = new DelegateCommand(
                               async _ =>
                               {
+                                  if (_selectedWorkAssignment == null) return;
                                   //Set the message to Busy
                                   SetBusy();
-                                  //if parsed data is empty parse Csa XML 
-                                  if ((_selectedWorkAssignment.Confirmation) == null) _selectedWorkAssignment.Confirmation = await CsaParser.GetStatefulConfirmationAsync(_selectedWorkAssignment.Assignment);
                                   //the report to be generated
-                                  ReportDocument generatedReport = await EvnovikDocGenerator.CreateAssignmentSummary(_selectedWorkAssignment.Confirmation, _selectedWorkAssignment.Assignment);
+                                  ReportDocument generatedReport = null;
+                                  try
+                                  {
+                                      //if parsed data is empty parse Csa XML 
+                                      if ((_selectedWorkAssignment.Confirmation) == null) _selectedWorkAssignment.Confirmation = await CsaParser.GetStatefulConfirmationAsync(_selectedWorkAssignment.Assignment);
+                                      generatedReport = await EvnovikDocGenerator.CreateAssignmentSummary(_selectedWorkAssignment.Confirmation, _selectedWorkAssignment.Assignment);
+                                  }
+                                  catch (Exception ex)
+                                  {
+                                      Logger.Error("Error when generating the Assignment Summary.", ex);
+                                  }
                                  //if a problem was encountered, display an error message
                                   if (generatedReport == null)
                                   {
@@ -1209,13 +1219,12 @@ namespace DSMApplication.ViewModel.MyWorkTab
                     ?? (_resumeWorkAssignment = new DelegateCommand(
                         async _ =>
                         {
-                            // The locked-assignment ids are written before the null check, so this
-                            // throws if nothing is selected.
-                            LockedAssignment.CSAAssignmentId = SelectedWorkAssignment.AssignmentId;
-                            LockedAssignment.CSAServiceOrderId = SelectedWorkAssignment.ServiceOrderId;
-
                             if (SelectedWorkAssignment != null)
                             {
+                                // The locked-assignment ids are written once a selection is known.
+                                LockedAssignment.CSAAssignmentId = SelectedWorkAssignment.AssignmentId;
+                                LockedAssignment.CSAServiceOrderId = SelectedWorkAssignment.ServiceOrderId;
+
                                 SetBusy();
                                 try
                                 {
@@ -1277,14 +1286,11 @@ namespace DSMApplication.ViewModel.MyWorkTab
                                     if (availableAssignments.Any())
                                     {
                                         //populate the confirmations under an async. task
-                                        availableAssignments
-                                            .Where(a => a.Confirmation == null)
-                                            .ForEach(async a => a.Confirmation = await CsaParser.GetStatefulConfirmationAsync(a.Assignment));
+                                        foreach (var a in availableAssignments.Where(a => a.Confirmation == null))
+                                            a.Confirmation = await CsaParser.GetStatefulConfirmationAsync(a.Assignment);
 
-                                        // This parses the SelectedWorkAssignment rather than the
-                                        // command parameter. The two can differ if the parameter
-                                        // is not the selected row.
-                                        if (workAssignment.Confirmation == null) workAssignment.Confirmation = await CsaParser.GetStatefulConfirmationAsync(SelectedWorkAssignment.Assignment);
+                                        // This parses the command parameter's own assignment.
+                                        if (workAssignment.Confirmation == null) workAssignment.Confirmation = await CsaParser.GetStatefulConfirmationAsync(workAssignment.Assignment);
 
                                         var viewModel = new AssignmentMatchViewModel(availableAssignments, workAssignment);
                                         viewModel.IsAssignmentWizardOpened = IsAssignmentWizardOpened;
