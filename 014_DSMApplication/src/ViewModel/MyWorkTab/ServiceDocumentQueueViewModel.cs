@@ -39,8 +39,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
             _states = states;
             _countries = countries;
             // Captured once here, preferring the proposed customer over the current one; a later
-            // PrimaryDevice assignment does not change it, and the country and region lookups
-            // below match against it.
+            // PrimaryDevice assignment does not change it.
             _customer = _documentQueue.PrimaryDevice?.ProposedCustomer ?? _documentQueue.PrimaryDevice?.Customer;
             // Built on first read and then cached, including a null result when there is no
             // primary device or customer.
@@ -242,7 +241,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
                 if (PrimaryCustomer != null)
                 {
                     // The Description comparison with == is case-sensitive.
-                    var country = _countries.FirstOrDefault(x => x.Description == _customer.Country);
+                    var country = _countries.FirstOrDefault(x => x.Description == PrimaryCustomer.Country);
                     if (country != null)
                         return country.LocalizedDescription;
                 }
@@ -255,7 +254,7 @@ namespace DSMApplication.ViewModel.MyWorkTab
             {
                 if (PrimaryCustomer != null)
                 {
-                    var state = _states.FirstOrDefault(x => x.Description == _customer.StateProvince);
+                    var state = _states.FirstOrDefault(x => x.Description == PrimaryCustomer.StateProvince);
                     if (state != null)
                         return state.LocalizedDescription;
                 }
