@@ -240,10 +240,9 @@ namespace DSMSync
                 }
                 else
                 {
-                    // A new entry copies only the provider id and sequence number, so its
-                    // ServiceTerritory stays at the default "0" and later lookups match it only
-                    // under that territory.
-                    combinedData.Add(new SequenceNumberData{BestMeasurementCapabilitySequenceNumber = item.SequenceNumber, ServiceProviderId = item.ServiceProviderId});
+                    // A new entry copies the provider id, territory and sequence number, so later
+                    // lookups match it under the same pair.
+                    combinedData.Add(new SequenceNumberData{BestMeasurementCapabilitySequenceNumber = item.SequenceNumber, ServiceProviderId = item.ServiceProviderId, ServiceTerritory = item.ServiceTerritory});
                 }
             }
             // Each GetByType below is a separate proxy call, so about ninety round trips are made
