@@ -17,7 +17,7 @@ namespace DSMSync.Mapping
                 return null;
             }
             NullableDouble ret = new NullableDouble();
-            ret.Value = Double.Parse(reader?.Value.ToString());
+            ret.Value = Double.Parse(Convert.ToString(reader?.Value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
             return ret;
         }
 
