@@ -68,10 +68,17 @@ namespace DSMSync
 
 		/// <summary>
 		/// Looks up one territory per sequence number entry, in the same order, so the tracking
-		/// record covers every provider and territory the bulk load was requested for.
+		/// record covers every provider and territory the bulk load was requested for. A type
+		/// without territories has no territory process and saves its single tracking record.
 		/// </summary>
 		protected virtual void SaveDataUpdateTrackingFromBulkLoad(int lastSequenceNumber, IList<SequenceNumberData> sequenceNumbers)
 		{
+			if (territoryProcess == null)
+			{
+				UpdateDataTrackingData(lastSequenceNumber);
+				return;
+			}
+
 			var territories = new List<ITerritory>();
 			foreach (var territory in sequenceNumbers)
 			{
