@@ -145,7 +145,7 @@ namespace DSMSync
                     else
                     {
                         // we divide current batch size by 2 if there were no timeouts yet; otherwise divide by number of timeouts
-                        var newExecutionBatchSize = BatchSize - (int)Math.Floor(BatchSize / 2.0 / (failedAttempts == 0 ? 1 : failedAttempts));
+                        var newExecutionBatchSize = (int)Math.Ceiling(BatchSize / 2.0 / (failedAttempts == 0 ? 1 : failedAttempts));
 
                         // make sure we are not overloading UI with progress notifications
                         BatchSize = newExecutionBatchSize > 50000 ? 50000 : newExecutionBatchSize;
