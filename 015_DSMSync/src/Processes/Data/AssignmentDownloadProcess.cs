@@ -250,11 +250,11 @@ namespace DSMSync.Processes.Data
             }
             catch (Exception ex)
             {
-                // Errors are reported as non-fatal and not rethrown, so Get still advances the
-                // sequence number and the loop moves on. The failed assignment is not requested
-                // again.
+                // Errors are reported and rethrown, so Get does not advance the sequence number
+                // and the failed assignment is requested again on the next sync.
                 transactionProxy.Call(x => x.Rollback());
                 OnError($"{TranslationDictionary.GetText("SYNC_ERROR")} {TranslationDictionary.GetText("SYNC_DOWNLOADING")} {TranslationDictionary.GetText("SYNC_ASSIGNMENT")} - {assignment.CSAAssignmentIdentifier} {assignment.CSAServiceOrderIdentifier}", ex, false);
+                throw;
             }
         }
     }
