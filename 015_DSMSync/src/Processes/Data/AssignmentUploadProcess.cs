@@ -161,7 +161,7 @@ namespace DSMSync.Processes.Data
             AssignmentIdentifier = itemToSend.CSAAssignmentIdentifier,
             ServiceOrderIdentifier = itemToSend.CSAServiceOrderIdentifier,
             TechnicianUsername = DSMUtilities.Utilities.ConfigurationData.UserName,
-            DocumentType = IsCsaAttachment(attachment?.AssignmentAttachmentType?.Code)
+            DocumentType = attachment?.AssignmentAttachmentType?.Code != null && IsCsaAttachment(attachment.AssignmentAttachmentType.Code)
                            ? VALTEMEX.Server.DSM.Service.Contracts.DataContracts.AssignmentDocumentType.CsaPdf
                            : VALTEMEX.Server.DSM.Service.Contracts.DataContracts.AssignmentDocumentType.Attachment,
             FileExtension = System.IO.Path.GetExtension(attachment.FilePath),
