@@ -207,18 +207,20 @@ namespace DSMSync.Processes.Data
                 //Save each best measurement capability out of the list from the service into the database.
                 foreach (var item in bestMeasurementCapability)
                 {
-                    // A deleted item is removed and then still passes through the add/update below
+                    // A deleted item is removed; any other item goes through the add/update below
                     // with the same provider and weight class.
                     if (item.Deleted == true)
                     {
                         // Delete
                         bestMeasurementCapabilityProcess.Call(x => x.DeleteBestMeasurementCapability(item.ServiceProvider, item.WeightClass));
                     }
+                    else
+                    {
+                        // Save/Update
 
-                    // Save/Update
-
-                    var clientBestMeasurementCapabilityDownload = Tuple.Create(item.ServiceProvider, item.WeightClass, item.Coefficient, item.Maximum);
-                    var result = bestMeasurementCapabilityProcess.Call(x => x.AddUpdateBestMeasurementCapabilityDownload(clientBestMeasurementCapabilityDownload));
+                        var clientBestMeasurementCapabilityDownload = Tuple.Create(item.ServiceProvider, item.WeightClass, item.Coefficient, item.Maximum);
+                        var result = bestMeasurementCapabilityProcess.Call(x => x.AddUpdateBestMeasurementCapabilityDownload(clientBestMeasurementCapabilityDownload));
+                    }
 
                     // Every item, deleted or not, advances the sequence number.
                     sn = item.SequenceNumber;
