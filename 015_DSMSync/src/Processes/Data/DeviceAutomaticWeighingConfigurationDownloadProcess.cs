@@ -309,7 +309,7 @@ namespace DSMSync.Processes.Data
                 // Otherwise a new row is initialised, which makes the first sync of a pair create
                 // its row.
                 var dataUpdateTrackingToUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(AWIDeviceConfiguration, null)).FirstOrDefault(d => d.ServiceProviderId == sequenceData.ProviderNumber
-                                                                                                                        && d.Territory.ServiceTerritory == sequenceData.Territory)
+                                                                                                                        && d.Territory?.ServiceTerritory == sequenceData.Territory)
                                                  ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 dataUpdateTrackingToUpdate.DataType = AWIDeviceConfiguration;
@@ -385,7 +385,7 @@ namespace DSMSync.Processes.Data
                     automaticWeighingConfigurationProcess.Call(x => x.AddUpdateDeviceAutomaticWeighingConfigurationDownload(clientDeviceAutomaticWeighingConfiguration));
                 }
                 var dataUpdateTrackingToUpdate = dataUpdateTrackingProcess.Call(x => x.GetByTypeAndServiceTool(AWIDeviceConfiguration, null)).FirstOrDefault(d => d.ServiceProviderId == sequenceData.ProviderNumber
-                                                                                                                        && d.Territory.ServiceTerritory == sequenceData.Territory)
+                                                                                                                        && d.Territory?.ServiceTerritory == sequenceData.Territory)
                          ?? dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
 
                 dataUpdateTrackingToUpdate.DataType = AWIDeviceConfiguration;
