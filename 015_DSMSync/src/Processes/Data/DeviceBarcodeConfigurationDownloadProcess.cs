@@ -123,6 +123,11 @@ namespace DSMSync.Processes.Data
                         {
                             transaction.Call(c => c.BeginTransaction());
                             GetBulkDeviceBarcodeConfigurations(count, service);
+                            if (ServiceAccess.ConnectionLost)
+                            {
+                                transaction.Call(c => c.Rollback());
+                                return;
+                            }
                             transaction.Call(c => c.Commit());
                             OnCompleted(count.ToString() + " " + TranslationDictionary.GetText(SYNC_MESSAGE_TEXT) + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"), true);
                             return;
@@ -248,7 +253,6 @@ namespace DSMSync.Processes.Data
             // Tracking is saved only after every chunk loaded and the connection held; an early
             // return leaves the old sequence numbers in place so the next sync starts over.
             Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("DeviceBarcodeConfiguration", num, territoryList));
-            OnCompleted(count.ToString() + " " + TranslationDictionary.GetText(SYNC_MESSAGE_TEXT) + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"), true);
         }
 
         /// <summary>
