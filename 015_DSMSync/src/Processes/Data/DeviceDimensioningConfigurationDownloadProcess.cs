@@ -287,7 +287,7 @@ namespace DSMSync.Processes.Data
 
             if (DSMApplication.Service.Utilities.ServiceAccess.ConnectionLost)
             {
-                OnError(TranslationDictionary.GetText("SYNC_CONNECTIONLOST"), null, true);
+                throw new InvalidOperationException(TranslationDictionary.GetText("SYNC_CONNECTIONLOST"));
             }
             else
             {
@@ -295,7 +295,6 @@ namespace DSMSync.Processes.Data
                 // Changes made on the server during the download stay above it and are picked up
                 // by the next sync.
                 DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("DeviceDimensioningConfiguration", sequenceNumber, territoryList));
-                OnCompleted(count.ToString() + " " + TranslationDictionary.GetText("SYNC_DEVICEDIMENSIONINGCONFIGURATION") + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"), true);
             }
         }
 
@@ -359,7 +358,7 @@ namespace DSMSync.Processes.Data
                 {
                     // Pairs with no tracking row get a new one. Every pair in the list is written,
                     // including those at 0, so the next sync's starting point covers them all.
-                    var dataUpdate = dataUpdateTrackings.FirstOrDefault(x => x.ServiceProviderId == sequenceNumItem.ProviderNumber && x.Territory.ServiceTerritory == sequenceNumItem.Territory) ?? dataUpdateProcess.Call(x => x.InitializeDataUpdateTracking());
+                    var dataUpdate = dataUpdateTrackings.FirstOrDefault(x => x.ServiceProviderId == sequenceNumItem.ProviderNumber && x.Territory?.ServiceTerritory == sequenceNumItem.Territory) ?? dataUpdateProcess.Call(x => x.InitializeDataUpdateTracking());
                     dataUpdate.DataType = "DeviceDimensioningConfiguration";
                     // The territory is looked up again for every pair on every batch save, because
                     // the tracking row stores the territory object rather than its name.
