@@ -114,8 +114,12 @@ namespace DSMSync.Processes.Data {
                             // download below starts from the same state as before.
                             proxy.Call(x => x.BeginTransaction());
                             GetBulkDeviceWeighingConfigurations(count, service);
-                            proxy.Call(x => x.Commit());
-                            OnCompleted($"{count} {TranslationDictionary.GetText("SYNC_DEVICEWEIGHINGCONFIGURATION")}(s) {TranslationDictionary.GetText("SYNC_DOWNLOADED")}", true);
+                            if(ServiceAccess.ConnectionLost) {
+                                proxy.Call(x => x.Rollback());
+                            } else {
+                                proxy.Call(x => x.Commit());
+                                OnCompleted($"{count} {TranslationDictionary.GetText("SYNC_DEVICEWEIGHINGCONFIGURATION")}(s) {TranslationDictionary.GetText("SYNC_DOWNLOADED")}", true);
+                            }
                         } catch(Exception) {
                             proxy.Call(x => x.Rollback());
                             //bulk not working, fall back to batched
@@ -238,7 +242,6 @@ namespace DSMSync.Processes.Data {
                 // Tracking is recorded only when the loop was not cut off by a lost connection. A
                 // partial load then does not mark the territories as current.
                 Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("DeviceWeighingConfiguration", sequenceNumber, territoryList));
-                OnCompleted($"{count} {TranslationDictionary.GetText("SYNC_DEVICEWEIGHINGCONFIGURATION")}(s) {TranslationDictionary.GetText("SYNC_DOWNLOADED")}", true);
             }
         }
 
@@ -294,7 +297,7 @@ namespace DSMSync.Processes.Data {
                 // exists, so pairs that started at 0 are persisted after their first batch.
                 IList<IDataUpdateTracking> updates = duProcess.Call(x => x.GetByType("DeviceWeighingConfiguration"));
                 foreach(SequenceNumberData snd in sequenceNumbers) {
-                    IDataUpdateTracking update = updates.FirstOrDefault(x => x.ServiceProviderId == snd.ServiceProviderId && x.Territory.ServiceTerritory == snd.ServiceTerritory);
+                    IDataUpdateTracking update = updates.FirstOrDefault(x => x.ServiceProviderId == snd.ServiceProviderId && x.Territory?.ServiceTerritory == snd.ServiceTerritory);
                     if(update == null) {
                         update = duProcess.Call(x => x.InitializeDataUpdateTracking());
                     }
