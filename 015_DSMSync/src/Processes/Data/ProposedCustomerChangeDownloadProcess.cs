@@ -116,10 +116,15 @@ namespace DSMSync.Processes.Data
                     {
                         // The same array is sent with every batch, and SaveCustomers advances its
                         // entries in place. Each request therefore starts after the previous
-                        // batch. If no marker moves, the server is asked with the same numbers
-                        // again.
+                        // batch. If no marker moves, the loop stops, since the server would
+                        // return the same batch again.
+                        var previousNumbers = sequenceNumbers.Select(x => x.SequenceNumber).ToArray();
                         currentBatchSize = Get(currentTotal, count, ref sequenceNumbers, service);
                         currentTotal += currentBatchSize;
+                        if (sequenceNumbers.Select(x => x.SequenceNumber).SequenceEqual(previousNumbers))
+                        {
+                            break;
+                        }
 
                         // A short batch means the server has nothing more. An exactly full last
                         // batch costs one extra request, which returns zero items and ends the
