@@ -142,6 +142,11 @@ namespace DSMSync.Processes.Data
                         // every batch loaded so far.
                         transactionProcess.Call(x => x.BeginTransaction());
                         GetBulk(count, service);
+                        if (ServiceAccess.ConnectionLost)
+                        {
+                            transactionProcess.Call(x => x.Rollback());
+                            return;
+                        }
                         transactionProcess.Call(x => x.Commit());
                         OnCompleted(count + " " + TranslationDictionary.GetText("SYNC_SERVICEEVENT") + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"));
                     }
@@ -318,7 +323,6 @@ namespace DSMSync.Processes.Data
             // Tracking is written only when the loop ends without a lost connection, so an
             // interrupted bulk load records no progress.
             DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("ServiceEvent", seqnum, territoryList));
-            OnCompleted(count + " " + TranslationDictionary.GetText("SYNC_SERVICEEVENT") + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"));
         }
 
         #endregion Common Methods
@@ -390,7 +394,7 @@ namespace DSMSync.Processes.Data
                     // This reuses the existing tracking row for the provider and territory, or
                     // creates a new one.
                     var update = updates.FirstOrDefault(x => x.ServiceProviderId == snd.ServiceProviderId
-                                  && x.Territory.ServiceTerritory == snd.ServiceTerritory) ??
+                                  && x.Territory?.ServiceTerritory == snd.ServiceTerritory) ??
                                   dataUpdateTrackingProcess.Call(x => x.InitializeDataUpdateTracking());
                     update.DataType = "ServiceEvent";
                     update.Territory = territoryProcess.Call(x => x.GetTerritoryByNameAndProviderId(snd.ServiceTerritory, snd.ServiceProviderId));
