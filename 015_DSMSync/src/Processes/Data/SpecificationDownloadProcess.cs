@@ -137,6 +137,11 @@ namespace DSMSync.Processes.Data
                         // instead.
                         transactionProcessProxy.Call(x => x.BeginTransaction());
                         GetBulk(count, service);
+                        if (ServiceAccess.ConnectionLost)
+                        {
+                            transactionProcessProxy.Call(x => x.Rollback());
+                            return;
+                        }
                         transactionProcessProxy.Call(x => x.Commit());
                         OnCompleted(count + " " + TranslationDictionary.GetText("SYNC_SPECIFICATION") + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"), true);
                     }
@@ -319,8 +324,6 @@ namespace DSMSync.Processes.Data
 
             //Update dataupdatetracking table 
             Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("Specification", sequenceNumber, territories));            
-
-            OnCompleted(count + " " + TranslationDictionary.GetText("SYNC_SPECIFICATION") + "(s) " + TranslationDictionary.GetText("SYNC_DOWNLOADED"), true);
         }
 
         private void SaveSpecifications(IEnumerable<VALTEMEX.Server.DSM.Service.Contracts.DataContracts.Specification> Specifications, ref List<SequenceNumberData> sequenceNumbers)
@@ -381,7 +384,7 @@ namespace DSMSync.Processes.Data
                     // Every tracked pair is saved, including ones with no new items. A pair with
                     // no stored row gets a new tracking record.
                     var dataUpdate = dataUpdateTrackingList.FirstOrDefault(x => x.ServiceProviderId == sequenceNumber.ServiceProviderId
-                                                            && x.Territory.ServiceTerritory == sequenceNumber.ServiceTerritory) ??
+                                                            && x.Territory?.ServiceTerritory == sequenceNumber.ServiceTerritory) ??
                                      datatrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                     var update = dataUpdate;
                     update.DataType = "Specification";
