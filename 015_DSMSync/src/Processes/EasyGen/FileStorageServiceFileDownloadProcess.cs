@@ -173,7 +173,7 @@ namespace DSMSync.Processes.EasyGen
                 Logger.Error("EasyGen file storage process: file name outside of report folder skipped: " + fileName);
                 return false;
             }
-            var bytes = await (await http.GetAsync(uriPath).ConfigureAwait(false))
+            var bytes = await (await http.GetAsync(uriPath).ConfigureAwait(false)).EnsureSuccessStatusCode()
                 .Content.ReadAsByteArrayAsync().ConfigureAwait(false);
             System.IO.File.WriteAllBytes(filePath, bytes);
             return true;
@@ -195,7 +195,7 @@ namespace DSMSync.Processes.EasyGen
         /// </summary>
         private async Task<List<string>> LoadFileList(HttpClient http, string uriPath)
         {
-            return JsonConvert.DeserializeObject<List<string>>(await (await http.GetAsync(uriPath).ConfigureAwait(false))
+            return JsonConvert.DeserializeObject<List<string>>(await (await http.GetAsync(uriPath).ConfigureAwait(false)).EnsureSuccessStatusCode()
                 .Content.ReadAsStringAsync());
         }
     }
