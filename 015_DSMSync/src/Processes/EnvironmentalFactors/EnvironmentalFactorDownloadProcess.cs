@@ -114,6 +114,10 @@ namespace DSMSync.Processes.EnvironmentalFactors
                     // A batch smaller than BatchDownloadSize is taken as the last one, which saves
                     // a further call that would return nothing.
                     if (downloaded < BatchDownloadSize) break;
+                    sequence = Proxy.Current.Factory
+                        .CreateProxy<IDataUpdateTrackingProcess>()
+                        .Call(x => x.GetByTypeAndServiceTool("EnvironmentalFactor", null))
+                        .FirstOrDefault()?.SequenceNumber ?? sequence;
                 }
 
                 // A lost connection is reported as an error rather than as completion, even if
