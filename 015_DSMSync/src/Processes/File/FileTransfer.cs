@@ -399,9 +399,11 @@ namespace DSMSync.Processes.File
 			}
 			catch (Exception ex)
 			{
-				// An exception here is logged but ends the chain without FinishFileDownloads, so
-				// the semaphore stays held.
+				// An exception here is logged and ends the chain through FinishFileDownloads, so
+				// the semaphore is released.
 				this.Logger.Error(string.Format("Problem downloading file: {0}", _currentFile.FileName), ex);
+				_transferErrors = true;
+				FinishFileDownloads();
 			}
 		}
 
@@ -676,8 +678,8 @@ namespace DSMSync.Processes.File
 					proxy.MakeUploadDataAvailableForDownload(_userName, _currentFile.FileName, _currentFile.ServiceTool, filePath, _currentFile.IsProductFile);
 
 					// Only .xml product files with a "header" element are registered as product
-					// files. The header's Date must parse, or DateTime.Parse throws. Only fault
-					// and communication exceptions are caught here.
+					// files. The header's Date must parse, or DateTime.Parse throws. Fault,
+					// communication and date parse exceptions are caught here.
 					if (_currentFile.IsProductFile)
 					{
 						var fi = new FileInfo(_currentFile.LocalPath);
@@ -729,6 +731,13 @@ namespace DSMSync.Processes.File
 				{
 					string err = "Error: Communication failure while registering uploaded file `" + _currentFile.FileName + "`";
 					Logger.Error(err, cex);
+					WriteError(err, "DSM File Upload");
+					_transferErrors = true;
+				}
+				catch (Exception dex) when (dex is FormatException || dex is ArgumentNullException)
+				{
+					string err = "Error: Invalid header date while registering uploaded file `" + _currentFile.FileName + "`";
+					Logger.Error(err, dex);
 					WriteError(err, "DSM File Upload");
 					_transferErrors = true;
 				}
