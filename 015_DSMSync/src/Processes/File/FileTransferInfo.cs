@@ -61,7 +61,7 @@ namespace DSMSync.Processes.File
             if (!bIsFileAdded)
             {
                 if (fileInformation.RequiredFile) AddRequiredFile(fileInformation);
-                lstServiceToolFileInfo.Add(fileInformation);
+                if (!lstServiceToolFileInfo.Contains(fileInformation)) lstServiceToolFileInfo.Add(fileInformation);
             }
         }
         /// <summary>
