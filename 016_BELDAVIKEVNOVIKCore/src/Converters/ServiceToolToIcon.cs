@@ -19,8 +19,8 @@ namespace BELDAVIK.EVNOVIK.Core.Converters
                 var serviceToolName = value.ToString().ToLowerInvariant();
 
                 // Matches any resource key containing the lower-cased name plus "button", for
-                // example "Print" matches "printButton"; a non-string key makes the cast throw.
-                var resources = System.Windows.Application.Current.Resources.Keys.Cast<string>().Where(x => x.ToLowerInvariant().Contains(((string)serviceToolName.ToLowerInvariant() + "Button").ToLowerInvariant()));
+                // example "Print" matches "printButton"; non-string keys are skipped.
+                var resources = System.Windows.Application.Current.Resources.Keys.OfType<string>().Where(x => x.ToLowerInvariant().Contains(((string)serviceToolName.ToLowerInvariant() + "Button").ToLowerInvariant()));
 
                 if (resources.Any())
                     return System.Windows.Application.Current.Resources[resources.FirstOrDefault()];
