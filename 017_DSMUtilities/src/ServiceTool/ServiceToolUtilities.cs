@@ -66,8 +66,37 @@ namespace DSMUtilities.ServiceTool
 
         private static bool IsMiraCalEnabledForExpiringToken()
         {
-            var miraCalAssemblyName = AssemblyName.GetAssemblyName(ServiceToolPaths.Instance.GetLaunchPath(ServiceTools.MiraCal));
-            return miraCalAssemblyName.Version >= new Version("4.5.1.0");
+            try
+            {
+                var miraCalAssemblyName = AssemblyName.GetAssemblyName(ServiceToolPaths.Instance.GetLaunchPath(ServiceTools.MiraCal));
+                return miraCalAssemblyName.Version >= new Version("4.5.1.0");
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private static string QuoteArgument(string value)
+        {
+            if (string.IsNullOrEmpty(value) || value.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+                return value;
+
+            var sb = new StringBuilder("\"");
+            var backslashes = 0;
+            foreach (var c in value)
+            {
+                if (c == '\\')
+                {
+                    backslashes++;
+                    continue;
+                }
+                sb.Append('\\', c == '"' ? backslashes * 2 + 1 : backslashes);
+                backslashes = 0;
+                sb.Append(c);
+            }
+            sb.Append('\\', backslashes * 2);
+            return sb.Append('"').ToString();
         }
 
         /// <summary>
@@ -96,17 +125,17 @@ namespace DSMUtilities.ServiceTool
                 {
                     case ServiceToolLaunchActions.New:
                     case ServiceToolLaunchActions.Resume:
-                        arguments = $"{strAction} --auth {tokenArg} --device {deviceId} --code {documentName}";
+                        arguments = $"{strAction} --auth {tokenArg} --device {deviceId} --code {QuoteArgument(documentName)}";
                         // Add name of the service provider, if we have one.
                         if (!String.IsNullOrWhiteSpace(serviceProvider))
                         {
-                            arguments = arguments + @" --sp " + serviceProvider;
+                            arguments = arguments + @" --sp " + QuoteArgument(serviceProvider);
                         }
 
                         // Add id of the service order, if we have one.
                         if (!String.IsNullOrWhiteSpace(serviceOrderNumber))
                         {
-                            arguments = arguments + @" --srvorder " + serviceOrderNumber;
+                            arguments = arguments + @" --srvorder " + QuoteArgument(serviceOrderNumber);
                         }
 
                         // Add data Id of Assignment, if we have one.
@@ -120,7 +149,7 @@ namespace DSMUtilities.ServiceTool
                         // Add id of Assignment, if we have one.
                         if (!String.IsNullOrWhiteSpace(assignmentId))
                         {
-                            arguments = arguments + @" --aid " + assignmentId;
+                            arguments = arguments + @" --aid " + QuoteArgument(assignmentId);
                         }                        
 
                         if (action == ServiceToolLaunchActions.Resume)
@@ -137,7 +166,7 @@ namespace DSMUtilities.ServiceTool
             }
             else if (serviceTool == ServiceTools.DocGenerator)
             {
-                arguments = $"\"{tokenArg}\" {strAction} \"{deviceId}\" {documentName} {documentId} {serviceProvider}";
+                arguments = $"\"{tokenArg}\" {strAction} \"{deviceId}\" {QuoteArgument(documentName)} {documentId} {QuoteArgument(serviceProvider)}";
             }
             else if (serviceTool == ServiceTools.ISenseService)
             {
@@ -153,7 +182,7 @@ namespace DSMUtilities.ServiceTool
             }
             else
             {
-                arguments = $"\"{tokenArg}\" {strAction} \"{deviceId}\" {documentName} {documentId} {serviceOrderNumber}";
+                arguments = $"\"{tokenArg}\" {strAction} \"{deviceId}\" {QuoteArgument(documentName)} {documentId} {QuoteArgument(serviceOrderNumber)}";
             }
             
             return StartServiceTool(serviceTool, arguments, callback);
