@@ -89,15 +89,15 @@ namespace DSMUtilities
 								// An item with the same Type and the same key name but a different
 								// value counts as new. An exact duplicate, or a Type or key name
 								// not yet present, leaves existingNode false and nothing is saved.
-								if (deleteItemNode["Type"].Value == deleteItem.Type)
+								if (deleteItemNode["Type"].InnerText == deleteItem.Type)
 								{
 									foreach (XmlNode keyXmlNode in deleteItemNode["Keyes"].ChildNodes)
 									{
 										foreach (var keyValue in deleteItem.Keyes)
 										{
-											if (keyXmlNode["Name"].Value == keyValue.Name)
+											if (keyXmlNode["Name"].InnerText == keyValue.Name)
 											{
-												if (keyXmlNode["Value"].Value != keyValue.Value)
+												if (keyXmlNode["Value"].InnerText != keyValue.Value)
 												{
 													existingNode = true; //deleteItem exists and the value is different
 												}
@@ -238,7 +238,8 @@ namespace DSMUtilities
 					}
 					catch
 					{
-						//at least we can re-load the file later
+						//the staging file is kept so it can be re-loaded later
+						throw;
 					}
 				}
 				else
@@ -586,10 +587,9 @@ namespace DSMUtilities
 					if (node.Attributes["name"].Value.ToUpper() == "DASHBOARD")
 					{
 						var deleteDataNode = node["DeleteData"];
-						// Assumes a DeleteData element exists under DASHBOARD. Returns null, not
-						// an empty list, when the file, the DASHBOARD entry or any items are
-						// absent.
-						if (deleteDataNode.ChildNodes.Count > 0)
+						// Returns null, not an empty list, when the file, the DASHBOARD entry,
+						// the DeleteData element or any items are absent.
+						if (deleteDataNode != null && deleteDataNode.ChildNodes.Count > 0)
 						{
 							result = new List<DeleteData>();
 							foreach (XmlNode dataItem in deleteDataNode.ChildNodes)
@@ -1350,12 +1350,17 @@ namespace DSMUtilities
 					if (node.Attributes["name"].Value.ToUpper() == "DASHBOARD")
 					{
 						var attr = node.Attributes["name"];
+						var deleteDataNode = node["DeleteData"];
 						// RemoveAll also drops the attributes, so the name attribute is saved
-						// beforehand and re-attached. All other children of the DASHBOARD node,
-						// including DeleteData, are discarded and replaced by the new sequence
-						// list.
+						// beforehand and re-attached, and DeleteData is kept likewise. All other
+						// children of the DASHBOARD node are discarded and replaced by the new
+						// sequence list.
 						node.RemoveAll();
 						node.Attributes.Append(attr);
+						if (deleteDataNode != null)
+						{
+							node.AppendChild(deleteDataNode);
+						}
 						var attribute = doc.CreateElement("OutOfSequenceFiles");
 						foreach (var seqNum in lstSequenceNumbers)
 						{
@@ -1549,15 +1554,18 @@ namespace DSMUtilities
 
 		private static XmlDocument UserDrm { get; set; }
 
+		private static string _userDrmTechnicianId;
+
 		private static XmlDocument GetUserDrm(string technicianId)
 		{
-			// The cached DRM is not keyed by technician: once loaded, a call with a different
-			// technicianId returns the same document until WriteToFile clears the cache.
+			// The cached DRM is kept per technician: a call with a different technicianId
+			// reloads the document, and WriteToFile also clears the cache.
 			var result = UserDrm;
-			if (result == null)
+			if (result == null || !string.Equals(_userDrmTechnicianId, technicianId, StringComparison.OrdinalIgnoreCase))
 			{
 				result = LoadDrm(technicianId);
 				UserDrm = result;
+				_userDrmTechnicianId = technicianId;
 			}
 
 			return result;
