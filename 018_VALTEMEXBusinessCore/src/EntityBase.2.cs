@@ -21,5 +21,10 @@ namespace VALTEMEX.Business.Core
 			return newObj != null &&
 				   newObj.EntityId.Id == EntityId.Id;
 		}
+
+		public override int GetHashCode()
+		{
+			return ((object)EntityId.Id)?.GetHashCode() ?? 0;
+		}
 	}
 }
