@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace VALTEMEX.Business.Core
 {
 	/// <summary>
-	/// The dictionary is static, so all instances share one process-wide cache with no locking.
+	/// The dictionary is static, so all instances share one process-wide cache guarded by a lock.
 	/// </summary>
 	public class MemoryCache : ICache
 	{
@@ -13,9 +13,12 @@ namespace VALTEMEX.Business.Core
 		public T GetCachedItem<T>(string key) where T : class, ICacheable
 		{
 			var fullKey = GetFullKey(typeof(T), key);
-			if (Cacheables.ContainsKey(fullKey))
+			lock (Cacheables)
 			{
-				return (T) Cacheables[fullKey];
+				if (Cacheables.ContainsKey(fullKey))
+				{
+					return (T) Cacheables[fullKey];
+				}
 			}
 			return null;
 		}
@@ -26,15 +29,21 @@ namespace VALTEMEX.Business.Core
 				return;
 
 			var fullKey = GetFullKey(typeof(T), item.Key);
-			Cacheables[fullKey] = item;
+			lock (Cacheables)
+			{
+				Cacheables[fullKey] = item;
+			}
 		}
 
 		public void InvalidateCacheItem<T>(string key) where T : class, ICacheable
 		{
 			var fullKey = GetFullKey(typeof(T), key);
-			if (Cacheables.ContainsKey(fullKey))
+			lock (Cacheables)
 			{
-				Cacheables.Remove(fullKey);
+				if (Cacheables.ContainsKey(fullKey))
+				{
+					Cacheables.Remove(fullKey);
+				}
 			}
 		}
 
