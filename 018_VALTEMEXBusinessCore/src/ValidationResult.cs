@@ -5,7 +5,7 @@ namespace VALTEMEX.Business.Core
 	public class ValidationResult
 	{
 		/// <summary>
-		/// AddMessage writes only here; ValidationMessages never reads this list.
+		/// Backing list for ValidationMessages; AddMessage appends here.
 		/// </summary>
 		private readonly IList<ValidationMessage> _validationMessages;
 
@@ -16,7 +16,17 @@ namespace VALTEMEX.Business.Core
 
 		public bool IsValid { get; set; }
 
-		public IEnumerable<ValidationMessage> ValidationMessages { get; set; }
+		public IEnumerable<ValidationMessage> ValidationMessages
+		{
+			get { return _validationMessages; }
+			set
+			{
+				var items = value == null ? new List<ValidationMessage>() : new List<ValidationMessage>(value);
+				_validationMessages.Clear();
+				foreach (var item in items)
+					_validationMessages.Add(item);
+			}
+		}
 
 		public void AddMessage(ValidationMessage message)
 		{
