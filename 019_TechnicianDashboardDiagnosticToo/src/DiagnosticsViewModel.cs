@@ -95,11 +95,22 @@ namespace TechnicianDashboardDiagnosticTool.ViewModel
             var func = ar.AsyncState as Func<DiagnosticsResult>;
             if (func != null)
             {
-                // EndInvoke rethrows any exception the check threw. Checks without their own
-                // try/catch, such as the .NET, Crystal Reports, MSMQ and log checks, would then
-                // leave this callback before the counter is decremented. In that case the counter
-                // never reaches zero and the run never reports completion.
-                var diagnosticsResult = func.EndInvoke(ar);
+                // EndInvoke rethrows any exception the check threw. For checks without their own
+                // try/catch, such as the .NET, Crystal Reports, MSMQ and log checks, the exception
+                // is recorded as a failed result, so the counter is still decremented below.
+                DiagnosticsResult diagnosticsResult;
+                try
+                {
+                    diagnosticsResult = func.EndInvoke(ar);
+                }
+                catch (Exception e)
+                {
+                    diagnosticsResult = new DiagnosticsResult
+                    {
+                        Pass = false,
+                        Message = string.Format("Error running diagnostic: {0}", e.Message)
+                    };
+                }
                 // Results is an ObservableCollection bound to the UI, so it may only be changed on
                 // the dispatcher thread. Invoke blocks until the add is done, so the result is in
                 // the collection before the counter is lowered below.
