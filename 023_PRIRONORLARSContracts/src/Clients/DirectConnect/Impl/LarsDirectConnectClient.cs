@@ -101,13 +101,14 @@ namespace PRIRONOR.LARS.Contracts.Clients.DirectConnect.Impl
         }
 
         // ReSharper disable once AccessToDisposedClosure
-        token.Register(() => { Logger.Debug(requestName + " aborted"); Abort(); });
+        using (token.Register(() => { Logger.Debug(requestName + " aborted"); Abort(); }))
+        {
+          // No continuation here needs the caller's synchronization context.
+          var result = await request.ConfigureAwait(false);
 
-        // No continuation here needs the caller's synchronization context.
-        var result = await request.ConfigureAwait(false);
-
-        Logger.Debug($"{requestName} finished. with result {result}");
-        return result;
+          Logger.Debug($"{requestName} finished. with result {result}");
+          return result;
+        }
       }
       catch (Exception ex)
       {
