@@ -33,9 +33,12 @@ namespace Costura
 
         public static Assembly ResolveAssembly(string assemblyName)
         {
-            if (nullCache.ContainsKey(assemblyName))
+            lock (nullCache)
             {
-                return null;
+                if (nullCache.ContainsKey(assemblyName))
+                {
+                    return null;
+                }
             }
 
             var requestedAssemblyName = new AssemblyName(assemblyName);
@@ -51,7 +54,10 @@ namespace Costura
             var assembly = ReadFromEmbeddedResources(assemblyNames, symbolNames, requestedAssemblyName);
             if (assembly == null)
             {
-                nullCache.Add(assemblyName, true);
+                lock (nullCache)
+                {
+                    nullCache[assemblyName] = true;
+                }
 
                 // Only a name whose sole flag is Retargetable is passed on to the standard loader.
                 if (requestedAssemblyName.Flags == AssemblyNameFlags.Retargetable)

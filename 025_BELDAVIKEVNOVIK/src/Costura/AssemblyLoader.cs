@@ -41,9 +41,12 @@ namespace Costura
 
         public static Assembly ResolveAssembly(string assemblyName)
         {
-            if (nullCache.ContainsKey(assemblyName))
+            lock (nullCache)
             {
-                return null;
+                if (nullCache.ContainsKey(assemblyName))
+                {
+                    return null;
+                }
             }
 
             var name = new AssemblyName(assemblyName);
@@ -61,7 +64,10 @@ namespace Costura
             {
                 // The name is recorded before the Retargetable fallback, so that fallback runs
                 // only on the first failed request for a name.
-                nullCache.Add(assemblyName, true);
+                lock (nullCache)
+                {
+                    nullCache[assemblyName] = true;
+                }
 
                 // The fallback applies only when the flags equal Retargetable alone.
                 if (name.Flags == AssemblyNameFlags.Retargetable)
