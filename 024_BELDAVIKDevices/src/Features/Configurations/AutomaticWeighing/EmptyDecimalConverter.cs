@@ -22,11 +22,11 @@ namespace BELDAVIK.Devices.Features.Configurations.AutomaticWeighing
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Empty text maps back to null. Other text is parsed as a double with the thread's
+            // Empty text maps back to null. Other text is parsed as a decimal with the thread's
             // current culture, and non-numeric text throws.
             if (string.IsNullOrEmpty((value as string))) return null;
 
-            return double.Parse(value.ToString());
+            return decimal.Parse(value.ToString());
         }
     }
 }
