@@ -268,7 +268,8 @@ namespace BELDAVIK.Devices.Features.Configurations
                     OnPropertyChanged("ModelConfig");
                     // Choosing a standard model overwrites the current selections with the model's
                     // values.
-                    AssignValuesFromModel(_modelConfig);
+                    if (_modelConfig != null)
+                        AssignValuesFromModel(_modelConfig);
                 }
             }
         }
