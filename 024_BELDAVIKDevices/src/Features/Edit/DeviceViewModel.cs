@@ -314,9 +314,9 @@ namespace BELDAVIK.Devices.Features.Edit
             });
 
             // Typing is throttled by 500 ms. When the typed department name no longer matches the
-            // selected department, ignoring case, its Id is cleared so the save treats it as a new
-            // department rather than renaming the existing one. The Id is set to null on the
-            // shared Department object itself.
+            // selected department, ignoring case, the selection is cleared so the save treats it as a new
+            // department rather than renaming the existing one. The shared Department object in the
+            // list keeps its Id.
             var deptNameSub = this
                 .WhenValueChanged(x => x.DepartmentName)
                 .ObserveOnDispatcher()
@@ -329,7 +329,7 @@ namespace BELDAVIK.Devices.Features.Edit
                     // read here.
                     if (DepartmentId != null && !deptName.Equals(Department.Name, StringComparison.OrdinalIgnoreCase))
                     {
-                        Department.Id = null;
+                        Department = null;
                     }
                 });
 
@@ -383,17 +383,17 @@ namespace BELDAVIK.Devices.Features.Edit
                 .Subscribe(systName =>
                 {
                     // Same rule as for departments: a system name that differs from the selected
-                    // system, ignoring case, detaches it by clearing its Id.
+                    // system, ignoring case, detaches it by clearing the selection.
                     if (SystemId != null && !systName.Equals(System.Name, StringComparison.OrdinalIgnoreCase))
                     {
-                        System.Id = null;
+                        System = null;
                     }
                 });
 
             // Selecting a department, system, manufacturer or model from a list copies its name
             // into the matching text field. That text field then drives the throttled
             // subscriptions above.
-            var deptSub = this.WhenValueChanged(x => x.Department).ObserveOnDispatcher().Where(x => x != null).DistinctUntilChanged().Subscribe(dept =>
+            var deptSub = this.WhenValueChanged(x => x.Department).ObserveOnDispatcher().DistinctUntilChanged().Where(x => x != null).Subscribe(dept =>
             {
                 DepartmentName = dept.Name;
             });
@@ -407,7 +407,7 @@ namespace BELDAVIK.Devices.Features.Edit
                 EnteredModelName = Model.DisplayedName;
             });
 
-            var systSub = this.WhenValueChanged(x => x.System).ObserveOnDispatcher().Where(x => x != null).DistinctUntilChanged().Subscribe(syst =>
+            var systSub = this.WhenValueChanged(x => x.System).ObserveOnDispatcher().DistinctUntilChanged().Where(x => x != null).Subscribe(syst =>
             {
                 SystemName = syst.Name;
             });
