@@ -160,17 +160,16 @@ namespace BELDAVIK.Devices.Features.List
 		}
 
 		/// <summary>
-		/// Resubscribes to the pipeline and tracks the new subscription so that it is disposed with
-		/// the view model.
+		/// Reconnects to the device source so that the existing sort, paging and binding stages
+		/// keep receiving changes.
 		/// </summary>
 		private IObservable<IChangeSet<IDevice, long>> ExHandler(Exception e)
 		{
 			this._logger.Error("Error on filtering/paging devices. Resuming observable.", e);
 
-			var disposable = _devicesChanged.Subscribe();
-			this.Disposables.Add(disposable);
-
-			return _devicesChanged;
+			return _deviceService.All.Connect()
+					.Do(_ => { this.IsBusy = true; })
+					.Catch<IChangeSet<IDevice, long>, Exception>(this.ExHandler);
 		}
 
 		public virtual ICommand DeviceDoubleClick { get; }

@@ -538,15 +538,14 @@ namespace BELDAVIK.EVNOVIK.Features.Devices
         #region Helpers
 
         /// <summary>
-        /// When the pipeline fails, the error is logged and the pipeline is resubscribed. The new
-        /// subscription is registered so Cleanup disposes it as well.
+        /// When the pipeline fails, the error is logged and the device source is connected again, so
+        /// the existing filter, sort, paging and binding stages keep receiving changes.
         /// </summary>
         private IObservable<IChangeSet<IDevice, long>> ExHandler(Exception e)
         {
             Logger.Error("Error on filtering/paging devices", e);
-            var subscribe = _deviceObs.Subscribe();
-            Observables.Add(subscribe);
-            return _deviceObs;
+            return _deviceService.All.Connect()
+                                 .Catch<IChangeSet<IDevice, long>, Exception>(ExHandler);
         }
 
 
