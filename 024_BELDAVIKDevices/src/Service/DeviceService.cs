@@ -84,7 +84,7 @@ namespace BELDAVIK.Devices.Service
 
         public Task Refresh()
         {
-            return Task.Run(() => { FilterDevices(new DeviceFilter()); });
+            return Task.Run(() => FilterDevices(new DeviceFilter()));
         }
 
         public Task GetDevicesCacheByFilter(ISourceCache<IDevice, long> devicesSource, DeviceFilter filter = null)
@@ -95,7 +95,7 @@ namespace BELDAVIK.Devices.Service
                 {
                     if (filter == null)
                     {
-                        FilterDevices(new DeviceFilter());
+                        GetDevicesCacheByFilter(devicesSource, new DeviceFilter()).Wait();
                     }
                     else
                     {
