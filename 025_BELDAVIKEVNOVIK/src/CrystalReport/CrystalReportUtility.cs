@@ -99,11 +99,10 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
             SignaturesDataSet signatures = new SignaturesDataSet();
 
             // Images come from the assignment and names and times from the confirmation. The last
-            // argument of each pair takes the "required" flag, whereas the view-model overload
-            // passes "not required" in that slot.
+            // argument of each pair takes the "not required" flag, as in the view-model overload.
             signatures.Signatures.AddSignaturesRow(assignment.CustomerSignature, confirmation.CustomerSignatureName, confirmation.CustomerSignatureTime.GetValueOrDefault(),
-                confirmation.IsCustomerSignatureRequired, assignment.TechnicianSignature, confirmation.TechnicianFullName,
-                confirmation.TechnicianSignatureTime.GetValueOrDefault(), confirmation.IsTechnicianSignatureRequired);
+                !confirmation.IsCustomerSignatureRequired, assignment.TechnicianSignature, confirmation.TechnicianFullName,
+                confirmation.TechnicianSignatureTime.GetValueOrDefault(), !confirmation.IsTechnicianSignatureRequired);
 
             return signatures;
         }
