@@ -8,11 +8,11 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentCreation
         {
             RuleFor(x => x.ServiceOrderId)
                 .NotEmpty()
-                .Matches("([\\d]{10})");
+                .Matches("^([\\d]{10})$");
 
             RuleFor(x => x.ServiceAssignmentId2)
                 .NotEmpty()
-                .Matches("([\\d]{3,4})");
+                .Matches("^([\\d]{3,4})$");
         }
     }
 }
