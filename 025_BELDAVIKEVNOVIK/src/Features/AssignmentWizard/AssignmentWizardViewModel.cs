@@ -513,6 +513,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard
         public override void Cleanup()
         {
             base.Cleanup();
+            LockedAssignment.DeletionOccured -= LockedAssignment_DeletionOccured;
             Steps.ForEach(s => s.Cleanup());
         }
 
@@ -738,7 +739,11 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard
             CloseWindowFromPopup = new RelayCommand(() =>
             {
                 if (SaveOnClose)
-                    SaveProgress.Execute((Action) CloseWindow);
+                    SaveProgress.Execute((Action) (() =>
+                    {
+                        SaveOnClose = false;
+                        CloseWindow();
+                    }));
                 else CloseWindow();
             });
 
@@ -790,6 +795,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard
                         // nulls also count as equal.
                         if (
                             // NOT(Name, Address, City, State, ZipCode) = (Name, Address, City, State, ZipCode)
+                            dbAssignment != null &&
                             !(string.Equals(dbAssignment.CustomerName?.Trim(),
                                 Confirmation.ShipToCustomer.Name?.Trim(),
                                 StringComparison.OrdinalIgnoreCase) &&
