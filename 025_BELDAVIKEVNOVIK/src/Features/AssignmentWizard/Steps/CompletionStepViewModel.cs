@@ -416,13 +416,21 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
                 try
                 {
                     // The async lambda is not awaited by ForEach, so printing runs in the
-                    // background and exceptions from PrintPDF do not reach the catch below.
+                    // background and exceptions from PrintPDF are handled inside the lambda.
                     Attachments.Where(x => x.IsSelected).ForEach(async x =>
                     {
                         if (x.FilePath.EndsWith(".pdf", StringComparison.InvariantCultureIgnoreCase))
                         {
                             IsBusy = true;
-                            await Task.Run(() => PrintPDF.Print(x.FilePath));
+                            try
+                            {
+                                await Task.Run(() => PrintPDF.Print(x.FilePath));
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Error(ex.ToString());
+                                WPFMessageManager.Instance.DisplayMessage(this, "An error occured when trying to print the document.", "");
+                            }
                             IsBusy = false;
                         }
                         else
@@ -445,9 +453,9 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
             PrepareEmail = new RelayCommand(async () =>
             {
                 var vm = new EmailViewModel(Confirmation.ContactEmail, Attachments.Where(x => x.IsSelected));
-                // Only a true dialog result records the email; the cast throws if the dialog
-                // closes with a null result.
-                if ((bool)await DialogHost.Show(vm, "RootDialog"))
+                // Only a true dialog result records the email; a null or non-boolean result is
+                // treated as not sent.
+                if ((await DialogHost.Show(vm, "RootDialog")) as bool? == true)
                 {
                     // Once Email is set the email command, removal and related tooltips switch to
                     // their sent state.
