@@ -58,9 +58,9 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 			this.EditContactViewModel = new EditContactViewModel();
 			
 			// The edit flyout signals completion through IsContactEdited. The save runs on the
-			// task pool, so the property changes it raises come from a background thread.
+			// thread that raises the change, so the property changes it raises stay on that thread.
 			this.Observables.Add(this.EditContactViewModel.OnPropertyChanges(p => p.IsContactEdited)
-				.ObserveOn(TaskPoolScheduler.Default)
+				.ObserveOn(ImmediateScheduler.Instance)
 				.Subscribe(data =>
 			{
 				if (this.EditContactViewModel.IsContactEdited)
@@ -653,7 +653,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard.Steps
 					this.Confirmation.ShipToCustomer.Updated = true;
 					this.IsShipToCustomerFlayoutVisible = false;
 					this.RaisePropertyChanged(() => this.IsShipToCustomerValid);
-				},() => ((BaseViewModel)this.CustomerViewModel).IsValid));
+				},() => ((BaseViewModel)this.CustomerViewModel)?.IsValid == true));
 			}
 		}
 
