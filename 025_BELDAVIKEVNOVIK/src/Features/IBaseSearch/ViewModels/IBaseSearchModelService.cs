@@ -115,7 +115,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels
         public bool CanCreateModel()
         {
             // Reads user information fresh each time rather than using the cached UserInfo.
-            return Utilities.GetUserInformation().IsSapEnabled &&
+            return Utilities.GetUserInformation()?.IsSapEnabled == true &&
                    !_customerDownloadService.DownloadInProgress;
         }
 
