@@ -434,7 +434,7 @@ namespace BELDAVIK.EVNOVIK.Features.ServicedDevices
         /// Services in status DS0003 are left out of the contract service list; services with no
         /// status are kept.
         /// </summary>
-        public ObservableCollection<Service> ContractServices => ServicesVm.Services.Where(x => x?.Status?.SAPZCode != "DS0004")
+        public ObservableCollection<Service> ContractServices => ServicesVm.Services.Where(x => x?.Status?.SAPZCode != "DS0003")
                                                         .ToObservableCollection();
 
         public bool IsContractValid
