@@ -444,13 +444,12 @@ namespace BELDAVIK.EVNOVIK.Features.Services
 
                     if (subs.Any())
                     {
-                        // Unlike the single-item path, the bulk path routes by the AddedAsPostPaid
-                        // flag alone, so additional post-paid services go to the post-paid list.
-                        AvailableServices.AddRange(subs.Where(x => !x.AddedAsPostPaid));
+                        // Unlike the single-item path, when adding is allowed the bulk path routes by
+                        // the AddedAsPostPaid flag alone, so additional post-paid services go to the post-paid list.
+                        AvailableServices.AddRange(subs.Where(x => !x.AddedAsPostPaid || !CanSSTsBeAdded));
                         OrderList(false);
 
-                        // When adding is not allowed, post-paid items are still taken out of
-                        // SelectedServices but go to neither list.
+                        // When adding is not allowed, post-paid items go back to AvailableServices above.
                         if (CanSSTsBeAdded)
                         {
                             PostPaidAvailableServices.AddRange(subs.Where(x => x.AddedAsPostPaid));
