@@ -365,9 +365,9 @@ namespace BELDAVIK.EVNOVIK.Features.Services
                 ServicedDeviceVm.BreakFixDetailVm.TriggerPropertyChanged(vm => vm.IsDisabled);
             }
 
-            // This runs after the block above, so with a mix of break-fix and other services a
-            // freshly enabled detail view model can be replaced again here.
-            if (Services.Any(s => !s.IsBreakFix) && !ServicedDeviceVm.BreakFixDetailVm.IsDisabled)
+            // This runs after the block above and replaces an enabled detail view model only
+            // when no break-fix service remains.
+            if (!Services.Any(s => s.IsBreakFix) && !ServicedDeviceVm.BreakFixDetailVm.IsDisabled)
             {
                 ServicedDeviceVm.BreakFixDetailVm = new BELDAVIK.EVNOVIK.Features.BreakFixDetails.BreakFixDetailViewModel(ServicedDeviceVm);
                 ServicedDeviceVm.BreakFixDetailVm.TriggerPropertyChanged(vm => vm.IsDisabled);
