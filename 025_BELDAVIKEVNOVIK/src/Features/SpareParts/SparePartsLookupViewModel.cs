@@ -58,6 +58,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
             Filter
                 .WhenAnyPropertyChanged()
                 .Throttle(TimeSpan.FromMilliseconds(500))
+                .ObserveOnDispatcher()
                 .Subscribe(async spFilter =>
                 {
                     IsBusy = true;
@@ -113,7 +114,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
 
                     // Puts cached quantities back onto the newly loaded items, so a part picked
                     // earlier shows its quantity again. This match uses PartNumber only.
-                    SearchResults.ToList().ForEach(g =>
+                    changes.Where(c => c.Reason != ChangeReason.Remove).Select(c => c.Current).ToList().ForEach(g =>
                     {
                         SparePart sparePart = TakenSpareParts.FirstOrDefault(t => t.PartNumber == g.PartNumber);
                         if (sparePart != null)
@@ -137,13 +138,13 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
                 {
                     foreach (SparePart newSparePart in x.NewItems)
                     {
-                        SparePart part = TakenSpareParts.FirstOrDefault(t => t.PartNumber == newSparePart.PartNumber);
+                        SparePart part = TakenSpareParts.FirstOrDefault(t => t.PartNumber == newSparePart.PartNumber && t.CustomerOwned == newSparePart.CustomerOwned);
 
                         if (part != null)
                         {
-                            // Setting a quantity to zero removes the part from the cache, so it is
-                            // neither added nor ordered.
-                            if (newSparePart.QuantityTaken == 0)
+                            // Setting a quantity to zero or clearing it removes the part from the
+                            // cache, so it is neither added nor ordered.
+                            if (newSparePart.QuantityTaken.GetValueOrDefault() == 0)
                             {
                                 TakenSpareParts.Remove(part);
                             }
