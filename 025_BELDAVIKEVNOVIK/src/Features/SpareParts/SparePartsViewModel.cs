@@ -169,13 +169,12 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
                     // left as it was.
                     if (newPart != null)
                     {
-                        // The result is written to whichever part is selected when the call
-                        // returns.
-                        SelectedSparePart.Description = newPart.Description;
-                        SelectedSparePart.PartDoesNotExist = false;
+                        // The result is written to the part whose number was looked up.
+                        part.Description = newPart.Description;
+                        part.PartDoesNotExist = false;
                     }
                     else
-                        SelectedSparePart.PartDoesNotExist = true;
+                        part.PartDoesNotExist = true;
                 }));
 
             // A description change on a known part that has a number marks it as updated. The 1 ms
@@ -187,7 +186,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
                 .ObserveOn(TaskPoolScheduler.Default)
                 .Subscribe(data =>
                 {
-                    SelectedSparePart.DescriptionUpdated = true;
+                    data.NewItems[0].DescriptionUpdated = true;
                 }));
 
             Observables.Add(SpareParts.OnCollectionItemPropertyChange(p => p.IsValid)
