@@ -55,7 +55,15 @@ namespace BELDAVIK.EVNOVIK.Workflow
                         {
                             args.TechResponse.CSAAssignmentIdentifier = wizardViewModel.Confirmation.AssignmentId;
                             args.TechResponse.SalesOrgCode = wizardViewModel.Confirmation.SalesOrg;
-                            _techSurveyRepository.SaveTechResponse(args.TechResponse);
+                            // A failed save is reported instead of ending the application; the finish goes on.
+                            try
+                            {
+                                _techSurveyRepository.SaveTechResponse(args.TechResponse);
+                            }
+                            catch (System.Exception)
+                            {
+                                WPFMessageManager.Instance.DisplayMessage(techSurveyViewModel, "The survey response could not be saved.", "");
+                            }
                         };
                     // The dialog is modal, so surveys appear one after another in the order the
                     // repository returns the ids.

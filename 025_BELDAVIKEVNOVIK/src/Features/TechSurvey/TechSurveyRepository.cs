@@ -129,6 +129,7 @@ namespace BELDAVIK.EVNOVIK.Features.TechSurvey
 						_logger.Error(
 							$"Error when saving technician response for survey: {techResponse.SurveyId}", ex);
 						transaction.Rollback();
+						throw;
 					}
 				}
 			}
