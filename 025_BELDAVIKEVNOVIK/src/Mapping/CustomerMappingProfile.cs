@@ -69,7 +69,7 @@ namespace BELDAVIK.EVNOVIK.Mapping
                 .ForMember(dest => dest.Country,
                     opt => opt.MapFrom(src => ReferenceData.Instance.Countries.FirstOrDefault(x => x.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code))
                 .ForMember(dest => dest.StateProvince,
-                    opts => opts.MapFrom(src => !string.IsNullOrEmpty(src.StateProvince) ? ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Description.Equals(src.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code : string.Empty))
+                    opts => opts.MapFrom(src => !string.IsNullOrEmpty(src.StateProvince) ? (src.Country == null ? null : ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Description.Equals(src.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Description.Equals(src.Country, StringComparison.OrdinalIgnoreCase)).Code) : string.Empty))
                 .ForMember(dest => dest.Address1, opts => opts.MapFrom(src => src.Address))
                 .ForAllMembers(opts => opts.Condition((src, dest, srcMember) => srcMember != null));
 
@@ -97,6 +97,10 @@ namespace BELDAVIK.EVNOVIK.Mapping
                 // the source-null condition on its map, members the change leaves null keep the
                 // entity's values, and CustomerLocationNumber always keeps the entity's value.
                 details = Mapper.Map(change, details);
+                if (change.Country == null && !string.IsNullOrEmpty(change.StateProvince))
+                {
+                    details.StateProvince = ReferenceData.Instance.StateProvinces.FirstOrDefault(x => x.Description.Equals(change.StateProvince, StringComparison.OrdinalIgnoreCase) && x.Country.Description.Equals(customer.Country, StringComparison.OrdinalIgnoreCase)).Code;
+                }
             }
             return details;
         }

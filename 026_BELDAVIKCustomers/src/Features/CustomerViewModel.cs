@@ -187,7 +187,7 @@ namespace BELDAVIK.Customers.Features
                 // Falls back to the stored customer when no proposed change exists. The location
                 // number is copied afterwards so the edited details keep pointing at the stored
                 // customer.
-                var proposedChanges = _customerService.GetProposedCustomerChange(dbCustomer)?.ToDetails() ?? dbCustomer.ToDetails();
+                var proposedChanges = _customerService.GetProposedCustomerChange(dbCustomer)?.ToDetails(dbCustomer) ?? dbCustomer.ToDetails();
                 proposedChanges.CustomerLocationNumber = dbCustomer.CustomerLocationNumber;
                 proposedChanges.Map(CustomerDetailsToSave);
 

@@ -25,14 +25,16 @@ namespace BELDAVIK.Customers.Mapping
         }
 
         /// <summary>
-        /// The change does not carry the location number; the caller sets it.
+        /// The change does not carry the location number; the caller sets it. A change with no
+        /// country keeps the customer's country.
         /// </summary>
-        public static CustomerDetails ToDetails(this IProposedCustomerChange change)
+        public static CustomerDetails ToDetails(this IProposedCustomerChange change, ICustomer customer)
         {
             var details = change.Map<IProposedCustomerChange, CustomerDetails>();
             details.Address1 = change.Address;
-            details.Country = CountryCode(change.Country);
-            details.StateProvince = StateCode(change.StateProvince, change.Country);
+            var country = change.Country ?? customer.Country;
+            details.Country = CountryCode(country);
+            details.StateProvince = StateCode(change.StateProvince, country);
             return details;
         }
 
