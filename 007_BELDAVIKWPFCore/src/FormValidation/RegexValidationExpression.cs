@@ -9,12 +9,12 @@ namespace BELDAVIK.WPF.Core.FormValidation
         /// Customer and location attributes: any text without a pipe, double quote, tab or line
         /// break (the characters the device details form rejects as special).
         /// </summary>
-        public const string SAPAttributeRegexExpression = "^[^|\"\t\r\n]*$";
+        public const string SAPAttributeRegexExpression = "^[^|\"\t\r\n]*\\z";
 
         /// <summary>
         /// Serial numbers: as the attributes, and without any white space.
         /// </summary>
-        public const string DeviceSerialNumberRegexExpression = "^[^|\"\\s]*$";
+        public const string DeviceSerialNumberRegexExpression = "^[^|\"\\s]*\\z";
 
         /// <summary>
         /// A dotted IPv4 address, each part 0 to 255.

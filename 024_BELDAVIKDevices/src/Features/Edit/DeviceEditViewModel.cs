@@ -185,11 +185,11 @@ namespace BELDAVIK.Devices.Features.Edit
 			// Empty is allowed; otherwise the value must contain no pipe, double quote, tab, CR or
 			// LF. Null is not checked by Matches. The same rule applies to SoftwareVersion and
 			// SystemRegistrationNumber.
-			RuleFor(x => x.CustomerCostCenter).Matches("^$|^[^|\"\t\r\n]+$").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
+			RuleFor(x => x.CustomerCostCenter).Matches("^\\z|^[^|\"\t\r\n]+\\z").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
 			// The IP check only runs when a value is entered, so the field can be left blank.
 			RuleFor(x => x.IpAddress).Must(NetworkHelper.CheckIpAddress).When(y => !string.IsNullOrEmpty(y.IpAddress));
-			RuleFor(x => x.SoftwareVersion).Matches("^$|^[^|\"\t\r\n]+$").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
-			RuleFor(x => x.SystemRegistrationNumber).Matches("^$|^[^|\"\t\r\n]+$").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
+			RuleFor(x => x.SoftwareVersion).Matches("^\\z|^[^|\"\t\r\n]+\\z").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
+			RuleFor(x => x.SystemRegistrationNumber).Matches("^\\z|^[^|\"\t\r\n]+\\z").WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
 		}
 	}
 }

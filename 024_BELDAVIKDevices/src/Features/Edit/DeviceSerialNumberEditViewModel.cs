@@ -144,7 +144,7 @@ namespace BELDAVIK.Devices.Features.Edit
         {
             RuleFor(x => x.ProposedSerialNumber)
                 .NotEmpty()
-                .Matches(@"^[^&*,#|;""\t\r\n]+$")
+                .Matches(@"^[^&*,#|;""\t\r\n]+\z")
                 .WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"))
                 .Must((vm, sn) => !vm.Devices.AsParallel().Any(d => d.SerialNumber.Equals(sn, StringComparison.OrdinalIgnoreCase)))
                 .WithMessage(Common.TranslationDictionary.GetText("VALIDATION_PROPOSED_SERIAL_NUMBER_EXIST"));

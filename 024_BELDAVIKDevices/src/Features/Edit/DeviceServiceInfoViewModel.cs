@@ -110,13 +110,13 @@ namespace BELDAVIK.Devices.Features.Edit
         public DeviceServiceInfoViewModelValidator()
         {
             RuleFor(x => x.ServiceNote1)
-                .Matches(@"^$|^[^|""\t\r\n]+$")
+                .Matches(@"^\z|^[^|""\t\r\n]+\z")
                 .WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
             RuleFor(x => x.ServiceNote2)
-                .Matches(@"^$|^[^|""\t\r\n]+$")
+                .Matches(@"^\z|^[^|""\t\r\n]+\z")
                 .WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
             RuleFor(x => x.ServiceNote3)
-                .Matches(@"^$|^[^|""\t\r\n]+$")
+                .Matches(@"^\z|^[^|""\t\r\n]+\z")
                 .WithMessage(Common.TranslationDictionary.GetText("VALIDATION_SPECIAL_CHARS"));
         }
     }
