@@ -33,6 +33,7 @@ namespace PRIRONOR.TD.Contracts.Windsor
                     Component.For(typeof (IResourceSnapshot<>))
                              .ImplementedBy(typeof (InMemorySnapshot<>))
                              .LifestyleSingleton()
+                             .Named("CommonClientInstaller.IResourceSnapshot")
                              .IsFallback()
                 );
         }

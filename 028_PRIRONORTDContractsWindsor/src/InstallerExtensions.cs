@@ -270,8 +270,8 @@ namespace PRIRONOR.TD.Contracts.Windsor
             // The two algorithm factories are typed factories that Windsor generates, so the
             // TypedFactory facility has to be added to the container before these registrations
             // are resolved. IValidationToken and IValidationTokenSearcher are registered as
-            // fallbacks here and again in InstallValidationTokenServiceClient, so a process can
-            // install both without a duplicate registration.
+            // fallbacks here and again, under their own names, in InstallValidationTokenServiceClient,
+            // so a process can install both without a duplicate registration.
             container.Register(
                 Component.For<IValidationToken>()
                          .ImplementedBy<BaseValidationToken>()
@@ -332,12 +332,15 @@ namespace PRIRONOR.TD.Contracts.Windsor
                 Component.For<IValidationToken>()
                          .ImplementedBy<BaseValidationToken>()
                          .LifestyleTransient()
+                         .Named("ValidationTokenServiceClient.IValidationToken")
                          .IsFallback(),
                 Component.For<IValidationTokenFactory>()
+                         .Named("ValidationTokenServiceClient.IValidationTokenFactory")
                          .AsFactory(),
                 Component.For<IValidationTokenSearcher>()
                          .ImplementedBy<BaseValidationTokenSearcher>()
                          .LifestyleSingleton()
+                         .Named("ValidationTokenServiceClient.IValidationTokenSearcher")
                          .IsFallback(),
                 Component.For<IValidationTokenService>()
                          .UsingFactoryMethod(k => k.Resolve<IServiceClientFactory<IValidationTokenService>>().CreateClient())
