@@ -1237,6 +1237,7 @@ namespace BELDAVIK.Leads.ViewModel
                         {
                             string nextTabName = _activeTabNames.Find(SelectedTab.Name).Next.Value;
                             SelectedTab = _wizardTabs.SingleOrDefault(n => n.Name == nextTabName);
+                            TrackNavigationChanges();
                         }
                     }
                     );
