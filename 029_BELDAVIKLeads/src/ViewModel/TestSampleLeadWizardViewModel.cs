@@ -318,8 +318,8 @@ namespace BELDAVIK.Leads.ViewModel
 
         /// <summary>
         /// Compares the edited contact and sample rows against SalesLead.Details, which holds the
-        /// values as loaded. Technician notes and the certified choice are not compared, so editing
-        /// only those leaves CanSave false.
+        /// values as loaded, along with the technician notes. The certified choice is not compared,
+        /// so editing only that leaves CanSave false.
         /// </summary>
         private bool IsChanged()
         {
@@ -349,6 +349,11 @@ namespace BELDAVIK.Leads.ViewModel
             }
 
             if (ContactEmail != SalesLead.Details.ContactEmail)
+            {
+                return true;
+            }
+
+            if ((TechnicianNotes ?? string.Empty) != (SalesLead.Details.Notes ?? string.Empty))
             {
                 return true;
             }
@@ -390,9 +395,8 @@ namespace BELDAVIK.Leads.ViewModel
 
                 TechnicianNotes = SalesLead.Details.Notes;
 
-                // Throws if the stored lead has a null sample list; IsChanged tolerates null but
-                // this line does not.
-                SalesLead.Details.TestSamples.ForEach(l => TestSampleLeads.Add(new TestSampleLeadViewModel(this, l)));
+                // A null sample list on the stored lead loads as no rows, as IsChanged treats it.
+                SalesLead.Details.TestSamples?.ForEach(l => TestSampleLeads.Add(new TestSampleLeadViewModel(this, l)));
             }
         }
 
