@@ -63,7 +63,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
                     // Prefers the device's saved reader type. If no entry's TypeName matches the
                     // saved code, the selection becomes null and validation will then require a
                     // choice.
-                    BarcodeInstrumentType = _deviceBarcodeConfiguration.BarcodeInstrumentType != null ? BarcodeInstrumentTypes.FirstOrDefault(x => x.TypeName == _deviceBarcodeConfiguration.BarcodeInstrumentType.BarcodeInstrumentTypeCode) : instrumentTypes.FirstOrDefault();
+                    BarcodeInstrumentType = _deviceBarcodeConfiguration != null && _deviceBarcodeConfiguration.BarcodeInstrumentType != null ? BarcodeInstrumentTypes.FirstOrDefault(x => x.TypeName == _deviceBarcodeConfiguration.BarcodeInstrumentType.BarcodeInstrumentTypeCode) : instrumentTypes.FirstOrDefault();
                 }
                 RaisePropertyChanged(() => BarcodeInstrumentTypes);
                 // Marks this call complete in asyncComplete; complete is passed only here, not at
@@ -161,7 +161,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
 
         private void LoadConfigurationBarcodeProperties()
         {
-            if (_deviceBarcodeConfiguration.BarcodeInstrumentType != null)
+            if (_deviceBarcodeConfiguration.BarcodeInstrumentType != null && BarcodeInstrumentTypes != null)
             {
                 BarcodeInstrumentType = BarcodeInstrumentTypes.FirstOrDefault(x => x.TypeName == _deviceBarcodeConfiguration.BarcodeInstrumentType.BarcodeInstrumentTypeCode);
             }
