@@ -117,9 +117,9 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
                 // This callback can finish before or after a device or preset is loaded. It only
                 // picks a default when no instrument type has been chosen yet. The stored device
                 // type is preferred, and the first translation is the fallback.
-                if (_dimensioningInstrumentType == null && _modelDimensioningConfiguration != null && _modelDimensioningConfiguration.Name == null)
+                if (_dimensioningInstrumentType == null && (_deviceDimensioningConfiguration == null || _deviceDimensioningConfiguration.Type == null))
                     DimensioningInstrumentType = DimensioningInstrumentTypes.FirstOrDefault();
-                else if (_dimensioningInstrumentType == null && _modelDimensioningConfiguration != null && ModelDimensioningConfiguration.Name != null)
+                else if (_dimensioningInstrumentType == null)
                     DimensioningInstrumentType = _deviceDimensioningConfiguration.Type != null
                                                 ? DimensioningInstrumentTypes.FirstOrDefault(x => x.TypeName == _deviceDimensioningConfiguration.Type)
                                                 : instrumentTypes.FirstOrDefault();
