@@ -93,8 +93,8 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
         }
 
         /// <summary>
-        /// The session is closed and the error logged for any failure, but only SqlException shows
-        /// a message and returns to idle; other exceptions leave the view busy.
+        /// The session is closed, the error logged and the view returned to idle for any failure,
+        /// but only SqlException shows a message.
         /// </summary>
         protected virtual void AsyncExceptionOccurred(object sender, EventArgs<Exception> e)
         {
@@ -104,8 +104,9 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             if (e.Argument is System.Data.SqlClient.SqlException)
             {
                 MessageBox.Show(TranslationDictionary.GetText("WPF_MSGBOX_LOAD_DEVICES_EXCEPTION_OCCURED"));
-                SetIdle();
             }
+
+            SetIdle();
         }
 
         protected IProxyFactory Factory { get; private set; }
@@ -248,17 +249,27 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             }
 
             if(_loaded && !FilterResetDisabled)
-                _timer = new Timer(FilterTimerTick, null, 800, Timeout.Infinite);
+            {
+                Timer timer = null;
+                timer = new Timer(s => FilterTimerTick(timer), null, 800, Timeout.Infinite);
+                _timer = timer;
+            }
         }
 
         private void FilterTimerTick(object state)
         {
-            _timer.Dispose();
-            _timer = null;
-
             // The timer fires on a thread-pool thread, so the reload is marshalled to the UI
             // dispatcher, where DeviceList and the busy state are changed.
-            System.Windows.Application.Current.Dispatcher.Invoke(() => ResetDevices());
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (state == null || !ReferenceEquals(state, _timer))
+                    return;
+
+                _timer.Dispose();
+                _timer = null;
+
+                ResetDevices();
+            });
         }
 
         public ICommand DeviceSelectedCommand { get; set; }
