@@ -157,6 +157,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             IsUnderContract = _device.IsUnderContract;
             CustomerCostCenter = _device.CustomerCostCenter;
             IpAddress = _device.IpAddress;
+            StickerId = _device.StickerId;
             DepartmentName = _device.DepartmentName;
             ReferenceProductDescription = _device.ReferenceProductDescription;
             ConfigurationNotes = _device.ConfigurationNotes;
@@ -777,8 +778,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             base.ApplyDeviceProperties();
 
             // Copies every edited value back onto the device object after the base class has
-            // applied its own fields; StickerId is written here although loading never reads it
-            // from the device.
+            // applied its own fields.
             _device.MTReferenceProduct = this.MTReferenceProduct;
             _device.SystemName = this.SystemName;
             _device.SystemRegistrationNumber = SystemRegistrationNumber;
