@@ -392,17 +392,26 @@ namespace BELDAVIK.Customers.Legacy.Features.List
             if (_loaded && !FilterResetDisabled)
             {
                 // Period -1 makes the timer fire once; the callback runs on a thread-pool thread.
-                _timer = new Timer(FilterTimerTick, null, 800, -1);
+                _timer = new Timer(FilterTimerTick);
+                _timer.Change(800, -1);
             }
         }
 
         private void FilterTimerTick(object state)
         {
-            _timer.Dispose();
-            _timer = null;
             // The reload touches the ObservableCollection bound to the UI, so it is marshalled
             // onto the dispatcher thread.
-            Application.Current.Dispatcher.Invoke(() => ResetCustomers());
+            Application.Current.Dispatcher.Invoke(() =>
+                {
+                    if (!ReferenceEquals(state, _timer))
+                    {
+                        return;
+                    }
+
+                    _timer.Dispose();
+                    _timer = null;
+                    ResetCustomers();
+                });
         }
 
         #endregion
