@@ -92,8 +92,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 var language = context.Query<Language>().FirstOrDefault(x => x.ThreeLetterLanguageCode == threeLetterLanguageCode);
 
                 // A localization is matched by function code and language code. An existing match
-                // is saved unchanged and the new description is not copied onto it.
+                // gets the new description copied onto it before it is saved.
                 var exists = context.Query<ContactFunctionLocalization>().Where(x => x.LocalizedEntity.Code == code).FirstOrDefault(x => x.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                if (exists != null)
+                    exists.Description = description;
 
                 // For a new localization, Language is null if the language code is not stored
                 // locally, and LocalizedEntity is null if the function code is unknown.
