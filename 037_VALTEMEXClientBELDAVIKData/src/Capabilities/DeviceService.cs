@@ -72,7 +72,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     devs = new List<long>();
                 }
                 // Keeps devices with no proposed customer, or with one that exists, then
-                // eager-loads the related entities in the same query.
+                // eager-loads the related entities, loading environmental factors per device.
                 var query = session.QueryOver<Device>()
                                    .Where(Restrictions.Or(Restrictions.On<Device>(x => x.ProposedCustomer.Id).IsNull, Restrictions.On<Device>(x => x.ProposedCustomer.Id).Not.IsIn(devs.ToArray())))
                                    .Fetch(e => e.Customer)
@@ -88,11 +88,16 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                                    .Fetch(e => e.SalesOrg)
                                    .Eager
                                    .Fetch(o => o.DeviceEnvironmentalFactors)
-                                   .Eager
+                                   .Lazy
                                    .TransformUsing(Transformers.DistinctRootEntity)
-                                   .Take(max).Future<IDevice>();
-                // The future is returned after the using block disposes the connection, so the
-                // query runs only when a caller enumerates it.
+                                   .Take(max).List<Device>();
+                // Environmental factors are loaded per device so the limit counts devices
+                // rather than joined rows.
+                foreach (var d in query)
+                {
+                    NHibernateUtil.Initialize(d.DeviceEnvironmentalFactors);
+                }
+                // The list is loaded before the using block disposes the connection.
                 return query;
             }
         }
@@ -224,12 +229,17 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                      .Fetch(d => d.SalesOrg)
                      .Eager
                      .Fetch(d => d.DeviceEnvironmentalFactors)
-                     .Eager
+                     .Lazy
                      .TransformUsing(Transformers.DistinctRootEntity)
                      .Take(max);
-                // Deferred like GetAllDevices: the query runs when the result is first enumerated,
-                // after this connection is disposed.
-                return query.Future<IDevice>();
+                // The query runs here, before this connection is disposed; environmental factors
+                // are loaded per device so the limit counts devices rather than joined rows.
+                var devices = query.List<IDevice>();
+                foreach (var d in devices)
+                {
+                    NHibernateUtil.Initialize(d.DeviceEnvironmentalFactors);
+                }
+                return devices;
             }
         }
 
@@ -597,7 +607,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                                          s.GetParameter("CSASoftwareVersion", device.SoftwareVersion, NHibernateUtil.String),
                                          s.GetParameter("CSAMTReferenceProduct", device.MTReferenceProduct, NHibernateUtil.String),
                                          s.GetParameter("CSAReferenceProductDescription", device.ReferenceProductDescription, NHibernateUtil.String),
-                                         s.GetParameter("CSAManufacturerName", device.Manufacturer.Name, NHibernateUtil.String),
+                                         s.GetParameter("CSAManufacturerName", device.Manufacturer != null ? device.Manufacturer.Name : null, NHibernateUtil.String),
                                          s.GetParameter("CSAiObjectNote1", device.iObjectNote1, NHibernateUtil.String),
                                          s.GetParameter("CSAiObjectNote2", device.iObjectNote2, NHibernateUtil.String),
                                          s.GetParameter("CSAiObjectNote3", device.iObjectNote3, NHibernateUtil.String),
@@ -789,7 +799,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
         /// <summary>
         /// Pairs each server id with its customer's location number; a device without a customer
-        /// throws here because the customer is read without a null check.
+        /// is paired with a null location number.
         /// </summary>
         public IList<Tuple<long, string>> GetCustomerLocationNumbersForDevices(IList<long> deviceServerIds)
         {
@@ -797,7 +807,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 return s.Session.QueryOver<Device>()
                         .WhereRestrictionOn(x => x.ServerId)
-                        .IsIn(deviceServerIds.ToArray()).List().Select(d => new Tuple<long, string>(d.ServerId.Value, d.Customer.LocationNumber)).ToList();
+                        .IsIn(deviceServerIds.ToArray()).List().Select(d => new Tuple<long, string>(d.ServerId.Value, d.Customer != null ? d.Customer.LocationNumber : null)).ToList();
             }
         }
     }
