@@ -26,9 +26,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dac = _dac.Open())
             {
-                // The query is returned unmaterialized from inside the using block, so it is
-                // enumerated only after this scope has been disposed.
-                return dac.Query<DimensionerType>().Select(dt => dt);
+                // The query is materialized inside the using block, before this scope is
+                // disposed.
+                return dac.Query<DimensionerType>().Select(dt => dt).ToList();
             }
         }
 
@@ -144,10 +144,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     {
                         dimensionerType.Description = localization.Description;
                     }
-                    else
+                    else if (englishLocalization != null)
                     {
                         // If a type has neither the requested language nor an EN entry,
-                        // englishLocalization is null and this line throws.
+                        // its stored description is kept.
                         dimensionerType.Description = englishLocalization.Description;
                     }
                 }
