@@ -92,9 +92,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 var language = context.Query<Language>().FirstOrDefault(x => x.ThreeLetterLanguageCode == threeLetterLanguageCode);
 
-                // A localization is found by gender code and language code. When one exists it is
-                // saved as is and the new description is not applied to it.
+                // A localization is found by gender code and language code. When one exists its
+                // description is replaced with the new one before it is saved.
                 var exists = context.Query<GenderLocalization>().Where(x => x.LocalizedEntity.Code == code).FirstOrDefault(x => x.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                if (exists != null)
+                    exists.Description = description;
 
                 // A new localization gets a null language when the language code is unknown, and a
                 // null entity when the gender code is unknown.
