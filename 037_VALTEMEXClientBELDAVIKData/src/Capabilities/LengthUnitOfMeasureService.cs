@@ -20,9 +20,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dac = _dac.Open())
             {
-                // The query is returned unmaterialized and is enumerated after the scope has been
-                // disposed.
-                return dac.Query<LengthUnitOfMeasure>().Select(unit => unit);
+                // The query is materialized before the scope is disposed.
+                return dac.Query<LengthUnitOfMeasure>().Select(unit => unit).ToList();
             }
         }
 

@@ -33,10 +33,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         /// <returns></returns>
         public IEnumerable<ICertificationCase> GetAllCertificationCases()
         {
-            // The query is returned without being enumerated, so it is only run once the caller
-            // iterates it, after the using block has already disposed the data access.
             using (var dataAccess = _dac.Open())
-                return dataAccess.Query<CertificationCase>().Select(c => c);
+                return dataAccess.Query<CertificationCase>().Select(c => c).ToList();
         }
 
         /// <summary>
@@ -48,7 +46,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             // A case counts as changed when it has never reached the server (no ServerId) or its
             // data was flagged as changed after syncing.
             using (var dataAccess = _dac.Open())
-                return dataAccess.Query<CertificationCase>().Where(c => c.ServerId == null || c.DataHasChanged);
+                return dataAccess.Query<CertificationCase>().Where(c => c.ServerId == null || c.DataHasChanged).ToList();
         }
 
         /// <summary>

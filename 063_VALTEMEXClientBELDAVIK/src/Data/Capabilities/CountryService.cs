@@ -34,7 +34,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (IDataAccess db = _dac.Open())
             {
-                return db.Query<Country>().Select(m => m);
+                return db.Query<Country>().Select(m => m).ToList();
             }
         }
 
@@ -55,11 +55,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     // With an id, only that country's localizations in the given language are
                     // returned. Without one, every country's localization in that language is
                     // returned.
-                    return db.Query<CountryLocalization>().Where(m => m.Country.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                    return db.Query<CountryLocalization>().Where(m => m.Country.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).ToList();
                 }
                 else
                 {
-                    return db.Query<CountryLocalization>().Where(m => m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                    return db.Query<CountryLocalization>().Where(m => m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).ToList();
                 }
             }
         }
