@@ -152,13 +152,14 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var da = _dac.Open())
             {
-                // The query is returned unevaluated while its session is disposed on return, so
-                // enumerating it later runs against a closed session.
+                // The query is evaluated before its session is disposed on return, so the
+                // result can be enumerated later.
                 return
                     da.Query<Model>()
                         .Where(m => m.ModelType.Id == modelTypeId)
                         .Select(m => m.Manufacturer)
-                        .Distinct();
+                        .Distinct()
+                        .ToList().Cast<IManufacturer>().ToList();
             }
         }
 
