@@ -229,10 +229,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities {
                     .Eager
                     .TransformUsing(Transformers.DistinctRootEntity);
 
-                // The session is disposed when this method returns, so the Future result must be
-                // enumerated before then or it may fail; callers get a deferred sequence, not a
-                // list.
-                return query.Future<IModel>();
+                // The session is disposed when this method returns, so the Future result is
+                // enumerated into a list before then.
+                return query.Future<IModel>().ToList();
             }
         }
 
