@@ -75,17 +75,17 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 				// language callers use.
 				IInstrumentType instrumentType = _its.GetInstrumentTypeByCode(instrumentTypeCode, "EN");
 
-				ModelTypeInstrument modelTypeInstrument = new ModelTypeInstrument 
-					{ 
-						InstrumentType = instrumentType,
-						ModelType = modelType,
-						MaxRange = maxRange,
-						AllowClass = allowClass,
-						AllowConfiguration = allowConfiguration,
-						AllowUnitOfMeasure = allowUnitOfMeasure
-					};
+				ModelTypeInstrument modelTypeInstrument = dac.Query<ModelTypeInstrument>().Where(m =>
+						m.ModelType.Name == modelTypeName && m.InstrumentType.Code == instrumentTypeCode).FirstOrDefault()
+					?? new ModelTypeInstrument();
+				modelTypeInstrument.InstrumentType = instrumentType;
+				modelTypeInstrument.ModelType = modelType;
+				modelTypeInstrument.MaxRange = maxRange;
+				modelTypeInstrument.AllowClass = allowClass;
+				modelTypeInstrument.AllowConfiguration = allowConfiguration;
+				modelTypeInstrument.AllowUnitOfMeasure = allowUnitOfMeasure;
 
-				// The id returned by Save is written back to the new entity and also returned to
+				// The id returned by Save is written back to the entity and also returned to
 				// the caller.
 				modelTypeInstrument.EntityId.Id = modelTypeInstrument.Save(dac);
 				return modelTypeInstrument.EntityId.Id;
