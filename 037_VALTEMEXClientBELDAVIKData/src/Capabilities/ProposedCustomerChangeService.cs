@@ -104,14 +104,14 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
 
         /// <summary>
-        /// The query is returned unmaterialised and the data access scope is disposed before the
-        /// caller enumerates it.
+        /// The rows are materialised before the data access scope is disposed, so the caller
+        /// enumerates a list.
         /// </summary>
         public IEnumerable<Contracts.Entities.IProposedCustomerChange> GetAllProposedCustomerChanges()
         {
             using (var dataAccess = _dac.Open())
             {
-                return dataAccess.Query<ProposedCustomerChange>().Select(p => p);
+                return dataAccess.Query<ProposedCustomerChange>().Select(p => p).ToList<ProposedCustomerChange, Contracts.Entities.IProposedCustomerChange>();
             }
         }
 
