@@ -83,8 +83,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     return da.Save(localization);
                 }
 
-                // An existing localization is saved as found, and the incoming description is not
-                // applied to it.
+                // An existing localization takes the incoming description before it is saved.
+                localization.Description = description;
                 return da.Save(localization);
             }
         }
