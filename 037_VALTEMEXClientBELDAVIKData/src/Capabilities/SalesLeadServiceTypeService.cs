@@ -75,7 +75,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     return da.Save(localization);
                 }
 
-                // An existing localization is saved without taking the new description.
+                // An existing localization takes the new description before it is saved.
+                localization.Description = description;
                 return da.Save(localization);
             }
         }
