@@ -77,7 +77,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     return da.Save(localization);
                 }
 
-                // An existing localization is re-saved without the incoming description.
+                // An existing localization is re-saved with the incoming description.
+                localization.Description = description;
                 return da.Save(localization);
             }
         }
