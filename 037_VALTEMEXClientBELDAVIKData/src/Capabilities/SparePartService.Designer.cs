@@ -40,7 +40,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (IDataAccess dac = _dac.Open())
             {
-                var results = dac.Query<SparePart>().Fetch(x => x.Localizations);
+                var results = dac.Query<SparePart>().Fetch(x => x.Localizations).ToList();
 
                 foreach (var sparePart in results)                
                     sparePart.Description = Utility.GetLocalizedDescription(sparePart.Localizations, twoLetterLanguageCode);
