@@ -141,9 +141,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using(var dal = _dac.Open())
             {
-                // Only records without a server id are checked here, unlike
-                // GetChangedSpecifications, which also counts edited records.
-                return dal.Query<Data.Entities.Specification>().Where(se => se.ServerId == null).Any();
+                // Records without a server id or edited since the last sync are checked here,
+                // matching GetChangedSpecifications.
+                return dal.Query<Data.Entities.Specification>().Where(se => se.ServerId == null || se.DataHasChanged == true).Any();
             }
         }
 
