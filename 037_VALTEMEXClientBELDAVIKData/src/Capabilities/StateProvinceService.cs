@@ -42,10 +42,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dal = _dac.Open())
             {
-                // The query is returned unevaluated after the session is disposed, so enumerating
-                // it later runs against a closed session.
-                return from m in dal.Query<StateProvince>()
-                       select m;
+                // The query is evaluated before the session is disposed.
+                return (from m in dal.Query<StateProvince>()
+                        select m).ToList();
             }
         }
 
@@ -53,9 +52,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dal = _dac.Open())
             {
-                return from m in dal.Query<StateProvince>()
-                       where m.Country.Code == countryCode
-                       select m;
+                return (from m in dal.Query<StateProvince>()
+                        where m.Country.Code == countryCode
+                        select m).ToList();
             }
         }
 
@@ -86,14 +85,14 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             using (var dal = _dac.Open())
             {
                 // With an id, only the localization of that one state or province in the given
-                // language is returned; the result is also lazy.
+                // language is returned.
                 if (id.HasValue)
-                    return from m in dal.Query<StateProvinceLocalization>()
-                           where m.StateProvince.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode
-                           select m;
-                return from m in dal.Query<StateProvinceLocalization>()
-                       where  m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode
-                       select m;
+                    return (from m in dal.Query<StateProvinceLocalization>()
+                            where m.StateProvince.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode
+                            select m).ToList();
+                return (from m in dal.Query<StateProvinceLocalization>()
+                        where  m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode
+                        select m).ToList();
             }
         }
 
