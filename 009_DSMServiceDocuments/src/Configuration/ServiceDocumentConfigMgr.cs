@@ -85,9 +85,9 @@ namespace DSMServiceDocuments.Configuration
             var currentMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath);
             var newMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.NewMasterconfigFilePath);
 
-            // A missing or unreadable current file is replaced by an empty one, so the steps below
-            // always have a current list.
-            if (currentMasterConfig == null)
+            // A missing current file is replaced by an empty one, and an unreadable one only when a
+            // staged file is there to fill it again, so the steps below always have a current list.
+            if (currentMasterConfig == null && (newMasterConfig != null || !File.Exists(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath)))
             {
                 CreateNewMasterConfigurationFile();
                 currentMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath);

@@ -76,9 +76,9 @@ namespace DSMServiceDocuments.Configuration
             var currentMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath);
             var newMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.NewMasterconfigFilePath);
 
-            // A missing or unreadable current file is replaced by an empty skeleton, which
-            // discards an unreadable file's contents.
-            if (currentMasterConfig == null)
+            // A missing current file is replaced by an empty skeleton; an existing but unreadable
+            // file is replaced only when a staged file is there to fill it again.
+            if (currentMasterConfig == null && (newMasterConfig != null || !File.Exists(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath)))
             {
                 CreateNewMasterConfigurationFile();
                 currentMasterConfig = GetMasterConfiguration(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath);
@@ -316,8 +316,9 @@ namespace DSMServiceDocuments.Configuration
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.Error("Error while reading master configuration file " + masterConfigFilePath, ex);
                 masterConf = null;
             }
             finally
