@@ -165,7 +165,8 @@ namespace DSMServiceDocuments.CrystalReport
                             ?? serviceDocumentConfiguration.AvailableTranslations.FirstOrDefault(t => string.Equals(t.Language, reportLanguage, StringComparison.CurrentCultureIgnoreCase))
                                 .FileName;
 
-            var translationDirectoryName = lang;
+            var translationDirectoryName = lang
+                ?? serviceDocumentConfiguration.AvailableTranslations.FirstOrDefault(t => string.Equals(t.Language, "ENU", StringComparison.CurrentCultureIgnoreCase)).FileName;
             var additionalTranslations = new Dictionary<string, string>();
             // Must run before the data set is built, since the extra translations are passed into
             // it.
