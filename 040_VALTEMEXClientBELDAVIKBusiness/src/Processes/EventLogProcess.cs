@@ -98,8 +98,17 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 		/// <inheritdoc />
 		public void ClearLogs()
 		{
-			var proxy = _proxyFactory.CreateProxy<IEventLogService>();
-			proxy.Call(x => x.ClearLogs());
+			try
+			{
+				_sessionProcess.OpenSession();
+
+				var proxy = _proxyFactory.CreateProxy<IEventLogService>();
+				proxy.Call(x => x.ClearLogs());
+			}
+			finally
+			{
+				_sessionProcess.CloseSession();
+			}
 		}
 
 		/// <inheritdoc />
