@@ -24,8 +24,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
         }
 
         /// <summary>
-        /// Description is not copied in this direction, so the data object keeps whatever
-        /// Description it had when resolved.
+        /// Description is copied in this direction as well, so the data object carries
+        /// the business entity's Description.
         /// </summary>
         public static Data.Contracts.Entities.IBarcodeInstrumentType ToDataEntity(this IBarcodeInstrumentType entity)
         {
@@ -34,6 +34,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
             result.EntityId.Id = entity.EntityId.Id;
             result.BarcodeInstrumentTypeId = entity.BarcodeInstrumentTypeId;
             result.BarcodeInstrumentTypeCode = entity.BarcodeInstrumentTypeCode;
+            result.Description = entity.Description;
             return result;
         }
     }
