@@ -63,8 +63,9 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             var rtn = Container.Current.Resolve<IDataAccessModelAutomaticWeighingConfiguration>();
 
-            // ServerId is copied in the business direction only; it is never written back here.
+            // ServerId is copied in both directions.
             rtn.EntityId.Id = entity.EntityId.Id;
+            rtn.ServerId = entity.ServerId;
 
             // properties
             rtn.Name = entity.Name;
