@@ -1,6 +1,8 @@
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Entities;
 using VALTEMEX.Core;
+using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace VALTEMEX.Client.BELDAVIK.Business.Translations
@@ -10,6 +12,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
     /// </summary>
     internal static class SparePartOrderDetailTranslation
     {
+        [ThreadStatic]
+        private static HashSet<object> ordersInTranslation;
         public static ISparePartOrderDetail ToBusinessEntity(this Data.Contracts.Entities.ISparePartOrderDetail entity)
         {
             if (null == entity) return null;
@@ -45,9 +49,14 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             entry.EntityId.Id = entity.EntityId.Id;
             entry.SparePart = entity.SparePart.ToDataEntity();
-            // The parent order is translated again here, so an order whose lines point back to it
-            // may be converted more than once.
-            entry.Order = entity.Order.ToDataEntity();
+            // The parent order is translated again here, unless it is already being translated
+            // on this thread through one of its own lines; then Order is left unset.
+            if (ordersInTranslation == null) ordersInTranslation = new HashSet<object>();
+            if (entity.Order == null || ordersInTranslation.Add(entity.Order))
+            {
+                try { entry.Order = entity.Order.ToDataEntity(); }
+                finally { if (entity.Order != null) ordersInTranslation.Remove(entity.Order); }
+            }
             entry.Quantity = entity.Quantity;
             entry.PartOrderId = entity.PartOrderId;
             entry.SSTCode = entity.SSTCode;
