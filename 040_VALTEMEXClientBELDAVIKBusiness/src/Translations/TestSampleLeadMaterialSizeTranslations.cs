@@ -33,9 +33,13 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             Data.Contracts.Entities.ITestSampleLeadMaterialSize entry = Container.Current.Resolve<Data.Contracts.Entities.ITestSampleLeadMaterialSize>();
             entry.EntityId.Id = entity.EntityId.Id;
-            // Both branches require a non-null lead material, because its Id is read in the step
-            // after them.
-            if (loadAll)
+            // A null lead material stays null; the other branches require a non-null lead material,
+            // because its Id is read in the step after them.
+            if (entity.TestSampleLeadMaterial == null)
+            {
+                entry.TestSampleLeadMaterial = null;
+            }
+            else if (loadAll)
             {
                 entry.TestSampleLeadMaterial = entity.TestSampleLeadMaterial.ToDataEntity();
             }
@@ -44,7 +48,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
                 entry.TestSampleLeadMaterial = Container.Current.Resolve<Data.Contracts.Entities.ITestSampleLeadMaterial>();
             }
             // Runs after either branch, so the Id is set even on the bare entity.
-            entry.TestSampleLeadMaterial.EntityId.Id = entity.TestSampleLeadMaterial.EntityId.Id;
+            if (entity.TestSampleLeadMaterial != null)
+                entry.TestSampleLeadMaterial.EntityId.Id = entity.TestSampleLeadMaterial.EntityId.Id;
             entry.Size = entity.Size;            
 
             return entry;
