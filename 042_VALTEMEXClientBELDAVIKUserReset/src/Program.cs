@@ -18,10 +18,13 @@ namespace VALTEMEX.Client.BELDAVIK.UserReset
             // so we make sure it is terminated before any Databasreset is taking place
             if (userConfigDir)
             {
-                // Kills every process named DSM without waiting, so files may still be locked when
-                // deletion starts.
+                // Kills every process named DSM and waits for it to exit, so its files are released
+                // before deletion starts.
                 foreach (Process p in Process.GetProcessesByName("DSM"))
+                {
                     p.Kill();
+                    p.WaitForExit();
+                }
 
                 if(configDir.Exists)
                     ClearConfigDirectory(configDir);
