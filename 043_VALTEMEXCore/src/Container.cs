@@ -119,7 +119,7 @@ namespace VALTEMEX.Core
             }
             else
             {
-                _container.Configure(x => x.For<TInterface>().Use(func()));
+                _container.Configure(x => x.For<TInterface>().Use(() => func()));
             }
         }
 

@@ -119,7 +119,7 @@ namespace VALTEMEX.Core
             }
             else
             {
-                _container.Configure(config => config.For<TInterface>().Use(func()));
+                _container.Configure(config => config.For<TInterface>().Use(() => func()));
             }
         }
 
