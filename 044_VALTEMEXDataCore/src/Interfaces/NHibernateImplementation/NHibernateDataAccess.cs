@@ -247,7 +247,7 @@ namespace VALTEMEX.Data.Core.Interfaces.NHibernateImplementation
         {
             // The delegate cannot be translated to SQL, so all rows of T load and are filtered in
             // memory.
-            return Query<T>().Where(x => func(x)).Single();
+            return Query<T>().AsEnumerable().Where(func).Single();
         }
 
         public void Evict<T>(T entity) where T : class, IEntity
