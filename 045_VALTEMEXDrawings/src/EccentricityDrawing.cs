@@ -211,7 +211,7 @@ namespace VALTEMEX.Drawings
             //Right shift loads from index 1
             for (var i = 1; i < Math.Min(data.Count(), 5); i++)
             {
-                var bmp = DrawImage(((TestData)data[i]).GetGraphScaleMaxValue(), i + 1, data[i], centerCircleRadius, ignoreTolerance);
+                using (var bmp = DrawImage(((TestData)data[i]).GetGraphScaleMaxValue(), i + 1, data[i], centerCircleRadius, ignoreTolerance))
                 // Indices 1 and 2 go in the left half and indices 2 and 3 in the top half. So
                 // position 2 lands bottom-left, 3 top-left, 4 top-right and 5 bottom-right,
                 // matching the corner each pie grows from.
