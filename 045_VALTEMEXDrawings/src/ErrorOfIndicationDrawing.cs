@@ -30,8 +30,8 @@ namespace VALTEMEX.Drawings
         /// <returns>The <see cref="ErrorOfIndicationGraph"/> instance</returns>
         public ErrorOfIndicationGraph DrawGraph(GraphData data)
         {
-            // Returns an empty graph when the input or its UncertaintyData is null.
-            return data?.UncertaintyData == null ? new ErrorOfIndicationGraph() : DrawGraph(data.ErrorOfIndicationData);
+            // Returns an empty graph when the input or its ErrorOfIndicationData is null.
+            return data?.ErrorOfIndicationData == null ? new ErrorOfIndicationGraph() : DrawGraph(data.ErrorOfIndicationData);
         }
 
         /// <summary>
