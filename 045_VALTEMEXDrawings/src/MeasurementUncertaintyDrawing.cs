@@ -218,11 +218,11 @@ namespace VALTEMEX.Drawings
                 Position = { Auto = false, X = 0f, Y = 2f, Height = 98f, Width = 100f },
                 ShadowColor = Color.Transparent
             };
-            // The relative graph uses a logarithmic X axis. Its bounds are rounded up to powers of
-            // ten: 0.02 gives 0.1, and 347 gives 1000.
+            // The relative graph uses a logarithmic X axis. Its minimum is rounded down and its
+            // maximum up to powers of ten: a minimum of 0.02 gives 0.01, and a maximum of 347 gives 1000.
             result.AxisX.IsLogarithmic = GraphUncertaintyType == UncertaintyType.Relative;
             result.AxisX.Minimum = GraphUncertaintyType == UncertaintyType.Relative ?
-                                                        Math.Pow(10, Math.Ceiling(Math.Log10(axisXMin))) : double.NaN;
+                                                        Math.Pow(10, Math.Floor(Math.Log10(axisXMin))) : double.NaN;
             result.AxisX.Maximum = GraphUncertaintyType == UncertaintyType.Relative ? 
                                                         Math.Pow(10, Math.Ceiling(Math.Log10(maxLoad))) : maxLoad;
             result.AxisX.MajorGrid = new Grid { Enabled = true, LineColor = DrawingConfiguration.Gray, LineDashStyle = ChartDashStyle.NotSet, LineWidth = 3 };
