@@ -33,14 +33,14 @@ namespace VALTEMEX.Drawings.Contracts.Input
 		}
 
 		/// <summary>
-		/// Both axis translations must be non-null, because Clone is called on them directly. A
+		/// A null axis translation stays null; others are cloned. A
 		/// null point sequence gives an empty list. Each point is cloned, so the source list and
 		/// its items are not shared.
 		/// </summary>
 		public ErrorOfIndicationData(Guid testId, TranslatableItem calibrationPointsAxisTranslation, TranslatableItem errorOfIndicationAxisTranslation, IEnumerable<ErrorOfIndicationTestData> errorOfIndicationDataPoints) : this(testId)
 		{
-			this.CalibrationPointsAxisTranslation = calibrationPointsAxisTranslation.Clone() as TranslatableItem;
-			this.ErrorOfIndicationAxisTranslation = errorOfIndicationAxisTranslation.Clone() as TranslatableItem;
+			this.CalibrationPointsAxisTranslation = calibrationPointsAxisTranslation?.Clone() as TranslatableItem;
+			this.ErrorOfIndicationAxisTranslation = errorOfIndicationAxisTranslation?.Clone() as TranslatableItem;
 			this.ErrorOfIndicationDataPoints = errorOfIndicationDataPoints == null ? new List<ErrorOfIndicationTestData>() : errorOfIndicationDataPoints.Select(x => x.Clone() as ErrorOfIndicationTestData).ToList();
 		}
 

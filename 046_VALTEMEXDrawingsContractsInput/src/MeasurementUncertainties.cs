@@ -36,15 +36,14 @@ public class MeasurementUncertainties : ICloneable
 		TranslatableItem weighingRangeAxisDescription,
 		IEnumerable<MeasurementUncertainity> measurementUncertainities)
 	{
-		// All four captions must be non-null, because each is cloned here and a null argument
-		// throws a NullReferenceException. Cloning gives this instance its own copies, and if
+		// A null caption stays null. Cloning gives this instance its own copies, and if
 		// Clone returned another type the as cast would leave the property null.
-		this.RelativeUncertaintyAxisTranslation = relativeUncertaintyAxisTranslation.Clone() as TranslatableItem;
-		this.AbsoluteUncertaintyAxisTranslation = absoluteUncertaintyAxisTranslation.Clone() as TranslatableItem;
-		this.WeighingRangeAxisDescription = weighingRangeAxisDescription.Clone() as TranslatableItem;
+		this.RelativeUncertaintyAxisTranslation = relativeUncertaintyAxisTranslation?.Clone() as TranslatableItem;
+		this.AbsoluteUncertaintyAxisTranslation = absoluteUncertaintyAxisTranslation?.Clone() as TranslatableItem;
+		this.WeighingRangeAxisDescription = weighingRangeAxisDescription?.Clone() as TranslatableItem;
 		// The X-axis caption is the third constructor argument, and the private copy constructor
 		// passes it in that same position.
-		this.AbsoluteUncertaintyXAxisTranlation = absoluteUncertaintyXAxisTranslation.Clone() as TranslatableItem;
+		this.AbsoluteUncertaintyXAxisTranlation = absoluteUncertaintyXAxisTranslation?.Clone() as TranslatableItem;
 		// Unlike the captions, a null list is accepted and becomes empty. Each item is cloned, so
 		// editing this list or its items leaves the source untouched, but a null item would throw.
 		this.MeasurementUncertainities = measurementUncertainities == null
