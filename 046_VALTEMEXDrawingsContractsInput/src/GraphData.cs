@@ -55,6 +55,10 @@ namespace VALTEMEX.Drawings.Contracts.Input
 				this.GwpData = (GwpData)other.GwpData.Clone();
 
 			this.DimensioningGraphData = other.DimensioningGraphData?.Clone() as DimensioningGraphData;
+
+			this.UncertaintyData = other.UncertaintyData?.Clone() as MeasurementUncertainties;
+			this.ErrorOfIndicationData = other.ErrorOfIndicationData?.Clone() as ErrorOfIndicationData;
+			this.BarcodeGraphData = other.BarcodeGraphData?.Clone() as BarcodeGraphData;
 		}
 	}
 }
