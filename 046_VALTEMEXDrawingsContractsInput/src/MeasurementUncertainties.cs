@@ -58,6 +58,8 @@ public class MeasurementUncertainties : ICloneable
 	private MeasurementUncertainties(MeasurementUncertainties other)
 		: this(other.RelativeUncertaintyAxisTranslation, other.AbsoluteUncertaintyAxisTranslation, other.AbsoluteUncertaintyXAxisTranlation, other.WeighingRangeAxisDescription, other.MeasurementUncertainities)
 	{
+		this.TestId = other.TestId;
+		this.AbsoluteAxisStringFormat = other.AbsoluteAxisStringFormat;
 	}
 
 	/// <summary>
