@@ -23,8 +23,8 @@ namespace VALTEMEX.Drawings.Contracts.Input
 			TestId = testId;
 			Option = option;
 			// Cloned so later edits to the caller's item do not leak into this record; a null
-			// argument throws here.
-			TranslatedOption = (TranslatableItem)translatedOption.Clone();
+			// argument stays null.
+			TranslatedOption = (TranslatableItem)translatedOption?.Clone();
 			ScaleRangeReadabilityPrecisionInGrams = scaleRangeReadabilityPrecisionInGrams;
 		}
 
