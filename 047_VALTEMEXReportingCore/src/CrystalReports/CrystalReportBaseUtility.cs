@@ -137,12 +137,14 @@ namespace VALTEMEX.Reporting.Core.CrystalReports
                 }
 
                 translationData.Merge(dsCmn);
-                // The translation table reaches the report data only when a common file is found;
-                // otherwise nothing is added and no translation runs.
+                // The merged translation table is added to the report data; without a common file
+                // the unmerged table is added after the loop.
                 mainDataSet.Tables.Add(translationData.Tables[TranslationTableName].Copy());
 
                 return;
             }
+
+            mainDataSet.Tables.Add(translationData.Tables[TranslationTableName].Copy());
 
             
         }
