@@ -29,7 +29,7 @@ namespace VALTEMEX.WPF.Core.ViewModels
         {
             if (PropertyChanged != null)
             {
-                var currentDispatcher = Dispatcher.CurrentDispatcher;
+                var currentDispatcher = this.Dispatcher;
 
                 if (currentDispatcher.CheckAccess())
                     PropertyChanged(this, GetPropertyChangedEventArgs(propertyName));

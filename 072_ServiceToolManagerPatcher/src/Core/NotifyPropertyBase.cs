@@ -18,6 +18,11 @@ namespace ServiceToolManagerPatcher.Core
         private static Dictionary<string, PropertyChangedEventArgs> eventArgCache;
         
         /// <summary>
+        /// The dispatcher of the thread that created the instance.
+        /// </summary>
+        private readonly Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+        
+        /// <summary>
         /// Initializes a new instance of the NotifyPropertyBase class.
         /// </summary>
         public NotifyPropertyBase()
@@ -41,7 +46,6 @@ namespace ServiceToolManagerPatcher.Core
         {
             if (PropertyChanged != null)
             {
-                var dispatcher = Dispatcher.CurrentDispatcher;
                 if (dispatcher.CheckAccess())
                 {
                     PropertyChanged(this, GetPropertyChangedEventArgs(propertyName));
