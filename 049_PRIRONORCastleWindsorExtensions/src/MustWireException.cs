@@ -35,7 +35,8 @@ namespace PRIRONOR.CastleWindsor.Extensions
 		{
 		}
 
-		protected MustWireException(SerializationInfo serializationInfo, StreamingContext streamingContext)
+		protected MustWireException(SerializationInfo serializationInfo, StreamingContext streamingContext) :
+			base(serializationInfo, streamingContext)
 		{
 			if (serializationInfo == null) throw new ArgumentNullException("serializationInfo");
 			if (Property != null) serializationInfo.AddValue("Property", this.Property.Name);
