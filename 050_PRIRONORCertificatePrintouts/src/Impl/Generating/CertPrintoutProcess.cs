@@ -101,10 +101,11 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Generating
 				    _bridgeBroker.Reinstall(GetLoggingProperties(this._additionalData));
 					return await TryGenerate(userIdentity, cancellationToken, tries).ConfigureAwait(false);
 				}
+				throw;
 			}
 
-			// Null is returned only after the last attempt has also failed with a
-			// RemotingException.
+			// Not reached: every path above either returns a result or throws after the last
+			// attempt has also failed with a RemotingException.
 			return null;
 		}
 
