@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PRIRONOR.Certificates.Metadata;
 using System.Collections.ObjectModel;
 
@@ -22,7 +23,7 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo
 
         public bool Equals(CertificatePrintoutInfo other)
         {
-            return PrintoutVersion.Equals(other.PrintoutVersion) && SupportedLanguages.Equals(other.SupportedLanguages) && CertificateType == other.CertificateType;
+            return PrintoutVersion.Equals(other.PrintoutVersion) && SameLanguages(SupportedLanguages, other.SupportedLanguages) && CertificateType == other.CertificateType;
         }
 
         public override bool Equals(object obj)
@@ -35,7 +36,22 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo
         {
             // Multiplying by the odd number 397 before each XOR keeps equal parts in different
             // positions from cancelling out.
-            return (PrintoutVersion.GetHashCode() * 397 ^ SupportedLanguages.GetHashCode()) * 397 ^ CertificateType.GetHashCode();
+            return (PrintoutVersion.GetHashCode() * 397 ^ LanguagesHash(SupportedLanguages)) * 397 ^ CertificateType.GetHashCode();
+        }
+
+        private static bool SameLanguages(ReadOnlyCollection<CertificateLanguage> a, ReadOnlyCollection<CertificateLanguage> b)
+        {
+            return ReferenceEquals(a, b) || (a != null && b != null && a.SequenceEqual(b));
+        }
+
+        private static int LanguagesHash(ReadOnlyCollection<CertificateLanguage> languages)
+        {
+            int hash = 0;
+            foreach (var language in languages)
+            {
+                hash = hash * 397 ^ EqualityComparer<CertificateLanguage>.Default.GetHashCode(language);
+            }
+            return hash;
         }
 
         public static bool operator ==(CertificatePrintoutInfo left, CertificatePrintoutInfo right) => left.Equals(right);
