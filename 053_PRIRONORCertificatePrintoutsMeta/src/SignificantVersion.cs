@@ -9,10 +9,10 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo
         /// <summary>
         /// The two patterns together accept one to four numeric parts.
         /// </summary>
-        private static readonly Regex VersionValidationRegex = new Regex(@"^\d+\.\d+.\d+(\.\d+)?$");
+        private static readonly Regex VersionValidationRegex = new Regex(@"^\d+\.\d+\.\d+(\.\d+)?$");
 
         private static readonly Regex LooseVersionValidationRegex =
-            new Regex(@"^\d+(\.\d+)?(.\d+)?(\.\d+)?$");
+            new Regex(@"^\d+(\.\d+)?(\.\d+)?(\.\d+)?$");
 
         /// <summary>
         /// 9999.9999.9999, i.e. 999,999,999,999.
