@@ -74,9 +74,8 @@ namespace PRIRONOR.CertificatePrintouts.XmlSettings
 
             if (!TypeConvertDictionary.TryGetValue(underlyingType, out function))
             {
-                // Here typeToConvert is still T itself, so for a nullable T with no entry the
-                // conversion targets Nullable<> directly.
-                return (T) Convert.ChangeType(stringValue, typeToConvert, CultureInfo.InvariantCulture);
+                // For a nullable T with no entry the conversion targets its underlying type.
+                return (T) Convert.ChangeType(stringValue, underlyingType, CultureInfo.InvariantCulture);
             }
 
             return (T)function(stringValue);
