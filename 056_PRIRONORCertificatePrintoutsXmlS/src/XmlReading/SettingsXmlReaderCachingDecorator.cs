@@ -73,13 +73,10 @@ namespace PRIRONOR.CertificatePrintouts.XmlSettings.XmlReading
             if (_cache == null)
             {
                 // caching is disabled
-                if (_cachingDictionary.ContainsKey(technicianId) == false)
+                // The dictionary is not thread-safe, so it is only touched under the lock, which
+                // also stops two concurrent callers from both loading the same technician.
+                lock (_lockObj)
                 {
-                    // Double-checked locking: the check outside the lock keeps cached reads
-                    // lock-free, and the repeat check inside stops two concurrent callers from
-                    // both loading the same technician.
-                    lock (_lockObj)
-                    {
                         // Ensure that the technician settings still don't exist
                         // to avoid reading the settings from the file again.
                         if (_cachingDictionary.ContainsKey(technicianId) == false)
@@ -94,7 +91,6 @@ namespace PRIRONOR.CertificatePrintouts.XmlSettings.XmlReading
                             }
                             return xDocument;
                         }
-                    }
                 }
             }
             else
@@ -121,7 +117,11 @@ namespace PRIRONOR.CertificatePrintouts.XmlSettings.XmlReading
 
             // Exactly one of the dictionary and the cache is non-null, and this line is reached
             // only when the key was already present.
-            var result = _cachingDictionary?[technicianId] ?? (XDocument)_cache?.Get(technicianId);
+            XDocument result;
+            lock (_lockObj)
+            {
+                result = _cachingDictionary?[technicianId] ?? (XDocument)_cache?.Get(technicianId);
+            }
 
             Log.Debug("Technician settings for {technicianId} found in cache.", technicianId);
 
