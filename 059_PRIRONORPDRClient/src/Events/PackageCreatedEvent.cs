@@ -43,7 +43,7 @@ namespace PRIRONOR.PDR.Client.Events
         {
             // This is a view over CertString, which is the published form. Empty entries are
             // dropped, so "a,,b" gives ["a","b"] and "" gives an empty array.
-            get => CertString.Split(Separator, StringSplitOptions.RemoveEmptyEntries);
+            get => (CertString ?? string.Empty).Split(Separator, StringSplitOptions.RemoveEmptyEntries);
             // Names are joined with a comma, so a name that contains a comma would read back as
             // two names.
             set => CertString = string.Join(",", value);
