@@ -26,5 +26,18 @@ namespace PrironorBase.Tests
                 Assert.Equal("v", container.Resolve<IValidationTokenFactory>().CreateToken("v").Value);
             }
         }
+
+        [Fact]
+        public void Server_token_management_and_the_token_service_client_install_into_one_container()
+        {
+            using (var container = new WindsorContainer())
+            {
+                container.AddFacility<TypedFactoryFacility>();
+                container.InstallServerValidationTokensManagement()
+                         .InstallValidationTokenServiceClient(false);
+
+                Assert.Equal("v", container.Resolve<IValidationTokenFactory>().CreateToken("v").Value);
+            }
+        }
     }
 }
