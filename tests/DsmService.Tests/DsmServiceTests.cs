@@ -10,9 +10,11 @@ using DSMApplication.Service.V1.DataAccess.Entities;
 using Device = DSMApplication.Service.V1.Models.Device;
 using ServiceTools = DSMApplication.Service.V1.Models.ServiceTools;
 using PRIRONOR.TD.Contracts.Counters;
+using PRIRONOR.TD.Contracts.Counters.Faults;
 using PRIRONOR.TD.Contracts.EventLog;
 using PRIRONOR.TD.Contracts.Tokens;
 using VALTEMEX.Core;
+using ServerContracts = VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
 using Xunit;
 
 namespace DsmService.Tests
@@ -42,6 +44,29 @@ namespace DsmService.Tests
                 service.AcceptLease(flv.LeaseId);
                 Assert.Equal("1000", flvRow.Value);
             }
+        }
+
+        [Fact]
+        public void Accepting_an_unknown_lease_gives_the_lease_not_found_fault()
+        {
+            using (var c = new TestContainer())
+            {
+                var leaseId = Guid.NewGuid();
+
+                var fault = Assert.Throws<FaultException<LeaseNotFoundFault>>(() => c.Resolve<ICounterService>().AcceptLease(leaseId));
+                Assert.Equal(leaseId, fault.Detail.LeaseId);
+            }
+        }
+
+        [Fact]
+        public void Spare_parts_in_location_come_through_the_server_message_with_their_quantity()
+        {
+            var part = new ServerContracts.SparePartInLocation { PartNumber = "000123", UnrestrictedQty = 5, ReservedQty = 2 };
+
+            var received = new ServerContracts.CompressedMessage<IEnumerable<ServerContracts.SparePartInLocation>>(new[] { part }).DecompressData().Single();
+
+            Assert.Equal("000123", received.PartNumber);
+            Assert.Equal(3, received.Quantity);
         }
 
         [Fact]
