@@ -35,5 +35,20 @@ namespace ServiceDocuments.Tests
             // Once both lists match, the staging folder is emptied.
             Assert.False(File.Exists(ServiceDocumentsCommonConstants.NewMasterconfigFilePath));
         }
+
+        [Fact]
+        public void LocalMasterConfigurationReadWhileItIsBeingWrittenIsNotReplacedByAnEmptyOne()
+        {
+            Directory.CreateDirectory(TestEnvironment.ServiceDocumentsFolder);
+            Directory.CreateDirectory(ServiceDocumentsCommonConstants.ServicedocConfigStageFolderPath);
+            File.Delete(ServiceDocumentsCommonConstants.NewMasterconfigFilePath);
+            var whole = MasterConfig(Document("10", "CALCERT", "Calibration Certificate"));
+            // The file as a reader sees it while another handle is still writing it.
+            var partlyWritten = whole.Substring(0, whole.Length / 2);
+            File.WriteAllText(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath, partlyWritten);
+
+            Assert.Null(ServiceDocumentConfigMgr.MasterConfiguration);
+            Assert.Equal(partlyWritten, File.ReadAllText(ServiceDocumentsCommonConstants.CurrentMasterconfigFilePath));
+        }
     }
 }
