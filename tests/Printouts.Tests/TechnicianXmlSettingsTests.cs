@@ -35,6 +35,18 @@ namespace Printouts.Tests
                 Assert.Throws<ArgumentException>(() => provider.GetSettingValue<string>("No Such View", "CompanyName", user));
             }
         }
+
+        [Fact]
+        public void A_setting_is_read_as_a_nullable_type_that_has_no_converter_of_its_own()
+        {
+            using (var folder = new TestFolder())
+            using (var container = new WindsorContainer())
+            {
+                container.EnableXmlSettingsPrintoutContext(folder.Write("T-17.xml", SettingsXml), EncryptionMode.Plain, TimeSpan.Zero);
+
+                Assert.Equal(3m, container.Resolve<IContractPrintoutSettingsProvider>().GetSettingValue<decimal?>("Global Settings", "Decimals", new TestUser("T-17")));
+            }
+        }
     }
 
     [Serializable]
