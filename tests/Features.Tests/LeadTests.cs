@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using BELDAVIK.Leads.Util;
+using BELDAVIK.Leads.ViewModel;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
 using VALTEMEX.Core;
 using VALTEMEX.Core.ServiceAssignmentSerialization;
@@ -61,6 +63,19 @@ namespace Features.Tests
                 }
             });
             Assert.False(LeadParser.ShouldGenerateCustomerOwnedPartsLead("A-1", Assignment()));
+        }
+
+        [Fact]
+        public void A_stored_test_sample_lead_without_sample_list_opens_for_editing_and_saves_edited_notes()
+        {
+            var lead = DSMUtilities.Proxy.Current.Factory.CreateProxy<ISalesLeadProcess>().Call(x => x.Initialize());
+            lead.Details = new SalesLeadDetails { ContactFirstName = "Ana", ContactLastName = "Field", ContactPhone = "555 0100", Notes = "Two pallets" };
+
+            var wizard = new TestSampleLeadWizardViewModel(lead, editMode: true);
+            Assert.False(wizard.CanSave);
+
+            wizard.TechnicianNotes = "Two pallets, one of them damaged";
+            Assert.True(wizard.CanSave);
         }
 
         private static string Assignment()
