@@ -24,7 +24,7 @@ namespace VALTEMEX.Business.Core
 
 		public override int GetHashCode()
 		{
-			return ((object)EntityId.Id)?.GetHashCode() ?? 0;
+			return EntityId.Id.GetHashCode();
 		}
 	}
 }

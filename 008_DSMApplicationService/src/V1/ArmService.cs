@@ -1323,29 +1323,27 @@ namespace DSMApplication.Service.V1
                 File.Delete(filePath);
             }
 
+            try
             {
-                try
-                {
-                    File.Copy(serviceFileLocation, filePath, true);
-                }
-                catch (Exception ex)
-                {
-                    Logger.Error(@"Unable to copy input service file to destination (" + serviceFileLocation + ") -> (" + filePath + ")", ex);
-                }
-
-                var serviceDataFile = new ServiceDataFile
-                {
-                    CustomerID = customerId,
-                    SerialNumber = deviceSerialNumber,
-                    ModelName = modelName,
-                    DateCreated = now,
-                    FilePath = filePath,
-                    ServiceTool = serviceTool,
-                    ServiceDocType = serviceDocumentType
-                };
-
-                serviceDataFile.Insert();
+                File.Copy(serviceFileLocation, filePath, true);
             }
+            catch (Exception ex)
+            {
+                Logger.Error(@"Unable to copy input service file to destination (" + serviceFileLocation + ") -> (" + filePath + ")", ex);
+            }
+
+            var serviceDataFile = new ServiceDataFile
+            {
+                CustomerID = customerId,
+                SerialNumber = deviceSerialNumber,
+                ModelName = modelName,
+                DateCreated = now,
+                FilePath = filePath,
+                ServiceTool = serviceTool,
+                ServiceDocType = serviceDocumentType
+            };
+
+            serviceDataFile.Insert();
             return true;
         }
 

@@ -95,29 +95,27 @@ namespace BELDAVIK.Devices.Service
                 {
                     if (filter == null)
                     {
-                        GetDevicesCacheByFilter(devicesSource, new DeviceFilter()).Wait();
+                        filter = new DeviceFilter();
                     }
-                    else
+
+                    var filteredDevices = _proxy.Call(x => x.GetAllDevicesByFilter(filter.SerialNumber,
+                    filter.CustomerLocationNumber, filter.CustomerName, filter.ModelName,
+                    filter.ModelTypeName, filter.ManufacturerName, filter.AssetNumber, filter.Building,
+                    filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000))
+                    .Where(filter.MatchesClientSideCriteria).ToList();
+
+                    devicesSource.Edit(innerCache =>
                     {
-                        var filteredDevices = _proxy.Call(x => x.GetAllDevicesByFilter(filter.SerialNumber,
-                        filter.CustomerLocationNumber, filter.CustomerName, filter.ModelName,
-                        filter.ModelTypeName, filter.ManufacturerName, filter.AssetNumber, filter.Building,
-                        filter.Floor, filter.Room, filter.AlternateAssetID, filter.DepartmentName, filter.SystemName, filter.HasChanges, 1000))
-                        .Where(filter.MatchesClientSideCriteria).ToList();
+                        devicesSource.Clear();
 
-                        devicesSource.Edit(innerCache =>
-                        {
-                            devicesSource.Clear();
-
-                            // Rows are sorted by DisplayedSerialNumber before insertion, so the
-                            // caller's cache receives them in that order.
-                            innerCache.AddOrUpdate(filteredDevices.OrderBy(d => d.DisplayedSerialNumber));
-                        }, exception =>
-                        {
-                            Logger.Error("GetDevicesByFilter cache update failed", exception);
-                            throw exception;
-                        });
-                    }
+                        // Rows are sorted by DisplayedSerialNumber before insertion, so the
+                        // caller's cache receives them in that order.
+                        innerCache.AddOrUpdate(filteredDevices.OrderBy(d => d.DisplayedSerialNumber));
+                    }, exception =>
+                    {
+                        Logger.Error("GetDevicesByFilter cache update failed", exception);
+                        throw exception;
+                    });
                 }
                 catch (Exception e)
                 {

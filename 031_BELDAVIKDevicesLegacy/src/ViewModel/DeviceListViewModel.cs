@@ -250,9 +250,9 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
 
             if(_loaded && !FilterResetDisabled)
             {
-                Timer timer = null;
-                timer = new Timer(s => FilterTimerTick(timer), null, 800, Timeout.Infinite);
-                _timer = timer;
+                // Created stopped, then started, so the callback's state is the timer itself.
+                _timer = new Timer(FilterTimerTick);
+                _timer.Change(800, Timeout.Infinite);
             }
         }
 
@@ -262,7 +262,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             // dispatcher, where DeviceList and the busy state are changed.
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                if (state == null || !ReferenceEquals(state, _timer))
+                if (!ReferenceEquals(state, _timer))
                     return;
 
                 _timer.Dispose();

@@ -159,7 +159,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                         .Where(m => m.ModelType.Id == modelTypeId)
                         .Select(m => m.Manufacturer)
                         .Distinct()
-                        .ToList().Cast<IManufacturer>().ToList();
+                        .ToList();
             }
         }
 

@@ -114,7 +114,7 @@ namespace VALTEMEX.Reporting.Core.CrystalReports
 
             string dslCommonFileName = "Common.xml";
 
-            // Only the first folder holding "<lang>_Common.xml" is used, then the method returns.
+            // Only the first folder holding "<lang>_Common.xml" is used, then the loop ends.
             foreach (string translationFolderPath in translationFolderPaths)
             {
                 string cmnFilePath = Path.Combine(translationFolderPath, string.Join("_", languageCode, dslCommonFileName));
@@ -137,13 +137,11 @@ namespace VALTEMEX.Reporting.Core.CrystalReports
                 }
 
                 translationData.Merge(dsCmn);
-                // The merged translation table is added to the report data; without a common file
-                // the unmerged table is added after the loop.
-                mainDataSet.Tables.Add(translationData.Tables[TranslationTableName].Copy());
-
-                return;
+                break;
             }
 
+            // The translation table, merged with the common file when one was found, is added to
+            // the report data.
             mainDataSet.Tables.Add(translationData.Tables[TranslationTableName].Copy());
 
             

@@ -22,7 +22,6 @@ namespace DSMApplication.ViewModel.MyWorkTab
         #region Private 
         private readonly IServiceDocumentQueue _documentQueue;
         private readonly IEnumerable<ICountry> _countries;
-        private readonly ICustomer _customer;
         private readonly IEnumerable<IStateProvince> _states;
         private Lazy<ReadOnlyCustomerViewModel> _primaryCustomer;
 
@@ -38,9 +37,6 @@ namespace DSMApplication.ViewModel.MyWorkTab
             _documentQueue = documentQueue;
             _states = states;
             _countries = countries;
-            // Captured once here, preferring the proposed customer over the current one; a later
-            // PrimaryDevice assignment does not change it.
-            _customer = _documentQueue.PrimaryDevice?.ProposedCustomer ?? _documentQueue.PrimaryDevice?.Customer;
             // Built on first read and then cached, including a null result when there is no
             // primary device or customer.
             _primaryCustomer = new Lazy<ReadOnlyCustomerViewModel>(() =>
