@@ -35,7 +35,11 @@ namespace PRIRONOR.PDR.Client.Impl
     public async Task<string[]> GetAllCertificatesAsync()
     {
       var request = new RestRequest(Method.GET);
-      var response = await _client.ExecuteTaskAsync(request);
+      var response = await _client.ExecuteAsyncWithErrorHandling(request);
+      if (response.StatusCode != HttpStatusCode.OK)
+      {
+        throw new PdrConnectionException($"Invalid result from {_client.BaseUrl} : {response.StatusCode}");
+      }
 
       return JsonConvert.DeserializeObject<string[]>(response.Content);
     }
@@ -43,7 +47,11 @@ namespace PRIRONOR.PDR.Client.Impl
     public string[] GetAllCertificates()
     {
       var req = new RestRequest(Method.GET);
-      var response = _client.Execute(req);
+      var response = _client.ExecuteWithErrorHandling(req);
+      if (response.StatusCode != HttpStatusCode.OK)
+      {
+        throw new PdrConnectionException($"Invalid result from {_client.BaseUrl} : {response.StatusCode}");
+      }
 
       return JsonConvert.DeserializeObject<string[]>(response.Content);
     }
