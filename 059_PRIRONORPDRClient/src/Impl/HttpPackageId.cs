@@ -123,18 +123,18 @@ namespace PRIRONOR.PDR.Client.Impl
 			// For example, "foo" and "1.0" resolve to ".../packages/foo/1.0/content".
 			var uri = new Uri(_baseUri, $"{PackageName}/{PackageVersion}/content");
 
-			var webRequest = (HttpWebRequest)WebRequest.Create(uri);
-			var response = (HttpWebResponse)webRequest.GetResponse();
-
-			switch (response.StatusCode)
+			using (var response = GetResponse(uri))
 			{
-				case HttpStatusCode.OK:
-					await SaveResultAsync(response, uri, filePath, onBytesWritten);
-					return;
-				case HttpStatusCode.NotFound:
-					throw new PdrConnectionException($"Content for {PackageName} v.{PackageVersion} is missing.");
-				default:
-					throw new PdrConnectionException($"Unexpected response from {uri}. Expected 200, got {response.StatusCode}");
+				switch (response.StatusCode)
+				{
+					case HttpStatusCode.OK:
+						await SaveResultAsync(response, uri, filePath, onBytesWritten);
+						return;
+					case HttpStatusCode.NotFound:
+						throw new PdrConnectionException($"Content for {PackageName} v.{PackageVersion} is missing.");
+					default:
+						throw new PdrConnectionException($"Unexpected response from {uri}. Expected 200, got {response.StatusCode}");
+				}
 			}
 		}
 
@@ -144,18 +144,18 @@ namespace PRIRONOR.PDR.Client.Impl
 				throw new ArgumentNullException(nameof(filePath));
 			var uri = new Uri(_baseUri, $"{PackageName}/{PackageVersion}/content");
 
-			var webRequest = (HttpWebRequest)WebRequest.Create(uri);
-			var response = (HttpWebResponse)webRequest.GetResponse();
-
-			switch (response.StatusCode)
+			using (var response = GetResponse(uri))
 			{
-				case HttpStatusCode.OK:
-					SaveResult(response, uri, filePath, onBytesWritten);
-					return;
-				case HttpStatusCode.NotFound:
-					throw new PdrConnectionException($"Content for {PackageName} v.{PackageVersion} is missing.");
-				default:
-					throw new PdrConnectionException($"Unexpected response from {uri}. Expected 200, got {response.StatusCode}");
+				switch (response.StatusCode)
+				{
+					case HttpStatusCode.OK:
+						SaveResult(response, uri, filePath, onBytesWritten);
+						return;
+					case HttpStatusCode.NotFound:
+						throw new PdrConnectionException($"Content for {PackageName} v.{PackageVersion} is missing.");
+					default:
+						throw new PdrConnectionException($"Unexpected response from {uri}. Expected 200, got {response.StatusCode}");
+				}
 			}
 		}
 
@@ -186,6 +186,21 @@ namespace PRIRONOR.PDR.Client.Impl
 			var response = await client.ExecuteAsyncWithErrorHandling(request);
 			if (response.StatusCode != HttpStatusCode.NoContent)
 				throw new PdrConnectionException($"Invalid result from {uri} : {response.StatusCode}");
+		}
+
+		/// <summary>
+		/// Gives the response also when the server answers with an error status, so that its status can be read.
+		/// </summary>
+		private static HttpWebResponse GetResponse(Uri uri)
+		{
+			try
+			{
+				return (HttpWebResponse)WebRequest.Create(uri).GetResponse();
+			}
+			catch (WebException e) when (e.Response is HttpWebResponse)
+			{
+				return (HttpWebResponse)e.Response;
+			}
 		}
 
 		private static async Task SaveResultAsync(WebResponse response, Uri requestUri, string filePath, Action<long, long> onBytesWritten)
