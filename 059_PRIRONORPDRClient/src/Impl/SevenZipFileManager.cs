@@ -48,8 +48,9 @@ namespace PRIRONOR.PDR.Client.Impl
                         foldersDecompressed++;
                     } else {
                         Logger.Debug($"Entry {name} is a file. Writing.");
-                        // FileMode.Create overwrites existing files. The parent folder must exist,
-                        // so a file listed before its folder entry fails.
+                        // FileMode.Create overwrites existing files. The parent folder is created
+                        // here, so a file listed before its folder entry is still written.
+                        Directory.CreateDirectory(Path.GetDirectoryName(name));
                         using (var fs = new FileStream(name, FileMode.Create, FileAccess.Write)) {
                             reader.WriteEntryTo(fs);
                         }
