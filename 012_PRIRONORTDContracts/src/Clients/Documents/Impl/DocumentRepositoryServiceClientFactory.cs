@@ -68,10 +68,15 @@ namespace PRIRONOR.TD.Contracts.Clients.Documents.Impl
         }
 
         /// <summary>
-        /// Disposes IDisposable clients. Null is ignored.
+        /// Disposes IDisposable clients; a faulted channel is aborted instead. Null is ignored.
         /// </summary>
         public void ReleaseClient(IServiceDocumentRepositoryService client)
         {
+            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
+            {
+                channel.Abort();
+                return;
+            }
             (client as IDisposable)?.Dispose();
         }
     }

@@ -70,10 +70,15 @@ namespace PRIRONOR.TD.Contracts.Clients.EventLog.Impl
         }
 
         /// <summary>
-        /// Disposes the client if it supports IDisposable. Null is ignored.
+        /// Disposes the client if it supports IDisposable; a faulted channel is aborted instead. Null is ignored.
         /// </summary>
         public void ReleaseClient(IEventLogService client)
         {
+            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
+            {
+                channel.Abort();
+                return;
+            }
             (client as IDisposable)?.Dispose();
         }
     }

@@ -71,10 +71,16 @@ namespace PRIRONOR.TD.Contracts.Clients.Printing.Impl
         }
 
         /// <summary>
-        /// Only IDisposable clients are disposed. A null client is ignored.
+        /// Only IDisposable clients are disposed; a faulted channel is aborted instead. A null
+        /// client is ignored.
         /// </summary>
         public void ReleaseClient(IPrintingService client)
         {
+            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
+            {
+                channel.Abort();
+                return;
+            }
             (client as IDisposable)?.Dispose();
         }
     }

@@ -99,6 +99,13 @@ namespace PRIRONOR.TD.Contracts.Clients.Documents.Impl
     /// <param name="client">Client instance.</param>
     public void ReleaseClient(IServiceDocumentRepositoryService client)
     {
+      var communicationObject = client as ICommunicationObject;
+      if (communicationObject != null && communicationObject.State == CommunicationState.Faulted)
+      {
+        communicationObject.Abort();
+        return;
+      }
+
       (client as IDisposable)?.Dispose();
     }
   }

@@ -96,6 +96,13 @@ namespace PRIRONOR.TD.Contracts.Clients.EventLog.Impl
     /// <param name="client">Client instance.</param>
     public void ReleaseClient(IEventLogService client)
     {
+      var communicationObject = client as ICommunicationObject;
+      if (communicationObject != null && communicationObject.State == CommunicationState.Faulted)
+      {
+        communicationObject.Abort();
+        return;
+      }
+
       (client as IDisposable)?.Dispose();
     }
   }

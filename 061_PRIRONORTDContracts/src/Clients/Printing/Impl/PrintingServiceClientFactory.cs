@@ -78,10 +78,18 @@ namespace PRIRONOR.TD.Contracts.Clients.Printing.Impl
     }
 
     /// <summary>
-    /// Disposes the client if it is IDisposable. Null and non-disposable values are ignored.
+    /// Disposes the client if it is IDisposable; a faulted channel is aborted instead. Null and
+    /// non-disposable values are ignored.
     /// </summary>
     public void ReleaseClient(IPrintingService client)
     {
+      var communicationObject = client as ICommunicationObject;
+      if (communicationObject != null && communicationObject.State == CommunicationState.Faulted)
+      {
+        communicationObject.Abort();
+        return;
+      }
+
       (client as IDisposable)?.Dispose();
     }
   }
