@@ -73,10 +73,16 @@ namespace PRIRONOR.TD.Contracts.Clients.Tokens.Impl
         }
 
         /// <summary>
-        /// Disposing a ClientBase closes its channel. Any other implementation is ignored.
+        /// Disposing a ClientBase closes its channel; a faulted channel is aborted instead. Any
+        /// other implementation is ignored.
         /// </summary>
         public void ReleaseClient(IValidationTokenService client)
         {
+            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
+            {
+                channel.Abort();
+                return;
+            }
             (client as IDisposable)?.Dispose();
         }
     }

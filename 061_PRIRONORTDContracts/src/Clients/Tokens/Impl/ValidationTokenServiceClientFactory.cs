@@ -85,7 +85,14 @@ namespace PRIRONOR.TD.Contracts.Clients.Tokens.Impl
     /// </summary>
     public void ReleaseClient(IValidationTokenService client)
     {
-      (client as IDisposable)?.Dispose();
+      var disposable = client as IDisposable;
+      if (disposable == null)
+        return;
+
+      if (client is ICommunicationObject communicationObject && communicationObject.State == CommunicationState.Faulted)
+        communicationObject.Abort();
+      else
+        disposable.Dispose();
     }
   }
 }
