@@ -119,9 +119,9 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                // threeLetterLanguageCode is not passed on; the service receives only the code,
-                // through the same call as DeleteAssignmentAttachmentType.
-                _proxyFactory.CreateProxy<IAssignmentAttachmentTypeService>().Call(x => x.DeleteAssignmentAttachmentType(code));
+                // The code and threeLetterLanguageCode are forwarded so that only that localization
+                // is removed.
+                _proxyFactory.CreateProxy<IAssignmentAttachmentTypeService>().Call(x => x.DeleteAssignmentAttachmentTypeLocalization(code, threeLetterLanguageCode));
             }
             finally
             {
