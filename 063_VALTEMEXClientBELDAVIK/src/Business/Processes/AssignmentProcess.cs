@@ -400,7 +400,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 }
 
                 selectedAssignmentXml = selectedAssignment.AssignmentXml;
-                if (!string.IsNullOrWhiteSpace(selectedAssignmentXml))
+                if (!string.IsNullOrWhiteSpace(selectedAssignmentXml) && !string.IsNullOrWhiteSpace(selectedAssignment.CSAXml))
                 {
                     XDocument selectedAssignmentXDoc = XDocument.Parse(selectedAssignmentXml);
 
@@ -409,8 +409,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                     string divisionValue = selectedAssignmentXDoc?.Descendants(_divisionElement)?.FirstOrDefault()?.Value;
                     string referenceValue = selectedAssignmentXDoc?.Descendants(_externalReferenceElement)?.FirstOrDefault()?.Value;
 
-                    // The CSA XML is parsed here even when the branch above copied an empty value
-                    // across; only the download's AssignmentXml is checked for content.
+                    // The CSA XML is parsed here only when both it and the download's AssignmentXml
+                    // have content.
                     XDocument xdoc = XDocument.Parse(selectedAssignment.CSAXml);
 
                     // update salesorg, disChannel, division and external reference elements
