@@ -121,7 +121,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                                 // parameter order.
                                 existingCmc = Data.Entities.CalibrationAndMeasurementCapability.CreateNewCmc(
                                     cmc.ServerCmcId, cmc.ServiceProviderNumber, cmc.InterpolationUnitOfMeasure1,
-                                    cmc.InterpolationUnitOfMeasure1, cmc.InterpolationValue1, cmc.InterpolationValue2, cmc.LinearInterceptUnitOfMeasure, cmc.LinearInterceptValue,
+                                    cmc.InterpolationUnitOfMeasure2, cmc.InterpolationValue1, cmc.InterpolationValue2, cmc.LinearInterceptUnitOfMeasure, cmc.LinearInterceptValue,
                                     cmc.LinearSlopeValue, cmc.StepUnitOfMeasure, cmc.StepValue, cmc.Substitution, cmc.TestLoadLessThanOrEqualValue, cmc.TestLoadMoreThanValue,
                                     cmc.UnitOfMeasureLessThanOrEqual, cmc.UnitOfMeasureMoreThan, cmc.WeightSetType, cmc.WeightSetClass);
 
