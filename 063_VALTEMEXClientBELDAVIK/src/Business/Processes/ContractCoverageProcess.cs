@@ -61,17 +61,33 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         }
 
         /// <summary>
-        /// This call is made without the open and close session calls that the other methods use.
+        /// This call is made with the open and close session calls that the other methods use.
         /// </summary>
         public void DeleteContractCoverage(string code)
         {
-            _proxyFactory.CreateProxy<IContractCoverageService>().Call(x => x.DeleteContractCoverage(code));
+            try
+            {
+                _sessionProcess.OpenSession();
+                _proxyFactory.CreateProxy<IContractCoverageService>().Call(x => x.DeleteContractCoverage(code));
+            }
+            finally
+            {
+                _sessionProcess.CloseSession();
+            }
         }
 
         public void DeleteContractCoverageLocalization(string code, string threeLetterLanguageCode)
         {
-            _proxyFactory.CreateProxy<IContractCoverageService>().Call(
-                x => x.DeleteContractCoverageLocalization(code, threeLetterLanguageCode));
+            try
+            {
+                _sessionProcess.OpenSession();
+                _proxyFactory.CreateProxy<IContractCoverageService>().Call(
+                    x => x.DeleteContractCoverageLocalization(code, threeLetterLanguageCode));
+            }
+            finally
+            {
+                _sessionProcess.CloseSession();
+            }
         }
 
         /// <summary>
