@@ -81,11 +81,18 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         public void DeleteServiceDocumentQueue(IServiceDocumentQueue serviceDocumentQueue)
         {
             // Local files go first, so they are removed even if the remote delete below fails.
-            // This remote call is made without opening a session of its own, unlike the other
-            // calls in this class.
+            // This remote call opens a session of its own, like the other calls in this class.
             DeleteServiceDocumentQueueFiles(serviceDocumentQueue);
-            _proxyFactory.CreateProxy<IServiceDocumentQueueService>().Call(
-                x => x.DeleteServiceDocumentQueue(serviceDocumentQueue.EntityId.ToType<Data.Contracts.Entities.IServiceDocumentQueue>()));
+            try
+            {
+                _sessionProcess.OpenSession();
+                _proxyFactory.CreateProxy<IServiceDocumentQueueService>().Call(
+                    x => x.DeleteServiceDocumentQueue(serviceDocumentQueue.EntityId.ToType<Data.Contracts.Entities.IServiceDocumentQueue>()));
+            }
+            finally
+            {
+                _sessionProcess.CloseSession();
+            }
          }
 
         /// <summary>
