@@ -150,7 +150,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             {
                 _sessionProcess.OpenSession();
                 _proxyFactory.CreateProxy<IServiceSubTypeService>()
-                               .Call(x => x.DeleteServiceSubType(code));
+                               .Call(x => x.DeleteServiceSubTypeLocalization(code, threeLetterLanguageCode));
 
             }
             finally
