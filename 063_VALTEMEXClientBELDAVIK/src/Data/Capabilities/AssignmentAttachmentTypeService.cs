@@ -69,10 +69,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 		{
 			using (var dataAccess = _dac.Open())
 			{
-				// FirstOrDefault gives null for an unknown code, and the next statement then reads
-				// its Id, so a code that does not exist fails there rather than returning null.
+				// FirstOrDefault gives null for an unknown code, and null is then returned to the caller.
 				var assignmentAttachmentType = dataAccess.Query<AssignmentAttachmentType>()
 					.FirstOrDefault(x => x.Code == code);
+
+				if (assignmentAttachmentType == null) return null;
 
 				var localization = dataAccess.Query<AssignmentAttachmentTypeLocalization>()
 					.Where(x => x.AssignmentAttachmentType.Id == assignmentAttachmentType.Id).ToList()
