@@ -56,6 +56,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             using (IDataAccess db = _dac.Open())
             {
                 CustomerSignatureReason customerSignatureReason = db.Query<CustomerSignatureReason>().FirstOrDefault(x => x.Code == code);
+                if (customerSignatureReason == null)
+                {
+                    return null;
+                }
                 customerSignatureReason.Description = Utility.GetLocalizedDescription(db.Query<CustomerSignatureReasonLocalization>().Where(x => x.CustomerSignatureReason.Id == customerSignatureReason.Id).ToList().Cast<ILocalization>().ToList(), threeLetterLanguageCode);
                 return customerSignatureReason;
             }
