@@ -25,9 +25,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var access = _dac.Open())
             {
-                // The query is returned without being materialised, yet the session is disposed on
-                // return; enumeration happens after that point.
-                return access.Query<DimensionerType>().Select(dt => dt);
+                // The query is materialised before the session is disposed on return, so enumeration
+                // does not depend on the session.
+                return access.Query<DimensionerType>().Select(dt => dt).ToList();
             }
         }
 
