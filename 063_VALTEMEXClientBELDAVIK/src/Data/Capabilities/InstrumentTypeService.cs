@@ -62,9 +62,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var session = _dac.Open())
             {
-                // FirstOrDefault returns null for an unknown code, and the next line then
-                // dereferences that null.
+                // FirstOrDefault returns null for an unknown code, and that null is returned
+                // without a description lookup.
                 var InstrumentType = session.Query<InstrumentType>().FirstOrDefault(x => x.Code == code);
+                if (InstrumentType == null)
+                    return null;
                 InstrumentType.Description = session.Query<InstrumentTypeLocalization>()
                                                     .Where(x => x.InstrumentType.Id == InstrumentType.Id).ToList()
                                                     .Cast<ILocalization>().ToList().GetLocalizedDescription(threeLetterLanguageCode);
