@@ -23,8 +23,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var access = _dac.Open())
             {
-                // Returned unmaterialised while the session is disposed on return.
-                return access.Query<LengthUnitOfMeasure>().Select(unit => unit);
+                // Materialised before the session is disposed on return.
+                return access.Query<LengthUnitOfMeasure>().Select(unit => unit).ToList();
             }
         }
 
