@@ -50,8 +50,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var access = _dac.Open())
             {
-                // Returned unmaterialised while the session is disposed on return.
-                return access.Query<ModelDimensioningConfiguration>().Select(m => m);
+                // Materialised before the session is disposed on return.
+                return access.Query<ModelDimensioningConfiguration>().Select(m => m).ToList();
             }
         }
 
