@@ -251,8 +251,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities {
 
                 var dalcardi = results;
 
-                // Future postpones running the query until the result is first enumerated.
-                return dalcardi.Future<IModel>();
+                // The future result is enumerated here, so the query runs while the data access is open.
+                return dalcardi.Future<IModel>().ToList();
 
             }
         }
