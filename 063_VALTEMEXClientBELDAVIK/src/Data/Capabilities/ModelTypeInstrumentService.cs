@@ -71,7 +71,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // of the caller.
                 var modelType = _mts.GetModelTypeByName(modelTypeName);
                 var instrumentType = _its.GetInstrumentTypeByCode(instrumentTypeCode, "EN");
-                var mti = new ModelTypeInstrument {InstrumentType = instrumentType, ModelType = modelType, MaxRange = maxRange, AllowClass = allowClass, AllowConfiguration = allowConfiguration, AllowUnitOfMeasure = allowUnitOfMeasure};
+                var mti = da.Query<ModelTypeInstrument>().Where(m => m.ModelType.Name == modelTypeName && m.InstrumentType.Code == instrumentTypeCode).FirstOrDefault() ?? new ModelTypeInstrument();
+                mti.InstrumentType = instrumentType;
+                mti.ModelType = modelType;
+                mti.MaxRange = maxRange;
+                mti.AllowClass = allowClass;
+                mti.AllowConfiguration = allowConfiguration;
+                mti.AllowUnitOfMeasure = allowUnitOfMeasure;
                 // Save returns the stored id, which is written back into EntityId and returned, so
                 // callers get the persisted key.
                 mti.EntityId.Id = mti.Save(da);
