@@ -117,9 +117,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (IDataAccess session = this._dac.Open())
             {
-                // Returns a deferred query whose session is disposed on return, so it is not
-                // executed here.
-                return session.Query<ProposedCustomerChange>().Select(p => p);
+                // Runs the query here, before the session is disposed on return.
+                return session.Query<ProposedCustomerChange>().Select(p => p).ToList<ProposedCustomerChange, IProposedCustomerChange>();
             }
         }
 
