@@ -93,9 +93,12 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var unitOfWork = _dac.Open())
             {
-                // FirstOrDefault can return null for an unknown code, and the next line then reads
-                // its Id.
+                // FirstOrDefault can return null for an unknown code, and null is then returned.
                 var serviceBundle = unitOfWork.Query<ServiceBundle>().FirstOrDefault(x => x.Code == code);
+                if (serviceBundle == null)
+                {
+                    return null;
+                }
                 var localizations = unitOfWork.Query<ServiceBundleLocalization>().Where(x => x.ServiceBundle.Id == serviceBundle.Id).ToList().Cast<ILocalization>().ToList();
                 serviceBundle.Description = localizations.GetLocalizedDescription(threeLtterLanguageCode);
 
