@@ -109,9 +109,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 		{
 			using (var dataAccess = _dac.Open())
 			{
-				// FirstOrDefault yields null when no hierarchy has this SAP id, and the next
-				// statement dereferences it.
+				// FirstOrDefault yields null when no hierarchy has this SAP id, and null is
+				// then returned.
 				var serviceHierarchy = dataAccess.Query<ServiceHierarchy>().FirstOrDefault(x => x.SapId == sapid);
+				if (serviceHierarchy == null)
+				{
+					return null;
+				}
 
 				serviceHierarchy.Description =
 					dataAccess.Query<ServiceHierarchyLocalization>().Where(x => x.ServiceHierarchy.Id == serviceHierarchy.Id).ToList()
