@@ -63,9 +63,12 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 		{
 			using (var dataAccess = _dac.Open())
 			{
-				// FirstOrDefault returns null for an unknown code, and the assignment below then
-				// throws NullReferenceException.
+				// FirstOrDefault returns null for an unknown code, and null is then returned.
 				var serviceSubType = dataAccess.Query<ServiceSubType>().FirstOrDefault(x => x.Code == code);
+				if (serviceSubType == null)
+				{
+					return null;
+				}
 
 
 				serviceSubType.Description =
