@@ -163,9 +163,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                // Only rows without a ServerId count here, so edits to rows the server already has
-                // do not make this true.
-                return dataAccess.Query<Specification>().Any(se => se.ServerId == null);
+                // Rows without a ServerId count here, as do edits to rows the server already has,
+                // matching GetChangedSpecifications.
+                return dataAccess.Query<Specification>().Any(se => se.ServerId == null || se.DataHasChanged == true);
             }
         }
 
