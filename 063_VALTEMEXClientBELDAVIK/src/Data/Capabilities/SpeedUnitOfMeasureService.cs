@@ -34,9 +34,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                // The query is returned without ToList after its scope has been disposed, so
-                // enumeration happens later, outside the using block.
-                return dataAccess.Query<Entities.SpeedUnitOfMeasure>().Select(unit => unit);
+                // The query is materialized with ToList before its scope is disposed, so
+                // enumeration happens inside the using block.
+                return dataAccess.Query<Entities.SpeedUnitOfMeasure>().Select(unit => unit).ToList();
             }
         }
 
