@@ -46,9 +46,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                // The language code is ignored, and the query is returned unmaterialized after its
-                // connection has been disposed.
-                return dataAccess.Query<StateProvince>().Select(m => m);
+                // The language code is ignored.
+                return dataAccess.Query<StateProvince>().Select(m => m).ToList();
             }
         }
 
@@ -62,9 +61,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                // The language code is ignored and the query is returned unmaterialized after its
-                // connection has been disposed.
-                return dataAccess.Query<StateProvince>().Where(m => m.Country.Code == countryCode);
+                // The language code is ignored.
+                return dataAccess.Query<StateProvince>().Where(m => m.Country.Code == countryCode).ToList();
             }
         }
 
@@ -109,12 +107,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                // The query is returned without being materialized, so it is enumerated after its
-                // connection has been disposed.
+                // The query is materialized before its connection is disposed.
                 if (id != null)
-                    return dataAccess.Query<StateProvinceLocalization>().Where(m => m.StateProvince.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                    return dataAccess.Query<StateProvinceLocalization>().Where(m => m.StateProvince.Id == id.Value && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).ToList();
                 else
-                    return dataAccess.Query<StateProvinceLocalization>().Where(m => m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
+                    return dataAccess.Query<StateProvinceLocalization>().Where(m => m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).ToList();
             }
         }
 
