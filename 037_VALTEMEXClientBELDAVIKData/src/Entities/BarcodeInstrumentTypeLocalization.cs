@@ -40,11 +40,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         }
 
         /// <summary>
-        /// Must stay consistent with Equals: same fields, mixed with the runtime type.
+        /// Must stay consistent with Equals: same fields, mixed with the declared class type.
         /// </summary>
         public override int GetHashCode()
         {
-            return (GetType().GetHashCode() * 397
+            return (typeof(BarcodeInstrumentTypeLocalization).GetHashCode() * 397
                     ^ this.BarcodeInstrumentType.Id.GetHashCode()) * 397 ^ this.Language.Id.GetHashCode();
         }
     }

@@ -34,11 +34,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         }
 
         /// <summary>
-        /// Uses the same fields as Equals, mixed with the runtime type.
+        /// Uses the same fields as Equals, mixed with the declared class type.
         /// </summary>
         public override int GetHashCode()
         {
-            return (GetType().GetHashCode() * 397
+            return (typeof(DimensionerTypeLocalization).GetHashCode() * 397
                     ^ this.DimensionerType.Id.GetHashCode()) * 397 ^ this.Language.Id.GetHashCode();
         }
     }

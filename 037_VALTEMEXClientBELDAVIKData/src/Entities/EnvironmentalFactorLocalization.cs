@@ -38,6 +38,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         /// Mixes type, factor code and language id so equal instances hash alike.
         /// </summary>
         public override int GetHashCode() =>
-            (this.GetType().GetHashCode() * 397 ^ this.EnvironmentalFactor.Code.GetHashCode()) * 397 ^ this.Language.Id.GetHashCode();
+            (typeof(EnvironmentalFactorLocalization).GetHashCode() * 397 ^ this.EnvironmentalFactor.Code.GetHashCode()) * 397 ^ this.Language.Id.GetHashCode();
     }
 }

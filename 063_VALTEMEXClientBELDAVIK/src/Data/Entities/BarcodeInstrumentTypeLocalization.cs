@@ -43,8 +43,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         {
             unchecked
             {
-                // Seeding with the runtime type keeps different entity types with equal Ids apart.
-                var result = GetType().GetHashCode();
+                // Seeding with the declared class type keeps different entity types with equal Ids apart.
+                var result = typeof(BarcodeInstrumentTypeLocalization).GetHashCode();
                 result = (result * 397) ^ this.BarcodeInstrumentType.Id.GetHashCode();
                 result = (result * 397) ^ this.Language.Id.GetHashCode();
 

@@ -54,9 +54,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Entities
         /// </summary>
         public override int GetHashCode()
         {
-            // Mixing in the runtime type keeps the hash apart from other classes that use the same
+            // Mixing in the declared class type keeps the hash apart from other classes that use the same
             // ids.
-            var hash = GetType().GetHashCode();
+            var hash = typeof(DimensionerTypeLocalization).GetHashCode();
             hash = (hash * 397)^ DimensionerType.Id.GetHashCode();
             return (hash * 397) ^ Language.Id.GetHashCode();
         }
