@@ -16,14 +16,14 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Mappings
             Map(x => x.IsDefault);
             Map(x => x.DataHasChanged);
             
-            // AllDeleteOrphan deletes links dropped from Equipments and, with them, the Equipment
-            // rows themselves; LazyLoad defers loading the join table until the collection is
-            // first read.
+            // SaveUpdate saves Equipment rows with the case, while links dropped from Equipments
+            // are removed from the join table only; LazyLoad defers loading the join table until
+            // the collection is first read.
             HasManyToMany<Equipment>(x => x.Equipments)
                 .Table("CertificationCaseEquipment")
                 .ParentKeyColumn("CertificationCaseId")
                 .ChildKeyColumn("EquipmentId")
-                .Cascade.AllDeleteOrphan()
+                .Cascade.SaveUpdate()
                 .LazyLoad();
         }
     }
