@@ -52,9 +52,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Mappings
             Component(x => x.ActualDimension, c => { c.Map(x => x.Height, "ActualHeigth"); c.Map(x => x.Width, "ActualWidth"); c.Map(x => x.Length, "ActualLength"); });
             Component(x => x.NominalDimension, c => { c.Map(x => x.Height, "NominalHeigth"); c.Map(x => x.Width, "NominalWidth"); c.Map(x => x.Length, "NominalLength"); });
             // Inverse means the CertificationCase side owns the CertificationCaseEquipment rows;
-            // adding a case only here writes no link row. Cascade.All passes saves and deletes on
+            // adding a case only here writes no link row. Cascade.SaveUpdate passes saves on
             // to the linked cases, and Not.LazyLoad loads them together with each equipment.
-            HasManyToMany(x => x.CertificationCases).Table("CertificationCaseEquipment").ParentKeyColumn("EquipmentId").ChildKeyColumn("CertificationCaseId").Inverse().Cascade.All().Not.LazyLoad();
+            HasManyToMany(x => x.CertificationCases).Table("CertificationCaseEquipment").ParentKeyColumn("EquipmentId").ChildKeyColumn("CertificationCaseId").Inverse().Cascade.SaveUpdate().Not.LazyLoad();
 
         }
     }
