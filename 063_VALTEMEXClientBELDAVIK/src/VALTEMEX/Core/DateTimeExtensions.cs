@@ -6,6 +6,7 @@ namespace VALTEMEX.Core
     {
         public static DateTime RoundDownNearestTime(this DateTime dateTime)
         {
+            dateTime = dateTime.AddTicks(-(dateTime.Ticks % TimeSpan.TicksPerMinute));
             if (dateTime.Minute >= 45)
                 return dateTime.AddMinutes(-1 * dateTime.Minute).AddMinutes(45);
             if (dateTime.Minute >= 30) 
@@ -20,6 +21,9 @@ namespace VALTEMEX.Core
 
         public static DateTime RoundUpNearestTime(this DateTime dateTime)
         {
+            long remainder = dateTime.Ticks % TimeSpan.TicksPerMinute;
+            if (remainder > 0)
+                dateTime = dateTime.AddTicks(TimeSpan.TicksPerMinute - remainder);
             if (dateTime.Minute > 45)
                 return dateTime.AddHours(1).AddMinutes(-1 * dateTime.Minute);
             if (dateTime.Minute > 30)
