@@ -67,6 +67,11 @@ namespace PRIRONOR.Certificates.Metadata
                 {
                     case XmlNodeType.Element:
                         key = reader.Name;
+                        if (reader.IsEmptyElement)
+                        {
+                            reader.Read();
+                            return;
+                        }
                         break;
                     case XmlNodeType.Text:
                         if (string.IsNullOrEmpty(key))
