@@ -109,8 +109,8 @@ namespace Printly.Client
                 // The parameterless WaitForExit also waits until both redirected streams reach end
                 // of file, so every line has reached the callbacks before the exit code is read.
                 printlyProcess.WaitForExit();
-                // Only exit codes above zero throw; zero and negative codes return normally.
-                if (printlyProcess.ExitCode > 0)
+                // Any nonzero exit code throws; only zero returns normally.
+                if (printlyProcess.ExitCode != 0)
                 {
                     PrintlyExecutionException.Throw(printlyProcess.ExitCode);
                 }

@@ -12,7 +12,7 @@ namespace Printouts.Tests
     /// <summary>
     /// Job "Printly" (030 + 066): PrintlyService hands the request to PrintlyClient, which starts
     /// the Printly executable (here the stand-in of stubs/Printly) with the arguments built from the
-    /// request, and throws when it exits above 0.
+    /// request, and throws when it exits with a nonzero code.
     /// </summary>
     public class PrintlyTests
     {
