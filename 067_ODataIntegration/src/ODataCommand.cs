@@ -196,12 +196,12 @@ namespace ODataIntegration
             catch (TaskCanceledException taskCanceledException)
             {
                 var isCanceled = taskCanceledException.CancellationToken.IsCancellationRequested;
-                return new List<T>();
+                throw;
             }
             catch (Exception exception)
             {
                 var errorMessage = exception.Message;
-                return new List<T>();
+                throw;
             }
         }
 
