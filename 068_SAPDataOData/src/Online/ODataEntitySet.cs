@@ -102,13 +102,16 @@ namespace SAP.Data.OData.Online
             : base(xElement)
         {
             this.Feed = new ODataFeed();
-            // Requires an "f" element with all four children to be present; when they are missing,
-            // the code throws. An empty count reads as 0 rather than null, so a set saved with no
-            // inline count comes back with a count of 0.
-            this.Feed.Count = xElement.Element(KeyFeed).Element(KeyFeedCount).Value == ""? 0 : long.Parse(xElement.Element(KeyFeed).Element(KeyFeedCount).Value);
-            this.Feed.DeltaLink = xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value);
-            this.Feed.Id = xElement.Element(KeyFeed).Element(KeyFeedId).Value == ""? null : xElement.Element(KeyFeed).Element(KeyFeedId).Value;
-            this.Feed.NextPageLink = xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value);
+            // Requires an "f" element to be present; when it is empty, the feed's values stay unset,
+            // and when only some of its four children are present, the code throws. An empty count
+            // reads as null, so a set saved with no inline count comes back with no count.
+            if (xElement.Element(KeyFeed).HasElements)
+            {
+                this.Feed.Count = xElement.Element(KeyFeed).Element(KeyFeedCount).Value == ""? (long?)null : long.Parse(xElement.Element(KeyFeed).Element(KeyFeedCount).Value);
+                this.Feed.DeltaLink = xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value);
+                this.Feed.Id = xElement.Element(KeyFeed).Element(KeyFeedId).Value == ""? null : xElement.Element(KeyFeed).Element(KeyFeedId).Value;
+                this.Feed.NextPageLink = xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value);
+            }
         }
 
         /// <summary>
