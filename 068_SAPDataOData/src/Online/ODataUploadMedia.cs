@@ -71,7 +71,7 @@ namespace SAP.Data.OData.Online
             }
 
             odataUploadMediaInstance.contentLength = new FileInfo(mediaFilePath).Length;
-            // This stream is opened here and exposed through InputStream; nothing in this class
+            // This stream is opened here and exposed through InputStream; ReleaseResource
             // closes it.
             odataUploadMediaInstance.inputStream = File.Open(mediaFilePath, FileMode.Open, FileAccess.Read);
 
@@ -141,9 +141,14 @@ namespace SAP.Data.OData.Online
         /// </summary>
         public void ReleaseResource()
         {
-            // Only the array reference is cleared; the file stream and ContentLength stay as they
-            // are.
+            // The array reference is cleared and the file stream is closed; ContentLength stays as
+            // it is.
             this.byteArray = null;
+            if (this.inputStream != null)
+            {
+                this.inputStream.Dispose();
+                this.inputStream = null;
+            }
         }
 
         public ODataType PayloadType
