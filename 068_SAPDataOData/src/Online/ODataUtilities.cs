@@ -87,10 +87,10 @@ namespace SAP.Data.OData.Online
 
         internal static string SerializeProperty(IODataProperty property, ODataMetadata metadata, ODataStore.EntityFormat desiredFormat = ODataStore.EntityFormat.Xml)
         {
-            // Only the name and the value are copied. Complex values are not converted the way
-            // ConvertSAPEntityToMSEntry converts them.
+            // Only the name and the value are copied. Complex values are converted into nested
+            // ODataComplexValue objects.
             var prop = new Microsoft.Data.OData.ODataProperty();
-            prop.Value = property.Value;
+            prop.Value = !property.IsComplex ? property.Value : new ODataComplexValue() { Properties = ConvertPropertyMap((IODataPropertyMap)property.Value) };
             prop.Name = property.Name;
             string payload = null;
             ODataMessageWriterSettings wrSettings = new ODataMessageWriterSettings();
@@ -114,6 +114,11 @@ namespace SAP.Data.OData.Online
             return payload;
         }
 
+        private static IEnumerable<Microsoft.Data.OData.ODataProperty> ConvertPropertyMap(IODataPropertyMap parent)
+        {
+            return parent.PropertyNames.Select(n => new Microsoft.Data.OData.ODataProperty() { Name = n, Value = !parent[n].IsComplex ? parent[n].Value : new ODataComplexValue() { Properties = ConvertPropertyMap((IODataPropertyMap)parent[n].Value) } }).ToList();
+        }
+
         /// <summary>
         /// Only navigation properties that carry inline content are written. The others produce no
         /// link at all.
@@ -125,7 +130,7 @@ namespace SAP.Data.OData.Online
                 foreach (var prop in entity.NavigationPropertyNames)
                 {
                     var navigationProperty = entity.GetNavigationProperty(prop);
-                    if (navigationProperty.HasNavigationInline)//only then try to inline else it doesn't make sense.
+                    if (navigationProperty.HasNavigationInline && !(navigationProperty.NavigationContent is IODataEntitySet && ((IODataEntitySet)navigationProperty.NavigationContent).Count == 0))//only then try to inline else it doesn't make sense.
                     {
                         // IsCollection tells the writer whether to expect a feed or a single entry
                         // inside this link.
@@ -142,8 +147,8 @@ namespace SAP.Data.OData.Online
                         else if (navigationProperty.NavigationContent is IODataEntitySet)
                         {
                             var entitySet = (IODataEntitySet)navigationProperty.NavigationContent;
-                            // An empty set leaves the navigation link open with no content, and no
-                            // metadata lookup is needed, which matters because
+                            // An empty set never reaches here, as its link is skipped above, and no
+                            // metadata lookup is attempted for it, which matters because
                             // MsEntitySetTypeInfoFromSAPEntitySet reads element 0.
                             if (entitySet.Count > 0)//no point in wasting time if it is an empty set
                             {
@@ -316,7 +321,7 @@ namespace SAP.Data.OData.Online
             // "zzz" appends the offset as "+hh:mm".
             if (type.IsDateTimeOffset() && propertyValue is DateTimeOffset) { return ((DateTimeOffset)propertyValue).ToString("yyyy-MM-ddTHH:mm:ss.fffffffzzz", CultureInfo.InvariantCulture); }
             if (type.IsTime() && propertyValue is TimeSpan) { return ((TimeSpan)propertyValue).ToString(); }
-            if (type.IsString() && propertyValue is string) { return (string)propertyValue; }
+            if (type.IsString() && propertyValue is string) { return ((string)propertyValue).Replace("'", "''"); }
             if (type.IsInt16() && propertyValue is short) { return ((short)propertyValue).ToString(); }
             if (type.IsInt32() && propertyValue is int) { return ((int)propertyValue).ToString(); }
             if (type.IsInt64() && propertyValue is long) { return ((long)propertyValue).ToString(); }
