@@ -406,10 +406,9 @@ namespace SAP.Data.OData.Online.Store
 
                 #region check for ODES
                 Uri requestUri = new Uri(requestPath, System.UriKind.RelativeOrAbsolute);
-                // An absolute path whose scheme differs from baseUri is given baseUri's scheme and
-                // then made relative to baseUri, so it can be joined to the base path below.
-                // Absolute paths with the same scheme skip this step.
-                if (requestUri.IsAbsoluteUri && requestUri.Scheme != baseUri.Scheme)
+                // An absolute path is given baseUri's scheme and then made relative to baseUri,
+                // so it can be joined to the base path below.
+                if (requestUri.IsAbsoluteUri)
                 {
                     // if static Proxy or TSL configured, change scheme in the absoluteUri for ODES
                     UriBuilder uriBuider = new UriBuilder(requestPath);
