@@ -553,7 +553,7 @@ namespace SAP.SecureStore
         {
             Func<KeyValuePair<string, ItemInfo>, bool> IsSpecialItemInfo = kv => kv.Key == keyPasswordPolicyKey || kv.Key == keyResetTimeoutTick || kv.Key == keyRetryCount
                                                                     || kv.Key == keyTimeoutInSeconds || kv.Key == GetKeySaltForVault(Id) || kv.Key == keyVaultKeyId
-                                                                    || kv.Key == keyEncryptIV || kv.Key == keyEncryptPassword;
+                                                                    || kv.Key == keyEncryptIV || kv.Key == keyEncryptPassword || kv.Key == GetKeyDefaultKeyForVault(Id);
 
             this.references = migrationReferences.ToDictionary(kv=>kv.Key, kv=>kv.Value.DeepCopy());
 
@@ -569,6 +569,7 @@ namespace SAP.SecureStore
                 newAes = await InitEncryptionAsync(newPassword, newSalt);
             }
 
+            Exception reEncryptError = null;
             foreach (var kv in migrationReferences.Where(kv => !IsSpecialItemInfo(kv)))
             {
 
@@ -612,9 +613,19 @@ namespace SAP.SecureStore
 
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    reEncryptError = reEncryptError ?? e;
                 }
+            }
+            if (newSalt != null)
+            {
+                this.aes = newAes;
+            }
+            if (reEncryptError != null && newSalt != null)
+            {
+                Utilities.Log(ClientLogLevel.Error, "DataVault IoWriteError Exception. " + reEncryptError.Message + " ID: " + Id);
+                throw new DataVaultException(DataVaultExceptionType.IoWriteError, reEncryptError.Message);
             }
         }
             
@@ -786,6 +797,7 @@ namespace SAP.SecureStore
             this.aes = await this.InitEncryptionAsync(password, await this.GetSaltAsync());
             await this.InternalMigrateOldDatavaultAsync();
             await this.ResetLockTimeoutAsync();
+            this.remainingRetryCount = uint.MaxValue;
             await this.SetNumberOfRetriesAsync((uint)(this.PasswordPolicy.IsEnabled ? (int)this.PasswordPolicy.RetryLimit : -1));
 
 
@@ -1298,6 +1310,10 @@ namespace SAP.SecureStore
                 {
                     infoToCreate = new ItemInfo { Reference = Guid.NewGuid().ToString(), Type = type };
                 }
+                else if (!(valueToStore is ItemInfo))
+                {
+                    infoToCreate = new ItemInfo { Reference = infoToCreate.Reference, Type = type };
+                }
 
                 try
                 {
@@ -1623,14 +1639,14 @@ namespace SAP.SecureStore
 
         private async Task InternalChangePasswordAsync(string oldPassword, string newPassword)
         {
-            if (oldPassword != null && this.references[this.keyVaultKeyId].Reference != GetHashOfString(oldPassword))
+            if ((oldPassword != null || !this.IsDefaultPasswordUsed) && this.references[this.keyVaultKeyId].Reference != GetHashOfString(oldPassword))
             {
                 Utilities.Log(ClientLogLevel.Error, "DataVault InvalidPassword Exception. ID: " + Id);
                 throw new DataVaultException(DataVaultExceptionType.InvalidPassword);
             }
             bool isDefaultPasswordUsed = false;
-            if (this.PasswordPolicy.IsEnabled && this.PasswordPolicy.IsDefaultPasswordAllowed
-                                            && newPassword == null && this.IsDefaultPasswordUsed)
+            if (this.PasswordPolicy.IsEnabled && !this.PasswordPolicy.IsDefaultPasswordAllowed
+                                            && newPassword == null)
             {
                 Utilities.Log(ClientLogLevel.Error, "DataVault PasswordRequired Exception. ID: " + Id);
                 throw new DataVaultException(DataVaultExceptionType.PasswordRequired);
