@@ -55,11 +55,13 @@ namespace SAP.Supportability.Logging {
     /// new correlation id so entries after the change group apart from those before.
     /// </summary>
     public void SetLogLevel(ClientLogLevel logLevel) {
-      foreach (var logger in loggers.Values)
-        logger.LogLevel = logLevel;
-      defaultLogLevel = logLevel;
-      // Goes through the property so the new id also reaches every existing logger.
-      SmpCorrelationId = Guid.NewGuid().ToString();
+      lock (this) {
+        foreach (var logger in loggers.Values)
+          logger.LogLevel = logLevel;
+        defaultLogLevel = logLevel;
+        // Goes through the property so the new id also reaches every existing logger.
+        SmpCorrelationId = Guid.NewGuid().ToString();
+      }
     }
 
     /// <summary>
@@ -100,6 +102,7 @@ namespace SAP.Supportability.Logging {
     }
 
     public void SetRootContextId(string id) {
+      lock (this) {
       // The id is only generated when the stored context is null; the field starts as an empty
       // string, so this does not fire before the first call.
       if (rootContextId == null) //new root context - generate new correlationId
@@ -127,6 +130,7 @@ namespace SAP.Supportability.Logging {
           } 
         }
       }
+      }
     }
 
     //used to correlate client issue with server's.
@@ -134,10 +138,12 @@ namespace SAP.Supportability.Logging {
       get { return smpCorrelationId; }
       set
       {
-        smpCorrelationId = value;
-        foreach (ClientLogger logger in loggers.Values)
-        {
-          logger.SmpCorrelationId = smpCorrelationId;
+        lock (this) {
+          smpCorrelationId = value;
+          foreach (ClientLogger logger in loggers.Values)
+          {
+            logger.SmpCorrelationId = smpCorrelationId;
+          }
         }
       }
     }
