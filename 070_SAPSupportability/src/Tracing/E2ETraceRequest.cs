@@ -322,11 +322,16 @@ namespace SAP.Supportability.Tracing
 
         private string RemoveSensitiveDataFromInlineHeader(string inlineHeader)
         {
+            if (inlineHeader == null)
+            {
+                return null;
+            }
+
             string authorizationScheme = "Basic ";
 
             // Only the first "Authorization: Basic" line is found; the credential up to the end of
             // the line is replaced.
-            var authorizationHeaderRegex = Regex.Match(inlineHeader, "Authorization: " + authorizationScheme + @"[^\n]*(\n|$)");
+            var authorizationHeaderRegex = Regex.Match(inlineHeader, "Authorization: " + authorizationScheme + @"[^\n]*(\n|$)", RegexOptions.IgnoreCase);
 
             if (authorizationHeaderRegex.Success)
             {
@@ -336,7 +341,7 @@ namespace SAP.Supportability.Tracing
 
                 // The masked value is always eight asterisks, so the credential length is not
                 // revealed. The original line ending is kept.
-                string asteriskHeader = authorizationHeaderRegex.Result(authorizationScheme + new string('*', 8) + matchEnding);
+                string asteriskHeader = authorizationHeaderContent.Substring(0, "Authorization: ".Length + authorizationScheme.Length) + new string('*', 8) + matchEnding;
 
                 // The matched text is escaped so that characters in the credential are matched
                 // literally.
