@@ -26,7 +26,15 @@ namespace ServiceToolManagerPatcher
         {
             Action x = delegate
             {
-                Patch(connectionString);
+                try
+                {
+                    Patch(connectionString);
+                }
+                catch (Exception)
+                {
+                    UpdateProgress("The Technician Dashboard patch could not be completed and will now close. Please refrain from restarting Technician Dashboard and contact your local helpdesk or e-mail helpdesk@servicetools.example for support.", MaxProgress);
+                    Failure = true;
+                }
             };
             x.BeginInvoke(null, null);
         }
@@ -436,7 +444,7 @@ namespace ServiceToolManagerPatcher
             SqlDataAdapter DBAdapter = new SqlDataAdapter(sqlInsert, DSMConnectionString);
             DBAdapter.SelectCommand.Parameters.AddWithValue("@message", Message.Replace("'", "`"));
             DBAdapter.SelectCommand.Parameters.AddWithValue("@areaOccurred", (object)AreaOccurred ?? DBNull.Value);
-            DBAdapter.SelectCommand.Parameters.AddWithValue("@timeStamp", GetFormattedSQLDateTime(DateTime.Now));
+            DBAdapter.SelectCommand.Parameters.AddWithValue("@timeStamp", DateTime.Now);
             DBAdapter.SelectCommand.Parameters.AddWithValue("@isError", IsError ? 1 : 0);
             DBAdapter.SelectCommand.Parameters.AddWithValue("@serviceTool", (object)ServiceTool ?? DBNull.Value);
             DataTable results = new DataTable();
