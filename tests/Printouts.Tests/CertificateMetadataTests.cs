@@ -43,6 +43,19 @@ namespace Printouts.Tests
         }
 
         [Fact]
+        public void A_property_bag_ending_in_an_empty_entry_stops_at_its_own_end_tag()
+        {
+            var xml = System.Xml.XmlReader.Create(new System.IO.StringReader("<R><Bag><a>1</a><b/></Bag><Next>z</Next></R>"));
+            xml.ReadToDescendant("Bag");
+            var bag = new PropertyBag();
+
+            bag.ReadXml(xml);
+
+            Assert.Equal(new[] { "a" }, bag.Keys);
+            Assert.Equal("Next", xml.Name);
+        }
+
+        [Fact]
         public void An_xlsx_data_file_has_no_model_version()
         {
             // .xlsx maps to Xlsx, and the model version look-up that the definition info provider
