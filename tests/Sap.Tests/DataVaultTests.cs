@@ -35,5 +35,27 @@ namespace Sap.Tests
                 await DataVault.DeleteVaultAsync(vaultId);
             }
         }
+
+        [Fact]
+        public async Task LockedVaultRefusesPasswordChangeWithoutOldPassword()
+        {
+            string vaultId = "sap.tests.vault." + Guid.NewGuid().ToString("N");
+            await DataVault.VaultExistsAsync(vaultId);
+            MonoLogging.FileSystemOnly();
+            var vault = await DataVault.CreateVaultAsync(vaultId, "Secret#2024pw");
+            try
+            {
+                vault.Lock();
+                var refused = await Assert.ThrowsAnyAsync<Exception>(() => vault.ChangePasswordAsync(null, "Other#2024pw"));
+                Assert.Equal(DataVaultExceptionType.InvalidPassword, ((IDataVaultException)refused).Type);
+                Assert.True(vault.IsLocked);
+            }
+            finally
+            {
+                vault.Dispose();
+                await DataVault.DeleteVaultAsync(vaultId);
+            }
+        }
+
     }
 }
