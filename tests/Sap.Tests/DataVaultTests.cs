@@ -57,5 +57,28 @@ namespace Sap.Tests
             }
         }
 
+        [Fact]
+        public async Task SuccessfulUnlockRestoresTheFullRetryLimit()
+        {
+            string vaultId = "sap.tests.vault." + Guid.NewGuid().ToString("N");
+            await DataVault.VaultExistsAsync(vaultId);
+            MonoLogging.FileSystemOnly();
+            var vault = await DataVault.CreateVaultAsync(vaultId, "Secret#2024pw", new DataVaultPasswordPolicy { RetryLimit = 2 });
+            try
+            {
+                vault.Lock();
+                await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
+                await vault.UnlockAsync("Secret#2024pw");
+                vault.Lock();
+                await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
+                var second = await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
+                Assert.Equal(DataVaultExceptionType.InvalidPassword, ((IDataVaultException)second).Type);
+            }
+            finally
+            {
+                vault.Dispose();
+                await DataVault.DeleteVaultAsync(vaultId);
+            }
+        }
     }
 }
