@@ -58,6 +58,20 @@ namespace DsmSync.Tests
         }
 
         [Fact]
+        public void Deleting_a_sub_type_localization_deletes_that_localization_only()
+        {
+            SyncContainer.RegisterLocalStore();
+            DataFakes.Install();
+            DataFakes.Reset();
+
+            DSMUtilities.Proxy.Current.Factory.CreateProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IServiceSubTypeProcess>()
+                .Call(x => x.DeleteServiceSubTypeLocalization("REP", "DEU"));
+
+            Assert.Empty(DataFakes.CallsTo<IServiceSubTypeService>("DeleteServiceSubType"));
+            Assert.Equal(new object[] { "REP", "DEU" }, DataFakes.CallsTo<IServiceSubTypeService>("DeleteServiceSubTypeLocalization").Single());
+        }
+
+        [Fact]
         public void Report_files_stay_when_the_file_storage_answers_with_an_error()
         {
             var folder = Path.Combine(Path.GetTempPath(), "easygen-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
