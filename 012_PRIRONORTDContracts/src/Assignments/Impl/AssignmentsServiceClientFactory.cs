@@ -106,14 +106,7 @@ namespace PRIRONOR.TD.Contracts.Assignments.Impl
         {
             // A faulted client is aborted. Otherwise disposal runs only when the client is IDisposable;
             // a null client is ignored.
-            if (client is ICommunicationObject communicationObject && communicationObject.State == CommunicationState.Faulted)
-            {
-                communicationObject.Abort();
-            }
-            else if (client is IDisposable disposable)
-            {
-                disposable.Dispose();
-            }
+            ServiceClientRelease.Release(client);
         }
     }
 }

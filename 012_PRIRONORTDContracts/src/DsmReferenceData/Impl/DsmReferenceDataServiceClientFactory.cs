@@ -115,11 +115,7 @@ namespace PRIRONOR.TD.Contracts.DsmReferenceData.Impl {
         }
 
         public void ReleaseClient(IDsmReferenceDataServiceClient client) {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted) {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }  
     }
 }

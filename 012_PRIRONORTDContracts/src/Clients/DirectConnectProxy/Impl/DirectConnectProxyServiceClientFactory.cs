@@ -83,12 +83,7 @@ namespace PRIRONOR.TD.Contracts.Clients.DirectConnectProxy.Impl
 
         public void ReleaseClient(IDirectConnectProxyClient client)
         {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
-            {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }
     }
 }

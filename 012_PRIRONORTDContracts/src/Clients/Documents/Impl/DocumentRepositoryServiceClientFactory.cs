@@ -72,12 +72,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Documents.Impl
         /// </summary>
         public void ReleaseClient(IServiceDocumentRepositoryService client)
         {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
-            {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }
     }
 }

@@ -74,12 +74,7 @@ namespace PRIRONOR.TD.Contracts.Clients.EventLog.Impl
         /// </summary>
         public void ReleaseClient(IEventLogService client)
         {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
-            {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }
     }
 }

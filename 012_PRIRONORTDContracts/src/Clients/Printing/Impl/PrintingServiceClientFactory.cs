@@ -76,12 +76,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Printing.Impl
         /// </summary>
         public void ReleaseClient(IPrintingService client)
         {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
-            {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }
     }
 }

@@ -78,12 +78,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Tokens.Impl
         /// </summary>
         public void ReleaseClient(IValidationTokenService client)
         {
-            if (client is ICommunicationObject channel && channel.State == CommunicationState.Faulted)
-            {
-                channel.Abort();
-                return;
-            }
-            (client as IDisposable)?.Dispose();
+            ServiceClientRelease.Release(client);
         }
     }
 }

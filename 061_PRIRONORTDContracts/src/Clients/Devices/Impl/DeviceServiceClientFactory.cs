@@ -95,14 +95,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Devices.Impl
     /// <param name="client">Client instance.</param>
     public void ReleaseClient(IDeviceService client)
     {
-      var communicationObject = client as ICommunicationObject;
-      if (communicationObject != null && communicationObject.State == CommunicationState.Faulted)
-      {
-        communicationObject.Abort();
-        return;
-      }
-
-      (client as IDisposable)?.Dispose();
+      ServiceClientRelease.Release(client);
     }
   }
 }
