@@ -90,7 +90,7 @@ namespace SAP.Data.OData.Online
             // Only the name and the value are copied. Complex values are converted into nested
             // ODataComplexValue objects.
             var prop = new Microsoft.Data.OData.ODataProperty();
-            prop.Value = !property.IsComplex ? property.Value : new ODataComplexValue() { Properties = ConvertPropertyMap((IODataPropertyMap)property.Value) };
+            prop.Value = !property.IsComplex ? property.Value : new ODataComplexValue() { Properties = ComplexConverter((IODataPropertyMap)property.Value) };
             prop.Name = property.Name;
             string payload = null;
             ODataMessageWriterSettings wrSettings = new ODataMessageWriterSettings();
@@ -112,11 +112,6 @@ namespace SAP.Data.OData.Online
                 }      
             }
             return payload;
-        }
-
-        private static IEnumerable<Microsoft.Data.OData.ODataProperty> ConvertPropertyMap(IODataPropertyMap parent)
-        {
-            return parent.PropertyNames.Select(n => new Microsoft.Data.OData.ODataProperty() { Name = n, Value = !parent[n].IsComplex ? parent[n].Value : new ODataComplexValue() { Properties = ConvertPropertyMap((IODataPropertyMap)parent[n].Value) } }).ToList();
         }
 
         /// <summary>
@@ -170,10 +165,12 @@ namespace SAP.Data.OData.Online
         /// </summary>
         internal static ODataEntry ConvertSAPEntityToMSEntry(IODataEntity entity)
         {
-            Func<IODataPropertyMap, IEnumerable<Microsoft.Data.OData.ODataProperty>> ComplexConverter = null;
-            // ComplexConverter is declared null first so that the lambda can call itself for
-            // nested complex properties.
-            ComplexConverter = (parent) => parent.PropertyNames.Select(propertyName =>
+            return new ODataEntry() { TypeName = entity.TypeName, Properties = ComplexConverter(entity.Properties) };
+        }
+
+        private static IEnumerable<Microsoft.Data.OData.ODataProperty> ComplexConverter(IODataPropertyMap parent)
+        {
+            return parent.PropertyNames.Select(propertyName =>
                                                 {
                                                     var msProp = new Microsoft.Data.OData.ODataProperty() { Name = propertyName };//might be a complex type so need a new object every time
                                                     // Complex values recurse through ComplexConverter,
@@ -183,8 +180,6 @@ namespace SAP.Data.OData.Online
                                                     msProp.Value = !parent[propertyName].IsComplex ? parent[propertyName].Value : new ODataComplexValue() { Properties = ComplexConverter((IODataPropertyMap)parent[propertyName].Value) };
                                                     return msProp;
                                                 });
-
-            return new ODataEntry() { TypeName = entity.TypeName, Properties = ComplexConverter(entity.Properties) };
         }
 
         internal static string SerializeEntitySet(IODataEntitySet entitySet, Uri baseUri, ODataMetadata metadata, ODataStore.EntityFormat desiredFormat = ODataStore.EntityFormat.Xml)
