@@ -7,15 +7,35 @@ namespace Sap.Tests
 {
     public class DataVaultTests
     {
-        [Fact]
-        public async Task StoredValueReadsBackAfterLockAndUnlock_WrongPasswordDoesNotUnlock()
+        private const string Password = "Secret#2024pw";
+
+        /// <summary>
+        /// Runs the steps on a new vault with the given policy (the default one when null); the
+        /// vault is deleted afterwards.
+        /// </summary>
+        private static async Task WithNewVault(DataVaultPasswordPolicy policy, Func<DataVault, Task> steps)
         {
             string vaultId = "sap.tests.vault." + Guid.NewGuid().ToString("N");
-            const string password = "Secret#2024pw";
             await DataVault.VaultExistsAsync(vaultId);
             MonoLogging.FileSystemOnly();
-            var vault = await DataVault.CreateVaultAsync(vaultId, password);
+            var vault = policy == null
+                ? await DataVault.CreateVaultAsync(vaultId, Password)
+                : await DataVault.CreateVaultAsync(vaultId, Password, policy);
             try
+            {
+                await steps(vault);
+            }
+            finally
+            {
+                vault.Dispose();
+                await DataVault.DeleteVaultAsync(vaultId);
+            }
+        }
+
+        [Fact]
+        public Task StoredValueReadsBackAfterLockAndUnlock_WrongPasswordDoesNotUnlock()
+        {
+            return WithNewVault(null, async vault =>
             {
                 await vault.SetStringAsync("token", "value-1");
                 vault.Lock();
@@ -25,60 +45,37 @@ namespace Sap.Tests
                 Assert.Equal(DataVaultExceptionType.InvalidPassword, ((IDataVaultException)wrong).Type);
                 Assert.True(vault.IsLocked);
 
-                await vault.UnlockAsync(password);
+                await vault.UnlockAsync(Password);
                 Assert.False(vault.IsLocked);
                 Assert.Equal("value-1", await vault.GetStringAsync("token"));
-            }
-            finally
-            {
-                vault.Dispose();
-                await DataVault.DeleteVaultAsync(vaultId);
-            }
+            });
         }
 
         [Fact]
-        public async Task LockedVaultRefusesPasswordChangeWithoutOldPassword()
+        public Task LockedVaultRefusesPasswordChangeWithoutOldPassword()
         {
-            string vaultId = "sap.tests.vault." + Guid.NewGuid().ToString("N");
-            await DataVault.VaultExistsAsync(vaultId);
-            MonoLogging.FileSystemOnly();
-            var vault = await DataVault.CreateVaultAsync(vaultId, "Secret#2024pw");
-            try
+            return WithNewVault(null, async vault =>
             {
                 vault.Lock();
                 var refused = await Assert.ThrowsAnyAsync<Exception>(() => vault.ChangePasswordAsync(null, "Other#2024pw"));
                 Assert.Equal(DataVaultExceptionType.InvalidPassword, ((IDataVaultException)refused).Type);
                 Assert.True(vault.IsLocked);
-            }
-            finally
-            {
-                vault.Dispose();
-                await DataVault.DeleteVaultAsync(vaultId);
-            }
+            });
         }
 
         [Fact]
-        public async Task SuccessfulUnlockRestoresTheFullRetryLimit()
+        public Task SuccessfulUnlockRestoresTheFullRetryLimit()
         {
-            string vaultId = "sap.tests.vault." + Guid.NewGuid().ToString("N");
-            await DataVault.VaultExistsAsync(vaultId);
-            MonoLogging.FileSystemOnly();
-            var vault = await DataVault.CreateVaultAsync(vaultId, "Secret#2024pw", new DataVaultPasswordPolicy { RetryLimit = 2 });
-            try
+            return WithNewVault(new DataVaultPasswordPolicy { RetryLimit = 2 }, async vault =>
             {
                 vault.Lock();
                 await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
-                await vault.UnlockAsync("Secret#2024pw");
+                await vault.UnlockAsync(Password);
                 vault.Lock();
                 await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
                 var second = await Assert.ThrowsAnyAsync<Exception>(() => vault.UnlockAsync("wrong-password"));
                 Assert.Equal(DataVaultExceptionType.InvalidPassword, ((IDataVaultException)second).Type);
-            }
-            finally
-            {
-                vault.Dispose();
-                await DataVault.DeleteVaultAsync(vaultId);
-            }
+            });
         }
     }
 }
