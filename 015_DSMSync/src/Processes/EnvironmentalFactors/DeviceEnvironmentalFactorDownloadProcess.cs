@@ -38,7 +38,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
     /// Needs the local devices and environmental factors to exist before assignments can refer to
     /// them.
     /// </summary>
-    protected override IList<ProcessTypes> ProcessDependencies => (IList<ProcessTypes>)new List<ProcessTypes>()
+    protected override IList<ProcessTypes> ProcessDependencies => new List<ProcessTypes>()
     {
       ProcessTypes.DeviceDownload,
       ProcessTypes.EnvironmentalFactorsDownload
@@ -58,13 +58,13 @@ namespace DSMSync.Processes.EnvironmentalFactors
       else
       {
         this.UpdatedDatabase = true;
-        string message1 = string.Format("{0} {1} {2}(s)", (object) TranslationDictionary.GetText("SYNC_DOWNLOADING"), (object) count, (object) TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
+        string message1 = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_DOWNLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
         this.OnStarted(message1);
         this._logger.Value.Info(correlationId + ": " + message1);
         try
         {
           IProxy<IDataUpdateTrackingProcess> proxy = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
-          IDataUpdateTracking dataUpdateTracking = proxy.Call<IList<IDataUpdateTracking>>((Func<IDataUpdateTrackingProcess, IList<IDataUpdateTracking>>) (x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", (string) null))).FirstOrDefault<IDataUpdateTracking>();
+          IDataUpdateTracking dataUpdateTracking = proxy.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
           // current is the number of rows downloaded so far. num starts at 1 only so the loop runs
           // at least once.
           int current = 0;
@@ -81,7 +81,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
               break;
             // Save stored the highest sequence number of the batch just written. Reading it back
             // makes the next request continue from there.
-            dataUpdateTracking = proxy.Call<IList<IDataUpdateTracking>>((Func<IDataUpdateTrackingProcess, IList<IDataUpdateTracking>>) (x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", (string) null))).FirstOrDefault<IDataUpdateTracking>();
+            dataUpdateTracking = proxy.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
             sequenceNumber = dataUpdateTracking.SequenceNumber;
           }
           // A lost connection is reported as an error even if some batches were already saved and
@@ -89,12 +89,12 @@ namespace DSMSync.Processes.EnvironmentalFactors
           if (ServiceAccess.ConnectionLost)
           {
             string message = TranslationDictionary.GetText("SYNC_CONNECTIONLOST");
-            this.OnError(message, (Exception) null, true);
+            this.OnError(message, null, true);
             this._logger.Value.Error(correlationId + ": " + message);
           }
           else
           {
-            string message2 = string.Format("{0} {1}s {2}", (object) current, (object) TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), (object) TranslationDictionary.GetText("SYNC_DOWNLOADED"));
+            string message2 = string.Format("{0} {1}s {2}", current, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_DOWNLOADED"));
             this.OnCompleted(message2, true);
             this._logger.Value.Info(correlationId + ": " + message2);
           }
@@ -143,44 +143,44 @@ namespace DSMSync.Processes.EnvironmentalFactors
       IProxy<IDataUpdateTrackingProcess> proxy4 = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
       try
       {
-        proxy1.Call((Action<ITransactionProcess>) (x => x.BeginTransaction()));
+        proxy1.Call(x => x.BeginTransaction());
         Dictionary<long, Dictionary<string, bool>> dictionary = new Dictionary<long, Dictionary<string, bool>>();
         // The server sends server ids. They are mapped to local devices, keyed by local entity id.
-        List<long> deviceIds = deviceEnvironmentalFactors.Select<DeviceEnvironmentalFactor, long>((Func<DeviceEnvironmentalFactor, long>) (def => def.DeviceId)).Distinct<long>().ToList<long>();
+        List<long> deviceIds = deviceEnvironmentalFactors.Select<DeviceEnvironmentalFactor, long>(def => def.DeviceId).Distinct<long>().ToList<long>();
         // Assignments for server ids with no local device are skipped, but the sequence number
         // still moves past them.
-        foreach (IDevice device in (IEnumerable<IDevice>) proxy3.Call<IList<IDevice>>((Func<IDeviceProcess, IList<IDevice>>) (x => x.GetDevicesByServerIds((IEnumerable<long>) deviceIds))))
-          dictionary[device.EntityId.Id] = deviceEnvironmentalFactors.Where<DeviceEnvironmentalFactor>((Func<DeviceEnvironmentalFactor, bool>) (def =>
+        foreach (IDevice device in proxy3.Call<IList<IDevice>>(x => x.GetDevicesByServerIds(deviceIds)))
+          dictionary[device.EntityId.Id] = deviceEnvironmentalFactors.Where<DeviceEnvironmentalFactor>(def =>
           {
             long deviceId = def.DeviceId;
             long? serverId = device.ServerId;
             long valueOrDefault = serverId.GetValueOrDefault();
             return deviceId == valueOrDefault & serverId.HasValue;
-          })).ToDictionary<DeviceEnvironmentalFactor, string, bool>((Func<DeviceEnvironmentalFactor, string>) (def => def.EnvironmentalFactorCode), (Func<DeviceEnvironmentalFactor, bool>) (def => def.Deleted));
+          }).ToDictionary<DeviceEnvironmentalFactor, string, bool>(def => def.EnvironmentalFactorCode, def => def.Deleted);
         using (Dictionary<long, Dictionary<string, bool>>.Enumerator enumerator = dictionary.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
             KeyValuePair<long, Dictionary<string, bool>> def = enumerator.Current;
             // Each device's code-to-deleted map is applied in one call.
-            proxy2.Call<long>((Func<IEnvironmentalFactorProcess, long>) (x => x.AssignToDevice(def.Key, def.Value, true)));
+            proxy2.Call<long>(x => x.AssignToDevice(def.Key, def.Value, true));
           }
         }
         // The highest sequence number in the batch becomes the resume point. For sequences 101 to
         // 150, the next request starts from 150.
-        int num = deviceEnvironmentalFactors.Max<DeviceEnvironmentalFactor>((Func<DeviceEnvironmentalFactor, int>) (def => def.SequenceNumber));
-        IDataUpdateTracking dataUpdateTracking = proxy4.Call<IList<IDataUpdateTracking>>((Func<IDataUpdateTrackingProcess, IList<IDataUpdateTracking>>) (x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", (string) null))).FirstOrDefault<IDataUpdateTracking>();
+        int num = deviceEnvironmentalFactors.Max<DeviceEnvironmentalFactor>(def => def.SequenceNumber);
+        IDataUpdateTracking dataUpdateTracking = proxy4.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
         // The first download creates the tracking row.
         if (dataUpdateTracking == null)
-          dataUpdateTracking = proxy4.Call<IDataUpdateTracking>((Func<IDataUpdateTrackingProcess, IDataUpdateTracking>) (x => x.InitializeDataUpdateTracking()));
+          dataUpdateTracking = proxy4.Call<IDataUpdateTracking>(x => x.InitializeDataUpdateTracking());
         dataUpdateTracking.DataType = "DeviceEnvironmentalFactor";
         dataUpdateTracking.SequenceNumber = num;
-        proxy4.Call<IDataUpdateTracking>((Func<IDataUpdateTrackingProcess, IDataUpdateTracking>) (x => x.SaveDataUpdateTracking(dataUpdateTracking, true)));
-        proxy1.Call((Action<ITransactionProcess>) (x => x.Commit()));
+        proxy4.Call<IDataUpdateTracking>(x => x.SaveDataUpdateTracking(dataUpdateTracking, true));
+        proxy1.Call(x => x.Commit());
       }
       catch
       {
-        proxy1.Call((Action<ITransactionProcess>) (x => x.Rollback()));
+        proxy1.Call(x => x.Rollback());
         throw;
       }
     }
