@@ -58,26 +58,26 @@ namespace DSMSync.Processes.EnvironmentalFactors
       else
       {
         this.UpdatedDatabase = true;
-        string message1 = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_DOWNLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
-        this.OnStarted(message1);
-        this._logger.Value.Info(correlationId + ": " + message1);
+        string startedMessage = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_DOWNLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
+        this.OnStarted(startedMessage);
+        this._logger.Value.Info(correlationId + ": " + startedMessage);
         try
         {
           IProxy<IDataUpdateTrackingProcess> proxy = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
           IDataUpdateTracking dataUpdateTracking = proxy.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
-          // current is the number of rows downloaded so far. num starts at 1 only so the loop runs
-          // at least once.
+          // current is the number of rows downloaded so far. batchCount starts at 1 only so the
+          // loop runs at least once.
           int current = 0;
-          int num = 1;
+          int batchCount = 1;
           // With no tracking row, the download starts at sequence 0.
           int sequenceNumber = dataUpdateTracking == null ? 0 : dataUpdateTracking.SequenceNumber;
-          while (num > 0 && count > 0 && !ServiceAccess.ConnectionLost)
+          while (batchCount > 0 && count > 0 && !ServiceAccess.ConnectionLost)
           {
-            num = this.Get(current, count, sequenceNumber, this.BatchDownloadSize, correlationId, this._efSyncService.Value).Result;
-            current += num;
+            batchCount = this.Get(current, count, sequenceNumber, this.BatchDownloadSize, correlationId, this._efSyncService.Value).Result;
+            current += batchCount;
             // A short batch means the server has nothing more, so the loop stops without fetching
             // the tracking row again.
-            if (num < this.BatchDownloadSize)
+            if (batchCount < this.BatchDownloadSize)
               break;
             // Save stored the highest sequence number of the batch just written. Reading it back
             // makes the next request continue from there.
@@ -94,9 +94,9 @@ namespace DSMSync.Processes.EnvironmentalFactors
           }
           else
           {
-            string message2 = string.Format("{0} {1}s {2}", current, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_DOWNLOADED"));
-            this.OnCompleted(message2, true);
-            this._logger.Value.Info(correlationId + ": " + message2);
+            string completedMessage = string.Format("{0} {1}s {2}", current, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_DOWNLOADED"));
+            this.OnCompleted(completedMessage, true);
+            this._logger.Value.Info(correlationId + ": " + completedMessage);
           }
         }
         catch (Exception ex)
@@ -137,50 +137,50 @@ namespace DSMSync.Processes.EnvironmentalFactors
     /// </summary>
     private void Save(IEnumerable<DeviceEnvironmentalFactor> deviceEnvironmentalFactors)
     {
-      IProxy<ITransactionProcess> proxy1 = Proxy.Current.Factory.CreateProxy<ITransactionProcess>();
-      IProxy<IEnvironmentalFactorProcess> proxy2 = Proxy.Current.Factory.CreateProxy<IEnvironmentalFactorProcess>();
-      IProxy<IDeviceProcess> proxy3 = Proxy.Current.Factory.CreateProxy<IDeviceProcess>();
-      IProxy<IDataUpdateTrackingProcess> proxy4 = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
+      IProxy<ITransactionProcess> transactionProxy = Proxy.Current.Factory.CreateProxy<ITransactionProcess>();
+      IProxy<IEnvironmentalFactorProcess> environmentalFactorProxy = Proxy.Current.Factory.CreateProxy<IEnvironmentalFactorProcess>();
+      IProxy<IDeviceProcess> deviceProxy = Proxy.Current.Factory.CreateProxy<IDeviceProcess>();
+      IProxy<IDataUpdateTrackingProcess> trackingProxy = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
       try
       {
-        proxy1.Call(x => x.BeginTransaction());
-        Dictionary<long, Dictionary<string, bool>> dictionary = new Dictionary<long, Dictionary<string, bool>>();
+        transactionProxy.Call(x => x.BeginTransaction());
+        Dictionary<long, Dictionary<string, bool>> assignmentsByDeviceId = new Dictionary<long, Dictionary<string, bool>>();
         // The server sends server ids. They are mapped to local devices, keyed by local entity id.
         List<long> deviceIds = deviceEnvironmentalFactors.Select<DeviceEnvironmentalFactor, long>(def => def.DeviceId).Distinct<long>().ToList<long>();
         // Assignments for server ids with no local device are skipped, but the sequence number
         // still moves past them.
-        foreach (IDevice device in proxy3.Call<IList<IDevice>>(x => x.GetDevicesByServerIds(deviceIds)))
-          dictionary[device.EntityId.Id] = deviceEnvironmentalFactors.Where<DeviceEnvironmentalFactor>(def =>
+        foreach (IDevice device in deviceProxy.Call<IList<IDevice>>(x => x.GetDevicesByServerIds(deviceIds)))
+          assignmentsByDeviceId[device.EntityId.Id] = deviceEnvironmentalFactors.Where<DeviceEnvironmentalFactor>(def =>
           {
             long deviceId = def.DeviceId;
             long? serverId = device.ServerId;
-            long valueOrDefault = serverId.GetValueOrDefault();
-            return deviceId == valueOrDefault & serverId.HasValue;
+            long serverIdValue = serverId.GetValueOrDefault();
+            return deviceId == serverIdValue & serverId.HasValue;
           }).ToDictionary<DeviceEnvironmentalFactor, string, bool>(def => def.EnvironmentalFactorCode, def => def.Deleted);
-        using (Dictionary<long, Dictionary<string, bool>>.Enumerator enumerator = dictionary.GetEnumerator())
+        using (Dictionary<long, Dictionary<string, bool>>.Enumerator enumerator = assignmentsByDeviceId.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
-            KeyValuePair<long, Dictionary<string, bool>> def = enumerator.Current;
+            KeyValuePair<long, Dictionary<string, bool>> deviceAssignments = enumerator.Current;
             // Each device's code-to-deleted map is applied in one call.
-            proxy2.Call<long>(x => x.AssignToDevice(def.Key, def.Value, true));
+            environmentalFactorProxy.Call<long>(x => x.AssignToDevice(deviceAssignments.Key, deviceAssignments.Value, true));
           }
         }
         // The highest sequence number in the batch becomes the resume point. For sequences 101 to
         // 150, the next request starts from 150.
-        int num = deviceEnvironmentalFactors.Max<DeviceEnvironmentalFactor>(def => def.SequenceNumber);
-        IDataUpdateTracking dataUpdateTracking = proxy4.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
+        int highestSequenceNumber = deviceEnvironmentalFactors.Max<DeviceEnvironmentalFactor>(def => def.SequenceNumber);
+        IDataUpdateTracking dataUpdateTracking = trackingProxy.Call<IList<IDataUpdateTracking>>(x => x.GetByTypeAndServiceTool("DeviceEnvironmentalFactor", null)).FirstOrDefault<IDataUpdateTracking>();
         // The first download creates the tracking row.
         if (dataUpdateTracking == null)
-          dataUpdateTracking = proxy4.Call<IDataUpdateTracking>(x => x.InitializeDataUpdateTracking());
+          dataUpdateTracking = trackingProxy.Call<IDataUpdateTracking>(x => x.InitializeDataUpdateTracking());
         dataUpdateTracking.DataType = "DeviceEnvironmentalFactor";
-        dataUpdateTracking.SequenceNumber = num;
-        proxy4.Call<IDataUpdateTracking>(x => x.SaveDataUpdateTracking(dataUpdateTracking, true));
-        proxy1.Call(x => x.Commit());
+        dataUpdateTracking.SequenceNumber = highestSequenceNumber;
+        trackingProxy.Call<IDataUpdateTracking>(x => x.SaveDataUpdateTracking(dataUpdateTracking, true));
+        transactionProxy.Call(x => x.Commit());
       }
       catch
       {
-        proxy1.Call(x => x.Rollback());
+        transactionProxy.Call(x => x.Rollback());
         throw;
       }
     }
