@@ -35,7 +35,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
     /// Runs after device upload and download, so each device already has a server id when its
     /// assignments are sent.
     /// </summary>
-    protected override IList<ProcessTypes> ProcessDependencies => (IList<ProcessTypes>)new List<ProcessTypes>()
+    protected override IList<ProcessTypes> ProcessDependencies => new List<ProcessTypes>()
     {
       ProcessTypes.DeviceUpload,
       ProcessTypes.DeviceDownload
@@ -52,31 +52,31 @@ namespace DSMSync.Processes.EnvironmentalFactors
       }
       else
       {
-        string message1 = string.Format("{0} {1} {2}(s)", (object) TranslationDictionary.GetText("SYNC_UPLOADING"), (object) count, (object) TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
+        string message1 = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_UPLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
         this.OnStarted(message1);
         this._logger.Value.Info(correlationId + ": " + message1);
         try
         {
           IProxy<IEnvironmentalFactorProcess> proxy = Proxy.Current.Factory.CreateProxy<IEnvironmentalFactorProcess>();
-          List<IDeviceEnvironmentalFactor> list = proxy.Call<IList<IDeviceEnvironmentalFactor>>((Func<IEnvironmentalFactorProcess, IList<IDeviceEnvironmentalFactor>>) (x => x.GetBySynchronized(false))).ToList<IDeviceEnvironmentalFactor>();
+          List<IDeviceEnvironmentalFactor> list = proxy.Call<IList<IDeviceEnvironmentalFactor>>(x => x.GetBySynchronized(false)).ToList<IDeviceEnvironmentalFactor>();
           Dictionary<long, List<CodeDeletedPair>> dictionary1 = new Dictionary<long, List<CodeDeletedPair>>();
           // Groups the unsynchronised rows by the device's server id. Value is read directly, so a
           // device without a server id throws here and nothing is uploaded.
-          using (IEnumerator<long> enumerator = list.Select<IDeviceEnvironmentalFactor, long>((Func<IDeviceEnvironmentalFactor, long>) (def => def.Device.ServerId.Value)).Distinct<long>().GetEnumerator())
+          using (IEnumerator<long> enumerator = list.Select<IDeviceEnvironmentalFactor, long>(def => def.Device.ServerId.Value).Distinct<long>().GetEnumerator())
           {
             while (enumerator.MoveNext())
             {
               long id = enumerator.Current;
-              dictionary1.Add(id, list.Where<IDeviceEnvironmentalFactor>((Func<IDeviceEnvironmentalFactor, bool>) (def =>
+              dictionary1.Add(id, list.Where<IDeviceEnvironmentalFactor>(def =>
               {
                 long? serverId = def.Device.ServerId;
                 long num = id;
                 return serverId.GetValueOrDefault() == num & serverId.HasValue;
-              })).Select<IDeviceEnvironmentalFactor, CodeDeletedPair>((Func<IDeviceEnvironmentalFactor, CodeDeletedPair>) (def => new CodeDeletedPair()
+              }).Select<IDeviceEnvironmentalFactor, CodeDeletedPair>(def => new CodeDeletedPair()
               {
                 Code = def.EnvironmentalFactor.Code,
                 Deleted = def.Deleted
-              })).ToList<CodeDeletedPair>());
+              }).ToList<CodeDeletedPair>());
             }
           }
           int current = 1;
@@ -90,17 +90,17 @@ namespace DSMSync.Processes.EnvironmentalFactors
               current = this.Send(this._efSyncService.Value, deviceAndCode, current, count, correlationId);
               // Any row of the group gives the same device, because the group key is its server
               // id.
-              long deviceId = list.FirstOrDefault<IDeviceEnvironmentalFactor>((Func<IDeviceEnvironmentalFactor, bool>) (def =>
+              long deviceId = list.FirstOrDefault<IDeviceEnvironmentalFactor>(def =>
               {
                 long? serverId = def.Device.ServerId;
                 long num = deviceAndCode.Key;
                 return serverId.GetValueOrDefault() == num & serverId.HasValue;
-              })).Device.EntityId.Id;
-              proxy.Call((Action<IEnvironmentalFactorProcess>) (x => x.SetAsSynchronized(deviceId)));
+              }).Device.EntityId.Id;
+              proxy.Call(x => x.SetAsSynchronized(deviceId));
             }
           }
           // The reported total is the number of rows, not the number of devices sent.
-          string message2 = string.Format("{0} {1}(s) {2}", (object) list.Count<IDeviceEnvironmentalFactor>(), (object) TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), (object) TranslationDictionary.GetText("SYNC_UPLOADED"));
+          string message2 = string.Format("{0} {1}(s) {2}", list.Count<IDeviceEnvironmentalFactor>(), TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_UPLOADED"));
           this.OnCompleted(message2, false);
           this._logger.Value.Info(correlationId + ": " + message2);
         }
@@ -130,10 +130,10 @@ namespace DSMSync.Processes.EnvironmentalFactors
       {
         DeviceId = deviceEnvironmentalFactors.Key
       };
-      request.CodeDeletedPairs.AddRange((IEnumerable<CodeDeletedPair>) deviceEnvironmentalFactors.Value);
+      request.CodeDeletedPairs.AddRange(deviceEnvironmentalFactors.Value);
       // Blocks until the service call ends, so requests go out one device at a time in order.
       service.AssignEnvironmentalFactorsToDevice(request, correlationId).GetAwaiter().GetResult();
-      this.OnProgress(current, totalCount, string.Format("{0} {1}/{2} {3}(s)", (object) TranslationDictionary.GetText("SYNC_UPLOADED"), (object) current, (object) totalCount, (object) TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR")));
+      this.OnProgress(current, totalCount, string.Format("{0} {1}/{2} {3}(s)", TranslationDictionary.GetText("SYNC_UPLOADED"), current, totalCount, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR")));
       return current + 1;
     }
   }
