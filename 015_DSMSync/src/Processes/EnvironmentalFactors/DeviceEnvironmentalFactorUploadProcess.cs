@@ -52,26 +52,26 @@ namespace DSMSync.Processes.EnvironmentalFactors
       }
       else
       {
-        string message1 = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_UPLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
-        this.OnStarted(message1);
-        this._logger.Value.Info(correlationId + ": " + message1);
+        string startedMessage = string.Format("{0} {1} {2}(s)", TranslationDictionary.GetText("SYNC_UPLOADING"), count, TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"));
+        this.OnStarted(startedMessage);
+        this._logger.Value.Info(correlationId + ": " + startedMessage);
         try
         {
           IProxy<IEnvironmentalFactorProcess> proxy = Proxy.Current.Factory.CreateProxy<IEnvironmentalFactorProcess>();
-          List<IDeviceEnvironmentalFactor> list = proxy.Call<IList<IDeviceEnvironmentalFactor>>(x => x.GetBySynchronized(false)).ToList<IDeviceEnvironmentalFactor>();
-          Dictionary<long, List<CodeDeletedPair>> dictionary1 = new Dictionary<long, List<CodeDeletedPair>>();
+          List<IDeviceEnvironmentalFactor> unsynchronizedAssignments = proxy.Call<IList<IDeviceEnvironmentalFactor>>(x => x.GetBySynchronized(false)).ToList<IDeviceEnvironmentalFactor>();
+          Dictionary<long, List<CodeDeletedPair>> pairsByServerId = new Dictionary<long, List<CodeDeletedPair>>();
           // Groups the unsynchronised rows by the device's server id. Value is read directly, so a
           // device without a server id throws here and nothing is uploaded.
-          using (IEnumerator<long> enumerator = list.Select<IDeviceEnvironmentalFactor, long>(def => def.Device.ServerId.Value).Distinct<long>().GetEnumerator())
+          using (IEnumerator<long> enumerator = unsynchronizedAssignments.Select<IDeviceEnvironmentalFactor, long>(def => def.Device.ServerId.Value).Distinct<long>().GetEnumerator())
           {
             while (enumerator.MoveNext())
             {
               long id = enumerator.Current;
-              dictionary1.Add(id, list.Where<IDeviceEnvironmentalFactor>(def =>
+              pairsByServerId.Add(id, unsynchronizedAssignments.Where<IDeviceEnvironmentalFactor>(def =>
               {
                 long? serverId = def.Device.ServerId;
-                long num = id;
-                return serverId.GetValueOrDefault() == num & serverId.HasValue;
+                long groupServerId = id;
+                return serverId.GetValueOrDefault() == groupServerId & serverId.HasValue;
               }).Select<IDeviceEnvironmentalFactor, CodeDeletedPair>(def => new CodeDeletedPair()
               {
                 Code = def.EnvironmentalFactor.Code,
@@ -80,7 +80,7 @@ namespace DSMSync.Processes.EnvironmentalFactors
             }
           }
           int current = 1;
-          using (Dictionary<long, List<CodeDeletedPair>>.Enumerator enumerator = dictionary1.GetEnumerator())
+          using (Dictionary<long, List<CodeDeletedPair>>.Enumerator enumerator = pairsByServerId.GetEnumerator())
           {
             while (enumerator.MoveNext())
             {
@@ -90,19 +90,19 @@ namespace DSMSync.Processes.EnvironmentalFactors
               current = this.Send(this._efSyncService.Value, deviceAndCode, current, count, correlationId);
               // Any row of the group gives the same device, because the group key is its server
               // id.
-              long deviceId = list.FirstOrDefault<IDeviceEnvironmentalFactor>(def =>
+              long deviceId = unsynchronizedAssignments.FirstOrDefault<IDeviceEnvironmentalFactor>(def =>
               {
                 long? serverId = def.Device.ServerId;
-                long num = deviceAndCode.Key;
-                return serverId.GetValueOrDefault() == num & serverId.HasValue;
+                long groupServerId = deviceAndCode.Key;
+                return serverId.GetValueOrDefault() == groupServerId & serverId.HasValue;
               }).Device.EntityId.Id;
               proxy.Call(x => x.SetAsSynchronized(deviceId));
             }
           }
           // The reported total is the number of rows, not the number of devices sent.
-          string message2 = string.Format("{0} {1}(s) {2}", list.Count<IDeviceEnvironmentalFactor>(), TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_UPLOADED"));
-          this.OnCompleted(message2, false);
-          this._logger.Value.Info(correlationId + ": " + message2);
+          string completedMessage = string.Format("{0} {1}(s) {2}", unsynchronizedAssignments.Count<IDeviceEnvironmentalFactor>(), TranslationDictionary.GetText("SYNC_DEVICEENVIRONMENTALFACTOR"), TranslationDictionary.GetText("SYNC_UPLOADED"));
+          this.OnCompleted(completedMessage, false);
+          this._logger.Value.Info(correlationId + ": " + completedMessage);
         }
         catch (Exception ex)
         {
