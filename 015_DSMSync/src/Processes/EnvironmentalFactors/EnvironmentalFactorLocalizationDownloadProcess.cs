@@ -87,9 +87,9 @@ namespace DSMSync.Processes.EnvironmentalFactors
             // Set before any download starts, so a run that fails partway still reports the
             // database as updated.
             UpdatedDatabase = true;
-            var message1 = $"{TranslationDictionary.GetText("SYNC_DOWNLOADING")} {count} {TranslationDictionary.GetText("SYNC_ENVIRONMENTALFACTORLOCALIZATION")}(s)";
-            OnStarted(message1);
-            _logger.Value.Info($"{correlationId}: {message1}");
+            var startedMessage = $"{TranslationDictionary.GetText("SYNC_DOWNLOADING")} {count} {TranslationDictionary.GetText("SYNC_ENVIRONMENTALFACTORLOCALIZATION")}(s)";
+            OnStarted(startedMessage);
+            _logger.Value.Info($"{correlationId}: {startedMessage}");
             try
             {
                 // The same tracking proxy is used for the first read and for the re-reads between
