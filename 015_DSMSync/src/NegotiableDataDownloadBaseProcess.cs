@@ -131,7 +131,7 @@ namespace DSMSync
 			}
 			// Passes a count to the start event only when counts are verified and non-zero;
 			// otherwise the total is reported as unknown.
-			RaiseOnStart(VerifyCountOnStart && count != 0 ? count : (int?)null);
+			RaiseOnStart(VerifyCountOnStart && count != 0 ? count : null);
 			return true;
 
 		}
