@@ -73,12 +73,10 @@ namespace DSMSync
         {
             // A null or empty filter means no filtering, so sequence numbers for all customer
             // locations of this data type are sent.
-            var allSequenceNumbers = dataUpdateTrackingProcess.GetByType(DataTypeName)
+            return dataUpdateTrackingProcess.GetByType(DataTypeName)
                 .Where(dut => LocationNumbersToFilter == null || LocationNumbersToFilter.Count == 0 || LocationNumbersToFilter.Contains(dut.CustomerLocationNumber))
                 .Select(x => new EvnovikSequenceNumberData { SequenceNumber = x.SequenceNumber, CustomerLocationNumber = x.CustomerLocationNumber })
                 .ToList();
-
-            return allSequenceNumbers;
         }
 
         protected override void StartDownloading(int count)
