@@ -180,14 +180,12 @@ namespace DSMSync
 
             // The provider and territory arrays are read only after both methods have finished
             // adding rows, so they line up with every sequence number array in requestData.
-            var availableDownloads = _serviceLifeManager.InitializeServiceClient<IUserService>().GetAvailableDownloads(
+            return _serviceLifeManager.InitializeServiceClient<IUserService>().GetAvailableDownloads(
                 DSMUtilities.Utilities.ConfigurationData.UserName,
                 combinedData.Select(x => x.ServiceProviderId).ToArray(),
                 combinedData.Select(x => x.ServiceTerritory).ToArray(),
                 requestData,
                 true);
-
-            return availableDownloads;
         }
 
         protected Dictionary<string, int[]> GetNonSapCommonRequestedItems(List<SequenceNumberData> combinedData)
@@ -205,8 +203,7 @@ namespace DSMSync
                 });
             }
 
-            var proposedCustomerSequenceNumberData = ProposedCustomerChangeDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in proposedCustomerSequenceNumberData)
+            foreach (var sequenceNumberData in ProposedCustomerChangeDownloadProcess.GetSequenceNumberData())
             {
                 // FirstOrDefault finds the first row with the same provider and territory. If a
                 // kind reports the same pair twice, the second value overwrites the first on that
@@ -257,8 +254,7 @@ namespace DSMSync
                 }
             }
 
-            var deviceWeighingConfigurationSequenceNumberData = DeviceWeighingConfigurationDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in deviceWeighingConfigurationSequenceNumberData)
+            foreach (var sequenceNumberData in DeviceWeighingConfigurationDownloadProcess.GetSequenceNumberData())
             {
                 var data = combinedData.FirstOrDefault(
                     x =>
@@ -280,8 +276,7 @@ namespace DSMSync
                 }
             }
 
-            var deviceDimensioningConfigurationSequenceNumberData = DeviceDimensioningConfigurationDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in deviceDimensioningConfigurationSequenceNumberData)
+            foreach (var sequenceNumberData in DeviceDimensioningConfigurationDownloadProcess.GetSequenceNumberData())
             {
                 // These configuration kinds use ProviderNumber and Territory where the other kinds
                 // use ServiceProviderId and ServiceTerritory, but they map onto the same row key.
@@ -304,8 +299,7 @@ namespace DSMSync
                 }
             }
 
-            var deviceBarcodeConfigurationSequenceNumberData = DeviceBarcodeConfigurationDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in deviceBarcodeConfigurationSequenceNumberData)
+            foreach (var sequenceNumberData in DeviceBarcodeConfigurationDownloadProcess.GetSequenceNumberData())
             {
                 var data = combinedData.FirstOrDefault(
                     x => x.ServiceProviderId == sequenceNumberData.ProviderNumber &&
@@ -326,8 +320,7 @@ namespace DSMSync
                 }
             }
 
-            var deviceAutomaticWeighingConfigurationSequenceNumberData = DeviceAutomaticWeighingConfigurationDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in deviceAutomaticWeighingConfigurationSequenceNumberData)
+            foreach (var sequenceNumberData in DeviceAutomaticWeighingConfigurationDownloadProcess.GetSequenceNumberData())
             {
                 var data = combinedData.FirstOrDefault(
                     x => x.ServiceProviderId == sequenceNumberData.ProviderNumber &&
@@ -348,8 +341,7 @@ namespace DSMSync
                 }
             }
 
-            var serviceEventSequenceNumberData = ServiceEventDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in serviceEventSequenceNumberData)
+            foreach (var sequenceNumberData in ServiceEventDownloadProcess.GetSequenceNumberData())
             {
                 var data = combinedData.FirstOrDefault(
                     x =>
@@ -371,8 +363,7 @@ namespace DSMSync
                 }
             }
 
-            var specificationSequenceNumberData = SpecificationDownloadProcess.GetSequenceNumberData();
-            foreach (var sequenceNumberData in specificationSequenceNumberData)
+            foreach (var sequenceNumberData in SpecificationDownloadProcess.GetSequenceNumberData())
             {
                 var data = combinedData.FirstOrDefault(
                     x =>
