@@ -38,9 +38,7 @@ namespace DSMSync.Processes.Configuration {
 		/// one unknown tool never stops the others.
 		/// </summary>
 		private static void UpdateServiceTerritoryData(string technicianID) {
-			var serviceTools = DSMUtilities.Utilities.GetServiceToolsFromUserDrm(technicianID);
-
-			foreach(var serviceTool in serviceTools) {
+			foreach(var serviceTool in DSMUtilities.Utilities.GetServiceToolsFromUserDrm(technicianID)) {
 				try {
 					var toolId = EnumExtensions.GetValueFromNameOrDescription<ServiceTools>(serviceTool);
 					var serviceProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(technicianID, toolId);
