@@ -792,21 +792,20 @@ namespace DSMSync
         private void UpdateIEvnovikDataUpdateTrackingInfo
             (VALTEMEX.Service.Proxy.IProxy<VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes.IEvnovikDataUpdateTrackingProcess> proxy)
         {
-            var listOfCustomerLocationNumber = GetAllCustomerLocationNumberByAssignments();
-            foreach (var item in listOfCustomerLocationNumber)
+            foreach (var customerLocationNumber in GetAllCustomerLocationNumberByAssignments())
             {
                 // These type strings must match the ones passed to GetByType in
                 // GetAvailableDownloads. A type seeded under a different spelling would never be
                 // read back.
-                AddMissingEntries(item, "Customer", proxy);
-                AddMissingEntries(item, "Device", proxy);
-                AddMissingEntries(item, "DeviceBarcodeConfiguration", proxy);
-                AddMissingEntries(item, "DeviceDimensioningConfiguration", proxy);
-                AddMissingEntries(item, "DeviceWeighingConfiguration", proxy);
-                AddMissingEntries(item, "DeviceAutomaticWeighingConfiguration", proxy);
-                AddMissingEntries(item, "ProposedCustomerChange", proxy);
-                AddMissingEntries(item, "Specification", proxy);
-                AddMissingEntries(item, "ServiceEvent", proxy);
+                AddMissingEntries(customerLocationNumber, "Customer", proxy);
+                AddMissingEntries(customerLocationNumber, "Device", proxy);
+                AddMissingEntries(customerLocationNumber, "DeviceBarcodeConfiguration", proxy);
+                AddMissingEntries(customerLocationNumber, "DeviceDimensioningConfiguration", proxy);
+                AddMissingEntries(customerLocationNumber, "DeviceWeighingConfiguration", proxy);
+                AddMissingEntries(customerLocationNumber, "DeviceAutomaticWeighingConfiguration", proxy);
+                AddMissingEntries(customerLocationNumber, "ProposedCustomerChange", proxy);
+                AddMissingEntries(customerLocationNumber, "Specification", proxy);
+                AddMissingEntries(customerLocationNumber, "ServiceEvent", proxy);
             }
         }
 
