@@ -45,7 +45,7 @@ namespace DSMSync.Processes.Data
             {
                 // The request is serialized up front into memory so the exact length is known
                 // before sending.
-                ProtoBuf.Serializer.Serialize(memStream, request as object);
+                ProtoBuf.Serializer.Serialize(memStream, request);
                 // Rewind after writing, otherwise StreamContent would start at the end and send an
                 // empty body.
                 memStream.Position = 0;
@@ -83,7 +83,7 @@ namespace DSMSync.Processes.Data
 
             using (var memStream = new MemoryStream())
             {
-                ProtoBuf.Serializer.Serialize(memStream, request as object);
+                ProtoBuf.Serializer.Serialize(memStream, request);
                 memStream.Position = 0;
 
                 requestMessage.Content = new StreamContent(memStream);
