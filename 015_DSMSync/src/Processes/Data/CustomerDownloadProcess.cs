@@ -264,9 +264,7 @@ namespace DSMSync.Processes.Data
 			string providerNumbers = string.Empty;
 			List<ITerritory> territoryList = new List<ITerritory>();
 
-			var providers = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
-
-			foreach (var provider in providers)
+			foreach (var provider in DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName))
 			{
 				territoryNumbers += provider.ServiceTerritory + "|";
 				providerNumbers += provider.ServiceProviderId + "|";
