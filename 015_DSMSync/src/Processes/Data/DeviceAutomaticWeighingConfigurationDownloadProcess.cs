@@ -269,8 +269,7 @@ namespace DSMSync.Processes.Data
 
             // This blocks on the async call. GetAwaiter().GetResult() rethrows the original
             // exception rather than an AggregateException.
-            var AutomaticWeighingConfigurationDataResponse = DeviceSyncService.Value.GetAWIDeviceConfigurationsForBulkDownloadAsync(AutomaticWeighingConfigurationForBulkDownloadRequest, correlationId).GetAwaiter().GetResult();
-            return AutomaticWeighingConfigurationDataResponse;
+            return DeviceSyncService.Value.GetAWIDeviceConfigurationsForBulkDownloadAsync(AutomaticWeighingConfigurationForBulkDownloadRequest, correlationId).GetAwaiter().GetResult();
         }
 
         private List<AutomaticWeighingConfiguration> GetDeviceAutomaticWeighingConfigurations(ServiceTerritoryProviderContract sequenceDataList)
@@ -284,9 +283,7 @@ namespace DSMSync.Processes.Data
             };
 
             var AutomaticWeighingConfigurationDataResponse = DeviceSyncService.Value.GetAWIDeviceConfigurationForDownloadAsync(AutomaticWeighingConfigurationDataRequest, correlationId).GetAwaiter().GetResult();
-            var downloadedAutomaticWeighingConfiguration = AutomaticWeighingConfigurationDataResponse.DeviceAutomaticWeighingConfigurations;
-
-            return downloadedAutomaticWeighingConfiguration;
+            return AutomaticWeighingConfigurationDataResponse.DeviceAutomaticWeighingConfigurations;
         }
 
         private void BulkSaveDeviceAutomaticWeighingConfigurationsInDB
