@@ -31,28 +31,27 @@ namespace DSMSync.Processes.Data
         {
             var serviceProvider = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
             var seqData = new List<ServiceTerritoryProviderContract>();
-            var deviceDimensioningConfigurations = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("DeviceDimensioningConfiguration"));
-            foreach (var deviceDimensioningConfiguration in deviceDimensioningConfigurations)
+            foreach (var trackingRow in DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("DeviceDimensioningConfiguration")))
             {
                 bool shouldAdd = false;
-                if (deviceDimensioningConfiguration.Territory != null)
+                if (trackingRow.Territory != null)
                 {
-                    foreach (var territoryId in serviceProvider)
+                    foreach (var userProvider in serviceProvider)
                     {
-                        if (territoryId.ServiceTerritory == deviceDimensioningConfiguration.Territory.ServiceTerritory)
+                        if (userProvider.ServiceTerritory == trackingRow.Territory.ServiceTerritory)
                         {
                             shouldAdd = true;
                         }
                     }
                 }
 
-                if (deviceDimensioningConfiguration.Territory == null || shouldAdd)
+                if (trackingRow.Territory == null || shouldAdd)
                 {
                     var seqNumData = new ServiceTerritoryProviderContract
                                          {
-                                             SequenceNumber = deviceDimensioningConfiguration.SequenceNumber,
-                                             ProviderNumber = deviceDimensioningConfiguration.ServiceProviderId,
-                                             Territory = deviceDimensioningConfiguration.Territory?.ServiceTerritory
+                                             SequenceNumber = trackingRow.SequenceNumber,
+                                             ProviderNumber = trackingRow.ServiceProviderId,
+                                             Territory = trackingRow.Territory?.ServiceTerritory
                                          };
                     seqData.Add(seqNumData);
                 }
@@ -60,7 +59,7 @@ namespace DSMSync.Processes.Data
 
             // The match ignores case here, but the territory check above compares with ==, which
             // is case-sensitive.
-            foreach (var provider in serviceProvider.Where(provider => !seqData.Any(seqData1 => provider.ServiceProviderId.Equals(seqData1.ProviderNumber, StringComparison.InvariantCultureIgnoreCase) && provider.ServiceTerritory.Equals(seqData1.Territory, StringComparison.InvariantCultureIgnoreCase))))
+            foreach (var provider in serviceProvider.Where(provider => !seqData.Any(entry => provider.ServiceProviderId.Equals(entry.ProviderNumber, StringComparison.InvariantCultureIgnoreCase) && provider.ServiceTerritory.Equals(entry.Territory, StringComparison.InvariantCultureIgnoreCase))))
             {
                 var seqNumData = new ServiceTerritoryProviderContract
                                      {
@@ -214,8 +213,7 @@ namespace DSMSync.Processes.Data
             var serviceTerritoryProviders = new List<ServiceTerritoryProviderContract>();
             var territoryList = new List<ITerritory>();
             var territoryProcess = DSMUtilities.Proxy.Current.Factory.CreateProxy<ITerritoryProcess>();
-            var serviceProviders = DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName);
-            foreach (var provider in serviceProviders)
+            foreach (var provider in DSMUtilities.Utilities.GetServiceProvidersForUser(DSMUtilities.Utilities.ConfigurationData.UserName))
             {
                 serviceTerritoryProviders.Add(new ServiceTerritoryProviderContract
                 {
