@@ -34,8 +34,7 @@ namespace DSMSync.Processes.Data {
             List<ServiceProvider> providers = DSMUtilities.Utilities.GetServiceProvidersForUser(ConfigurationData.UserName);
 
             List<SequenceNumberData> seqNumberData = new List<SequenceNumberData>();
-            IList<IDataUpdateTracking> updates = Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("DeviceWeighingConfiguration"));
-            foreach(IDataUpdateTracking update in updates) {
+            foreach(IDataUpdateTracking update in Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.GetByType("DeviceWeighingConfiguration"))) {
                 bool found = false;
                 if(update.Territory != null) {
                     foreach(ServiceProvider provider in providers) {
