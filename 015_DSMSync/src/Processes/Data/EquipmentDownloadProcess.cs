@@ -49,7 +49,7 @@ namespace DSMSync.Processes.Data
             // Only the first sequence number is used, because equipment is not tracked per
             // territory. If the list is empty, FirstOrDefault returns null and the dereference
             // throws.
-            return service.GetBatchEquipmentData(ConfigurationData.UserName, (long)sequenceNumbers.FirstOrDefault().SequenceNumber, batchSizeToDownload);
+            return service.GetBatchEquipmentData(ConfigurationData.UserName, sequenceNumbers.FirstOrDefault().SequenceNumber, batchSizeToDownload);
         }
 
         protected override bool ProcessReceivedData(CompressedMessage<IEnumerable<Equipment>> serviceResponse, ref IList<SequenceNumberData> sequenceNumbers, ref int progress, int totalNumberOfItemsToDownload)
