@@ -175,7 +175,7 @@ namespace DSMSync.Processes.Data
                     BeginTransaction(max);
 
                     var clientDeviceAutomaticWeighingConfiguration = new DeviceAutomaticWeighingConfigurationContract(
-          (long)deviceAutomaticWeighingConfiguration.DeviceAutomaticWeighingConfigurationId,
+          deviceAutomaticWeighingConfiguration.DeviceAutomaticWeighingConfigurationId,
           deviceAutomaticWeighingConfiguration.DeviceId,
           JsonConvert.SerializeObject(new { Conveyors = deviceAutomaticWeighingConfiguration.Conveyors }, converters: new NullableDoubleConverter()),
           deviceAutomaticWeighingConfiguration.AutomaticWeighingTypeCode,
