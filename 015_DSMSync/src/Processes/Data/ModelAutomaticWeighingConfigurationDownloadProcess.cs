@@ -62,8 +62,7 @@ namespace DSMSync.Processes.Data
             var dataTrackingProcess = DSMUtilities.Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>();
             var modelDataTrackingResults = dataTrackingProcess.Call(x => x.GetByTypeAndServiceTool(AWIModelConfiguration, null));
             var modelDataTracking = modelDataTrackingResults?.FirstOrDefault();
-            int sequenceNumber = modelDataTracking == null ? 0 : modelDataTracking.SequenceNumber;
-            return sequenceNumber;
+            return modelDataTracking == null ? 0 : modelDataTracking.SequenceNumber;
         }
 
         public override string MessageKey => TranslationDictionary.GetText(SyncAWIModel) + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
@@ -162,20 +161,19 @@ namespace DSMSync.Processes.Data
                     var (bulkData, maxSequenceNumber, returnedcount) = GetModelAutomaticWeighingConfigurationBulkData(sequenceNumber);
                     // Same end rule as the per-record loop: a short page, including zero, ends the
                     // loop.
-                    var count1 = (int)returnedcount;
-                    totaldownloaded = totaldownloaded + count1;
+                    totaldownloaded = totaldownloaded + returnedcount;
                     //check if there are still data for download in this batch size
-                    moreConsignments = count1 < this.ModelAutomaticWeighingConfigurationBatchSize;
+                    moreConsignments = returnedcount < this.ModelAutomaticWeighingConfigurationBatchSize;
 
                     // An empty page writes no file and leaves the stored sequence number as it
                     // was.
-                    if (count1 > 0)
+                    if (returnedcount > 0)
                     {
                         //save in DB
                         this.BulkSaveModelAutomaticWeighingConfigurationsInDB(bulkData, maxSequenceNumber, bulkDataFilePath);
 
                         //send progress
-                        string progressMessage = $"{TranslationDictionary.GetText("SYNC_DOWNLOADED")} {count1}/{count} {TranslationDictionary.GetText(SyncAWIModel)}(s)";
+                        string progressMessage = $"{TranslationDictionary.GetText("SYNC_DOWNLOADED")} {returnedcount}/{count} {TranslationDictionary.GetText(SyncAWIModel)}(s)";
                         OnProgress(totaldownloaded, count, progressMessage);
                     }
                 }
@@ -235,12 +233,10 @@ namespace DSMSync.Processes.Data
                 BatchSize = ModelAutomaticWeighingConfigurationBatchSize
             };
 
-            var result = DeviceSyncService.Value
+            return DeviceSyncService.Value
                 .GetAWIModelConfigurationsForBulkDownloadAsync(bulkConsiginmentRequest, correlationId)
                 .GetAwaiter()
                 .GetResult();
-
-            return result;
         }
 
         /// <summary>
