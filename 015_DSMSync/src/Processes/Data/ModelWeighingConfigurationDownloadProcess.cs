@@ -410,10 +410,10 @@ namespace DSMSync.Processes.Data
                     if (modelWeighingConfiguration.TemperatureTolerance != null)
                     {
                         ITemperatureTolerance tempTolerance = temperatureToleranceProxy.Call(x => x.GetTemperatureToleranceByConfiguration(config.EntityId)) ?? temperatureToleranceProxy.Call(x => x.InitializeTemperatureTolerance());
-                        // The server values are cast to long before they are stored.
-                        tempTolerance.ToleranceAbove = (long)modelWeighingConfiguration.TemperatureTolerance.ToleranceAbove;
+                        // The server's int values are stored in long properties.
+                        tempTolerance.ToleranceAbove = modelWeighingConfiguration.TemperatureTolerance.ToleranceAbove;
                         tempTolerance.Configuration = config;
-                        tempTolerance.ToleranceBelow = (long)modelWeighingConfiguration.TemperatureTolerance.ToleranceBelow;
+                        tempTolerance.ToleranceBelow = modelWeighingConfiguration.TemperatureTolerance.ToleranceBelow;
                         tempTolerance.MoistureReadability = modelWeighingConfiguration.TemperatureTolerance.MoistureReadability;
                         tempTolerance.ReadabilityTemperature = modelWeighingConfiguration.TemperatureTolerance.MoistureReadabilityTemperature;
                         tempTolerance.ReadabilityRangeFrom = modelWeighingConfiguration.TemperatureTolerance.ReadabilityRangeFrom;
@@ -516,12 +516,12 @@ namespace DSMSync.Processes.Data
                             // initialised. Duplicate orders in the incoming list would overwrite
                             // the same row twice.
                             ITemperature temperature = temperatures.FirstOrDefault(x => x.Order == temp.Order) ?? temperatureProxy.Call(x => x.InitializeTemperature());
-                            temperature.Order = (long)temp.Order;
+                            temperature.Order = temp.Order;
                             temperature.Configuration = config;
-                            temperature.TargetTemp = (long)temp.TargetTemp;
-                            temperature.TimeInterval = (long)temp.TimeInterval;
-                            temperature.ToleranceAbove = (long)temp.ToleranceAbove;
-                            temperature.ToleranceBelow = (long)temp.ToleranceBelow;
+                            temperature.TargetTemp = temp.TargetTemp;
+                            temperature.TimeInterval = temp.TimeInterval;
+                            temperature.ToleranceAbove = temp.ToleranceAbove;
+                            temperature.ToleranceBelow = temp.ToleranceBelow;
                             temperature.UnitOfMeasure =
                                 temperatureUnitOfMeasureProxy.Call(
                                     x => x.GetAllTemperatureUnitOfMeasures().FirstOrDefault(t => t.Name.Trim() == temp.UnitOfMeasure.Trim()));
