@@ -59,7 +59,7 @@ namespace DSMSync.Processes.Data
                 if (dataUpdateTracking.Territory == null || hasTerritory)
                 {
                     SequenceNumberData data = new SequenceNumberData() {
-                        SequenceNumber = (int)dataUpdateTracking.SequenceNumber,
+                        SequenceNumber = dataUpdateTracking.SequenceNumber,
                         ServiceProviderId = dataUpdateTracking.ServiceProviderId,
                         ServiceTerritory = dataUpdateTracking.Territory?.ServiceTerritory,
                     };
