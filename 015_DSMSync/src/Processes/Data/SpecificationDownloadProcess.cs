@@ -304,7 +304,7 @@ namespace DSMSync.Processes.Data
                     // Scale the last batch size by target time over actual time, then average it
                     // with the old size. Example: size 10,000, target 30 s, actual 60 s gives
                     // (10,000 + 5,000) / 2 = 7,500.
-                    int newBulkCsvSize = (bulkCsvSize + (int)((double)bulkCsvSize * (targetTime.TotalSeconds / actualTime.TotalSeconds))) / 2; //average the previous batch size and the target
+                    int newBulkCsvSize = (bulkCsvSize + (int)(bulkCsvSize * (targetTime.TotalSeconds / actualTime.TotalSeconds))) / 2; //average the previous batch size and the target
                     // Clamp to MinBulkBatchDownloadSize, so a zero target or a very slow call can
                     // shrink the batch no further than that floor.
                     bulkCsvSize = (newBulkCsvSize < MinBulkBatchDownloadSize) ? MinBulkBatchDownloadSize : newBulkCsvSize; //but don't allow it to go under a minimum size due to some small batches
@@ -383,10 +383,9 @@ namespace DSMSync.Processes.Data
                 {
                     // Every tracked pair is saved, including ones with no new items. A pair with
                     // no stored row gets a new tracking record.
-                    var dataUpdate = dataUpdateTrackingList.FirstOrDefault(x => x.ServiceProviderId == sequenceNumber.ServiceProviderId
-                                                            && x.Territory?.ServiceTerritory == sequenceNumber.ServiceTerritory) ??
-                                     datatrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
-                    var update = dataUpdate;
+                    var update = dataUpdateTrackingList.FirstOrDefault(x => x.ServiceProviderId == sequenceNumber.ServiceProviderId
+                                                        && x.Territory?.ServiceTerritory == sequenceNumber.ServiceTerritory) ??
+                                 datatrackingProcessProxy.Call(x => x.InitializeDataUpdateTracking());
                     update.DataType = "Specification";
                     update.Territory = terrProcessProxy.Call(x => x.GetTerritoryByNameAndProviderId(sequenceNumber.ServiceTerritory, sequenceNumber.ServiceProviderId));
                     update.ServiceProviderId = sequenceNumber.ServiceProviderId;
