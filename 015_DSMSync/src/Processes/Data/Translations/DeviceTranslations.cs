@@ -19,7 +19,7 @@ namespace DSMSync.Processes.Data.Translations {
 			if(entity == null)
 				return null;
 
-			var val = new DeviceDC() {
+			return new DeviceDC() {
 				ServerId = entity.ServerId,
 				AssetNumber = entity.AssetNumber,
 				AlternateModelName = entity.AlternateModelName,
@@ -81,15 +81,13 @@ namespace DSMSync.Processes.Data.Translations {
 				VerifiedUntilDate = entity.VerifiedUntilDate,
 				SalesOrg = entity.SalesOrg.ToDeviceServiceEntity()
 			};
-
-			return val;
 		}
 
 		private static CustomerDC ToDeviceServiceEntity(this ICustomer entity) {
 			if(entity == null)
 				return null;
 
-			var val = new CustomerDC {
+			return new CustomerDC {
 				ServerId = entity.ServerId,
 				CustomerLocationNumber = entity.CustomerLocationNumber,
 				Name = entity.Name,
@@ -110,15 +108,13 @@ namespace DSMSync.Processes.Data.Translations {
 				Address5 = entity.Address5,
 				ServiceEmailAddress = entity.ServiceEmailAddress
 			};
-
-			return val;
 		}
 
 		private static ServiceSalesOrgData ToDeviceServiceEntity(this ISalesOrg entity) {
 			if(entity == null)
 				return null;
 
-			var val = new ServiceSalesOrgData {
+			return new ServiceSalesOrgData {
 				Code = entity.Code,
 				CoverPageDoc = entity.CoverPageDoc,
 				CsaDoc = entity.CsaDoc,
@@ -127,15 +123,13 @@ namespace DSMSync.Processes.Data.Translations {
 				SalesOrgCommonName = entity.SalesOrgCommonName,
 				SalesOrgServerId = entity.EntityId.Id
 			};
-
-			return val;
 		}
 
 		private static Model ToDeviceServiceEntity(this IModel entity) {
 			if(entity == null)
 				return null;
 
-			var val = new Model {
+			return new Model {
 				ServerId = entity.ServerId,
 				Name = entity.Name,
 				ProductHierarchy = entity.ProductHierarchy,
@@ -146,21 +140,17 @@ namespace DSMSync.Processes.Data.Translations {
 				Manufacturer = entity.Manufacturer.ToDeviceServiceEntity(),
 				Status = entity.Status.ToDeviceServiceEntity()
 			};
-
-			return val;
 		}
 
 		private static Manufacturer ToDeviceServiceEntity(this IManufacturer entity) {
 			if(entity == null)
 				return null;
 
-			var val = new Manufacturer {
+			return new Manufacturer {
 				ServerId = entity.ServerId,
 				Name = entity.Name,
 				Status = entity.Status.ToDeviceServiceEntity()
 			};
-
-			return val;
 		}
 
 		private static StatusDC ToDeviceServiceEntity(this VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.Status entity) {

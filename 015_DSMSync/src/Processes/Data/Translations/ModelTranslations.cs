@@ -13,7 +13,7 @@ namespace DSMSync.Processes.Data.Translations {
 			if(entity == null)
 				return null;
 
-			var val = new Model {
+			return new Model {
 				ServerId = entity.ServerId,
 				Name = entity.Name,
 				Manufacturer = entity.Manufacturer.ToModelServiceEntity(),
@@ -25,21 +25,17 @@ namespace DSMSync.Processes.Data.Translations {
 				Status = entity.Status.ToModelServiceEntity(),
 				IsGeneric = entity.IsGeneric
 			};
-
-			return val;
 		}
 
 		private static Manufacturer ToModelServiceEntity(this IManufacturer entity) {
 			if(entity == null)
 				return null;
 
-			var val = new Manufacturer {
+			return new Manufacturer {
 				ServerId = entity.ServerId,
 				Name = entity.Name,
 				Status = entity.Status.ToModelServiceEntity()
 			};
-
-			return val;
 		}
 
 		private static StatusDC ToModelServiceEntity(this VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities.Status entity) {

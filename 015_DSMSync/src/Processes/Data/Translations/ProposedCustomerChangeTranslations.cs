@@ -12,7 +12,7 @@ namespace DSMSync.Processes.Data.Translations {
 
 			var customerProcess = Proxy.Current.Factory.CreateProxy<ICustomerProcess>();
 
-			var val = new ProposedCustomerChange {
+			return new ProposedCustomerChange {
 				CustomerServerId = customerProcess.Call(x => x.GetCustomer(new Identifier<ICustomer>(entity.CustomerId))).ServerId.Value,
 				Name = entity.Name,
 				Name2 = entity.Name2,
@@ -33,8 +33,6 @@ namespace DSMSync.Processes.Data.Translations {
 				Address5 = entity.Address5,
 				ServiceEmailAddress = entity.ServiceEmailAddress
 			};
-
-			return val;
 		}
 	}
 }

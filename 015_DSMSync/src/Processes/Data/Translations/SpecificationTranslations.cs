@@ -23,7 +23,7 @@ namespace DSMSync.Processes.Data.Translations {
 				}
 			}
 
-			var val = new Specification {
+			return new Specification {
 				Deleted = false,
 				Certificate = entity.Certificate,
 				Source = entity.Source,
@@ -31,8 +31,6 @@ namespace DSMSync.Processes.Data.Translations {
 				ServerID = entity.ServerId,
 				DeviceServerID = entity.Device.ServerId.Value
 			};
-
-			return val;
 		}
 	}
 }
