@@ -142,8 +142,7 @@ namespace DSMSync.Processes.EasyGen
         public static List<Tuple<string,string>> GetAllExcelFullAndShortDocumentTypeNames()
         {
             var result = new List<Tuple<string,string>>();
-            var files = Directory.GetFiles(EasyGenStatic.DevReportSourceFolder, "*.json");
-            foreach(var file in files)
+            foreach(var file in Directory.GetFiles(EasyGenStatic.DevReportSourceFolder, "*.json"))
             {
                 var content = System.IO.File.ReadAllText(file);
                 var parsedContent = JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
