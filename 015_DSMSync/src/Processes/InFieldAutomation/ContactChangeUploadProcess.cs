@@ -49,8 +49,7 @@ namespace DSMSync.Processes.InFieldAutomation
 		{
 			// Cleared so repeated runs on the same instance do not resend earlier changes.
 			_contactChangeList.Clear();
-			IList<IContactChange> list = Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call((IContactChangeProcess x) => x.GetNotSyncedContactChanges());
-			foreach (IContactChange navItem in list)
+			foreach (IContactChange navItem in Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call((IContactChangeProcess x) => x.GetNotSyncedContactChanges()))
 			{
 				ContactChange contactChange = new ContactChange
 				{
