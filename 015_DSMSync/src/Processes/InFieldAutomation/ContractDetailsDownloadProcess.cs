@@ -44,11 +44,10 @@ namespace DSMSync.Processes.InFieldAutomation
         {
             get
             {
-                var processes = new List<ProcessTypes>
+                return new List<ProcessTypes>
                 {
                     ProcessTypes.ContractChangePriorityLocalizationDownload
                 };
-                return processes;
             }
         }
 
