@@ -32,8 +32,7 @@ namespace DSMSync.Processes.InFieldAutomation
 		{
 			get
 			{
-				string retVal = TranslationDictionary.GetText("SYNC_LEGALVERIFICATIONOPTIONLOCALIZATION") + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
-				return retVal;
+				return TranslationDictionary.GetText("SYNC_LEGALVERIFICATIONOPTIONLOCALIZATION") + " " + TranslationDictionary.GetText("SYNC_DOWNLOAD");
 			}
 		}
 
