@@ -161,8 +161,7 @@ namespace DSMSync.Processes.SLG
 				}
 				IDataUpdateTracking dataUpdateTracking = trackingProxy.Call((IDataUpdateTrackingProcess x) => x.GetByTypeAndServiceTool("TestSampleLeadType", null)).FirstOrDefault();
 				// Creates the tracking row on first download when none exists yet.
-				object obj = dataUpdateTracking ?? trackingProxy.Call((IDataUpdateTrackingProcess x) => x.InitializeDataUpdateTracking());
-				dataUpdateTracking = (IDataUpdateTracking)obj;
+				dataUpdateTracking = dataUpdateTracking ?? trackingProxy.Call((IDataUpdateTrackingProcess x) => x.InitializeDataUpdateTracking());
 				dataUpdateTracking.DataType = "TestSampleLeadType";
 				dataUpdateTracking.SequenceNumber = lastSequenceNumber;
 				trackingProxy.Call((IDataUpdateTrackingProcess x) => x.SaveDataUpdateTracking(dataUpdateTracking, true));
