@@ -52,16 +52,16 @@ namespace DSMSync.Processes.SLG
                     // empty batch or a lost connection, not on reaching count, which only feeds
                     // the progress text. For example, with a batch size of 100, 250 items take
                     // calls returning 100, 100 and 50.
-                    int count2 = 1;
+                    int batchCount = 1;
                     // Resumes from the stored sync position, or from 0 when nothing has been
                     // tracked yet.
                     int sequenceNumber = updateTracking?.SequenceNumber ?? 0;
-                    while (count2 > 0 && count > 0 && !ServiceAccess.ConnectionLost)
+                    while (batchCount > 0 && count > 0 && !ServiceAccess.ConnectionLost)
                     {
-                        count2 = this.Get(current, count, ref sequenceNumber, service);
-                        current += count2;
+                        batchCount = this.Get(current, count, ref sequenceNumber, service);
+                        current += batchCount;
 
-                        if (count2 < BatchDownloadSize)
+                        if (batchCount < BatchDownloadSize)
                             break; // no need for another call. all items were sent
                     }
 
