@@ -66,7 +66,7 @@ namespace DSMSync.Processes.Data
 
                     // Flags are cleared only after Send returns; if the upload throws, this batch
                     // keeps its changed flags and is picked up again on the next run.
-                    processProxy.Call(x => x.ResetDataHasChangedFlag(itemsToSend.Select(x1 => x1.EntityId.Id)));
+                    processProxy.Call(x => x.ResetDataHasChangedFlag(itemsToSend.Select(certificationCase => certificationCase.EntityId.Id)));
 
                     // Batches are sliced from the list fetched once at the start, so cases changed
                     // during the upload are not included in this run.
