@@ -352,23 +352,22 @@ namespace DSMSync.Processes.Data
                     }
                     else
                     {
-                        var temp = customer;
                         var clientCustomer = customerProcess.Call(proc => proc.InitializeCustomer());
 
-                        clientCustomer.CustomerLocationNumber = temp.CustomerLocationNumber;
-                        clientCustomer.ServerId = temp.ServerId;
-                        clientCustomer.Name = temp.Name;
-                        clientCustomer.Name2 = temp.Name2;
-                        clientCustomer.Name3 = temp.Name3;
-                        clientCustomer.Address1 = temp.Address1;
-                        clientCustomer.Address2 = temp.Address2;
-                        clientCustomer.City = temp.City;
-                        clientCustomer.StateProvince = temp.StateProvince;
-                        clientCustomer.PostalCode = temp.PostalCode;
-                        clientCustomer.Country = temp.Country;
-                        clientCustomer.Contact = temp.Contact;
-                        clientCustomer.Phone = temp.Phone;
-                        clientCustomer.Email = temp.Email;
+                        clientCustomer.CustomerLocationNumber = customer.CustomerLocationNumber;
+                        clientCustomer.ServerId = customer.ServerId;
+                        clientCustomer.Name = customer.Name;
+                        clientCustomer.Name2 = customer.Name2;
+                        clientCustomer.Name3 = customer.Name3;
+                        clientCustomer.Address1 = customer.Address1;
+                        clientCustomer.Address2 = customer.Address2;
+                        clientCustomer.City = customer.City;
+                        clientCustomer.StateProvince = customer.StateProvince;
+                        clientCustomer.PostalCode = customer.PostalCode;
+                        clientCustomer.Country = customer.Country;
+                        clientCustomer.Contact = customer.Contact;
+                        clientCustomer.Phone = customer.Phone;
+                        clientCustomer.Email = customer.Email;
                         clientCustomer.Address3 = customer.Address3;
                         clientCustomer.Address4 = customer.Address4;
                         clientCustomer.Address5 = customer.Address5;
