@@ -210,7 +210,7 @@ namespace DSMSync.Processes.Data
             // The sequence number is read before any rows are pulled and recorded only after all
             // of them load, so rows changed during the download are fetched again on the next sync
             // instead of being skipped.
-            Int32 num = service.GetBulkDeviceBarcodeConfigurationSequenceNumber(sequenceNumbers.ToArray());
+            Int32 bulkSequenceNumber = service.GetBulkDeviceBarcodeConfigurationSequenceNumber(sequenceNumbers.ToArray());
             Int32 startId = 0;
             Int32 totalSoFar = 0;
             TimeSpan desiredWaitTime = new TimeSpan(0, 0, 0, 10);
@@ -252,7 +252,7 @@ namespace DSMSync.Processes.Data
             }
             // Tracking is saved only after every chunk loaded and the connection held; an early
             // return leaves the old sequence numbers in place so the next sync starts over.
-            Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("DeviceBarcodeConfiguration", num, territoryList));
+            Proxy.Current.Factory.CreateProxy<IDataUpdateTrackingProcess>().Call(x => x.SaveDataUpdateTrackingFromBulkLoad("DeviceBarcodeConfiguration", bulkSequenceNumber, territoryList));
         }
 
         /// <summary>
