@@ -240,7 +240,7 @@ namespace DocGenerator.UI
          {
             using (IArmServiceClient client = ServiceClient.GetArmServiceClient())
             {
-               device = client.Service.GetDeviceById((long)id);
+               device = client.Service.GetDeviceById(id);
             }
             if (device == null)
             {
