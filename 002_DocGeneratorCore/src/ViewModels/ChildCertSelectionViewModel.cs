@@ -40,9 +40,7 @@ namespace DocGenerator.Core.ViewModels
         {
             if (!string.IsNullOrWhiteSpace(_followingCerts))
             {
-                var todos = _followingCerts.Split(CertsSeparator);
-
-                foreach (var certCode in todos)
+                foreach (var certCode in _followingCerts.Split(CertsSeparator))
                 {
                     if (ChildCerts.FirstOrDefault(x => x.SystemName.ToLowerInvariant().Equals(certCode.ToLowerInvariant())) == null)
                     {
@@ -93,7 +91,7 @@ namespace DocGenerator.Core.ViewModels
         /// </summary>
         public void LaunchDocGen()
         {
-            var token = ServiceClient.GetUtilitiesServiceClient().Service.GenerateToken() as string;
+            var token = ServiceClient.GetUtilitiesServiceClient().Service.GenerateToken();
             var currentServiceDocument = ServiceClient.GetArmServiceClient().Service.GetServiceDocumentQueueByDocumentNumber(DocumentVM.DocumentId);
 
             // The token and device id are quoted. The type's system name and the queue id are not,
