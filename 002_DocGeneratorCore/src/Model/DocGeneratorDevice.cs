@@ -217,7 +217,7 @@ namespace DocGenerator.Core.Model
         /// </summary>
         public void AssignDeviceType(DocGeneratorDeviceType deviceType, int currentNumber)
         {
-            var devType = new DocGeneratorDeviceType()
+            SelectedDeviceType = new DocGeneratorDeviceType()
             {
                 CurrentNumber = currentNumber,
                 Label = deviceType.Label,
@@ -225,7 +225,6 @@ namespace DocGenerator.Core.Model
                 MaxNumber = deviceType.MaxNumber,
                 SelectedNumber = deviceType.SelectedNumber
             };
-            SelectedDeviceType = devType;
         }
 
         /// <summary>
@@ -297,20 +296,20 @@ namespace DocGenerator.Core.Model
         public string GetServiceEventBindedValue(string updateParameter, int eventIdx)
         {
             string val = string.Empty;
-            var temp = AttachedServiceEvents[eventIdx];
+            var serviceEvent = AttachedServiceEvents[eventIdx];
             if (updateParameter.Contains("serviceeventdate"))
             {
                 // Invariant culture keeps the date text independent of the technician's regional
                 // settings.
-                val = temp.TimeStamp.ToString(CultureInfo.InvariantCulture);
+                val = serviceEvent.TimeStamp.ToString(CultureInfo.InvariantCulture);
             }
             if (updateParameter.Contains("serviceeventname"))
             {
-                val = temp.EventName;
+                val = serviceEvent.EventName;
             }
             if (updateParameter.Contains("serviceeventfile"))
             {
-                val = temp.File;
+                val = serviceEvent.File;
             }
             return val;
         }
