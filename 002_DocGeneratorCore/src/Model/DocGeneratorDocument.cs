@@ -186,9 +186,9 @@ namespace DocGenerator.Core.Model
             dsData.Merge(CrystalReportBaseUtility.BuildSignatureDataSet(DocGeneratorTechnician.DefaultSignature, true));
             
 
-            var report1 = CrystalReportBaseUtility.CreateCrystalReportDocGenerator(docVm.ReportLocation, reportTranslation, dsData, docVm.FolderPath, "ENU", true);
+            var report = CrystalReportBaseUtility.CreateCrystalReportDocGenerator(docVm.ReportLocation, reportTranslation, dsData, docVm.FolderPath, "ENU", true);
             CrystalReportViewModel crvm = new CrystalReportViewModel();
-            crvm.ReportObject = report1;
+            crvm.ReportObject = report;
 
             CrystalReportPreviewWindow crw = new CrystalReportPreviewWindow();
             crw.DataContext = crvm;
