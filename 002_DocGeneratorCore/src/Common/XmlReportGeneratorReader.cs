@@ -61,8 +61,7 @@ namespace DocGenerator.Core.Common
 
         public static IEnumerable<DocGeneratorPageViewModel> ReadPagesFromXmlTemplate()
         {
-            var model = Mapper.Map<IEnumerable<ReportPage>, IEnumerable<DocGeneratorPageViewModel>>(ReportDefinition.Pages);
-            return model;
+            return Mapper.Map<IEnumerable<ReportPage>, IEnumerable<DocGeneratorPageViewModel>>(ReportDefinition.Pages);
         }
     }
 

@@ -173,8 +173,7 @@ namespace DocGenerator.Core.ViewModels.DocGeneratorDocLevels
             {
                 // Selects this page and every page before it. For example, PageIndex 2 locks pages
                 // 0, 1 and 2. The document is saved only after all of them are locked.
-                List<DocGeneratorPageViewModel> pageVMs = docVM.DocPages.Where(x => docVM.DocPages.IndexOf(x) <= PageIndex).ToList();
-                foreach (DocGeneratorPageViewModel pageVM in pageVMs)
+                foreach (DocGeneratorPageViewModel pageVM in docVM.DocPages.Where(x => docVM.DocPages.IndexOf(x) <= PageIndex).ToList())
                 {
                     LockAllControlsOnPage(pageVM);
                 }

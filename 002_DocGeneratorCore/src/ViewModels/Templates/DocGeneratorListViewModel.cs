@@ -149,8 +149,7 @@ namespace DocGenerator.Core.ViewModels.Templates
 
                 if (_currentItem.AffectsOn == null)
                 {
-                    var controlAffected = DocVM.FindControl(_currentItem.AffectsOnName);
-                    _currentItem.AffectsOn = controlAffected;
+                    _currentItem.AffectsOn = DocVM.FindControl(_currentItem.AffectsOnName);
                 }
 
                 if (_currentItem.AffectsOn != null)
