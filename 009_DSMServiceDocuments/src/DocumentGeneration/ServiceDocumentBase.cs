@@ -348,8 +348,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 			{
                 using (var report = CreateCrystalReportDocument(rootDataSet, ServiceDocumentConfiguration.ReportType, selectedTranslation))
 				{
-					var stream = report.ExportToStream(formatType);
-					return stream;
+					return report.ExportToStream(formatType);
 				}
 			}
 		}
@@ -403,9 +402,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 		protected void LoadAndValidateInputFile()
 		{
 			var metadataReader = ServiceLocator.Current.GetInstance<ICertificateMetadataReader>();
-			var format = metadataReader.GetCertificateDataFormat(InputServiceDocumentFile.FilePath);
-
-			switch (format)
+			switch (metadataReader.GetCertificateDataFormat(InputServiceDocumentFile.FilePath))
 			{
 				case CertificateDataFormat.Xml:
 
@@ -494,9 +491,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 		/// </summary>
 		private void StoreDataFile(string dataFileFullPath)
 		{
-            var serializationType=ServiceLocator.Current.GetInstance<ICertificateMetadataReader>().GetCertificateDataFormat(InputServiceDocumentFile.FilePath);
-            
-			switch (serializationType)
+			switch (ServiceLocator.Current.GetInstance<ICertificateMetadataReader>().GetCertificateDataFormat(InputServiceDocumentFile.FilePath))
 			{
 				case CertificateDataFormat.Xml:
 					var settings = new XmlWriterSettings()
@@ -557,8 +552,7 @@ namespace DSMServiceDocuments.DocumentGeneration
 			InputServiceDocumentFile.PdfPath = reportFileFullPath;
 			InputServiceDocumentFile.DocumentId = ServiceDocumentName;
 
-			var serviceDocumnetType = ServiceDocumentTypeProcessProxy.Call(x => x.GetServiceDocumentTypeBySystemName(ServiceDocumentDefinition.Name));
-			InputServiceDocumentFile.ServiceDocumentType = serviceDocumnetType;
+			InputServiceDocumentFile.ServiceDocumentType = ServiceDocumentTypeProcessProxy.Call(x => x.GetServiceDocumentTypeBySystemName(ServiceDocumentDefinition.Name));
 
 			if (InputServiceDocumentFile.Status == ServiceDocumentStatus.Initialized)
 			{
