@@ -32,8 +32,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl
 
          string result = string.Empty;
 
-         var dataFormat = _metadataReader.GetCertificateDataFormat(certificateFileDataPath);
-         switch (dataFormat)
+         switch (_metadataReader.GetCertificateDataFormat(certificateFileDataPath))
          {
             case CertificateDataFormat.Xml:
                {

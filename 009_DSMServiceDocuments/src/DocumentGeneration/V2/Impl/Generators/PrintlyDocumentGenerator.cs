@@ -150,8 +150,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
                 return null;
             }
 
-            var dataFormat = _metadataReader.GetCertificateDataFormat(originalFilePath);
-            switch (dataFormat)
+            switch (_metadataReader.GetCertificateDataFormat(originalFilePath))
             {
                 case CertificateDataFormat.Xml:
                     
@@ -220,8 +219,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
                 return null;
             }
 
-            var dataFormat = _metadataReader.GetCertificateDataFormat(originalFilePath);
-            switch (dataFormat)
+            switch (_metadataReader.GetCertificateDataFormat(originalFilePath))
             {
                 case CertificateDataFormat.Xml:
                     using (var fileStream = new FileStream(originalFilePath, FileMode.Open, FileAccess.Read))
