@@ -184,11 +184,8 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
                             item.IsTransferred = true;
 
                             //Update the document.
-                            var item1 = item;
-                            // item1 is a separate local captured by the retried lambdas, so they
-                            // do not close over the loop variable.
                             Retry.Do(
-                                () => documentQueueProxy.Call(x => x.SaveServiceDocumentQueue(item1)),
+                                () => documentQueueProxy.Call(x => x.SaveServiceDocumentQueue(item)),
                                 Retry.DefaultRetryInterval);
 
                             // The whole activity-log block runs inside one retry, so a retry
@@ -206,7 +203,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
                                     serviceToolProcess.Call(
                                         x => x.GetServiceToolByName(ServiceTools.DSM.GetDescription()));
 
-                                log.Message = item1.ServiceTool.Name + "_Uploaded Document_" + item1.DocumentId;
+                                log.Message = item.ServiceTool.Name + "_Uploaded Document_" + item.DocumentId;
                                 log.TimeStamp = DateTime.Now;
                                 activityLogProcess.Call(x => x.SaveActivityLog(log, true));
 
@@ -395,8 +392,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
             directories.Add(Path.GetDirectoryName(item.PdfPath).ToLowerInvariant());
         }
 
-        var files = FindAdditionalFiles(directories, item);
-        return files;
+        return FindAdditionalFiles(directories, item);
     }
 
     private IEnumerable<FileManifest> FindAdditionalFiles(IEnumerable<string> directories, IServiceDocumentQueue item)
@@ -405,10 +401,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
         {
             // Only top-level files whose names start with DocumentId and end in .pdf, .json or
             // .xml are considered.
-            var fileNames =
-                EnumerateDocumentFilesFilter(directory, item.DocumentId, ValidFileExtensions, SearchOption.TopDirectoryOnly);
-
-            foreach(var fileName in fileNames)
+            foreach(var fileName in EnumerateDocumentFilesFilter(directory, item.DocumentId, ValidFileExtensions, SearchOption.TopDirectoryOnly))
             {
                 // skip the main data and the pdf, they are already in the manifest.
                 if (string.Equals(item.DataFilePath, fileName, StringComparison.OrdinalIgnoreCase) ||
@@ -606,7 +599,7 @@ public class ServiceDocumentUploader : IServiceDocumentUploader
         }
     }
 
-    private static KeyValuePair<string, string> MakePair(string item1, string item2) => new KeyValuePair<string, string>(item1, item2);
+    private static KeyValuePair<string, string> MakePair(string key, string value) => new KeyValuePair<string, string>(key, value);
     #endregion
 
     #region IServiceDocumentUploader implementation
