@@ -92,15 +92,15 @@ namespace DSMServiceDocuments.CrystalReport
 
             foreach (KeyValuePair<string, string> keyValuePair in vscaSettingCounterPart)
             {
-                string languageSelection1 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Key);
-                string additionalInformation_VscaSetting10_2 = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Value);
+                string languageSelection = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Key);
+                string procedureStatement = DSMUtilities.Utilities.GetViewAttributeFromDrm(userName, DSMUtilities.ServiceTools.DSM, "Vehicle Scale Settings", keyValuePair.Value);
 
                 // The language comparison is exact and case-sensitive, unlike the translation
                 // lookup below.
-                if (!string.IsNullOrWhiteSpace(languageSelection1) &&
-                    !string.IsNullOrEmpty(keyValuePair.Value) && languageSelection1.Equals(reportLanguage))
+                if (!string.IsNullOrWhiteSpace(languageSelection) &&
+                    !string.IsNullOrEmpty(keyValuePair.Value) && languageSelection.Equals(reportLanguage))
                 {
-                    additionalTranslations.Add("Translate[TranslatedProcedureStatement]", additionalInformation_VscaSetting10_2);
+                    additionalTranslations.Add("Translate[TranslatedProcedureStatement]", procedureStatement);
                     break;
                 }
             }
