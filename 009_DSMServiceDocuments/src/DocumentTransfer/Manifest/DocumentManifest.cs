@@ -81,9 +81,9 @@ namespace DSMServiceDocuments.DocumentTransfer.Manifest
                 //add document manifest.
                 var serializedManifest = JsonConvert.SerializeObject(this, new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
                 zipStream.PutNextEntry(new ZipEntry(ManifestFileName) { DateTime = DateTime.UtcNow });
-                using (var str = new MemoryStream(Encoding.UTF8.GetBytes(serializedManifest)))
+                using (var manifestStream = new MemoryStream(Encoding.UTF8.GetBytes(serializedManifest)))
                 {
-                    StreamUtils.Copy(str, zipStream, buffer);
+                    StreamUtils.Copy(manifestStream, zipStream, buffer);
                 }
                 zipStream.CloseEntry();
                 // Clearing IsStreamOwner before Finish and before the using block disposes
