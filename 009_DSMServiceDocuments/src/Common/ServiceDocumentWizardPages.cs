@@ -138,8 +138,7 @@ namespace DSMServiceDocuments.Common
                     // itself is started through its shell association.
                     if ((readerOpen != null) && (readerOpen.GetSubKeyNames().Count() > 0))
                     {
-                        var readerPath = readerOpen.GetSubKeyNames()[0];
-                        openProcessInfo.FileName = readerPath;
+                        openProcessInfo.FileName = readerOpen.GetSubKeyNames()[0];
                         openProcessInfo.Arguments = parameters + " \"" + pdfFileLocation + "\"" + (string.IsNullOrEmpty(printerName) ? string.Empty : " \"" + printerName + "\"");
                         openProcess.Start();
                         return openProcess;

@@ -12,11 +12,9 @@ namespace DSMServiceDocuments.DocumentGeneration {
             // Any failure reading the local default print queue, including having no default
             // printer, is rethrown wrapped so callers can catch printing problems by one type.
             try {
-                GenerationConfiguration generationConfiguration = new GenerationConfiguration {
+                return new GenerationConfiguration {
                     PrinterName = LocalPrintServer.GetDefaultPrintQueue().FullName,
                 };
-
-                return generationConfiguration;
             }
             catch (Exception e) {
                 throw new PrintExceptionWrapper(e);

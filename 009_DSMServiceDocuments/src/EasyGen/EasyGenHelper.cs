@@ -263,7 +263,7 @@ namespace DSMServiceDocuments.EasyGen
             string title = metaProps["FullName"] + " - DEV(" + metaProps["Version"] + ")";
             string name = metaProps["ShortName"];
             string version = metaProps["Version"];
-            ServiceDocument doc = new ServiceDocument
+            return new ServiceDocument
             {
                 Configuration = new VALTEMEX.Reporting.Core.ServiceDocuments.Configuration
                 {
@@ -276,7 +276,6 @@ namespace DSMServiceDocuments.EasyGen
                 Name = name,
                 ServiceTool = EasyGenStatic.ServiceToolName
             };
-            return doc;
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace DSMServiceDocuments.ViewModel
             // Default the grouping
             GroupByServiceTypeCommand.Execute(null);
             var stationId = DSMUtilities.Utilities.GetDsmUserName();
-            var spList = DSMUtilities.Utilities.GetServiceProvidersForUser(stationId);
-            foreach (var serviceProvider in spList)
+            foreach (var serviceProvider in DSMUtilities.Utilities.GetServiceProvidersForUser(stationId))
             {
                 // Providers are deduplicated by ID, and the first entry keeps its name and
                 // territory.

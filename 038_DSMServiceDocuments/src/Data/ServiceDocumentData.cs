@@ -804,8 +804,7 @@ namespace DSMServiceDocuments.Data
                 // A locator service that is not a certificate service yields a null assignment,
                 // which is still passed on.
                 var assignment = (assignmentsService as ICertificateAssignmentsService)?.TryGetAssignmentFromCertificate(Header.CertificateID);
-                var response = assignmentsService.GetOrderedServicesTags(assignment, new DeviceRequest { SerialNumber = serialNumber });
-                return response;
+                return assignmentsService.GetOrderedServicesTags(assignment, new DeviceRequest { SerialNumber = serialNumber });
             }
             catch (Exception e)
             {
