@@ -93,9 +93,7 @@ namespace Costura
 
         static Assembly ReadExistingAssembly(AssemblyName name)
         {
-            var assemblies =
-                AppDomain.CurrentDomain.GetAssemblies();
-            foreach (var assembly in assemblies)
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 var assemblyName = assembly.GetName();
 
