@@ -86,9 +86,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport.CoverPage
         public virtual string GetCustomizedCacheKey(RequestContext request)
         {
             // The default cache Key is generated
-            String key = null;
-
-            return key;
+            return null;
         }
 
         #endregion
