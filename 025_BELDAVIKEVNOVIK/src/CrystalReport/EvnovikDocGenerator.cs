@@ -53,7 +53,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
                 // The file checks run on the caller's thread, so a missing report or translation
                 // throws before any task exists; failures inside the task surface only when it is
                 // awaited and are not logged by the catch below.
-                Task<ReportDocument> createReportTask = Task.Run(() =>
+                return Task.Run(() =>
                 {
                     // Each Merge adds tables to the dataset built from the confirmation XML, which
                     // was parsed against XsdSchemaPath.
@@ -67,7 +67,6 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
                                                                          dataSet);
                     return (crystalReportDocument);
                 });
-                return createReportTask;
             }
             catch (Exception e)
             {
@@ -94,7 +93,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
             try
             {
-                Task<ReportDocument> createReportTask = Task.Run(() =>
+                return Task.Run(() =>
                 {
                     // The XML comes from a clone so the Address5 rewrite for print never alters
                     // the confirmation being edited.
@@ -112,7 +111,6 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
                                                         dataSet);
                     return (crystalReportDocument);
                 });
-                return createReportTask;
             }
             catch (Exception e)
             {
@@ -140,7 +138,7 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
 
             try
             {
-                Task<ReportDocument> createReportTask = Task.Run(() =>
+                return Task.Run(() =>
                 {
                     var dataSet = CrystalReportBaseUtility.BuildDataSetFromXML(TransformXmlDataForPrint(wizardVm.Confirmation), XsdSchemaPath);
                     dataSet.Merge(CrystalReportUtility.BuildAssignmentDataSet(wizardVm.CoverLetterStep.Language));
@@ -153,7 +151,6 @@ namespace BELDAVIK.EVNOVIK.CrystalReport
                                                          dataSet);
                     return (crystalReportDocument);
                 });
-                return createReportTask;
             }
             catch (Exception e)
             {
