@@ -315,8 +315,7 @@ namespace BELDAVIK.EVNOVIK.Features.AssignmentWizard
                 // time.
                 var userName = Utilities.GetDsmUserName();
                 var currentMachine = Utilities.LastTimeConnectedToServer;
-                var lastUpdateDateForMachine = UserInformationHelper.ReadUserDateParameter(userName, currentMachine);
-                return lastUpdateDateForMachine;
+                return UserInformationHelper.ReadUserDateParameter(userName, currentMachine);
             }
         }
 

@@ -254,8 +254,7 @@ namespace BELDAVIK.EVNOVIK.Features.SpareParts
                 string time = Utilities.LastTimeConnectedToServer;
                 // Reads the technician's stored date under the key held in
                 // LastTimeConnectedToServer.
-                DateTime lastConnectToServer = UserInformationHelper.ReadUserDateParameter(technicianId, time);
-                return lastConnectToServer;
+                return UserInformationHelper.ReadUserDateParameter(technicianId, time);
             }
         }
 
