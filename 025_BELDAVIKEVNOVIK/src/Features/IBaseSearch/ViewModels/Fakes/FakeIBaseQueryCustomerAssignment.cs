@@ -71,7 +71,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Fakes
             var devicesSubList = Data.Skip((pageIndex - 1) * itemsPerPage).Take(itemsPerPage);
             // 15 records at 5 per page give 3 pages, at 4 per page give 4. itemsPerPage 0 throws
             // DivideByZeroException.
-            return new QueryCustomerAssignmentsResult(devicesSubList, (int)Math.Ceiling((decimal)Data.Length / (decimal)itemsPerPage), Data.Length);
+            return new QueryCustomerAssignmentsResult(devicesSubList, (int)Math.Ceiling((decimal)Data.Length / itemsPerPage), Data.Length);
         }
 
         public async Task<QueryCustomerDevicesResult> QueryCustomerDevicesAssignmentsAsync(FilterDto filter, int pageIndex, int itemsPerPage,
@@ -79,7 +79,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Fakes
         {
             await Task.Delay(TimeSpan.FromSeconds(5), cancellationToken);
             var devicesSubList = CustomerDeviceData.Skip((pageIndex - 1) * itemsPerPage).Take(itemsPerPage);
-            return new QueryCustomerDevicesResult(devicesSubList, (int)Math.Ceiling((decimal)CustomerDeviceData.Length / (decimal)itemsPerPage), CustomerDeviceData.Length);
+            return new QueryCustomerDevicesResult(devicesSubList, (int)Math.Ceiling((decimal)CustomerDeviceData.Length / itemsPerPage), CustomerDeviceData.Length);
         }
     }
 }

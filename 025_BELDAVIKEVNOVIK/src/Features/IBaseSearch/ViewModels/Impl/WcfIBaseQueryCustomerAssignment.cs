@@ -79,7 +79,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Impl
             // Pages are counted from the smaller of the server total and maxResultNumber, so the
             // pager never offers pages past the cap. With 250 records, a cap of 200 and 20 per
             // page this gives 10 pages, while the returned total stays 250.
-            var totalPages = (int)Math.Ceiling((decimal)Math.Min(response.TotalRecordsCount, maxResultNumber) / (decimal)itemsPerPage);
+            var totalPages = (int)Math.Ceiling((decimal)Math.Min(response.TotalRecordsCount, maxResultNumber) / itemsPerPage);
             return new QueryCustomerAssignmentsResult(
                 response.Customers.Select(x => new IBaseCustomerDto
                 {
@@ -142,7 +142,7 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Impl
             {
                 _customerServiceFactory.ReleaseCustomerService(customerService);
             }
-            var totalPages = (int)Math.Ceiling((decimal)Math.Min(response.TotalRecordsCount, maxResultNumber) / (decimal)itemsPerPage);
+            var totalPages = (int)Math.Ceiling((decimal)Math.Min(response.TotalRecordsCount, maxResultNumber) / itemsPerPage);
             return new QueryCustomerDevicesResult(
                 response.Devices.Select(x => new IBaseCustomerDeviceDto
                 {
