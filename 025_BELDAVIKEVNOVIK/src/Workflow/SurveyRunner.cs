@@ -41,8 +41,7 @@ namespace BELDAVIK.EVNOVIK.Workflow
                 return;
             }
 
-            var surveyIds = _techSurveyRepository.GetActiveTechSurveyIds();
-            foreach (var surveyId in surveyIds)
+            foreach (var surveyId in _techSurveyRepository.GetActiveTechSurveyIds())
             {
                 //Get Localized Survey or default to English if localized not exist
                 Survey survey = _techSurveyRepository.GetTechSurveyDetails(surveyId, TranslationFactory.Instance.TranslationSupport.CurrentLanguage.Code) ?? _techSurveyRepository.GetTechSurveyDetails(surveyId, _defaultLanguage);

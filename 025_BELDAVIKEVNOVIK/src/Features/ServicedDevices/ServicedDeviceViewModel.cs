@@ -607,8 +607,7 @@ namespace BELDAVIK.EVNOVIK.Features.ServicedDevices
 
                                 // FirstOrDefault can yield null if the service offers no DS0003
                                 // status, in which case the service's Status becomes null.
-                                var noLongerSubStatus = x.AvailableStatuses.FirstOrDefault(y => y.SAPZCode == "DS0003");
-                                x.Status = noLongerSubStatus;
+                                x.Status = x.AvailableStatuses.FirstOrDefault(y => y.SAPZCode == "DS0003");
                             });
 
                             // isPopupOpened stays true until some service moves away from DS0003,
