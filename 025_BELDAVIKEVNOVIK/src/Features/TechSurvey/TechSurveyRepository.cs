@@ -41,26 +41,26 @@ namespace BELDAVIK.EVNOVIK.Features.TechSurvey
 				// Every join is inner, so a survey with no questions, no answers or no translation
 				// in the requested language yields no rows and the method returns null.
 				var survey = connection.Query<Survey, Question, PredefinedAnswer, Survey>("select s.SurveyId, s.Code 'SurveyCode', s.IsActive, sl.Description, sq.QuestionId,  sq.SurveyId, sq.Code, sqloc.Description,\r\n\t\t        spa.PredefAnswearId, spa.Code, spa.QuestionID, spal.Description from EVNOVIK_Survey s \r\n                inner join EVNOVIK_SurveyQuestion sq on s.SurveyId = sq.SurveyId\r\n\t\t\t\tinner join EVNOVIK_SurveyPredefinedAnswear spa on sq.QuestionID = spa.QuestionId\r\n                inner join EVNOVIK_SurveyLocalization sl on s.SurveyId = sl.SurveyId\r\n                inner join Language l on sl.LanguageId = l.LanguageId\r\n\t\t\t\tinner join EVNOVIK_SurveyQuestionLocalization sqloc on sq.QuestionId = sqloc.QuestionId and sqloc.LanguageId = l.LanguageID\r\n\t\t\t\tinner join EVNOVIK_SurveyPredefinedAnswearLocalization spal on spa.PreDefAnswearId = spal.PreDefAnswearId\r\n\t\t\t\tand spal.LanguageId = l.LanguageID WHERE l.ThreeLetterLanguageCode = @languageCode\r\n                and s.SurveyId = @surveyId\r\n                and s.IsActive = 1",
-				(survey1, q, pa) =>
+				(rowSurvey, q, pa) =>
 				{
 					// Each row gets its own Survey instance, so the list is created on every one;
 					// only the first instance is kept as surveyEntry.
-					if (survey1.Questions == null)
+					if (rowSurvey.Questions == null)
 					{
-						survey1.Questions = new List<Question>();
+						rowSurvey.Questions = new List<Question>();
 					}
 
 					Survey surveyEntry;
 
-					if (!surveyDictionary.TryGetValue(survey1.SurveyId, out surveyEntry))
+					if (!surveyDictionary.TryGetValue(rowSurvey.SurveyId, out surveyEntry))
 					{
-						surveyDictionary.Add(survey1.SurveyId, surveyEntry = survey1);
+						surveyDictionary.Add(rowSurvey.SurveyId, surveyEntry = rowSurvey);
 					}
 
-					Question tempQuestion;
-					if (!questionDictionary.TryGetValue(q.QuestionId, out tempQuestion))
+					Question questionEntry;
+					if (!questionDictionary.TryGetValue(q.QuestionId, out questionEntry))
 					{
-						questionDictionary.Add(q.QuestionId, tempQuestion = q);
+						questionDictionary.Add(q.QuestionId, questionEntry = q);
 					}
 
 					// The join returns one row per question and answer pair, so a question repeats
