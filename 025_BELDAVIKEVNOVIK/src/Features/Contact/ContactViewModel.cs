@@ -114,10 +114,10 @@ namespace BELDAVIK.EVNOVIK.Features.Contact
             {
                 // Starts true, so a contact that is invalid on first read raises the notifications
                 // once; reading it again with no edit raises nothing.
-                var temp = CheckIsValid();
-                if (temp != _isValid)
+                var isValid = CheckIsValid();
+                if (isValid != _isValid)
                 {
-                    _isValid = temp;
+                    _isValid = isValid;
                     RaisePropertyChanged(() => IsValid);
                     RaisePropertyChanged(() => ErrorTooltip);
                 }
