@@ -22,7 +22,7 @@ namespace VALTEMEX.Drawings
         {
             // Each call returns a fresh chart. Setting MinimumSize enlarges the control to at
             // least the configured width and height, which later sets the rendered bitmap size.
-            var chart = new Chart
+            return new Chart
             {
                 BackColor = Color.White,
                 BorderColor = DrawingConfiguration.Gray,
@@ -32,8 +32,6 @@ namespace VALTEMEX.Drawings
                 MinimumSize = new Size(DrawingConfiguration.Width, DrawingConfiguration.Height),
                 AntiAliasing = AntiAliasingStyles.All
             };
-
-            return chart;
         }
 
         /// <summary>
@@ -44,7 +42,7 @@ namespace VALTEMEX.Drawings
         protected virtual ChartArea3DStyle InitializeArea3DStyle()
         {
             // A new style object is created on every call, so chart areas never share one.
-            var area3DStyle = new ChartArea3DStyle
+            return new ChartArea3DStyle
             {
                 IsClustered = true,
                 Perspective = 10,
@@ -53,8 +51,6 @@ namespace VALTEMEX.Drawings
                 Inclination = 15,
                 Rotation = 10
             };
-
-            return area3DStyle;
         }
 
         /// <summary>

@@ -222,7 +222,7 @@ namespace VALTEMEX.Drawings
             // Builds the connecting line series. As-found is dashed green and as-left is solid
             // blue. Line width is 0.75% of height, so a height of 400 gives 3. This series does
             // not depend on forPoints, so it is drawn in both layers.
-            var rs = new Series()
+            return new Series()
             {
                 BorderColor = Color.Transparent,
                 BorderWidth = (int)(DrawingConfiguration.Height * 0.0075f),
@@ -240,7 +240,6 @@ namespace VALTEMEX.Drawings
                 XAxisType = AxisType.Primary,
                 YAxisType = AxisType.Primary,
             };
-            return rs;
         }
 
         private ChartArea InitializeChartArea(bool forPoints, string chartName, string axisXTitle, string axisYTitle, double maxX, double[] testPoints, bool enableScaleBreak)

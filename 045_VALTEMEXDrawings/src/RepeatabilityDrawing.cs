@@ -357,7 +357,7 @@ namespace VALTEMEX.Drawings
         /// </summary>
         private Legend InitLegend()
         {
-            var legend = new Legend
+            return new Legend
             {
                 Alignment = StringAlignment.Near,
                 IsTextAutoFit = true,
@@ -366,7 +366,6 @@ namespace VALTEMEX.Drawings
                 Name = "Default",
                 Docking = Docking.Left
             };
-            return legend;
         }
 
         private IEnumerable<double> ConvertValues(IEnumerable<RepeatabilityTestData> data, int maxValue, string option)
