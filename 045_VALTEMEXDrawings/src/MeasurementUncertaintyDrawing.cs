@@ -306,8 +306,7 @@ namespace VALTEMEX.Drawings
              
             // Example: 347 gives leading 3, bumped to 4, times 10^2, so 400. 0.037 gives 4 times
             // 10^-2, so 0.04. 0.09 gives 10 times 10^-2, so 0.1. Zero gives 1.
-            var result = firstOnDigit * Math.Pow(10, firstDigit);
-            return result;
+            return firstOnDigit * Math.Pow(10, firstDigit);
         }
 
         /// <summary>
