@@ -211,7 +211,7 @@ namespace VALTEMEX.Drawings
             //Right shift loads from index 1
             for (var i = 1; i < Math.Min(data.Count(), 5); i++)
             {
-                using (var bmp = DrawImage(((TestData)data[i]).GetGraphScaleMaxValue(), i + 1, data[i], centerCircleRadius, ignoreTolerance))
+                using (var bmp = DrawImage(data[i].GetGraphScaleMaxValue(), i + 1, data[i], centerCircleRadius, ignoreTolerance))
                 // Indices 1 and 2 go in the left half and indices 2 and 3 in the top half. So
                 // position 2 lands bottom-left, 3 top-left, 4 top-right and 5 bottom-right,
                 // matching the corner each pie grows from.
@@ -243,7 +243,7 @@ namespace VALTEMEX.Drawings
                     g.FillRectangle(ignoreTolerance == false && data.IsOutsideTolerance == true ? red : mt, 0, 0, bmp.Width, bmp.Width);
                 else
                 {
-                    var deviation = (float)data.RoundedDeviationInReadability / (float)scaleMaxValue;
+                    var deviation = (float)data.RoundedDeviationInReadability / scaleMaxValue;
                     // The radius starts at 1.5 times the centre circle radius, so every quarter
                     // circle reaches past the centre circle that is drawn over it later. For
                     // example, with a centre radius of 20, a tile 300 wide, and a deviation of 2
@@ -291,11 +291,11 @@ namespace VALTEMEX.Drawings
                     new SolidBrush(DrawingConfiguration.Black),
                     position == 4 || position == 5 ? (bmp.Width - DrawingConfiguration.ReadingFontHeight / 2.0f) : (DrawingConfiguration.LegendFontHeight / 2.0f),
                     DrawingConfiguration.LegendFontHeight / 8.0f);
-                var tmp = data.RoundedDeviationInReadability.ToString("F0");
-                g.DrawString($"{tmp}d",
+                var deviationText = data.RoundedDeviationInReadability.ToString("F0");
+                g.DrawString($"{deviationText}d",
                     new Font(DrawingConfiguration.FontName, DrawingConfiguration.ReadingFontHeight),
                     new SolidBrush(Color.Black),
-                    bmp.Width * 0.33f - (DrawingConfiguration.ReadingFontHeight / 2.0f) * tmp.Length,
+                    bmp.Width * 0.33f - (DrawingConfiguration.ReadingFontHeight / 2.0f) * deviationText.Length,
                     bmp.Height * 0.33f - DrawingConfiguration.ReadingFontHeight / 2.0f);
             }
 
