@@ -25,23 +25,23 @@ namespace VALTEMEX.Drawings.Dimensioning
             // Upper area takes 65% of the height; markers are placed against it, while the caption
             // bar occupies the bottom 15% of the full height.
             Size size = new Size(DrawingConfiguration.Width, (int)(DrawingConfiguration.Height * 0.65f));
-            using (Graphics graphic = Graphics.FromImage((Image)mainBitmap))
+            using (Graphics graphic = Graphics.FromImage(mainBitmap))
             {
                 // Sizes scale with width, e.g. width 400 gives pen 6, margin 28, font 14 and
                 // markers 56 pixels square.
-                int penWidth = (int)((double)mainBitmap.Width * 0.015);
-                int margin = (int)((double)mainBitmap.Width * 0.07);
+                int penWidth = (int)(mainBitmap.Width * 0.015);
+                int margin = (int)(mainBitmap.Width * 0.07);
                 int fontSize = margin / 2;
-                Pen mtBluePen = new Pen(DrawingConfiguration.MtBlue, (float)penWidth);
+                Pen mtBluePen = new Pen(DrawingConfiguration.MtBlue, penWidth);
                 SolidBrush mtBlueBrush = new SolidBrush(DrawingConfiguration.MtBlue);
                 SolidBrush whiteBrush = new SolidBrush(DrawingConfiguration.White);
                 Pen whitePen = new Pen(DrawingConfiguration.White, 2f);
                 int zoneNumber = 1;
-                Font numberFont = new Font(DrawingConfiguration.FontName, (float)fontSize, FontStyle.Regular);
-                RectangleF drawingArea = new RectangleF(0.0f, 0.0f, (float)DrawingConfiguration.Width, (float)DrawingConfiguration.Height);
+                Font numberFont = new Font(DrawingConfiguration.FontName, fontSize, FontStyle.Regular);
+                RectangleF drawingArea = new RectangleF(0.0f, 0.0f, DrawingConfiguration.Width, DrawingConfiguration.Height);
                 int markerSize = 2 * margin;
-                graphic.FillRectangle((Brush)whiteBrush, Rectangle.Round(drawingArea));
-                Image frameImage = DrawRectangle(DrawingConfiguration.Width - 2 * margin, DrawingConfiguration.Height - 2 * margin, whiteBrush, mtBluePen, 6, (string)null, default(Color), null);
+                graphic.FillRectangle(whiteBrush, Rectangle.Round(drawingArea));
+                Image frameImage = DrawRectangle(DrawingConfiguration.Width - 2 * margin, DrawingConfiguration.Height - 2 * margin, whiteBrush, mtBluePen, 6, null, default(Color), null);
                 // The frame is built at full inner height but drawn squeezed to the 65% area
                 // height, so its border scales vertically.
                 graphic.DrawImage(frameImage, margin, margin, frameImage.Width, size.Height);
@@ -73,15 +73,15 @@ namespace VALTEMEX.Drawings.Dimensioning
                 zoneNumber++;
                 Image rightZoneImage = DrawRectangle(markerSize, markerSize, mtBlueBrush, whitePen, 0, zoneNumber.ToString(), DrawingConfiguration.White, numberFont);
                 graphic.DrawImage(rightZoneImage, 2 * size.Width / 3 - margin, size.Height / 2, rightZoneImage.Width, rightZoneImage.Height);
-                Font captionFont = new Font(DrawingConfiguration.FontName, (float)fontSize, FontStyle.Bold);
-                Image captionImage = DrawRectangle(DrawingConfiguration.Width, (int)((double)DrawingConfiguration.Height * 0.15), new SolidBrush(DrawingConfiguration.MtBlue), new Pen(DrawingConfiguration.MtBlue), 6, DimensioningGraphSetting.FieldOfViewTranslation.TranslationValue, DrawingConfiguration.White, captionFont);
+                Font captionFont = new Font(DrawingConfiguration.FontName, fontSize, FontStyle.Bold);
+                Image captionImage = DrawRectangle(DrawingConfiguration.Width, (int)(DrawingConfiguration.Height * 0.15), new SolidBrush(DrawingConfiguration.MtBlue), new Pen(DrawingConfiguration.MtBlue), 6, DimensioningGraphSetting.FieldOfViewTranslation.TranslationValue, DrawingConfiguration.White, captionFont);
                 graphic.DrawImage(captionImage, 1, DrawingConfiguration.Height - captionImage.Height, captionImage.Width, captionImage.Height);
                 // These settings take effect only for later drawing calls; every draw in this
                 // block has already run, so they do not change the returned image.
                 graphic.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 graphic.SmoothingMode = SmoothingMode.HighQuality;
             }
-            return new DimensioningGraph(DimensioningTestType.ClippingZone, ToBase64String((Image)mainBitmap));
+            return new DimensioningGraph(DimensioningTestType.ClippingZone, ToBase64String(mainBitmap));
         }
     }
 }
