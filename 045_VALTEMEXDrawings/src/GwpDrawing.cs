@@ -68,8 +68,8 @@ namespace VALTEMEX.Drawings
 
         translatedText = data.CapacityTranslation.TranslationValue;
 
-        Bitmap text4 = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black);
-        graphics.DrawImage(text4, new PointF(DrawingConfiguration.Width - text4.Width, DrawingConfiguration.Height * 0.72f));
+        Bitmap capacityText = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black);
+        graphics.DrawImage(capacityText, new PointF(DrawingConfiguration.Width - capacityText.Width, DrawingConfiguration.Height * 0.72f));
 
         // The ErrorForNews diagram gets neither the safe-area label nor the weight value at 12%
         // width.
@@ -88,14 +88,14 @@ namespace VALTEMEX.Drawings
 
         //Extra
         translatedText = data.ReadabilityToPrint;
-        Bitmap text5 = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black, 0.8f, 1.6f);
-        graphics.DrawImage(text5, new PointF(0, DrawingConfiguration.Height * 0.83f));
+        Bitmap readabilityText = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black, 0.8f, 1.6f);
+        graphics.DrawImage(readabilityText, new PointF(0, DrawingConfiguration.Height * 0.83f));
 
         if (data.GwpGraphType == GwpGraphTypes.OverAndUnderWeightCheckWeigher || data.GwpGraphType == GwpGraphTypes.UnderWeightCheckWeigher || data.GwpGraphType == GwpGraphTypes.RejectCheckWeigher)
         {
           translatedText = data.GwpGraphType == GwpGraphTypes.UnderWeightCheckWeigher ? data.MinimumWeightToPrint : data.SmallestNetWeightToPrint;
-          Bitmap text6 = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black, 0.8f, 1.6f);
-          graphics.DrawImage(text6, new PointF(DrawingConfiguration.Width * (data.GwpGraphType == GwpGraphTypes.UnderWeightCheckWeigher ? 0.3f : 0.25f), DrawingConfiguration.Height * 0.83f));
+          Bitmap weightText = DrawText(RotateFlipType.RotateNoneFlipNone, translatedText, DrawingConfiguration.LegendFontHeight, DrawingConfiguration.Black, 0.8f, 1.6f);
+          graphics.DrawImage(weightText, new PointF(DrawingConfiguration.Width * (data.GwpGraphType == GwpGraphTypes.UnderWeightCheckWeigher ? 0.3f : 0.25f), DrawingConfiguration.Height * 0.83f));
         }
 
         graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
