@@ -160,9 +160,9 @@ namespace VALTEMEX.Reporting.Core.CrystalReports
                 }
                 // A second pass reformats values written in the current culture's short date plus
                 // long time pattern, even when type is not "date".
-                string vufd = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " +
-                              CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
-                if (dr.Table.Columns.Contains("value") && DateTime.TryParseExact(dr["value"].ToString(), vufd, CultureInfo.InvariantCulture, DateTimeStyles.None, out outDate))
+                string currentCultureDateTimePattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " +
+                                                       CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
+                if (dr.Table.Columns.Contains("value") && DateTime.TryParseExact(dr["value"].ToString(), currentCultureDateTimePattern, CultureInfo.InvariantCulture, DateTimeStyles.None, out outDate))
                 {
                     dr["value"] = outDate.ToString(serviceProviderDateFormat);
                 }
