@@ -41,9 +41,9 @@ namespace BELDAVIK.Core.MVVM.Validation
             return validationTemplate.ValidateProperty(propertySelector);
         }
 
-        string IDataErrorInfo.Error => ((IDataErrorInfo)validationTemplate).Error;
+        string IDataErrorInfo.Error => validationTemplate.Error;
 
-        string IDataErrorInfo.this[string columnName] => ((IDataErrorInfo)validationTemplate)[columnName];
+        string IDataErrorInfo.this[string columnName] => validationTemplate[columnName];
 
         public bool HasErrors => validationTemplate.HasErrors;
 
