@@ -32,7 +32,7 @@ namespace BELDAVIK.Core.Extensions
             DateTime result;
             return !string.IsNullOrWhiteSpace(value) && DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out result)
                 ? result
-                : (DateTime?)null;
+                : null;
         }
     }
 }
