@@ -28,7 +28,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
 
     public CustomerSAPViewModel()
     {
-      this.Initialize((Action)null);
+      this.Initialize(null);
       this.CanSaveWithoutChange = false;
     }
 
@@ -38,7 +38,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
     public CustomerSAPViewModel(bool canSaveWithoutChange)
     {
       this.CanSaveWithoutChange = canSaveWithoutChange;
-      this.Initialize((Action)null);
+      this.Initialize(null);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       this.SetBusy();
       // The customer is loaded first. Its callback fills the current values and then asks for any
       // pending change request, so the proposed values are always filled after the current ones.
-      this.Initialize((Action) (() => this.LoadCustomer(customerId, (Action) (() =>
+      this.Initialize(() => this.LoadCustomer(customerId, () =>
       {
         this.Name2 = this.Customer.Name2;
         this.Name3 = this.Customer.Name3;
@@ -71,23 +71,23 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         // values are filled.
         this.EmailAddress = this.Customer.Email;
         this.ServiceEmailAddress = this.Customer.ServiceEmailAddress;
-        this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>((Expression<Func<IEnumerable<IStateProvince>>>) (() => this.StateProvinces));
+        this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>(() => this.StateProvinces);
         // Region and country are matched on Description first and then on Code, so stored values
         // of either form resolve. If neither matches, the selection stays null.
-        IStateProvince stateProvince1 = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
-        if (stateProvince1 == null)
-          stateProvince1 = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
-        this.Country = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
-        this.StateProvince = stateProvince1;
+        IStateProvince currentStateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Description == this.Customer.StateProvince);
+        if (currentStateProvince == null)
+          currentStateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Code == this.Customer.StateProvince);
+        this.Country = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Description == this.Customer.Country) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Code == this.Customer.Country);
+        this.StateProvince = currentStateProvince;
         // The setters above raised customer change notifications, so the loaded state is marked as
         // unchanged.
         this.CustomerHasChanged = false;
         IProxy<IProposedCustomerChangeProcess> proxy = this.Factory.CreateProxy<IProposedCustomerChangeProcess>();
         this.SetBusy();
         proxy.ExceptionOccurred += new EventHandler<VALTEMEX.Core.EventArgs<Exception>>(this.AsyncExceptionOccurred);
-        proxy.BeginCall<IProposedCustomerChange>((Func<IProposedCustomerChangeProcess, IProposedCustomerChange>) (x => x.GetProposedCustomerChangeByCustomer(((IEntity<ICustomer>) this.Customer).EntityId)), (Action<IProposedCustomerChange>) (customer =>
+        proxy.BeginCall<IProposedCustomerChange>(x => x.GetProposedCustomerChangeByCustomer(this.Customer.EntityId), proposedCustomerChange =>
         {
-          this._proposedCustomerChange = customer;
+          this._proposedCustomerChange = proposedCustomerChange;
           // When a change request is pending, its values become the proposed values. Otherwise the
           // proposed values start as copies of the current customer.
           if (this._proposedCustomerChange != null)
@@ -102,11 +102,11 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
             this.Address4Proposed = this._proposedCustomerChange.Address4;
             this.Address5Proposed = this._proposedCustomerChange.Address5;
             this.CityProposed = this._proposedCustomerChange.City;
-            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this._proposedCustomerChange.StateProvince));
+            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Description == this._proposedCustomerChange.StateProvince);
             if (stateProvince == null)
-              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this._proposedCustomerChange.StateProvince));
+              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Code == this._proposedCustomerChange.StateProvince);
             this.StateProvinceProposed = stateProvince;
-            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this._proposedCustomerChange.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this._proposedCustomerChange.Country));
+            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Description == this._proposedCustomerChange.Country) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Code == this._proposedCustomerChange.Country);
             this.PostalCodeProposed = this._proposedCustomerChange.PostalCode;
             this.EmailAddressProposed = this._proposedCustomerChange.Email;
             this.ServiceEmailAddressProposed = this._proposedCustomerChange.ServiceEmailAddress;
@@ -126,24 +126,24 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
             this.Address4Proposed = this.Customer.Address4;
             this.Address5Proposed = this.Customer.Address5;
             this.CityProposed = this.Customer.City;
-            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Description == this.Customer.StateProvince));
+            IStateProvince stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Description == this.Customer.StateProvince);
             if (stateProvince == null)
-              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>((Func<IStateProvince, bool>) (x => x.Code == this.Customer.StateProvince));
+              stateProvince = DSMUtilities.ReferenceData.Instance.StateProvinces.FirstOrDefault<IStateProvince>(x => x.Code == this.Customer.StateProvince);
             this.StateProvinceProposed = stateProvince;
-            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Description == this.Customer.Country)) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>((Func<ICountry, bool>) (x => x.Code == this.Customer.Country));
+            this.CountryProposed = DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Description == this.Customer.Country) ?? DSMUtilities.ReferenceData.Instance.Countries.FirstOrDefault<ICountry>(x => x.Code == this.Customer.Country);
             this.PostalCodeProposed = this.Customer.PostalCode;
             this.EmailAddressProposed = this.Customer.Email;
             this.ServiceEmailAddressProposed = this.Customer.ServiceEmailAddress;
           }
-          this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>((Expression<Func<IEnumerable<IStateProvince>>>) (() => this.StateProvincesProposed));
+          this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>(() => this.StateProvincesProposed);
           // Every proposed setter above sets the changed flag. Clearing it here means Save only
           // enables after the user edits something. SaveCommand is re-raised so the button picks
           // up the reset.
           this._proposedCustomerChangeHasChanged = false;
-          this.RaisePropertyChanged<ICommand>((Expression<Func<ICommand>>) (() => this.SaveCommand));
+          this.RaisePropertyChanged<ICommand>(() => this.SaveCommand);
           this.SetIdle();
-        }), (Thread) null);
-      }))));
+        }, null);
+      }));
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name2 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Name2));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Name2);
       }
     }
 
@@ -188,7 +188,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name3 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Name3));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Name3);
       }
     }
 
@@ -199,7 +199,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name4 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Name4));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Name4);
       }
     }
 
@@ -210,7 +210,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._nameProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.NameProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.NameProposed);
       }
     }
 
@@ -221,7 +221,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name2Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Name2Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Name2Proposed);
       }
     }
 
@@ -232,7 +232,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name3Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Name3Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Name3Proposed);
       }
     }
 
@@ -243,7 +243,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._name4Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Name4Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Name4Proposed);
       }
     }
 
@@ -254,7 +254,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address3 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Address3));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Address3);
       }
     }
 
@@ -265,7 +265,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address4 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Address4));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Address4);
       }
     }
 
@@ -276,7 +276,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address5 = value;
-        this.RaiseCustomerPropertyChanged<string>((Expression<Func<string>>)(() => this.Address5));
+        this.RaiseCustomerPropertyChanged<string>(() => this.Address5);
       }
     }
 
@@ -287,7 +287,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._addressProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.AddressProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.AddressProposed);
       }
     }
 
@@ -298,7 +298,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address2Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Address2Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Address2Proposed);
       }
     }
 
@@ -309,7 +309,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address3Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Address3Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Address3Proposed);
       }
     }
 
@@ -320,7 +320,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address4Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Address4Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Address4Proposed);
       }
     }
 
@@ -331,7 +331,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._address5Proposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.Address5Proposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.Address5Proposed);
       }
     }
 
@@ -342,7 +342,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._cityProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.CityProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.CityProposed);
       }
     }
 
@@ -353,7 +353,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._stateProvince = value;
-        this.RaiseCustomerPropertyChanged<IStateProvince>((Expression<Func<IStateProvince>>)(() => this.StateProvince));
+        this.RaiseCustomerPropertyChanged<IStateProvince>(() => this.StateProvince);
       }
     }
 
@@ -363,7 +363,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       {
         // The region's Country is compared by reference (== on an interface). Only regions that
         // hold the same country instance as the reference data are listed.
-        return DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country == this.Country)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
+        return DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>(x => x.Country == this.Country).OrderBy<IStateProvince, string>(x => x.LocalizedDescription);
       }
     }
 
@@ -374,7 +374,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._stateProvinceProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<IStateProvince>((Expression<Func<IStateProvince>>)(() => this.StateProvinceProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<IStateProvince>(() => this.StateProvinceProposed);
       }
     }
 
@@ -385,8 +385,8 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         // With no proposed country there is no list (null rather than empty). Regions are matched
         // by country Code here, not by reference.
         if (this.CountryProposed != null)
-          return (IEnumerable<IStateProvince>) DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>((Func<IStateProvince, bool>) (x => x.Country.Code == this.CountryProposed.Code)).OrderBy<IStateProvince, string>((Func<IStateProvince, string>) (x => x.LocalizedDescription));
-        return (IEnumerable<IStateProvince>) null;
+          return DSMUtilities.ReferenceData.Instance.StateProvinces.Where<IStateProvince>(x => x.Country.Code == this.CountryProposed.Code).OrderBy<IStateProvince, string>(x => x.LocalizedDescription);
+        return null;
       }
     }
 
@@ -399,8 +399,8 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         this._countryProposed = value;
         // Changing the country changes which regions are allowed, so the dependent list is raised
         // as well.
-        this.RaiseProposedCustomerChangePropertyChanged<ICountry>((Expression<Func<ICountry>>)(() => this.CountryProposed));
-        this.RaiseProposedCustomerChangePropertyChanged<IEnumerable<IStateProvince>>((Expression<Func<IEnumerable<IStateProvince>>>)(() => this.StateProvincesProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<ICountry>(() => this.CountryProposed);
+        this.RaiseProposedCustomerChangePropertyChanged<IEnumerable<IStateProvince>>(() => this.StateProvincesProposed);
       }
     }
 
@@ -411,8 +411,8 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._country = value;
-        this.RaiseCustomerPropertyChanged<ICountry>((Expression<Func<ICountry>>)(() => this.Country));
-        this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>((Expression<Func<IEnumerable<IStateProvince>>>)(() => this.StateProvinces));
+        this.RaiseCustomerPropertyChanged<ICountry>(() => this.Country);
+        this.RaiseCustomerPropertyChanged<IEnumerable<IStateProvince>>(() => this.StateProvinces);
       }
     }
 
@@ -431,7 +431,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._postalCodeProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.PostalCodeProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.PostalCodeProposed);
       }
     }
 
@@ -442,7 +442,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._emailAddress = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.EmailAddress));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.EmailAddress);
       }
     }
 
@@ -453,7 +453,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._serviceEmailAddress = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.ServiceEmailAddress));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.ServiceEmailAddress);
       }
     }
 
@@ -464,7 +464,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._emailAddressProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.EmailAddressProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.EmailAddressProposed);
       }
     }
 
@@ -475,7 +475,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._serviceEmailAddressProposed = value;
-        this.RaiseProposedCustomerChangePropertyChanged<string>((Expression<Func<string>>)(() => this.ServiceEmailAddressProposed));
+        this.RaiseProposedCustomerChangePropertyChanged<string>(() => this.ServiceEmailAddressProposed);
       }
     }
 
@@ -486,7 +486,7 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       set
       {
         this._requestPermanentChange = value;
-        this.RaiseProposedCustomerChangePropertyChanged<bool>((Expression<Func<bool>>)(() => this.RequestPermanentChange));
+        this.RaiseProposedCustomerChangePropertyChanged<bool>(() => this.RequestPermanentChange);
       }
     }
 
@@ -498,14 +498,14 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
     {
       this._proposedCustomerChangeHasChanged = true;
       this.RaisePropertyChanged<TValue>(propertySelector);
-      this.RaisePropertyChanged<ICommand>((Expression<Func<ICommand>>) (() => this.SaveCommand));
+      this.RaisePropertyChanged<ICommand>(() => this.SaveCommand);
     }
 
     protected void RaiseProposedCustomerChangePropertyChanged(string property)
     {
       this._proposedCustomerChangeHasChanged = true;
       this.RaisePropertyChanged(property);
-      this.RaisePropertyChanged<ICommand>((Expression<Func<ICommand>>) (() => this.SaveCommand));
+      this.RaisePropertyChanged<ICommand>(() => this.SaveCommand);
     }
 
     /// <summary>
@@ -521,18 +521,18 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
         var proxy = this.Factory.CreateProxy<IProposedCustomerChangeProcess>();
         // Status is tracked under the proxy's string. It is set to pending before the call and to
         // done after it, and the done callback idles and closes the window.
-        Helpers.UpdateStatus(proxy.ToString(), false, updateStatus, (Action)null);
+        Helpers.UpdateStatus(proxy.ToString(), false, updateStatus, null);
         // The request object must be created or updated before the call, because the call sends
         // that object.
         this.ApplyProposedCustomerChangeProperties();
-        proxy.Call<IProposedCustomerChange>((Func<IProposedCustomerChangeProcess, IProposedCustomerChange>)(x => x.AddUpdateProposedCustomerChange(this._proposedCustomerChange)));
-        Helpers.UpdateStatus(proxy.ToString(), true, updateStatus, (Action) (() =>
+        proxy.Call<IProposedCustomerChange>(x => x.AddUpdateProposedCustomerChange(this._proposedCustomerChange));
+        Helpers.UpdateStatus(proxy.ToString(), true, updateStatus, () =>
         {
           this.SetIdle();
           this.CloseWindow();
           // The flag is cleared only in the completion callback, after the window is closed.
           this._proposedCustomerChangeHasChanged = false;
-        }));
+        });
       }
       else
       {
@@ -547,10 +547,10 @@ namespace BELDAVIK.Customers.Legacy.Features.Edit
       // this customer's id before any values are copied into it.
       if (this._proposedCustomerChange == null)
       {
-        var proxy2 = this.Factory.CreateProxy<IProposedCustomerChangeProcess>();
+        var proxy = this.Factory.CreateProxy<IProposedCustomerChangeProcess>();
         this.SetBusy();
-        this._proposedCustomerChange = proxy2.Call((Func<IProposedCustomerChangeProcess, IProposedCustomerChange>) (x => x.InitializeProposedCustomerChange()));
-        this._proposedCustomerChange.CustomerId = ((IEntity<ICustomer>) this.Customer).EntityId.Id;
+        this._proposedCustomerChange = proxy.Call(x => x.InitializeProposedCustomerChange());
+        this._proposedCustomerChange.CustomerId = this.Customer.EntityId.Id;
         this.UpdateProposedCustomerChangeProperties();
       }
       else
