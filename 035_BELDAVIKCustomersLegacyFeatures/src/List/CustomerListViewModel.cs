@@ -755,11 +755,10 @@ namespace BELDAVIK.Customers.Legacy.Features.List
                 // A separate synchronous proxy is used because this already runs inside the async
                 // call.
                 var proxy = Proxy.Current.Factory.CreateProxy<ICustomerProcess>();
-                var customerObject = proxy.Call(x => x.GetFastCustomerList());
+                var customerTable = proxy.Call(x => x.GetFastCustomerList());
                 // Each DataRow of the returned table becomes one LightCustomer; an empty table
                 // gives an empty list.
-                var customerList = customerObject.Rows.Cast<DataRow>().Select(row => new LightCustomer(row)).ToList();
-                return customerList;
+                return customerTable.Rows.Cast<DataRow>().Select(row => new LightCustomer(row)).ToList();
             }
         }
 
