@@ -14,8 +14,7 @@ namespace BELDAVIK.Devices.Legacy
                 {
                 // Each getter returns a new ViewList, so callers never share or alter a common
                 // instance.
-                var viewList = new ViewList { ViewName = typeof(DeviceSAPView) };
-                return viewList;
+                return new ViewList { ViewName = typeof(DeviceSAPView) };
                 }
             }
 
@@ -23,8 +22,7 @@ namespace BELDAVIK.Devices.Legacy
             {
             get
                 {
-                var viewList = new ViewList { ViewName = typeof(DeviceView) };
-                return viewList;
+                return new ViewList { ViewName = typeof(DeviceView) };
                 }
             }
 
@@ -36,8 +34,7 @@ namespace BELDAVIK.Devices.Legacy
             {
             get
                 {
-                var viewList = new ViewList { ViewName = typeof(NewModelView) };
-                return viewList;
+                return new ViewList { ViewName = typeof(NewModelView) };
                 }
             }
 
@@ -45,8 +42,7 @@ namespace BELDAVIK.Devices.Legacy
             {
             get
                 {
-                var viewList = new ViewList { ViewName = typeof(DeviceHistoryView) };
-                return viewList;
+                return new ViewList { ViewName = typeof(DeviceHistoryView) };
                 }
             }
         }
