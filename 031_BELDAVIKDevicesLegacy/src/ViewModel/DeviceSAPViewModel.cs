@@ -174,7 +174,7 @@ namespace BELDAVIK.Devices.Legacy.ViewModel
             ServiceHierarchy = _device.ServiceHierarchy != null
                                             ? Proxy.Current.Factory.CreateProxy<IServiceHierarchyProcess>().Call(
                                             x => x.GetServiceHierarchy(_device.ServiceHierarchy.EntityId, TranslationFactory.Instance.TranslationSupport.CurrentLanguage.Code)) : 
-                                            (IServiceHierarchy)null;
+                                            null;
             // Loading values goes through the raising setters, which mark the device as changed;
             // the flag is cleared afterwards so a freshly loaded device does not count as edited
             // and save stays disabled until the user changes something.
