@@ -79,8 +79,7 @@ namespace Costura
 
         private static Assembly ReadExistingAssembly(AssemblyName name)
         {
-            var loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (var loadedAssembly in loadedAssemblies)
+            foreach (var loadedAssembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 var loadedAssemblyName = loadedAssembly.GetName();
 
