@@ -1202,8 +1202,7 @@ namespace BELDAVIK.Devices.Features.Edit
                     Manufacturer = device.Manufacturer,
                     ModelType = new ModelType() { Name = ModelType.Name, EntityId = ModelType.EntityId },
                 };
-                var modelCreated = await _modelService.CreateModel(modelToCreate);
-                device.Model = modelCreated;
+                device.Model = await _modelService.CreateModel(modelToCreate);
             }
 
         }
@@ -1395,8 +1394,7 @@ namespace BELDAVIK.Devices.Features.Edit
                 else
                 {
                     var userSP = Utilities.GetUserInformation().DefaultServiceProvider;
-                    var userSalesOrg = _salesOrgProxy.Call(x => x.GetSalesOrgByServiceProvider(userSP));
-                    device.SalesOrg = userSalesOrg;
+                    device.SalesOrg = _salesOrgProxy.Call(x => x.GetSalesOrgByServiceProvider(userSP));
                 }
             }
         }
