@@ -119,8 +119,7 @@ namespace BELDAVIK.Devices.Features.Edit.Providers
                 return !AllowEmptyFilter ? null : this.Data.Take(MaxSuggestionCount).ToList();
             }
 
-            var res = this.Data.Where(x => this._matchPredicate(FilterFunc(x), filter)).Take(this.MaxSuggestionCount).ToList();
-            return res;
+            return this.Data.Where(x => this._matchPredicate(FilterFunc(x), filter)).Take(this.MaxSuggestionCount).ToList();
         }
 
         #endregion
