@@ -153,7 +153,7 @@ namespace BELDAVIK.Leads.ViewModel
                 SelectedDivision = this.Divisions.FirstOrDefault(x => x.Value == SalesLead.Details.Division);
                 SelectedCondition = this.Conditions.FirstOrDefault(x => x.Value == SalesLead.Details.Condition);
                 Notes = SalesLead.Details.Notes;
-                Quantity = SalesLead.Details.Quantity == 0 ? (int?)null : SalesLead.Details.Quantity;
+                Quantity = SalesLead.Details.Quantity == 0 ? null : SalesLead.Details.Quantity;
                 EnvRegulations = SalesLead.Details.EnvironmentalRegulations;
                 OtherRegulations = SalesLead.Details.OtherRegulations;
 
