@@ -38,7 +38,7 @@ namespace BELDAVIK.WPF.Core
             {
                 // Dispatcher.Invoke runs the box on the UI thread and blocks the calling thread
                 // until the user closes it.
-                Application.Current.Dispatcher.Invoke(() => MessageBox.Show(Window.GetWindow((DependencyObject)WPFWindowManager._visibleWindows[parentViewModel]), message, title, MessageBoxButton.OK));
+                Application.Current.Dispatcher.Invoke(() => MessageBox.Show(Window.GetWindow(WPFWindowManager._visibleWindows[parentViewModel]), message, title, MessageBoxButton.OK));
                 return;
             }
             DisplayMessage(message, title);
