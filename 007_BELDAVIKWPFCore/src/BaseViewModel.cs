@@ -198,8 +198,7 @@ namespace BELDAVIK.WPF.Core
         /// <param name="attribute">The attribute</param>
         protected void UpdatePropertiesWithAttribute(Type attribute)
         {
-            var properties = GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any());
-            foreach (PropertyInfo property in properties)
+            foreach (PropertyInfo property in GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any()))
             {
                 RaisePropertyChanged(property.Name);
             }
@@ -219,7 +218,7 @@ namespace BELDAVIK.WPF.Core
         {
             //sort by severity
 
-            var validations = validationResults.Errors.Where(result => result.PropertyName.Equals(propertyName, StringComparison.InvariantCultureIgnoreCase))
+            return validationResults.Errors.Where(result => result.PropertyName.Equals(propertyName, StringComparison.InvariantCultureIgnoreCase))
                                 .Select((result) => new
                                 {
                                     result,
@@ -227,8 +226,6 @@ namespace BELDAVIK.WPF.Core
                                 })
                                 .OrderBy(a => (int)a.severity)
                                 .Select(a => a.result);
-
-            return validations;
         }
 
         /// <summary>
