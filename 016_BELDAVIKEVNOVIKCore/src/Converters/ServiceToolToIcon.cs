@@ -20,7 +20,7 @@ namespace BELDAVIK.EVNOVIK.Core.Converters
 
                 // Matches any resource key containing the lower-cased name plus "button", for
                 // example "Print" matches "printButton"; non-string keys are skipped.
-                var resources = System.Windows.Application.Current.Resources.Keys.OfType<string>().Where(x => x.ToLowerInvariant().Contains(((string)serviceToolName.ToLowerInvariant() + "Button").ToLowerInvariant()));
+                var resources = System.Windows.Application.Current.Resources.Keys.OfType<string>().Where(x => x.ToLowerInvariant().Contains((serviceToolName.ToLowerInvariant() + "Button").ToLowerInvariant()));
 
                 if (resources.Any())
                     return System.Windows.Application.Current.Resources[resources.FirstOrDefault()];
