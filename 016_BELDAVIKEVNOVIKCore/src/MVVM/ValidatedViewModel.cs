@@ -48,8 +48,8 @@ namespace BELDAVIK.EVNOVIK.Core.MVVM
         }
 
         #region IDataErrorInfo implementation
-        string IDataErrorInfo.Error { get { return ((IDataErrorInfo)this.validationTemplate).Error; } }
-        string IDataErrorInfo.this[string columnName] { get { return ((IDataErrorInfo)this.validationTemplate)[columnName]; } }
+        string IDataErrorInfo.Error { get { return this.validationTemplate.Error; } }
+        string IDataErrorInfo.this[string columnName] { get { return this.validationTemplate[columnName]; } }
         #endregion
 
         #region INotifyDataErrorInfo implementation
@@ -57,9 +57,9 @@ namespace BELDAVIK.EVNOVIK.Core.MVVM
         /// Handlers are attached to the template's event, so the template, not this object, raises
         /// ErrorsChanged with itself as sender.
         /// </summary>
-        event EventHandler<DataErrorsChangedEventArgs> INotifyDataErrorInfo.ErrorsChanged { add { ((INotifyDataErrorInfo)this.validationTemplate).ErrorsChanged += value; } remove { ((INotifyDataErrorInfo)this.validationTemplate).ErrorsChanged -= value; } }
-        bool INotifyDataErrorInfo.HasErrors { get { return ((INotifyDataErrorInfo)this.validationTemplate).HasErrors; } }
-        System.Collections.IEnumerable INotifyDataErrorInfo.GetErrors(string propertyName) { return ((INotifyDataErrorInfo)this.validationTemplate).GetErrors(propertyName); }
+        event EventHandler<DataErrorsChangedEventArgs> INotifyDataErrorInfo.ErrorsChanged { add { this.validationTemplate.ErrorsChanged += value; } remove { this.validationTemplate.ErrorsChanged -= value; } }
+        bool INotifyDataErrorInfo.HasErrors { get { return this.validationTemplate.HasErrors; } }
+        System.Collections.IEnumerable INotifyDataErrorInfo.GetErrors(string propertyName) { return this.validationTemplate.GetErrors(propertyName); }
         #endregion
     }
 }
