@@ -189,9 +189,7 @@ namespace BELDAVIK.EVNOVIK.Core.MVVM
         {
             // Inherited attributes count too; each matching public property gets a change
             // notification, for example after a language switch.
-            var props = this.GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any());
-
-            foreach (PropertyInfo prop in props)
+            foreach (PropertyInfo prop in this.GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any()))
             {
                 RaisePropertyChanged(prop.Name);
             }
