@@ -157,9 +157,9 @@ namespace BELDAVIK.Devices.Features.List
                         // worksheet" message.
                         if (printerTool.LaunchPath.Length > 0)
                         {
-                            var str = new List<string>();
-                            str.Add("HB44");
-                            str.Add("17025");
+                            var standards = new List<string>();
+                            standards.Add("HB44");
+                            standards.Add("17025");
                         }
                         else
                         {
