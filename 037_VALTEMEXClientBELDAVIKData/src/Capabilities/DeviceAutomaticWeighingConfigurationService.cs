@@ -47,13 +47,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // One configuration per device: if one is already stored for this device, its id
                 // is copied onto the incoming object so the save below updates that row rather
                 // than inserting another.
-                var deviceAutomaticWeighingConfigurationExists = context.Query<DeviceAutomaticWeighingConfiguration>().FirstOrDefault(m => m.Device.Id == deviceAutomaticWeighingConfiguration.Device.Id);
-                if (deviceAutomaticWeighingConfigurationExists != null)
+                var existingConfiguration = context.Query<DeviceAutomaticWeighingConfiguration>().FirstOrDefault(m => m.Device.Id == deviceAutomaticWeighingConfiguration.Device.Id);
+                if (existingConfiguration != null)
                 {
-                    ((IEntity<IDeviceAutomaticWeighingConfiguration>)deviceAutomaticWeighingConfiguration).EntityId.Id = deviceAutomaticWeighingConfigurationExists.EntityId.Id;
+                    deviceAutomaticWeighingConfiguration.EntityId.Id = existingConfiguration.EntityId.Id;
                 }
 
-                ((IEntity<IDeviceAutomaticWeighingConfiguration>)deviceAutomaticWeighingConfiguration).EntityId.Id = ((DeviceAutomaticWeighingConfiguration)deviceAutomaticWeighingConfiguration).Save(context);
+                deviceAutomaticWeighingConfiguration.EntityId.Id = ((DeviceAutomaticWeighingConfiguration)deviceAutomaticWeighingConfiguration).Save(context);
                 // The returned object carries the stored id, whether the row was inserted or
                 // updated.
                 return deviceAutomaticWeighingConfiguration;
