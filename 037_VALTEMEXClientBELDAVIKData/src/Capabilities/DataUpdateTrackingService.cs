@@ -69,7 +69,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                return ((IDataExecuter)dataAccess).Execute("GetChangedEntities", (IList<IParameter>)null, true)
+                return ((IDataExecuter)dataAccess).Execute("GetChangedEntities", null, true)
                         .Rows.Cast<DataRow>()
                         .Select(row => new System.Tuple<string, int>((string) row["EntityName"], (int) row["Count"]))
                         .ToList();

@@ -145,10 +145,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // device would be inserted.
                 if (existing != null)
                 {
-                    ((IEntity<IDeviceBarcodeConfiguration>)deviceBarcodeConfiguration).EntityId.Id = existing.EntityId.Id;
+                    deviceBarcodeConfiguration.EntityId.Id = existing.EntityId.Id;
                 }
 
-                ((IEntity<IDeviceBarcodeConfiguration>)deviceBarcodeConfiguration).EntityId.Id = ((DeviceBarcodeConfiguration)deviceBarcodeConfiguration).Save(dao);
+                deviceBarcodeConfiguration.EntityId.Id = ((DeviceBarcodeConfiguration)deviceBarcodeConfiguration).Save(dao);
 
                 return deviceBarcodeConfiguration;
             }

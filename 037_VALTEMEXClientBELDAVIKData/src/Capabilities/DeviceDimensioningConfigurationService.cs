@@ -59,10 +59,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                         .FirstOrDefault(m => m.Device.Id == deviceDimensioningConfiguration.Device.Id);
                 if (existing != null)
                 {
-                    ((IEntity<IDeviceDimensioningConfiguration>)deviceDimensioningConfiguration).EntityId.Id = existing.EntityId.Id;
+                    deviceDimensioningConfiguration.EntityId.Id = existing.EntityId.Id;
                 }
 
-                ((IEntity<IDeviceDimensioningConfiguration>)deviceDimensioningConfiguration).EntityId.Id = ((DeviceDimensioningConfiguration)deviceDimensioningConfiguration).Save(dao);
+                deviceDimensioningConfiguration.EntityId.Id = ((DeviceDimensioningConfiguration)deviceDimensioningConfiguration).Save(dao);
 
                 return deviceDimensioningConfiguration;
             }

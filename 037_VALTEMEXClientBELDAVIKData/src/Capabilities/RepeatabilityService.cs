@@ -40,7 +40,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 repeatability.EntityId.Id = context.Save((Repeatability)repeatability);
             }
 
-            return (IRepeatability)repeatability;
+            return repeatability;
         }
 
         public void DeleteRepeatability(IRepeatability repeatability)

@@ -40,7 +40,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 sensitivity.EntityId.Id = context.Save((Sensitivity)sensitivity);
             }
 
-            return (ISensitivity)sensitivity;
+            return sensitivity;
         }
 
         public void DeleteSensitivity(ISensitivity sensitivity)

@@ -49,9 +49,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 foreach (var sparePartSerilaNumber in sparePartSerilaNumbers)
                 {
-                    // The cast assumes every element also implements IEntity; any other
-                    // implementation throws InvalidCastException.
-                    var entity = db.Read<SparePartSerialNumber>(((IEntity)sparePartSerilaNumber).Id);
+                    var entity = db.Read<SparePartSerialNumber>(sparePartSerilaNumber.Id);
                     db.Delete(entity);
                 }
             }

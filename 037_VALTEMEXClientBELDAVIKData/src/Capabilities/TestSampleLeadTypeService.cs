@@ -29,9 +29,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
         public ITestSampleLeadType GetTestSampleLeadType(Identifier<ITestSampleLeadType> id, string threeLetterLanguageCode)
         {
-            // The cast to object forces a reference null check, so an overloaded == operator on
-            // Identifier is not used.
-            if ((object) id == null) throw new ArgumentNullException("id");
+            if (id == null) throw new ArgumentNullException("id");
             using (var conn = _dac.Open())
             {
                 var testSamples = conn.Read<TestSampleLeadType>(id.Id);
