@@ -190,8 +190,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // devices, not only this one. With synchronized false, rows marked deleted stay
                 // until a later synchronized pass removes them.
                 var toRemove = da.Query<DeviceEnvironmentalFactor>().Where(x => x.Synchronized && x.Deleted).ToList();
-                foreach (var delMaterial in toRemove)
-                    da.Delete(delMaterial);
+                foreach (var deviceEnvironmentalFactor in toRemove)
+                    da.Delete(deviceEnvironmentalFactor);
 
                 return device.Id;
             }
@@ -224,12 +224,12 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var da = _dac.Open())
             {
-                var materials = da.Query<DeviceEnvironmentalFactor>().Where(def => def.Device.Id == deviceId).ToList();
+                var deviceEnvironmentalFactors = da.Query<DeviceEnvironmentalFactor>().Where(def => def.Device.Id == deviceId).ToList();
 
-                foreach (var material in materials)
+                foreach (var deviceEnvironmentalFactor in deviceEnvironmentalFactors)
                 {
-                    material.Synchronized = true;
-                    da.Session.Save(material);
+                    deviceEnvironmentalFactor.Synchronized = true;
+                    da.Session.Save(deviceEnvironmentalFactor);
                 }
 
                 da.Session.Flush();

@@ -104,10 +104,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities {
 
                 // Localizations go first so no localization row is left pointing at the deleted
                 // material.
-                var publicHolidays = dataAccess.Query<TestSampleLeadMaterialLocalization>().Where(x => x.TestSampleLeadMaterial.Code == code);
+                var localizations = dataAccess.Query<TestSampleLeadMaterialLocalization>().Where(x => x.TestSampleLeadMaterial.Code == code);
 
-                foreach (var ps in publicHolidays) {
-                    dataAccess.Delete(ps);
+                foreach (var localization in localizations) {
+                    dataAccess.Delete(localization);
                 }
 
                 var tsl = dataAccess.Query<TestSampleLeadMaterial>().FirstOrDefault(x => x.Code == code);
