@@ -67,9 +67,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             using (var session = _dac.Open())
             {
                 // Any() lets the database answer existence without loading the rows.
-                var results = session.Query<ActivityLog>().Any();
-
-                return results;
+                return session.Query<ActivityLog>().Any();
             }
         }
 

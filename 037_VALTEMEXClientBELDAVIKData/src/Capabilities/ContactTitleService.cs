@@ -56,8 +56,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
                 // The procedure name carries the EVNOVIK_ prefix, unlike the other download
                 // procedures.
-                var entityServerId = dac.ExecuteScalar<long>("EVNOVIK_AddUpdateContactTitleDownload", parameters);
-                return entityServerId;
+                return dac.ExecuteScalar<long>("EVNOVIK_AddUpdateContactTitleDownload", parameters);
             }
         }
 

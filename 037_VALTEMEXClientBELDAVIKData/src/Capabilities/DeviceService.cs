@@ -247,8 +247,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var s = _dac.Open())
             {
-                var result = s.Read<IDevice>(deviceId.Id);
-                return result;
+                return s.Read<IDevice>(deviceId.Id);
             }
         }
 
@@ -256,8 +255,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var s = _dac.Open())
             {
-                var result = s.Read<IDevice>(deviceId);
-                return result;
+                return s.Read<IDevice>(deviceId);
             }
         }
 
@@ -556,9 +554,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                                      };
 
                 // The returned scalar is handed straight back to the caller.
-                var modificationKeyScalar = s.ExecuteScalar<long>("AddUpdateDeviceDownload", parameters, true);
-
-                return modificationKeyScalar;
+                return s.ExecuteScalar<long>("AddUpdateDeviceDownload", parameters, true);
 
             }
         }
@@ -622,9 +618,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
                 // The stored procedure does the field comparison; this method only forwards its
                 // boolean.
-                var result = s.ExecuteScalar<bool>("CompareCSADeviceToDSMDevice", parameters, true);
-
-                return result;
+                return s.ExecuteScalar<bool>("CompareCSADeviceToDSMDevice", parameters, true);
 
             }
 
@@ -640,8 +634,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 {
                     return null;
                 }
-                var result = s.Query<Device>().Where(d => d.SapiObjectId == sapId).FirstOrDefault();
-                return result;
+                return s.Query<Device>().Where(d => d.SapiObjectId == sapId).FirstOrDefault();
             }
         }
 
@@ -682,8 +675,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     // machine culture is.
                     parameters.Add(s.GetParameter("ServiceTerritoryList", "|" + territories.Select(x => x.Id.ToString(CultureInfo.InvariantCulture)).Aggregate((l, r) => l + "|" + r) + "|"));
                 }
-                var dt = s.Execute("GetFastDeviceList", parameters, true);
-                return dt;
+                return s.Execute("GetFastDeviceList", parameters, true);
             }
         }
 
@@ -771,8 +763,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var s = _dac.Open())
             {
-                var result = s.Query<Device>().Any(d => (d.DataHasChanged || d.ServerId == null) && d.Customer != null);
-                return result;
+                return s.Query<Device>().Any(d => (d.DataHasChanged || d.ServerId == null) && d.Customer != null);
             }
         }
 

@@ -52,8 +52,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     dac.GetParameter("Type", type)
                 };
 
-                var entityServerId = dac.ExecuteScalar<long>("AddUpdateDimensionerTypeDownload", parameters);
-                return entityServerId;
+                return dac.ExecuteScalar<long>("AddUpdateDimensionerTypeDownload", parameters);
             }
         }
 
@@ -72,8 +71,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     dac.GetParameter("DimensionerTypeType", download.Item3)
                 };
 
-                var entityServerId = dac.ExecuteScalar<long>("AddUpdateDimensionerTypeLocalizationDownload", parameters);
-                return entityServerId;
+                return dac.ExecuteScalar<long>("AddUpdateDimensionerTypeLocalizationDownload", parameters);
             }
         }
 

@@ -76,8 +76,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 };
 
                 // Returns the scalar id the procedure yields for this configuration.
-                var entityServerId = dac.ExecuteScalar<long>("AddUpdateModelAutomaticWeighingConfigurationDownload", parameters);
-                return entityServerId;
+                return dac.ExecuteScalar<long>("AddUpdateModelAutomaticWeighingConfigurationDownload", parameters);
             }
         }
 

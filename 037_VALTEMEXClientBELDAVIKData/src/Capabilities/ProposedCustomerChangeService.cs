@@ -25,8 +25,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                var proposed = dataAccess.Read<Entities.ProposedCustomerChange>(proposedCustomerChangeId.Id);
-                return proposed;
+                return dataAccess.Read<Entities.ProposedCustomerChange>(proposedCustomerChangeId.Id);
             }
         }
 
@@ -34,8 +33,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                var proposedCustomerChange = dataAccess.Query<ProposedCustomerChange>().Where(c => c.CustomerId == customerId.Id).FirstOrDefault();
-                return proposedCustomerChange;
+                return dataAccess.Query<ProposedCustomerChange>().Where(c => c.CustomerId == customerId.Id).FirstOrDefault();
             }
         }
 
@@ -123,13 +121,12 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                var results = dataAccess.Session.QueryOver<Entities.Customer>()
+                return dataAccess.Session.QueryOver<Entities.Customer>()
                     .WhereRestrictionOn(x => x.ServerId)
                     .IsIn(customerServerIds.ToArray())
                     .List()
                     .Select(d => new Tuple<long, string>((long)d.ServerId, d.LocationNumber))
                     .ToList();
-                return results;
             }
         }
     }

@@ -52,7 +52,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
                 // List runs the query while the session is open. The projection to contracts runs
                 // lazily over the already loaded list, after this scope is disposed.
-                var reportElements = changedReportElements.List<ReportElementType>().Select(x => new ReportElementContract
+                return changedReportElements.List<ReportElementType>().Select(x => new ReportElementContract
                 {
                     AreaName = x.AreaName,
                     AreaCode = x.AreaCode,
@@ -63,8 +63,6 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     GroupCode = x.GroupCode,
                     GroupName = x.GroupName
                 });
-
-                return reportElements;
             }
         }
 

@@ -80,8 +80,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // The list is built while the session is open, because a deferred query could not
                 // run after disposal.
-                IList<IServiceDocumentType> allServiceDocumentTypes = ds.Query<IServiceDocumentType>().Select(c => c).ToList();
-                return allServiceDocumentTypes;
+                return ds.Query<IServiceDocumentType>().Select(c => c).ToList();
             }
         }
 

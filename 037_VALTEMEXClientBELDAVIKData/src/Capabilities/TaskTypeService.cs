@@ -51,11 +51,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var session = _dac.Open())
             {
-                var result = (from m in session.Query<TaskType>()
-                              where m.Name == taskTypeName
-                              select m).FirstOrDefault();
-
-                return result;
+                return (from m in session.Query<TaskType>()
+                        where m.Name == taskTypeName
+                        select m).FirstOrDefault();
             }
         }
 

@@ -35,11 +35,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var session = _dac.Open())
             {
-                var result = (from l in session.Query<Entities.TemperatureTolerance>()
-                              where l.Configuration.Id == configurationId.Id
-                              select l).FirstOrDefault();
-
-                return result;
+                return (from l in session.Query<Entities.TemperatureTolerance>()
+                        where l.Configuration.Id == configurationId.Id
+                        select l).FirstOrDefault();
             }
         }
 

@@ -58,11 +58,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var session = _dac.Open())
             {
-                var result = (from t in session.Query<Territory>()
-                              where t.ServiceTerritory == name && t.ServiceProvider == providerId
-                              select t).FirstOrDefault();
-
-                return result;
+                return (from t in session.Query<Territory>()
+                        where t.ServiceTerritory == name && t.ServiceProvider == providerId
+                        select t).FirstOrDefault();
             }
         }
 

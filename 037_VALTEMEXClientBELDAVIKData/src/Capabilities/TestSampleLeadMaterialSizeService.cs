@@ -33,9 +33,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities{
 
         public IList<ITestSampleLeadMaterialSize> GetAllTestSampleLeadMaterialSizes(){
             using (var dataAccess = _dac.Open()){
-                var list = dataAccess.Query<TestSampleLeadMaterialSize>().Cast<ITestSampleLeadMaterialSize>().ToList();
-
-                return list;
+                return dataAccess.Query<TestSampleLeadMaterialSize>().Cast<ITestSampleLeadMaterialSize>().ToList();
             }
         }
 

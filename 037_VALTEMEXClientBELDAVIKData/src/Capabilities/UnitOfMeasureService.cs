@@ -48,11 +48,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var session = _dac.Open())
             {
-                var result = (from c in session.Query<UnitOfMeasure>()
-                              where c.Name == name
-                              select c).FirstOrDefault();
-
-                return result;
+                return (from c in session.Query<UnitOfMeasure>()
+                        where c.Name == name
+                        select c).FirstOrDefault();
             }
         }
 
