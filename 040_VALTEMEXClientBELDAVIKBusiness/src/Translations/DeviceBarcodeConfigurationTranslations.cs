@@ -41,15 +41,15 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             // Device is always converted with the true flag, while the instrument type goes
             // through a service lookup by code instead of being translated.
-            var rtn = Container.Current.Resolve<IDataAccessDeviceBarcodeConfiguration>();
+            var dataEntity = Container.Current.Resolve<IDataAccessDeviceBarcodeConfiguration>();
 
-            rtn.EntityId.Id = entity.EntityId.Id;
+            dataEntity.EntityId.Id = entity.EntityId.Id;
 
             // properties
-            rtn.ServerId = entity.ServerId;
+            dataEntity.ServerId = entity.ServerId;
 
             // references
-            rtn.Device = entity.Device.ToDataEntity(true);            
+            dataEntity.Device = entity.Device.ToDataEntity(true);            
 
             // NOTE: BarcodeInstrumentType may be null (not mandatory)
             if(entity.BarcodeInstrumentType != null)
@@ -57,11 +57,10 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
                 // The stored reference is whatever the service returns for this code, so the data
                 // entity points at the existing record and not at a copy built here. If the
                 // instrument type is null the reference stays as the container left it.
-                var biType = Container.Current.Resolve<IBarcodeInstrumentTypeService>().GetBarcodeInstrumentTypeByCode(entity.BarcodeInstrumentType.BarcodeInstrumentTypeCode);
-                rtn.BarcodeInstrumentType = biType;
+                dataEntity.BarcodeInstrumentType = Container.Current.Resolve<IBarcodeInstrumentTypeService>().GetBarcodeInstrumentTypeByCode(entity.BarcodeInstrumentType.BarcodeInstrumentTypeCode);
             }
 
-            return rtn;
+            return dataEntity;
         }
 
     }
