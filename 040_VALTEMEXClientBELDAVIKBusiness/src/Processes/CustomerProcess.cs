@@ -311,7 +311,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                                Name4 = p != null ? p.Name4 : c.c.Name4,
                                Phone = p != null ? p.Phone : c.c.Phone,
                                PostalCode = p != null ? p.PostalCode : c.c.PostalCode,
-                               ProposedCustomerChangeId = p != null ? p.EntityId.Id as long? : null,
+                               ProposedCustomerChangeId = p != null ? p.EntityId.Id : null,
                                ServerId = c.c.ServerId,
                                ServiceEmailAddress = p != null ? p.ServiceEmailAddress : c.c.ServiceEmailAddress,
                                StateProvince = p != null ? p.StateProvince : c.c.StateProvince,

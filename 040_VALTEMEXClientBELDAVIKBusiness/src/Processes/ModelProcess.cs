@@ -261,9 +261,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             {
                 _sessionProcess.OpenSession();
 
-                // The cast throws InvalidCastException if the model does not implement IValidate,
-                // and that happens before anything is sent.
-                var validationResult = ((IValidate)model).Validate();
+                var validationResult = model.Validate();
 
                 // Invalid models never reach the service; the ValidationException carries the full
                 // result so callers can show each failure.

@@ -103,9 +103,8 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
             device.ResetDataHasChanged(entity.DataHasChanged);
 
             // Each factor is built with the device itself so that it can point back to its owner.
-            // The "as" cast leans on List<T> implementing IList<T>, so the result is the list
-            // itself and not null. This throws if DeviceEnvironmentalFactors is null.
-            device.EnvironmentalFactors = entity.DeviceEnvironmentalFactors.Select(def => def.EnvironmentalFactor.ToBusinessEntity(device)).ToList() as IList<IEnvironmentalFactor>;
+            // This throws if DeviceEnvironmentalFactors is null.
+            device.EnvironmentalFactors = entity.DeviceEnvironmentalFactors.Select(def => def.EnvironmentalFactor.ToBusinessEntity(device)).ToList();
 
             return device;
         }
@@ -321,7 +320,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             };
 
-            device.EnvironmentalFactors = entity.DeviceEnvironmentalFactors.Select(ef => ef.EnvironmentalFactor.ToBusinessEntity(device)).ToList() as IList<IEnvironmentalFactor>;
+            device.EnvironmentalFactors = entity.DeviceEnvironmentalFactors.Select(ef => ef.EnvironmentalFactor.ToBusinessEntity(device)).ToList();
             // This must remain the last mutation. Assigning EnvironmentalFactors may flag the
             // device as changed, and the reset puts the flag back to the stored value.
             device.ResetDataHasChanged(entity.DataHasChanged);

@@ -149,7 +149,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				model.Status = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IStatus>();
 				// The status enum value becomes the Status Id through int. For example, a status
 				// whose underlying value is 3 produces Id 3L.
-				model.Status.EntityId.Id = (long)(int)entity.Status;
+				model.Status.EntityId.Id = (int)entity.Status;
 			}
 
 			return model;
