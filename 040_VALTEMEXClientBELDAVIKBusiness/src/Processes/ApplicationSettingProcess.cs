@@ -127,9 +127,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 				var proxy = _proxyFactory.CreateProxy<IApplicationSettingService>();
 				// The download contract is passed to the data service without conversion, and the
 				// identifier the service returns is handed back.
-				var newApplicationSettingId = proxy.Call(x => x.AddUpdateApplicationSettingDownload(download));
-
-				return newApplicationSettingId;
+				return proxy.Call(x => x.AddUpdateApplicationSettingDownload(download));
 			}
 			finally
 			{

@@ -39,9 +39,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
 				var proxy = _proxyFactory.CreateProxy<IEnvironmentalFactorService>();
 				// The identifier returned by the data service is passed back unchanged.
-				var newEnvFactId = proxy.Call(x => x.AssignToDevice(deviceId, environmentalFactorCodes, synchronized));
-
-				return newEnvFactId;
+				return proxy.Call(x => x.AssignToDevice(deviceId, environmentalFactorCodes, synchronized));
 			}
 			finally
 			{

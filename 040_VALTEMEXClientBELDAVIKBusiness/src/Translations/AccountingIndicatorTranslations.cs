@@ -13,14 +13,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.AccountingIndicator
+			return new Entities.AccountingIndicator
 			{
 				EntityId = entity.EntityId.ToType<IAccountingIndicator>(),
 				Code = entity.Code,
 				Description = entity.Description
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IAccountingIndicator ToDataEntity(this IAccountingIndicator entity)

@@ -13,7 +13,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.ActivityLog
+			return new Entities.ActivityLog
 			{
 				EntityId = entity.EntityId.ToType<IActivityLog>(),
 				ServiceTool = entity.ServiceTool.ToBusinessEntity(),
@@ -22,8 +22,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				TimeStamp = entity.TimeStamp,
 				IsError = entity.IsError
 			};
-
-			return businessEntity;
 		}
 
 		/// <summary>

@@ -13,7 +13,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.AssignmentAttachment
+			return new Entities.AssignmentAttachment
 			{
 				EntityId = entity.EntityId.ToType<IAssignmentAttachment>(),
 				Assignment = entity.Assignment.ToBusinessEntity(),
@@ -24,8 +24,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				CheckSumValue = entity.CheckSumValue,
 				AssignmentAttachmentType = entity.AssignmentAttachmentType.ToBusinessEntity()
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IAssignmentAttachment ToDataEntity(this IAssignmentAttachment entity)

@@ -12,14 +12,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.AssignmentStatus
+			return new Entities.AssignmentStatus
 			{
 				EntityId = entity.EntityId.ToType<IAssignmentStatus>(),
 				Code = entity.Code,
 				Description = entity.Description,
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IAssignmentStatus ToDataEntity(this IAssignmentStatus entity)

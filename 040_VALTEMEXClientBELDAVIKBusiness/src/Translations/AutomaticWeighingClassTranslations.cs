@@ -13,13 +13,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.AutomaticWeighingClass()
+			return new Entities.AutomaticWeighingClass()
 			{
 				EntityId = entity.EntityId.ToType<IAutomaticWeighingClass>(),
 				Name = entity.Name,
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IAutomaticWeighingClass ToDataEntity(this IAutomaticWeighingClass entity)

@@ -13,14 +13,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.AutomaticWeighingType
+			return new Entities.AutomaticWeighingType
 			{
 				EntityId = entity.EntityId.ToType<IAutomaticWeighingType>(),
 				Code = entity.Code,
 				Description = entity.Description,
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IAutomaticWeighingType ToDataEntity(this IAutomaticWeighingType entity)

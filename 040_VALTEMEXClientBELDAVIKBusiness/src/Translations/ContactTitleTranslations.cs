@@ -12,15 +12,13 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.ContactTitle
+			return new Entities.ContactTitle
 			{
 				EntityId = entity.EntityId.ToType<IContactTitle>(),
 				ContactTitleCode = entity.ContactTitleCode,
 				ContactTitleText = entity.ContactTitleText,
 				IsSuffix = entity.IsSuffix
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IContactTitle ToDataEntity(this IContactTitle entity)

@@ -19,7 +19,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.DeviceAutomaticWeighingConfiguration
+			return new Entities.DeviceAutomaticWeighingConfiguration
 			{
 				EntityId = entity.EntityId.ToType<IDeviceAutomaticWeighingConfiguration>(),
 				ServerId = entity.ServerId,
@@ -39,8 +39,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				LaneWidth = entity.LaneWidth,
 				IsBidirectional = entity.IsBidirectional,
 			};
-
-			return businessEntity;
 		}
 
 		/// <summary>
@@ -71,9 +69,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 			{
 				// This is a service call for each translated configuration, so translating lists
 				// with loadAll costs one round trip per item.
-				var device = proxyFactory.CreateProxy<Data.Contracts.Capabilities.IDeviceService>().Call(x => x.GetDeviceById(entity.DeviceId));
-
-				dataEntity.Device = device;
+				dataEntity.Device = proxyFactory.CreateProxy<Data.Contracts.Capabilities.IDeviceService>().Call(x => x.GetDeviceById(entity.DeviceId));
 				dataEntity.AutomaticWeighingType = entity.AutomaticWeighingType.ToDataEntity();
 				dataEntity.Class = entity.Class.ToDataEntity();
 				dataEntity.Mass = entity.Mass.ToDataEntity();

@@ -17,7 +17,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.DeviceEnvironmentalFactor
+			return new Entities.DeviceEnvironmentalFactor
 			{
 				EntityId = entity.EntityId.ToType<IDeviceEnvironmentalFactor>(),
 				Deleted = entity.Deleted,
@@ -25,8 +25,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				EnvironmentalFactor = environmentalFactor != null ? environmentalFactor : entity.EnvironmentalFactor.ToBusinessEntity(device),
 				Synchronized = entity.Synchronized
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IDeviceEnvironmentalFactor ToDataEntity(this IDeviceEnvironmentalFactor entity, bool loadAll, Data.Contracts.Entities.IDevice device = null)

@@ -13,15 +13,13 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.EnvironmentalFactorLocalization
+			return new Entities.EnvironmentalFactorLocalization
 			{
 				EntityId = entity.EntityId.ToType<IEnvironmentalFactorLocalization>(),
 				Language = entity.Language.ToBusinessEntity(),
 				EnvironmentalFactor = entity.EnvironmentalFactor.ToBusinessEntity(),
 				Description = entity.Description
 			};
-
-			return businessEntity;
 		}
 	}
 }

@@ -13,13 +13,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.EnvironmentalFactor
+			return new Entities.EnvironmentalFactor
 			{
 				EntityId = entity.EntityId.ToType<IEnvironmentalFactor>(),
 				Code = entity.Code,
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IEnvironmentalFactor ToDataEntity(this IEnvironmentalFactor entity, Data.Contracts.Entities.IDevice device = null)

@@ -13,7 +13,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 		{
 			if (entity == null) return null;
 
-			var businessEntity = new Entities.EventLog
+			return new Entities.EventLog
 			{
 				EntityId = entity.EntityId.ToType<IEventLog>(),
 				Synced = entity.Synced,
@@ -22,8 +22,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				EventData = entity.EventData,
 				UtcDateStamp = entity.UtcDateStamp,
 			};
-
-			return businessEntity;
 		}
 
 		public static Data.Contracts.Entities.IEventLog ToDataEntity(this IEventLog entity)
