@@ -12,7 +12,7 @@ namespace VALTEMEX.Core
             }
 
             return string.IsNullOrEmpty(source) || phrase.Length == 1 || !source.Contains(phrase.Substring(1), comparison) ?
-                    new WildcardLookupFail(source, phrase, comparison) as IWildcardLookupResult :
+                    new WildcardLookupFail(source, phrase, comparison) :
                     new WildcardLookupSuccess(source, phrase, comparison);
         }
 
