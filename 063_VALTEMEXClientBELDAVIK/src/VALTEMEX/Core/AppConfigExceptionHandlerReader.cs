@@ -20,7 +20,7 @@ namespace VALTEMEX.Core
 
             foreach (ExceptionHandler exceptionHandler in handlerData.Data)
             {
-                this.ExceptionHandlerCollection.Add((IExceptionHandlerConfiguration)exceptionHandler);
+                this.ExceptionHandlerCollection.Add(exceptionHandler);
             }
         }
 

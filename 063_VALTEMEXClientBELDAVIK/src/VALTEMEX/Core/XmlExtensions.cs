@@ -40,8 +40,7 @@ namespace VALTEMEX.Core
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xmlText);
 
-            string xml = doc.ToIndentedString();
-            return xml;
+            return doc.ToIndentedString();
         }
 
         /// <summary>
