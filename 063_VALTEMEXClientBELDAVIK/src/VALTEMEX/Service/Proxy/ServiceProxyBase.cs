@@ -62,7 +62,7 @@ namespace VALTEMEX.Service.Proxy
 
         public void BeginCall(Action<T> action, Action callback = null, System.Threading.Thread callbackThread = null)
         {
-            BeginCall(x => { action(x); return true; }, callback == null ? (Action<bool>)null : _ => callback(), callbackThread);
+            BeginCall(x => { action(x); return true; }, callback == null ? null : _ => callback(), callbackThread);
         }
 
         private static void InvokeOn(System.Threading.Thread thread, Action action)
