@@ -37,9 +37,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 {
                     // Issues one localization query per bundle, so cost grows with the number of
                     // bundles.
-                    serviceBundle.Description = ((List<ServiceBundleLocalization>) unitOfWork.Query<ServiceBundleLocalization>().Where(x => x.ServiceBundle.Id == serviceBundle.Id).ToList()).Cast<ILocalization>().ToList().GetLocalizedDescription(threeLetterLanguageCode);
+                    serviceBundle.Description = unitOfWork.Query<ServiceBundleLocalization>().Where(x => x.ServiceBundle.Id == serviceBundle.Id).ToList().Cast<ILocalization>().ToList().GetLocalizedDescription(threeLetterLanguageCode);
                 }
-                return ((List<ServiceBundle>) servicebundles).Cast<IServiceBundle>().ToList();
+                return servicebundles.Cast<IServiceBundle>().ToList();
             }
         }
 
@@ -65,8 +65,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 {
                     unitOfWork.GetParameter("Code", download)
                 };
-                var retVal = unitOfWork.ExecuteScalar<long>("AddUpdateServiceBundleDownload", parameters);
-                return retVal;
+                return unitOfWork.ExecuteScalar<long>("AddUpdateServiceBundleDownload", parameters);
             }
         }
 
@@ -84,8 +83,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     unitOfWork.GetParameter("Description", download.Item2),
                     unitOfWork.GetParameter("ServiceBundleCode", download.Item3)
                 };
-                var retVal = unitOfWork.ExecuteScalar<long>("AddUpdateServiceBundleLocalizationDownload", parameters);
-                return retVal;
+                return unitOfWork.ExecuteScalar<long>("AddUpdateServiceBundleLocalizationDownload", parameters);
             }
         }
 
