@@ -85,7 +85,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
                 // Only the first localization for the code and language is used; a missing one is
                 // created with the language and priority looked up here.
-                var localization = (ContractChangePriorityLocalization)dataAccess.Query<ContractChangePriorityLocalization>()
+                var localization = dataAccess.Query<ContractChangePriorityLocalization>()
                     .Where(x => x.LocalizedEntity.Code == code)
                     .FirstOrDefault(x => x.Language.ThreeLetterLanguageCode == threeLetterLanguageCode)
                                        ?? new ContractChangePriorityLocalization
@@ -123,7 +123,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // Deletes only the first localization that matches code and language; missing rows
                 // are ignored.
-                var item  = (ContractChangePriorityLocalization) dataAccess.Query<ContractChangePriorityLocalization>()
+                var item  = dataAccess.Query<ContractChangePriorityLocalization>()
                     .Where(x => x.LocalizedEntity.Code == code)
                     .FirstOrDefault(x => x.Language.ThreeLetterLanguageCode == threeLetterLanguageCode);
                 if (item != null)

@@ -148,8 +148,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // Returns files stored offline whose server checksum differs from the downloaded
                 // one. A null downloaded checksum is treated as an empty string, so files that
                 // were never downloaded are also returned.
-                return ((IQuery)dataAccess.Session.CreateSQLQuery("SELECT * FROM FD_File WHERE IsOnliNeOnly = 0 AND [CheckSum] <> IsNULL(DownloadedFileCheckSum, '')")
-                                          .AddEntity(typeof(FD_File))).List<FD_File>().ToList<FD_File, IFD_File>();
+                return dataAccess.Session.CreateSQLQuery("SELECT * FROM FD_File WHERE IsOnliNeOnly = 0 AND [CheckSum] <> IsNULL(DownloadedFileCheckSum, '')")
+                                          .AddEntity(typeof(FD_File)).List<FD_File>().ToList<FD_File, IFD_File>();
             }
         }
     }
