@@ -17,9 +17,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         /// </summary>
         public override ValidationResult Validate()
         {
-            var result = new ValidationResult {IsValid = true};
-
-            return result;
+            return new ValidationResult {IsValid = true};
         }
 
         public string Code { get; set; }

@@ -125,12 +125,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBestMeasurementCapabilityService>()
+                return _proxyFactory.CreateProxy<IBestMeasurementCapabilityService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBestMeasurementCapabilityDownload(download);
                     });
-                return result;
             }
             finally
             {

@@ -76,12 +76,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixCauseService>()
+                return _proxyFactory.CreateProxy<IBreakFixCauseService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixCauseDownload(code);
                     });
-                return result;
             }
             finally
             {
@@ -98,12 +97,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixCauseService>()
+                return _proxyFactory.CreateProxy<IBreakFixCauseService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixCauseLocalizationDownload(download);
                     });
-                return result;
             }
             finally
             {

@@ -78,12 +78,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixComponentService>()
+                return _proxyFactory.CreateProxy<IBreakFixComponentService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixComponentDownload(code);
                     });
-                return result;
             }
             finally
             {
@@ -100,12 +99,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixComponentService>()
+                return _proxyFactory.CreateProxy<IBreakFixComponentService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixComponentLocalizationDownload(download);
                     });
-                return result;
             }
             finally
             {

@@ -75,12 +75,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixRepairService>()
+                return _proxyFactory.CreateProxy<IBreakFixRepairService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixRepairDownload(code);
                     });
-                return result;
             }
             finally
             {
@@ -97,12 +96,11 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
             try
             {
                 _sessionProcess.OpenSession();
-                var result = _proxyFactory.CreateProxy<IBreakFixRepairService>()
+                return _proxyFactory.CreateProxy<IBreakFixRepairService>()
                     .Call(x =>
                     {
                         return x.AddUpdateBreakFixRepairLocalizationDownload(download);
                     });
-                return result;
             }
             finally
             {

@@ -59,7 +59,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                     // Plain SQL with AliasToBean: each selected column name must match a settable
                     // property on CalibrationAndMeasurementCapabilityContract, or the transformer
                     // fails. Renaming either side breaks the mapping.
-                    var result = idac
+                    return idac
                         .Session.CreateSQLQuery(@"SELECT
                                                                 ServerCmcId,
                                                                 ServiceProviderNumber,
@@ -82,8 +82,6 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                         .SetParameter("serviceProviderNumber", serviceProviderNumber)
                         .SetResultTransformer(
                             Transformers.AliasToBean<CalibrationAndMeasurementCapabilityContract>()).List<CalibrationAndMeasurementCapabilityContract>();
-
-                    return result;
                 }
             }
             finally

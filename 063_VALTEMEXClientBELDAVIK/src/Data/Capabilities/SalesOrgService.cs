@@ -102,8 +102,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     unitOfWork.GetParameter("ServiceProviderBusinessGroup", serviceProviderBusinessGroup),
                     unitOfWork.GetParameter("Address", address)
                 };
-                var retVal = unitOfWork.ExecuteScalar<long>("AddUpdateSalesOrgDownload", parameters);
-                return retVal;
+                return unitOfWork.ExecuteScalar<long>("AddUpdateSalesOrgDownload", parameters);
             }
         }
 

@@ -78,9 +78,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 				dataAccess.GetParameter("Level3Description", download.Item5)
 				};
 
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceHierarchyDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceHierarchyDownload", parameters, true);
 			}
 		}
 
@@ -99,9 +97,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 				dataAccess.GetParameter("ServiceHierarchySapId", download.Item3),
 				};
 
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceHierarchyLocalizationDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceHierarchyLocalizationDownload", parameters, true);
 			}
 		}
 

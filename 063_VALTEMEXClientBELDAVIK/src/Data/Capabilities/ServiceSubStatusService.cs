@@ -77,9 +77,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 					dataAccess.GetParameter("ServiceSubStatusName", download.Item3),
 				};
 
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceSubStatusLocalizationDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceSubStatusLocalizationDownload", parameters, true);
 			}
 		}
 
@@ -144,9 +142,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
 				// The procedure decides whether to insert or update, and its scalar result is
 				// returned as the id.
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceSubStatusDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceSubStatusDownload", parameters, true);
 			}
 		}
 	}

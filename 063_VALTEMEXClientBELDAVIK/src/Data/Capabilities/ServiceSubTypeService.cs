@@ -97,9 +97,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 				dataAccess.GetParameter("CanBeAddedToPostPaid", download.Item5)
 				};
 
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceSubTypeDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceSubTypeDownload", parameters, true);
 			}
 		}
 
@@ -117,9 +115,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 				dataAccess.GetParameter("ServiceSubTypeCode", download.Item3)
 				};
 
-				long id = dataAccess.ExecuteScalar<long>("AddUpdateServiceSubTypeLocalizationDownload", parameters, true);
-
-				return id;
+				return dataAccess.ExecuteScalar<long>("AddUpdateServiceSubTypeLocalizationDownload", parameters, true);
 			}
 		}
 
