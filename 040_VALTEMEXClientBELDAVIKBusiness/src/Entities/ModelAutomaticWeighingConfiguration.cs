@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IModelAutomaticWeighingConfiguration, written from that contract; Validate accepts every instance.
+    /// Business entity behind IModelAutomaticWeighingConfiguration; Validate accepts every instance.
     /// </summary>
     internal class ModelAutomaticWeighingConfiguration : EntityBase<IModelAutomaticWeighingConfiguration>, IModelAutomaticWeighingConfiguration
     {

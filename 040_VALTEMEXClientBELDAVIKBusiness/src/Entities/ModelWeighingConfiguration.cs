@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IModelWeighingConfiguration, written from that contract; Validate accepts every instance.
+    /// Business entity behind IModelWeighingConfiguration; Validate accepts every instance.
     /// </summary>
     internal class ModelWeighingConfiguration : EntityBase<IModelWeighingConfiguration>, IModelWeighingConfiguration
     {

@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IPlatterShape, written from that contract; Validate accepts every instance.
+    /// Business entity behind IPlatterShape; Validate accepts every instance.
     /// </summary>
     internal class PlatterShape : EntityBase<IPlatterShape>, IPlatterShape
     {

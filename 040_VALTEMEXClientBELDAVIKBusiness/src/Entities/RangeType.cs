@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IRangeType, written from that contract; Validate accepts every instance.
+    /// Business entity behind IRangeType; Validate accepts every instance.
     /// </summary>
     internal class RangeType : EntityBase<IRangeType>, IRangeType
     {

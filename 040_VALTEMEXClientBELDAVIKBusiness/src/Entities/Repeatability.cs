@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IRepeatability, written from that contract; Validate accepts every instance.
+    /// Business entity behind IRepeatability; Validate accepts every instance.
     /// </summary>
     internal class Repeatability : EntityBase<IRepeatability>, IRepeatability
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind ISensitivity, written from that contract; Validate accepts every instance.
+    /// Business entity behind ISensitivity; Validate accepts every instance.
     /// </summary>
     internal class Sensitivity : EntityBase<ISensitivity>, ISensitivity
     {

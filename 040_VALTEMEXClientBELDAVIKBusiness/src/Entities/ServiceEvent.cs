@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IServiceEvent, written from that contract; Validate accepts every instance.
+    /// Business entity behind IServiceEvent; Validate accepts every instance.
     /// </summary>
     internal class ServiceEvent : EntityBase<IServiceEvent>, IServiceEvent
     {

@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IServiceTask, written from that contract; Validate accepts every instance.
+    /// Business entity behind IServiceTask; Validate accepts every instance.
     /// </summary>
     internal class ServiceTask : EntityBase<IServiceTask>, IServiceTask
     {

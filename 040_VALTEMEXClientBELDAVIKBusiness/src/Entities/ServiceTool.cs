@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IServiceTool, written from that contract; Validate accepts every instance.
+    /// Business entity behind IServiceTool; Validate accepts every instance.
     /// </summary>
     internal class ServiceTool : EntityBase<IServiceTool>, IServiceTool
     {

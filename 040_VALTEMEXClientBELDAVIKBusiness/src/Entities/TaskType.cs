@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind ITaskType, written from that contract; Validate accepts every instance.
+    /// Business entity behind ITaskType; Validate accepts every instance.
     /// </summary>
     internal class TaskType : EntityBase<ITaskType>, ITaskType
     {

@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind ITemperature, written from that contract; Validate accepts every instance.
+    /// Business entity behind ITemperature; Validate accepts every instance.
     /// </summary>
     internal class Temperature : EntityBase<ITemperature>, ITemperature
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind ITemperatureTolerance, written from that contract; Validate accepts every instance.
+    /// Business entity behind ITemperatureTolerance; Validate accepts every instance.
     /// </summary>
     internal class TemperatureTolerance : EntityBase<ITemperatureTolerance>, ITemperatureTolerance
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind ITerritory, written from that contract; Validate accepts every instance.
+    /// Business entity behind ITerritory; Validate accepts every instance.
     /// </summary>
     internal class Territory : EntityBase<ITerritory>, ITerritory
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IUnitOfMeasure, written from that contract; Validate accepts every instance.
+    /// Business entity behind IUnitOfMeasure; Validate accepts every instance.
     /// </summary>
     internal class UnitOfMeasure : EntityBase<IUnitOfMeasure>, IUnitOfMeasure
     {

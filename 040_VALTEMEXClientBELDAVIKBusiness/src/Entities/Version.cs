@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Entities
 {
     /// <summary>
-    /// Business entity behind IVersion, written from that contract; Validate accepts every instance.
+    /// Business entity behind IVersion; Validate accepts every instance.
     /// </summary>
     internal class Version : EntityBase<IVersion>, IVersion
     {

@@ -4,8 +4,8 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the EnvironmentalFactorLocalization entity, written from its members: the
-    /// entity holds its factor and language as the mapped classes, so the contract names them so.
+    /// Contract of the EnvironmentalFactorLocalization entity: the entity holds its factor and
+    /// language as the mapped classes, so the contract names them so.
     /// </summary>
     public interface IEnvironmentalFactorLocalization : IEntity, IEntity<IEnvironmentalFactorLocalization>
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the EventLog entity, written from the members of Entities/EventLog.cs.
+    /// Contract of the EventLog entity.
     /// </summary>
     public interface IEventLog : IEntity, IEntity<IEventLog>
     {

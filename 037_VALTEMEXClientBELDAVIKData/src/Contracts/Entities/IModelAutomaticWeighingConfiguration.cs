@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ModelAutomaticWeighingConfiguration entity, written from the members of Entities/ModelAutomaticWeighingConfiguration.cs.
+    /// Contract of the ModelAutomaticWeighingConfiguration entity.
     /// </summary>
     public interface IModelAutomaticWeighingConfiguration : IEntity, IEntity<IModelAutomaticWeighingConfiguration>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SalesLeadType entity, written from the members of Data/Entities/SalesLeadType.cs.
+    /// Contract of the SalesLeadType entity.
     /// </summary>
     public interface ISalesLeadType : IEntity, IEntity<ISalesLeadType>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SalesOrg entity, written from the members of Data/Entities/SalesOrg.cs.
+    /// Contract of the SalesOrg entity.
     /// </summary>
     public interface ISalesOrg : IEntity, IEntity<ISalesOrg>
     {

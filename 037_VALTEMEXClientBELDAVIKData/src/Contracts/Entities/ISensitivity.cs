@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Sensitivity entity, written from the members of Data/Entities/Sensitivity.cs.
+    /// Contract of the Sensitivity entity.
     /// </summary>
     public interface ISensitivity : IEntity, IEntity<ISensitivity>
     {

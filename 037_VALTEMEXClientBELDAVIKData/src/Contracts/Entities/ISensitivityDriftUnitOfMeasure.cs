@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SensitivityDriftUnitOfMeasure entity, written from the members of Data/Entities/SensitivityDriftUnitOfMeasure.cs.
+    /// Contract of the SensitivityDriftUnitOfMeasure entity.
     /// </summary>
     public interface ISensitivityDriftUnitOfMeasure : IEntity, IEntity<ISensitivityDriftUnitOfMeasure>
     {

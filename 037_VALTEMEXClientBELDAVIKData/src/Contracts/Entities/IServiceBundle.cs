@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceBundle entity, written from the members of Data/Entities/ServiceBundle.cs.
+    /// Contract of the ServiceBundle entity.
     /// </summary>
     public interface IServiceBundle : IEntity, IEntity<IServiceBundle>
     {

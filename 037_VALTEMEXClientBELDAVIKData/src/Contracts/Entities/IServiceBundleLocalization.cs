@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceBundleLocalization entity, written from the members of Data/Entities/ServiceBundleLocalization.cs.
+    /// Contract of the ServiceBundleLocalization entity.
     /// </summary>
     public interface IServiceBundleLocalization : ILocalization, IEntity, IEntity<IServiceBundleLocalization>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceDocumentData entity, written from the members of Entities/ServiceDocumentData.cs.
+    /// Contract of the ServiceDocumentData entity.
     /// </summary>
     public interface IServiceDocumentData : IEntity, IEntity<IServiceDocumentData>
     {

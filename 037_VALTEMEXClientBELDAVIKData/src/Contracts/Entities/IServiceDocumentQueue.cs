@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceDocumentQueue entity, written from the members of Data/Entities/ServiceDocumentQueue.cs.
+    /// Contract of the ServiceDocumentQueue entity.
     /// </summary>
     public interface IServiceDocumentQueue : IEntity, IEntity<IServiceDocumentQueue>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceDocumentStatus entity, written from the members of Data/Entities/ServiceDocumentStatus.cs.
+    /// Contract of the ServiceDocumentStatus entity.
     /// </summary>
     public interface IServiceDocumentStatus : IEntity, IEntity<IServiceDocumentStatus>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceDocumentType entity, written from the members of Data/Entities/ServiceDocumentType.cs.
+    /// Contract of the ServiceDocumentType entity.
     /// </summary>
     public interface IServiceDocumentType : IEntity, IEntity<IServiceDocumentType>
     {

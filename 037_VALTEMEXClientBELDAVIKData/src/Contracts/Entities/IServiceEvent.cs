@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceEvent entity, written from the members of Data/Entities/ServiceEvent.cs.
+    /// Contract of the ServiceEvent entity.
     /// </summary>
     public interface IServiceEvent : IEntity, IEntity<IServiceEvent>
     {

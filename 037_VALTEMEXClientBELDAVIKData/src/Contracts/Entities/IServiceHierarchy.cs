@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceHierarchy entity, written from the members of Data/Entities/ServiceHierarchy.cs.
+    /// Contract of the ServiceHierarchy entity.
     /// </summary>
     public interface IServiceHierarchy : IEntity, IEntity<IServiceHierarchy>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceHierarchyLocalization entity, written from the members of Data/Entities/ServiceHierarchyLocalization.cs.
+    /// Contract of the ServiceHierarchyLocalization entity.
     /// </summary>
     public interface IServiceHierarchyLocalization : ILocalization, IEntity, IEntity<IServiceHierarchyLocalization>
     {

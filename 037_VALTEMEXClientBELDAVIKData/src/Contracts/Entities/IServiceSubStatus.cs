@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceSubStatus entity, written from the members of Data/Entities/ServiceSubStatus.cs.
+    /// Contract of the ServiceSubStatus entity.
     /// </summary>
     public interface IServiceSubStatus : IEntity, IEntity<IServiceSubStatus>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceSubStatusChangeReason entity, written from the members of Entities/ServiceSubStatusChangeReason.cs.
+    /// Contract of the ServiceSubStatusChangeReason entity.
     /// </summary>
     public interface IServiceSubStatusChangeReason : IEntity, IEntity<IServiceSubStatusChangeReason>
     {

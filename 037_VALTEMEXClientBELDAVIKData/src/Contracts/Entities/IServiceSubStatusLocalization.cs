@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceSubStatusLocalization entity, written from the members of Data/Entities/ServiceSubStatusLocalization.cs.
+    /// Contract of the ServiceSubStatusLocalization entity.
     /// </summary>
     public interface IServiceSubStatusLocalization : ILocalization, IEntity, IEntity<IServiceSubStatusLocalization>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceSubType entity, written from the members of Data/Entities/ServiceSubType.cs.
+    /// Contract of the ServiceSubType entity.
     /// </summary>
     public interface IServiceSubType : IEntity, IEntity<IServiceSubType>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceSubTypeLocalization entity, written from the members of Data/Entities/ServiceSubTypeLocalization.cs.
+    /// Contract of the ServiceSubTypeLocalization entity.
     /// </summary>
     public interface IServiceSubTypeLocalization : ILocalization, IEntity, IEntity<IServiceSubTypeLocalization>
     {

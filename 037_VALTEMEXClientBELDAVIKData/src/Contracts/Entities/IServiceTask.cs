@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceTask entity, written from the members of Data/Entities/ServiceTask.cs.
+    /// Contract of the ServiceTask entity.
     /// </summary>
     public interface IServiceTask : IEntity, IEntity<IServiceTask>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ServiceTool entity, written from the members of Data/Entities/ServiceTool.cs.
+    /// Contract of the ServiceTool entity.
     /// </summary>
     public interface IServiceTool : IEntity, IEntity<IServiceTool>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ShipToType entity, written from the members of Entities/ShipToType.cs.
+    /// Contract of the ShipToType entity.
     /// </summary>
     public interface IShipToType : IEntity, IEntity<IShipToType>
     {

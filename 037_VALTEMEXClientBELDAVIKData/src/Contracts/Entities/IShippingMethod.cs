@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ShippingMethod entity, written from the members of Entities/ShippingMethod.cs.
+    /// Contract of the ShippingMethod entity.
     /// </summary>
     public interface IShippingMethod : IEntity, IEntity<IShippingMethod>
     {

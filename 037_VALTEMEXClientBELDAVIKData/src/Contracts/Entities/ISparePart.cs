@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePart entity, written from the members of Data/Entities/SparePart.cs.
+    /// Contract of the SparePart entity.
     /// </summary>
     public interface ISparePart : IEntity, IEntity<ISparePart>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartLocalization entity, written from the members of Data/Entities/SparePartLocalization.cs.
+    /// Contract of the SparePartLocalization entity.
     /// </summary>
     public interface ISparePartLocalization : ILocalization, IEntity, IEntity<ISparePartLocalization>
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartOrderDetail entity, written from the members of Entities/SparePartOrderDetail.cs.
+    /// Contract of the SparePartOrderDetail entity.
     /// </summary>
     public interface ISparePartOrderDetail : IEntity, IEntity<ISparePartOrderDetail>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartOrderStatus entity, written from the members of Entities/SparePartOrderStatus.cs.
+    /// Contract of the SparePartOrderStatus entity.
     /// </summary>
     public interface ISparePartOrderStatus : IEntity, IEntity<ISparePartOrderStatus>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartOrderTracking entity, written from the members of Entities/SparePartOrderTracking.cs.
+    /// Contract of the SparePartOrderTracking entity.
     /// </summary>
     public interface ISparePartOrderTracking : IEntity, IEntity<ISparePartOrderTracking>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartSerialNumber entity, written from the members of Entities/SparePartSerialNumber.cs.
+    /// Contract of the SparePartSerialNumber entity.
     /// </summary>
     public interface ISparePartSerialNumber : IEntity, IEntity<ISparePartSerialNumber>
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SparePartsOrder entity, written from the members of Entities/SparePartsOrder.cs.
+    /// Contract of the SparePartsOrder entity.
     /// </summary>
     public interface ISparePartsOrder : IEntity, IEntity<ISparePartsOrder>
     {

@@ -5,7 +5,7 @@ using System.Linq;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Specification entity, written from the members of Data/Entities/Specification.cs.
+    /// Contract of the Specification entity.
     /// </summary>
     public interface ISpecification : IEntity, IEntity<ISpecification>
     {

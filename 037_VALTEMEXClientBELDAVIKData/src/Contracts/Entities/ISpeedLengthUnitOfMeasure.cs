@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SpeedLengthUnitOfMeasure entity, written from the members of Entities/SpeedLengthUnitOfMeasure.cs.
+    /// Contract of the SpeedLengthUnitOfMeasure entity.
     /// </summary>
     public interface ISpeedLengthUnitOfMeasure : IEntity, IEntity<ISpeedLengthUnitOfMeasure>
     {

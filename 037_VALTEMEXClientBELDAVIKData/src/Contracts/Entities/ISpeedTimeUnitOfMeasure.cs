@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SpeedTimeUnitOfMeasure entity, written from the members of Entities/SpeedTimeUnitOfMeasure.cs.
+    /// Contract of the SpeedTimeUnitOfMeasure entity.
     /// </summary>
     public interface ISpeedTimeUnitOfMeasure : IEntity, IEntity<ISpeedTimeUnitOfMeasure>
     {

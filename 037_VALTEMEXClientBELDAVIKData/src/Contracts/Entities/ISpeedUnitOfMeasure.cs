@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the SpeedUnitOfMeasure entity, written from the members of Entities/SpeedUnitOfMeasure.cs.
+    /// Contract of the SpeedUnitOfMeasure entity.
     /// </summary>
     public interface ISpeedUnitOfMeasure : IEntity, IEntity<ISpeedUnitOfMeasure>
     {

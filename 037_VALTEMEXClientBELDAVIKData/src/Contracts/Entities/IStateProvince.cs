@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the StateProvince entity, written from the members of Data/Entities/StateProvince.cs.
+    /// Contract of the StateProvince entity.
     /// </summary>
     public interface IStateProvince : IEntity, IEntity<IStateProvince>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the StateProvinceLocalization entity, written from the members of Entities/StateProvinceLocalization.cs.
+    /// Contract of the StateProvinceLocalization entity.
     /// </summary>
     public interface IStateProvinceLocalization : ILocalization, IEntity, IEntity<IStateProvinceLocalization>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Status entity, written from the members of Data/Entities/Status.cs.
+    /// Contract of the Status entity.
     /// </summary>
     public interface IStatus : IEntity, IEntity<IStatus>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TaskType entity, written from the members of Data/Entities/TaskType.cs.
+    /// Contract of the TaskType entity.
     /// </summary>
     public interface ITaskType : IEntity, IEntity<ITaskType>
     {

@@ -4,7 +4,7 @@ using System;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TechnicianTask entity, written from the members of Data/Entities/TechnicianTask.cs.
+    /// Contract of the TechnicianTask entity.
     /// </summary>
     public interface ITechnicianTask : IEntity, IEntity<ITechnicianTask>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Temperature entity, written from the members of Data/Entities/Temperature.cs.
+    /// Contract of the Temperature entity.
     /// </summary>
     public interface ITemperature : IEntity, IEntity<ITemperature>
     {

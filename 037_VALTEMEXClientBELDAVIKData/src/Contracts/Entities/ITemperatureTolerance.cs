@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TemperatureTolerance entity, written from the members of Data/Entities/TemperatureTolerance.cs.
+    /// Contract of the TemperatureTolerance entity.
     /// </summary>
     public interface ITemperatureTolerance : IEntity, IEntity<ITemperatureTolerance>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TemperatureUnitOfMeasure entity, written from the members of Data/Entities/TemperatureUnitOfMeasure.cs.
+    /// Contract of the TemperatureUnitOfMeasure entity.
     /// </summary>
     public interface ITemperatureUnitOfMeasure : IEntity, IEntity<ITemperatureUnitOfMeasure>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Territory entity, written from the members of Data/Entities/Territory.cs.
+    /// Contract of the Territory entity.
     /// </summary>
     public interface ITerritory : IEntity, IEntity<ITerritory>
     {

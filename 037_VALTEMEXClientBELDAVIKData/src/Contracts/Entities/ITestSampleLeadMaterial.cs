@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TestSampleLeadMaterial entity, written from the members of Entities/TestSampleLeadMaterial.cs.
+    /// Contract of the TestSampleLeadMaterial entity.
     /// </summary>
     public interface ITestSampleLeadMaterial : IEntity, IEntity<ITestSampleLeadMaterial>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TestSampleLeadMaterialLocalization entity, written from the members of Entities/TestSampleLeadMaterialLocalization.cs.
+    /// Contract of the TestSampleLeadMaterialLocalization entity.
     /// </summary>
     public interface ITestSampleLeadMaterialLocalization : ILocalization, IEntity, IEntity<ITestSampleLeadMaterialLocalization>
     {

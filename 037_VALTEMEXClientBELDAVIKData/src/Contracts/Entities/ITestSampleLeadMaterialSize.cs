@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TestSampleLeadMaterialSize entity, written from the members of Entities/TestSampleLeadMaterialSize.cs.
+    /// Contract of the TestSampleLeadMaterialSize entity.
     /// </summary>
     public interface ITestSampleLeadMaterialSize : IEntity, IEntity<ITestSampleLeadMaterialSize>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TestSampleLeadType entity, written from the members of Entities/TestSampleLeadType.cs.
+    /// Contract of the TestSampleLeadType entity.
     /// </summary>
     public interface ITestSampleLeadType : IEntity, IEntity<ITestSampleLeadType>
     {

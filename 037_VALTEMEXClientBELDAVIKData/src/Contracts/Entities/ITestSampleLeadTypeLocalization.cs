@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the TestSampleLeadTypeLocalization entity, written from the members of Entities/TestSampleLeadTypeLocalization.cs.
+    /// Contract of the TestSampleLeadTypeLocalization entity.
     /// </summary>
     public interface ITestSampleLeadTypeLocalization : ILocalization, IEntity, IEntity<ITestSampleLeadTypeLocalization>
     {

@@ -3,7 +3,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the UnitOfMeasure entity, written from the members of Data/Entities/UnitOfMeasure.cs.
+    /// Contract of the UnitOfMeasure entity.
     /// </summary>
     public interface IUnitOfMeasure : IEntity, IEntity<IUnitOfMeasure>
     {

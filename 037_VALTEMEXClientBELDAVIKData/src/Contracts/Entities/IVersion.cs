@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Version entity, written from the members of Data/Entities/Version.cs.
+    /// Contract of the Version entity.
     /// </summary>
     public interface IVersion : IEntity, IEntity<IVersion>
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AccountingIndicator entity, written from the members of Business/Entities/AccountingIndicator.cs.
+    /// Contract of the AccountingIndicator entity.
     /// </summary>
     public interface IAccountingIndicator : IEntity<IAccountingIndicator>, IValidate
     {

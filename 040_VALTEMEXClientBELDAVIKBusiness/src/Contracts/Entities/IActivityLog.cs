@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ActivityLog entity, written from the members of Business/Entities/ActivityLog.cs.
+    /// Contract of the ActivityLog entity.
     /// </summary>
     public interface IActivityLog : IEntity<IActivityLog>, IValidate
     {

@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ApplicationSetting entity, written from the members of Entities/ApplicationSetting.cs.
+    /// Contract of the ApplicationSetting entity.
     /// </summary>
     public interface IApplicationSetting : IEntity<IApplicationSetting>, IValidate
     {

@@ -7,7 +7,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Assignment entity, written from the members of Entities/Assignment.cs.
+    /// Contract of the Assignment entity.
     /// </summary>
     public interface IAssignment : IEntity<IAssignment>, IValidate
     {

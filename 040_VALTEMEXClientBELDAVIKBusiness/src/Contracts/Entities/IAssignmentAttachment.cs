@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AssignmentAttachment entity, written from the members of Entities/AssignmentAttachment.cs.
+    /// Contract of the AssignmentAttachment entity.
     /// </summary>
     public interface IAssignmentAttachment : IEntity<IAssignmentAttachment>, IValidate
     {

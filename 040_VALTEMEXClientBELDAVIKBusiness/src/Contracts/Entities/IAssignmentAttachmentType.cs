@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AssignmentAttachmentType entity, written from the members of Entities/AssignmentAttachmentType.cs.
+    /// Contract of the AssignmentAttachmentType entity.
     /// </summary>
     public interface IAssignmentAttachmentType : IEntity<IAssignmentAttachmentType>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AssignmentStatus entity, written from the members of Entities/AssignmentStatus.cs.
+    /// Contract of the AssignmentStatus entity.
     /// </summary>
     public interface IAssignmentStatus : IEntity<IAssignmentStatus>, IValidate
     {

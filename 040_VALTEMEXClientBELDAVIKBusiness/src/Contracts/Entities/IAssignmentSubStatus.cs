@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AssignmentSubStatus entity, written from the members of Entities/AssignmentSubStatus.cs.
+    /// Contract of the AssignmentSubStatus entity.
     /// </summary>
     public interface IAssignmentSubStatus : IEntity<IAssignmentSubStatus>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AssignmentType entity, written from the members of Entities/AssignmentType.cs.
+    /// Contract of the AssignmentType entity.
     /// </summary>
     public interface IAssignmentType : IEntity<IAssignmentType>, IValidate
     {

@@ -5,7 +5,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
     /// Automatic weighing class: a named class that device and model automatic weighing
-    /// configurations point to (written from AutomaticWeighingClassTranslations).
+    /// configurations point to.
     /// </summary>
     public interface IAutomaticWeighingClass : IEntity<IAutomaticWeighingClass>, IValidate, ICacheable
     {

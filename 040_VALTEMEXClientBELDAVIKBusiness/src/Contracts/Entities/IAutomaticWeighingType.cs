@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the AutomaticWeighingType entity, written from the members of Entities/AutomaticWeighingType.cs.
+    /// Contract of the AutomaticWeighingType entity.
     /// </summary>
     public interface IAutomaticWeighingType : IEntity<IAutomaticWeighingType>, IValidate
     {

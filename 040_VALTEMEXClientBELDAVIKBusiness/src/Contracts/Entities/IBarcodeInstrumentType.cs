@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the BarcodeInstrumentType entity, written from the members of Entities/BarcodeInstrumentType.cs.
+    /// Contract of the BarcodeInstrumentType entity.
     /// </summary>
     public interface IBarcodeInstrumentType : IEntity<IBarcodeInstrumentType>, IValidate
     {

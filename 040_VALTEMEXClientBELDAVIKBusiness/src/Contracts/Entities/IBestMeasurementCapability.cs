@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the BestMeasurementCapability entity, written from the members of Entities/BestMeasurementCapability.cs.
+    /// Contract of the BestMeasurementCapability entity.
     /// </summary>
     public interface IBestMeasurementCapability : IEntity<IBestMeasurementCapability>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the BreakFixCause entity, written from the members of Entities/BreakFixCause.cs.
+    /// Contract of the BreakFixCause entity.
     /// </summary>
     public interface IBreakFixCause : IEntity<IBreakFixCause>, IValidate
     {

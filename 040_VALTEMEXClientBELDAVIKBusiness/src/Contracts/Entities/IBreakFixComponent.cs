@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the BreakFixComponent entity, written from the members of Entities/BreakFixComponent.cs.
+    /// Contract of the BreakFixComponent entity.
     /// </summary>
     public interface IBreakFixComponent : IEntity<IBreakFixComponent>, IValidate
     {

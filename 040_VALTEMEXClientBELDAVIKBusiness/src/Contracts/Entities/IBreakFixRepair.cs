@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the BreakFixRepair entity, written from the members of Entities/BreakFixRepair.cs.
+    /// Contract of the BreakFixRepair entity.
     /// </summary>
     public interface IBreakFixRepair : IEntity<IBreakFixRepair>, IValidate
     {

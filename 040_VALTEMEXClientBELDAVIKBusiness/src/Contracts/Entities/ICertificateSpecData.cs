@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the CertificateSpecData entity, written from the members of Entities/CertificateSpecData.cs.
+    /// Contract of the CertificateSpecData entity.
     /// </summary>
     public interface ICertificateSpecData : IEntity<ICertificateSpecData>, IValidate
     {

@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the CertificationCase entity, written from the members of Entities/CertificationCase.cs.
+    /// Contract of the CertificationCase entity.
     /// </summary>
     public interface ICertificationCase : IEntity<ICertificationCase>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Class entity, written from the members of Business/Entities/Class.cs.
+    /// Contract of the Class entity.
     /// </summary>
     public interface IClass : IEntity<IClass>, IValidate, ICacheable
     {

@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContactChange entity, written from the members of Entities/ContactChange.cs.
+    /// Contract of the ContactChange entity.
     /// </summary>
     public interface IContactChange : IEntity<IContactChange>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContactChange_Function entity, written from the members of Entities/ContactChange_Function.cs.
+    /// Contract of the ContactChange_Function entity.
     /// </summary>
     public interface IContactChange_Function : IEntity<IContactChange_Function>, IValidate
     {

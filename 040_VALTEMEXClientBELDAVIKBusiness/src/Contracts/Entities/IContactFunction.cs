@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContactFunction entity, written from the members of Entities/ContactFunction.cs.
+    /// Contract of the ContactFunction entity.
     /// </summary>
     public interface IContactFunction : IEntity<IContactFunction>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContactTitle entity, written from the members of Entities/ContactTitle.cs.
+    /// Contract of the ContactTitle entity.
     /// </summary>
     public interface IContactTitle : IEntity<IContactTitle>, IValidate
     {

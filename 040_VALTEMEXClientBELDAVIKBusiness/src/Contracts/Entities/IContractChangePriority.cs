@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContractChangePriority entity, written from the members of Entities/ContractChangePriority.cs.
+    /// Contract of the ContractChangePriority entity.
     /// </summary>
     public interface IContractChangePriority : IEntity<IContractChangePriority>, IValidate
     {

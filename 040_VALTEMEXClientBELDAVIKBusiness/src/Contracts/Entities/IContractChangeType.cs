@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContractChangeType entity, written from the members of Entities/ContractChangeType.cs.
+    /// Contract of the ContractChangeType entity.
     /// </summary>
     public interface IContractChangeType : IEntity<IContractChangeType>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContractCoverage entity, written from the members of Entities/ContractCoverage.cs.
+    /// Contract of the ContractCoverage entity.
     /// </summary>
     public interface IContractCoverage : IEntity<IContractCoverage>, IValidate
     {

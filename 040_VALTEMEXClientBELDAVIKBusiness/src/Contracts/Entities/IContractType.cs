@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the ContractType entity, written from the members of Entities/ContractType.cs.
+    /// Contract of the ContractType entity.
     /// </summary>
     public interface IContractType : IEntity<IContractType>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Country entity, written from the members of Business/Entities/Country.cs.
+    /// Contract of the Country entity.
     /// </summary>
     public interface ICountry : IEntity<ICountry>, IValidate
     {

@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the Customer entity, written from the members of Business/Entities/Customer.cs.
+    /// Contract of the Customer entity.
     /// </summary>
     public interface ICustomer : IEntity<ICustomer>, IValidate
     {

@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the CustomerSignatureReason entity, written from the members of Business/Entities/CustomerSignatureReason.cs.
+    /// Contract of the CustomerSignatureReason entity.
     /// </summary>
     public interface ICustomerSignatureReason : IEntity<ICustomerSignatureReason>, IValidate
     {

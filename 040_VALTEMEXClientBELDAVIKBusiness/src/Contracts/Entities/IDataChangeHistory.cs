@@ -5,7 +5,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the DataChangeHistory entity, written from the members of Business/Entities/DataChangeHistory.cs.
+    /// Contract of the DataChangeHistory entity.
     /// </summary>
     public interface IDataChangeHistory : IEntity<IDataChangeHistory>, IValidate
     {

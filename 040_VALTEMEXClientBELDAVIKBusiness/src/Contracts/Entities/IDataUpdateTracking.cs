@@ -4,7 +4,7 @@ using VALTEMEX.Core;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities
 {
     /// <summary>
-    /// Contract of the DataUpdateTracking entity, written from the members of Entities/DataUpdateTracking.cs.
+    /// Contract of the DataUpdateTracking entity.
     /// </summary>
     public interface IDataUpdateTracking : IEntity<IDataUpdateTracking>, IValidate
     {

@@ -6,7 +6,7 @@ using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
 {
     /// <summary>
-    /// Business process contract of ContactTitleProcess, written from the public members of that class.
+    /// Business process contract of ContactTitleProcess.
     /// </summary>
     public interface IContactTitleProcess
     {

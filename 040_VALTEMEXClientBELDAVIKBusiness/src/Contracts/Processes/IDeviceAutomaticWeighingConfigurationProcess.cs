@@ -5,7 +5,7 @@ using VALTEMEX.Client.BELDAVIK.Contracts;
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
 {
     /// <summary>
-    /// Business process contract of DeviceAutomaticWeighingConfigurationProcess, written from the public members of that class.
+    /// Business process contract of DeviceAutomaticWeighingConfigurationProcess.
     /// </summary>
     public interface IDeviceAutomaticWeighingConfigurationProcess
     {

@@ -2,7 +2,7 @@
 namespace VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes
 {
     /// <summary>
-    /// Business process contract of SpeedLengthUnitOfMeasureProcess, written from the public members of that class.
+    /// Business process contract of SpeedLengthUnitOfMeasureProcess.
     /// </summary>
     public interface ISpeedLengthUnitOfMeasureProcess
     {
