@@ -196,22 +196,22 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 List<BarcodeInstrumentType> barcodeTypes = dataAccess.Query<BarcodeInstrumentType>().ToList();
                 foreach (BarcodeInstrumentType barcodeType in barcodeTypes)
                 {
-                    List<BarcodeInstrumentTypeLocalization> local = dataAccess.Query<BarcodeInstrumentTypeLocalization>().Where(x => x.BarcodeInstrumentType.Id == barcodeType.Id).ToList();
+                    List<BarcodeInstrumentTypeLocalization> localizations = dataAccess.Query<BarcodeInstrumentTypeLocalization>().Where(x => x.BarcodeInstrumentType.Id == barcodeType.Id).ToList();
                     // The stored code is trimmed and compared case-insensitively, so "deu " in the
                     // database matches "DEU" requested.
-                    BarcodeInstrumentTypeLocalization str = local.FirstOrDefault(x => x.Language.ThreeLetterLanguageCode.Trim().Equals(threeLetterLanguageCode, StringComparison.OrdinalIgnoreCase));
+                    BarcodeInstrumentTypeLocalization requestedLocalization = localizations.FirstOrDefault(x => x.Language.ThreeLetterLanguageCode.Trim().Equals(threeLetterLanguageCode, StringComparison.OrdinalIgnoreCase));
                     // The fallback is fixed to the two-letter code EN here rather than taken from
                     // a parameter.
-                    BarcodeInstrumentTypeLocalization strEn = local.FirstOrDefault(x => x.Language.TwoLetterLanguageCode.Trim().Equals("EN", StringComparison.OrdinalIgnoreCase));
+                    BarcodeInstrumentTypeLocalization englishLocalization = localizations.FirstOrDefault(x => x.Language.TwoLetterLanguageCode.Trim().Equals("EN", StringComparison.OrdinalIgnoreCase));
 
                     // If neither translation exists, Description stays as it was loaded.
-                    if (str != null)
+                    if (requestedLocalization != null)
                     {
-                        barcodeType.Description = str.Description;
+                        barcodeType.Description = requestedLocalization.Description;
                     }
-                    else if (strEn != null)
+                    else if (englishLocalization != null)
                     {
-                        barcodeType.Description = strEn.Description;
+                        barcodeType.Description = englishLocalization.Description;
                     }
                 }
 
