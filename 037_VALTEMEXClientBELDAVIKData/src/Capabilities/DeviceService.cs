@@ -451,21 +451,21 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     device.ServiceHierarchy = s.Read<ServiceHierarchy>(device.ServiceHierarchy.Id);
                 }
 
-                IDevice o = null;
+                IDevice existingDevice = null;
                 if (device.Customer != null)
                 {
-                    o = s.Query<Device>().FirstOrDefault(m => m.SerialNumber == device.SerialNumber && m.Customer.Id == device.Customer.Id);
+                    existingDevice = s.Query<Device>().FirstOrDefault(m => m.SerialNumber == device.SerialNumber && m.Customer.Id == device.Customer.Id);
                 }
                 else
                 {
-                    o = s.Query<Device>().FirstOrDefault(m => m.SerialNumber == device.SerialNumber && m.Customer == null);
+                    existingDevice = s.Query<Device>().FirstOrDefault(m => m.SerialNumber == device.SerialNumber && m.Customer == null);
                 }
 
-                if (o != null)
+                if (existingDevice != null)
                 {
                     // Reusing the found id makes the save update that row instead of inserting a
                     // duplicate serial number for the customer.
-                    device.EntityId.Id = o.EntityId.Id;
+                    device.EntityId.Id = existingDevice.EntityId.Id;
                 }
 
                 // The id returned by the save is written back so callers hold the stored key.
