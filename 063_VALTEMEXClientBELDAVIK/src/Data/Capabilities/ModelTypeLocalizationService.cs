@@ -92,16 +92,16 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 {
                     //Overwrite the translation with requested language
                     var requestedLanguage = session.Query<ModelTypeLocalization>().Where(m => m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).ToList();
-                    foreach (var c1 in requestedLanguage)
+                    foreach (var translation in requestedLanguage)
                     {
                         // A match replaces the English row at the same index, keeping the order.
                         // For example, with English rows [A, B, C] and a translation of B, the
                         // result is [A, B', C].
-                        var itemFound = englishLocalization.FindIndex(x => x.ModelType.Id == c1.ModelType.Id);
-                        if (itemFound >= 0)
+                        var englishIndex = englishLocalization.FindIndex(x => x.ModelType.Id == translation.ModelType.Id);
+                        if (englishIndex >= 0)
                         {
-                            englishLocalization.RemoveAt(itemFound);
-                            englishLocalization.Insert(itemFound, c1);
+                            englishLocalization.RemoveAt(englishIndex);
+                            englishLocalization.Insert(englishIndex, translation);
                         }
                     }
                 }
@@ -133,13 +133,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 {
                     //Overwrite the translation with requested language
                     var requestedLanguage = session.Query<ModelTypeLocalization>().Where(m => m.Language.TwoLetterLanguageCode == twoLetterLanguageCode).ToList();
-                    foreach (var c1 in requestedLanguage)
+                    foreach (var translation in requestedLanguage)
                     {
-                        var itemFound = englishLocalization.FindIndex(x => x.ModelType.Id == c1.ModelType.Id);
-                        if (itemFound >= 0)
+                        var englishIndex = englishLocalization.FindIndex(x => x.ModelType.Id == translation.ModelType.Id);
+                        if (englishIndex >= 0)
                         {
-                            englishLocalization.RemoveAt(itemFound);
-                            englishLocalization.Insert(itemFound, c1);
+                            englishLocalization.RemoveAt(englishIndex);
+                            englishLocalization.Insert(englishIndex, translation);
                         }
                     }
                 }
