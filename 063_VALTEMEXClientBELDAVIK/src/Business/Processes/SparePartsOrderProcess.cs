@@ -94,7 +94,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         {
             // The list goes to SQL Server in chunks of 2000 identifiers because each one becomes
             // its own query parameter and the server limits how many one statement can take.
-            const int o = 2000;
+            const int chunkSize = 2000;
             var page = 0;
 
             try
@@ -105,7 +105,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 {
                     // An empty list gives an empty first chunk, so the loop never runs and no
                     // update is sent.
-                    var items = partOrderIdList.Take(o).ToList();
+                    var items = partOrderIdList.Take(chunkSize).ToList();
 
                     while (items.Any())
                     {
@@ -121,7 +121,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                         // page already counts the chunks sent, so Skip(2000 * page) starts at the
                         // next one; with 4500 identifiers the chunks are 0-1999, 2000-3999 and
                         // 4000-4499, and the fourth Take is empty and ends the loop.
-                        items = partOrderIdList.Skip(o*page).Take(o).ToList();
+                        items = partOrderIdList.Skip(chunkSize*page).Take(chunkSize).ToList();
                     }
                 }
             }
@@ -134,7 +134,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         public void MarkSparePartOrderItemsAsCompleted(IList<string> partOrderIdList)
         {
             // Chunked the same way as MarkOrderAsError, 2000 identifiers per statement.
-            const int o = 2000;
+            const int chunkSize = 2000;
             var page = 0;
 
             try
@@ -143,7 +143,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
                 using (var access = _dac.Open())
                 {
-                    var items = partOrderIdList.Take(o).ToList();
+                    var items = partOrderIdList.Take(chunkSize).ToList();
 
                     while (items.Any())
                     {
@@ -158,7 +158,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
                         // Moves to the next 2000-item window; the loop stops on the first empty
                         // window.
-                        items = partOrderIdList.Skip(o * page).Take(o).ToList();
+                        items = partOrderIdList.Skip(chunkSize * page).Take(chunkSize).ToList();
                     }
                 }
             }
@@ -309,7 +309,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         {
             // Chunked like the update methods; the results of every chunk are gathered into one
             // list.
-            const int o = 2000;
+            const int chunkSize = 2000;
             var page = 0;
 
             try
@@ -319,7 +319,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                 using (var access = _dac.Open())
                 {
                     var res = new List<string>();
-                    var items = partIds.Take(o).ToList();
+                    var items = partIds.Take(chunkSize).ToList();
 
                     while (items.Any())
                     {
@@ -332,7 +332,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
                         res.AddRange(query.List<string>());
                         
-                        items = partIds.Skip(o * page).Take(o).ToList();
+                        items = partIds.Skip(chunkSize * page).Take(chunkSize).ToList();
                     }
 
                     // An empty input list returns an empty list and sends no query.
