@@ -94,7 +94,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         {
             // The proxy is created before the try, so the catch block can always roll back through
             // it.
-            var tp = proxyFactory.CreateProxy<Contracts.Processes.ITransactionProcess>();
+            var transactionProxy = proxyFactory.CreateProxy<Contracts.Processes.ITransactionProcess>();
             try
             {
                 sessionProcess.OpenSession();
@@ -103,7 +103,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                     // The remote transaction starts only after the local session and data access
                     // component are open. If opening them throws, the catch still calls Rollback
                     // with no transaction begun.
-                    tp.Call(x => x.BeginTransaction());
+                    transactionProxy.Call(x => x.BeginTransaction());
                     foreach (var cmc in cmcs)
                     {
                         // Matching is by ServerCmcId only. A duplicate id in cmcs hits the row
@@ -140,7 +140,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
                     // Flush sends the pending inserts, updates and deletes to the database before
                     // the remote commit, so a flush failure leads to rollback, not commit.
                     idac.Session.Flush();
-                    tp.Call(x => x.Commit());
+                    transactionProxy.Call(x => x.Commit());
                 }
             }
             catch (Exception)
@@ -148,7 +148,7 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
 
                 // Any failure, including a failed Commit, triggers Rollback, and the original
                 // exception is rethrown.
-                tp.Call(x=>x.Rollback());
+                transactionProxy.Call(x=>x.Rollback());
                 throw;
             }
             finally

@@ -55,7 +55,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         /// </summary>
         public bool UpdateEquipmentIsFavorite(long equipmentId, bool isFavorite)
         {
-            var ret = false;
+            var updated = false;
             using (var session = _dac.Open())
             {
                 // Matches on the local primary key, not on ServerId.
@@ -65,10 +65,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     equipment.IsFavorite = isFavorite;
 
                     session.Save(equipment);
-                    ret = true;
+                    updated = true;
                 }
             }
-            return ret;
+            return updated;
         }
 
         /// <summary>
