@@ -13,17 +13,17 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Entities
         public bool DataHasChanged { get; set; }
 
         /// <summary>
-        /// Checks whether obj1 and obj2 are equal. If not, sets DataHasChanged to true.
-        /// Then sets obj1 to obj2.
+        /// Checks whether field and value are equal. If not, sets DataHasChanged to true.
+        /// Then sets field to value.
         /// </summary>
-        protected void DataChangeCheck<TT>(ref TT obj1, TT obj2)
+        protected void DataChangeCheck<TT>(ref TT field, TT value)
         {
             // Unequal values set the flag and equal values leave it alone, so a flag raised by an
             // earlier edit is never cleared here.
-            if (!ValuesEqual(obj1, obj2))
+            if (!ValuesEqual(field, value))
                 DataHasChanged = true;
             // Assigned even when equal, so the field always holds the latest value passed in.
-            obj1 = obj2;
+            field = value;
         }
 
         /// <summary>
