@@ -63,8 +63,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // The row is reread by id in this session before deleting, because the caller's
                 // object was loaded in a session that has since closed.
-                var appset = session.Read<Entities.Temperature>(temperature.EntityId.Id);
-                session.Delete(appset);
+                var storedTemperature = session.Read<Entities.Temperature>(temperature.EntityId.Id);
+                session.Delete(storedTemperature);
             }
         }
 

@@ -58,8 +58,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // Reloaded in this session so the delete acts on an object the session knows
                 // about.
-                var appset = session.Read<Entities.TemperatureTolerance>(temperatureTolerance.EntityId.Id);
-                session.Delete(appset);
+                var storedTolerance = session.Read<Entities.TemperatureTolerance>(temperatureTolerance.EntityId.Id);
+                session.Delete(storedTolerance);
             }
         }
 
