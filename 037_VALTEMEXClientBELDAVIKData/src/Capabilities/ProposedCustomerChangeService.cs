@@ -92,10 +92,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var dataAccess = _dac.Open())
             {
-                var pccfdb = dataAccess.Query<ProposedCustomerChange>().Where(x => x.CustomerId == customerId.Id).FirstOrDefault();
-                if (pccfdb != null)
+                var proposedCustomerChange = dataAccess.Query<ProposedCustomerChange>().Where(x => x.CustomerId == customerId.Id).FirstOrDefault();
+                if (proposedCustomerChange != null)
                 {
-                    dataAccess.Delete(pccfdb);
+                    dataAccess.Delete(proposedCustomerChange);
                 }
             }
         }

@@ -32,16 +32,16 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             if (id == null) throw new ArgumentNullException("id");
             using (var conn = _dac.Open())
             {
-                var testSamples = conn.Read<TestSampleLeadType>(id.Id);
+                var testSampleLeadType = conn.Read<TestSampleLeadType>(id.Id);
                 // A missing row is reported as ArgumentOutOfRangeException carrying the requested
                 // id, not as a null return.
-                if (testSamples == null) throw new ArgumentOutOfRangeException("id", id.Id, string.Format("No TestSampleLeadType found for Id equal {0}", id.Id));
+                if (testSampleLeadType == null) throw new ArgumentOutOfRangeException("id", id.Id, string.Format("No TestSampleLeadType found for Id equal {0}", id.Id));
                 // The description set here is the one chosen for the requested language from all
                 // translations of this row.
-                testSamples.Description = conn.Query<TestSampleLeadTypeLocalization>()
-                    .Where(x => x.TestSampleLeadType.Id == testSamples.Id).Cast<ILocalization>()
+                testSampleLeadType.Description = conn.Query<TestSampleLeadTypeLocalization>()
+                    .Where(x => x.TestSampleLeadType.Id == testSampleLeadType.Id).Cast<ILocalization>()
                     .ToList().GetLocalizedDescription(threeLetterLanguageCode);
-                return testSamples;
+                return testSampleLeadType;
             }
         }
 
@@ -51,13 +51,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             using (var conn = _dac.Open())
             {
                 // When several rows share the code, only the first one the query returns is used.
-                var testSamples = conn.Query<TestSampleLeadType>().FirstOrDefault(x => x.Code == code);
-                if (testSamples == null) throw new ArgumentOutOfRangeException("code", code, "No TestSampleLeadType found for Code equal " + code);
+                var testSampleLeadType = conn.Query<TestSampleLeadType>().FirstOrDefault(x => x.Code == code);
+                if (testSampleLeadType == null) throw new ArgumentOutOfRangeException("code", code, "No TestSampleLeadType found for Code equal " + code);
 
-                testSamples.Description = conn.Query<TestSampleLeadTypeLocalization>()
-                    .Where(x => x.TestSampleLeadType.Id == testSamples.Id).Cast<ILocalization>()
+                testSampleLeadType.Description = conn.Query<TestSampleLeadTypeLocalization>()
+                    .Where(x => x.TestSampleLeadType.Id == testSampleLeadType.Id).Cast<ILocalization>()
                     .ToList().GetLocalizedDescription(threeLetterLanguageCode);
-                return testSamples;
+                return testSampleLeadType;
             }
         }
 
