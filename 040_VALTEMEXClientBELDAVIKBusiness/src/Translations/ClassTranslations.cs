@@ -32,12 +32,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
 			// A fresh instance from the container, so the result is never the same object as the
 			// input.
-			var modelDefinitionEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IClass>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IClass>();
 
-			modelDefinitionEntity.EntityId.Id = entity.EntityId.Id;
-			modelDefinitionEntity.Name = entity.Name;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
 
-			return modelDefinitionEntity;
+			return dataEntity;
 		}
 
 	}

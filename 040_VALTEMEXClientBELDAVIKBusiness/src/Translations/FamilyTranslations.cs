@@ -30,12 +30,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 			}
 
 			// Each call resolves a new instance. Only the Id and Name are set on it.
-			var modelDefinitionEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IFamily>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IFamily>();
 
-			modelDefinitionEntity.EntityId.Id = entity.EntityId.Id;
-			modelDefinitionEntity.Name = entity.Name;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
 			
-			return modelDefinitionEntity;
+			return dataEntity;
 		}
 
 	}

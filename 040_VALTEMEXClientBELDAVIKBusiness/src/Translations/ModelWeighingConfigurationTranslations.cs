@@ -71,55 +71,55 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 				return default(VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IModelWeighingConfiguration);
 			}
 
-			var productDataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IModelWeighingConfiguration>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IModelWeighingConfiguration>();
 
-			productDataEntity.EntityId.Id = entity.EntityId.Id;
-			productDataEntity.Name = entity.Name;
-			productDataEntity.Capacity1 = entity.Capacity1;
-			productDataEntity.Capacity2 = entity.Capacity2;
-			productDataEntity.Capacity3 = entity.Capacity3;
-			productDataEntity.Capacity4 = entity.Capacity4;
-			productDataEntity.D1 = entity.D1;
-			productDataEntity.D2 = entity.D2;
-			productDataEntity.D3 = entity.D3;
-			productDataEntity.D4 = entity.D4;
-			productDataEntity.E1 = entity.E1;
-			productDataEntity.E2 = entity.E2;
-			productDataEntity.E3 = entity.E3;
-			productDataEntity.E4 = entity.E4;
-			productDataEntity.CustomConfiguration = entity.CustomConfiguration;
-			productDataEntity.Ranges = entity.Ranges;
-			productDataEntity.WeighingPanTechnology = entity.WeighingPanTechnology;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
+			dataEntity.Capacity1 = entity.Capacity1;
+			dataEntity.Capacity2 = entity.Capacity2;
+			dataEntity.Capacity3 = entity.Capacity3;
+			dataEntity.Capacity4 = entity.Capacity4;
+			dataEntity.D1 = entity.D1;
+			dataEntity.D2 = entity.D2;
+			dataEntity.D3 = entity.D3;
+			dataEntity.D4 = entity.D4;
+			dataEntity.E1 = entity.E1;
+			dataEntity.E2 = entity.E2;
+			dataEntity.E3 = entity.E3;
+			dataEntity.E4 = entity.E4;
+			dataEntity.CustomConfiguration = entity.CustomConfiguration;
+			dataEntity.Ranges = entity.Ranges;
+			dataEntity.WeighingPanTechnology = entity.WeighingPanTechnology;
 
 			// Under loadAll, a null reference becomes null, because each nested ToDataEntity
 			// returns null for null input.
 			if (loadAll)
 			{
-				productDataEntity.Model = entity.Model.ToDataEntity(true);
-				productDataEntity.RangeType = entity.RangeType.ToDataEntity();
-				productDataEntity.Class = entity.Class.ToDataEntity();
-				productDataEntity.UnitOfMeasure = entity.UnitOfMeasure.ToDataEntity();
-				productDataEntity.InstrumentType = entity.InstrumentType.ToDataEntity();
+				dataEntity.Model = entity.Model.ToDataEntity(true);
+				dataEntity.RangeType = entity.RangeType.ToDataEntity();
+				dataEntity.Class = entity.Class.ToDataEntity();
+				dataEntity.UnitOfMeasure = entity.UnitOfMeasure.ToDataEntity();
+				dataEntity.InstrumentType = entity.InstrumentType.ToDataEntity();
 			}
 			else
 			{
-				productDataEntity.Model = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IModel>();
-				productDataEntity.Model.EntityId.Id = entity.Model.EntityId.Id;
+				dataEntity.Model = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IModel>();
+				dataEntity.Model.EntityId.Id = entity.Model.EntityId.Id;
 
-				productDataEntity.RangeType = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IRangeType>();
-				productDataEntity.RangeType.EntityId.Id = entity.RangeType.EntityId.Id;
+				dataEntity.RangeType = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IRangeType>();
+				dataEntity.RangeType.EntityId.Id = entity.RangeType.EntityId.Id;
 
-				productDataEntity.Class = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IClass>();
-				productDataEntity.Class.EntityId.Id = entity.Class.EntityId.Id;
+				dataEntity.Class = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IClass>();
+				dataEntity.Class.EntityId.Id = entity.Class.EntityId.Id;
 
-				productDataEntity.UnitOfMeasure = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IUnitOfMeasure>();
-				productDataEntity.UnitOfMeasure.EntityId.Id = entity.UnitOfMeasure.EntityId.Id;
+				dataEntity.UnitOfMeasure = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IUnitOfMeasure>();
+				dataEntity.UnitOfMeasure.EntityId.Id = entity.UnitOfMeasure.EntityId.Id;
 
-				productDataEntity.InstrumentType = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IInstrumentType>();
-				productDataEntity.InstrumentType.EntityId.Id = entity.InstrumentType.EntityId.Id;
+				dataEntity.InstrumentType = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IInstrumentType>();
+				dataEntity.InstrumentType.EntityId.Id = entity.InstrumentType.EntityId.Id;
 			}
 
-			return productDataEntity;
+			return dataEntity;
 		}
 
 	}

@@ -34,13 +34,13 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
 			// Id, Name and NumberOfRanges are the only values set. Anything else on the resolved
 			// instance keeps its container default.
-			var modelDefinitionEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IRangeType>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IRangeType>();
 
-			modelDefinitionEntity.EntityId.Id = entity.EntityId.Id;
-			modelDefinitionEntity.Name = entity.Name;
-			modelDefinitionEntity.NumberOfRanges = entity.NumberOfRanges;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
+			dataEntity.NumberOfRanges = entity.NumberOfRanges;
 
-			return modelDefinitionEntity;
+			return dataEntity;
 		}
 	}
 }

@@ -34,14 +34,14 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
 			// The patch fields are copied without any check, so a message may come along even when
 			// PatchReady is false.
-			var modelDefinitionEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IServiceTool>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IServiceTool>();
 
-			modelDefinitionEntity.EntityId.Id = entity.EntityId.Id;
-			modelDefinitionEntity.Name = entity.Name;
-			modelDefinitionEntity.PatchMessage = entity.PatchMessage;
-			modelDefinitionEntity.PatchReady = entity.PatchReady;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
+			dataEntity.PatchMessage = entity.PatchMessage;
+			dataEntity.PatchReady = entity.PatchReady;
 
-			return modelDefinitionEntity;
+			return dataEntity;
 		}
 	}
 }

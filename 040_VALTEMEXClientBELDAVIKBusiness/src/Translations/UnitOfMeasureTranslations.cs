@@ -31,12 +31,12 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
 			// Each call resolves a new data instance, so two calls made with the same unit produce
 			// two separate objects.
-			var modelDefinitionEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IUnitOfMeasure>();
+			var dataEntity = Container.Current.Resolve<VALTEMEX.Client.BELDAVIK.Data.Contracts.Entities.IUnitOfMeasure>();
 
-			modelDefinitionEntity.EntityId.Id = entity.EntityId.Id;
-			modelDefinitionEntity.Name = entity.Name;
+			dataEntity.EntityId.Id = entity.EntityId.Id;
+			dataEntity.Name = entity.Name;
 
-			return modelDefinitionEntity;
+			return dataEntity;
 		}
     }
 }
