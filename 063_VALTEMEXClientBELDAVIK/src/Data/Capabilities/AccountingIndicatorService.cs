@@ -32,9 +32,9 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // All indicators are loaded first; one localization query then runs per indicator,
                 // so N indicators cost N+1 queries.
-                var certificates = da.Query<AccountingIndicator>().ToList();
+                var accountingIndicators = da.Query<AccountingIndicator>().ToList();
 
-                foreach (AccountingIndicator accountingIndicator in certificates)
+                foreach (AccountingIndicator accountingIndicator in accountingIndicators)
                 {
                     //from all available localizations get best one for current language
                     var localizations = da.Query<AccountingIndicatorLocalization>().Where(x => x.AccountingIndicator.Id == accountingIndicator.Id).ToList().Cast<ILocalization>().ToList();
@@ -43,7 +43,7 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                     accountingIndicator.Description = Utility.GetLocalizedDescription(localizations, threeLetterLanguageCode);
                 }
 
-                return certificates.Cast<IAccountingIndicator>().ToList();
+                return accountingIndicators.Cast<IAccountingIndicator>().ToList();
             }
         }
 
@@ -53,11 +53,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // The entity is read by id and used without a null check before its localizations
                 // are queried.
-                var certificate = da.Read<AccountingIndicator>(id.Id);
+                var accountingIndicator = da.Read<AccountingIndicator>(id.Id);
                 //from all available localizations get best one for current language
-                var localizations = da.Query<AccountingIndicatorLocalization>().Where(x => x.AccountingIndicator.Id == certificate.Id).ToList().Cast<ILocalization>().ToList();
-                certificate.Description = Utility.GetLocalizedDescription(localizations, threeLetterLanguageCode);
-                return certificate;
+                var localizations = da.Query<AccountingIndicatorLocalization>().Where(x => x.AccountingIndicator.Id == accountingIndicator.Id).ToList().Cast<ILocalization>().ToList();
+                accountingIndicator.Description = Utility.GetLocalizedDescription(localizations, threeLetterLanguageCode);
+                return accountingIndicator;
             }
         }
 

@@ -84,8 +84,8 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // SingleOrDefault throws on duplicate codes; when no language matches, the null
                 // result goes straight to Delete without a check.
-                var itemCategory = session.Query<Language>().Where(m => m.ThreeLetterLanguageCode == threeLetterLanguageCode).SingleOrDefault();
-                session.Delete(itemCategory);
+                var language = session.Query<Language>().Where(m => m.ThreeLetterLanguageCode == threeLetterLanguageCode).SingleOrDefault();
+                session.Delete(language);
             }
         }
         #endregion
