@@ -52,13 +52,13 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // Each gender gets one extra localization query, so the number of queries grows
                 // with the list. The description is set on the loaded entities only, inside this
                 // context.
-                var gender = context.Query<Gender>().ToList();
-                foreach (var item in gender)
+                var genders = context.Query<Gender>().ToList();
+                foreach (var gender in genders)
                 {
-                    item.Description = context.Query<GenderLocalization>().Where(x => x.LocalizedEntity.Id == item.Id).GetLocalizedDescription(threeLetterLanguageCode);
+                    gender.Description = context.Query<GenderLocalization>().Where(x => x.LocalizedEntity.Id == gender.Id).GetLocalizedDescription(threeLetterLanguageCode);
                 }
 
-                return gender.ToList();
+                return genders.ToList();
             }
         }
 

@@ -38,10 +38,10 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
 
                 // Runs one localization query per month. Description is set on the loaded entities
                 // for the requested language only.
-                foreach (var type in months)
+                foreach (var month in months)
                 {
-                    type.Description = Utility.GetLocalizedDescription(
-                        dataAccess.Query<MonthLocalization>().Where(x => x.LocalizedEntity.Id == type.Id),
+                    month.Description = Utility.GetLocalizedDescription(
+                        dataAccess.Query<MonthLocalization>().Where(x => x.LocalizedEntity.Id == month.Id),
                         threeLetterLanguageCode);
                 }
 

@@ -27,11 +27,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities {
         public IEnumerable<IServiceSubStatusChangeReason> FindByLanguage(string threeLetterLanguageCode) {
             using (var dataAccess = Dac.Open()) {
                 var fullList = dataAccess.Query<ServiceSubStatusChangeReason>().ToList();
-                foreach (var type in fullList) {
+                foreach (var reason in fullList) {
                     // Runs one localization query per reason, so the cost grows with the number of
                     // reasons. The description is set on the loaded entity only and is not saved
                     // here.
-                    type.Description = Utility.GetLocalizedDescription(dataAccess.Query<ServiceSubStatusChangeReasonLocalization>().Where(x => x.LocalizedEntity.Id == type.Id), threeLetterLanguageCode);
+                    reason.Description = Utility.GetLocalizedDescription(dataAccess.Query<ServiceSubStatusChangeReasonLocalization>().Where(x => x.LocalizedEntity.Id == reason.Id), threeLetterLanguageCode);
                 }
                 return fullList.ToList();
             }

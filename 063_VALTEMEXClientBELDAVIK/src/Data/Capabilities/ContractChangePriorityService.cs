@@ -44,11 +44,11 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
                 // the number of priorities.
                 var items = dataAccess.Query<ContractChangePriority>().ToList();
 
-                foreach (var Priority in items)
+                foreach (var priority in items)
                 {
                     // The localized text overwrites Description on the loaded entities.
-                    Priority.Description = dataAccess.Query<ContractChangePriorityLocalization>()
-                        .Where(x => x.LocalizedEntity.Id == Priority.Id).GetLocalizedDescription(threeLetterLanguageCode);
+                    priority.Description = dataAccess.Query<ContractChangePriorityLocalization>()
+                        .Where(x => x.LocalizedEntity.Id == priority.Id).GetLocalizedDescription(threeLetterLanguageCode);
                 }
 
                 return items.ToList();
