@@ -36,10 +36,10 @@ namespace SAP.Data.OData
                 string typeName = ODataEntity.Text(inner, "vdt");
                 var type = typeName == null ? typeof(string) : Type.GetType(typeName) ?? typeof(string);
                 this.value = type == typeof(string) ? data.Value
-                    : type == typeof(Guid) ? (object)Guid.Parse(data.Value)
-                    : type == typeof(DateTimeOffset) ? (object)DateTimeOffset.Parse(data.Value)
-                    : type == typeof(TimeSpan) ? (object)TimeSpan.Parse(data.Value)
-                    : type == typeof(byte[]) ? (object)Convert.FromBase64String(data.Value)
+                    : type == typeof(Guid) ? Guid.Parse(data.Value)
+                    : type == typeof(DateTimeOffset) ? DateTimeOffset.Parse(data.Value)
+                    : type == typeof(TimeSpan) ? TimeSpan.Parse(data.Value)
+                    : type == typeof(byte[]) ? Convert.FromBase64String(data.Value)
                     : Convert.ChangeType(data.Value, type, System.Globalization.CultureInfo.CurrentCulture);
             }
         }
@@ -53,7 +53,7 @@ namespace SAP.Data.OData
         {
             return new XElement("p", new XElement("n", this.name),
                 new XElement("p", new XAttribute("ipm", this.IsComplex),
-                    new XElement("vd", this.IsComplex ? (object)((IODataSerializable)this.value).ToXml() : this.value == null ? null : this.value.ToString()),
+                    new XElement("vd", this.IsComplex ? ((IODataSerializable)this.value).ToXml() : this.value == null ? null : this.value.ToString()),
                     new XElement("vdt", this.value == null ? null : this.value.GetType().FullName)));
         }
     }

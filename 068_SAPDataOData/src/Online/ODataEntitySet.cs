@@ -107,7 +107,7 @@ namespace SAP.Data.OData.Online
             // reads as null, so a set saved with no inline count comes back with no count.
             if (xElement.Element(KeyFeed).HasElements)
             {
-                this.Feed.Count = xElement.Element(KeyFeed).Element(KeyFeedCount).Value == ""? (long?)null : long.Parse(xElement.Element(KeyFeed).Element(KeyFeedCount).Value);
+                this.Feed.Count = xElement.Element(KeyFeed).Element(KeyFeedCount).Value == ""? null : long.Parse(xElement.Element(KeyFeed).Element(KeyFeedCount).Value);
                 this.Feed.DeltaLink = xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedDeltaLink).Value);
                 this.Feed.Id = xElement.Element(KeyFeed).Element(KeyFeedId).Value == ""? null : xElement.Element(KeyFeed).Element(KeyFeedId).Value;
                 this.Feed.NextPageLink = xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value == ""? null : new Uri(xElement.Element(KeyFeed).Element(KeyFeedNextPageLink).Value);

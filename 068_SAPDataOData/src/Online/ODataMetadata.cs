@@ -78,12 +78,12 @@ namespace SAP.Data.OData.Online {
 				: msEntityType.DeclaredKey.Select( x => x.Name ).ToList();
 
 			// Only declared properties are taken; inherited ones stay on the base type's entry.
-			Dictionary<string, IODataMetaProperty> propertyList = ((IEdmStructuredType)msEntityType).DeclaredProperties
-				.Select( x => new KeyValuePair<string, IODataMetaProperty>( x.Name, (IODataMetaProperty)convertProperty( x, keyPropertyNames ) ) )
+			Dictionary<string, IODataMetaProperty> propertyList = msEntityType.DeclaredProperties
+				.Select( x => new KeyValuePair<string, IODataMetaProperty>( x.Name, convertProperty( x, keyPropertyNames ) ) )
 				.ToDictionary( y => y.Key, y => y.Value );
 
 			Dictionary<string, IODataMetaNavigationProperty> navigationPropertyList = msEntityType.DeclaredNavigationProperties()
-				.Select( x => new KeyValuePair<string, IODataMetaNavigationProperty>( x.Name, (IODataMetaNavigationProperty)convertNavigationProperty( x ) ) )
+				.Select( x => new KeyValuePair<string, IODataMetaNavigationProperty>( x.Name, convertNavigationProperty( x ) ) )
 				.ToDictionary( y => y.Key, y => y.Value );
 
 			Dictionary<IODataAnnotationName, string> annotationList = new Dictionary<IODataAnnotationName, string>();
@@ -92,8 +92,8 @@ namespace SAP.Data.OData.Online {
 		}
 
 		private static IODataMetaComplexType convertComplexType( IEdmComplexType msComplexType ) {
-			Dictionary<string, IODataMetaProperty> propertyList = ((IEdmStructuredType)msComplexType).DeclaredProperties
-				.Select( x => new KeyValuePair<string, IODataMetaProperty>( x.Name, (IODataMetaProperty)convertProperty( x, new List<string>() ) ) )
+			Dictionary<string, IODataMetaProperty> propertyList = msComplexType.DeclaredProperties
+				.Select( x => new KeyValuePair<string, IODataMetaProperty>( x.Name, convertProperty( x, new List<string>() ) ) )
 				.ToDictionary( y => y.Key, y => y.Value );
 
 			return new ODataMetaComplexType( msComplexType.Name, propertyList );

@@ -194,7 +194,7 @@ namespace SAP.Data.OData.Online
                             // changeset never reach the top level directly.
                             if (parents.Peek() is List<IODataResponseBatchItem>)
                             {
-                                ((List<IODataResponseBatchItem>)parents.Peek()).Add((IODataResponseBatchItem)(IODataResponseSingle)operationResponse);
+                                ((List<IODataResponseBatchItem>)parents.Peek()).Add((IODataResponseSingle)operationResponse);
                             }
                             else if (parents.Peek() is List<IODataResponseSingle>)
                             {

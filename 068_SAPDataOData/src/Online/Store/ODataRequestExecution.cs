@@ -25,7 +25,7 @@ namespace SAP.Data.OData.Online.Store
             // and RequestParameters and CacheResponse stay unset.
             this.request = odataRequest;
             //// This is a dummy response for the response error when the service root response can not loaded.
-            this.Response = Task.FromResult((IODataResponse)new ODataResponseSingle((IODataPayload)metadata, ODataType.metadata));
+            this.Response = Task.FromResult((IODataResponse)new ODataResponseSingle(metadata, ODataType.metadata));
             this.isCacheEnabled = isCacheEnabled;
             this.isPassive = isPassive;
             this.Cache = cache;
