@@ -111,8 +111,7 @@ namespace SAP.Data.OData.Online.Store
             if (place == -1)
                 return string.Empty;
 
-            string result = Source.Remove(place, Find.Length).Insert(place, Replace);
-            return result;
+            return Source.Remove(place, Find.Length).Insert(place, Replace);
         }
 
         private void SetHeaders(IODataRequestParametersSingle single, ODataBatchOperationRequestMessage msg, bool isChangeSet = false)
@@ -168,7 +167,7 @@ namespace SAP.Data.OData.Online.Store
             return NetClient.SendAsync(() =>
             {
                 var httpRequest = new HttpRequestMessage(HttpMethod.Post, this.Uri);
-                httpRequest.Content = (HttpContent)this.CreateBatchContent();
+                httpRequest.Content = this.CreateBatchContent();
                 // Turns off Expect: 100-continue on both the message and the client, so the batch
                 // body is sent at once.
                 httpRequest.Headers.ExpectContinue = false;
