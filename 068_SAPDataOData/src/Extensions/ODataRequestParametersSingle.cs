@@ -25,8 +25,7 @@ namespace SAP.Data.OData.Extensions
             object deltaToken = null;
             singleRequest.AdditionalParameters.TryGetValue("DeltaToken", out deltaToken);
 
-            string deltaTokenValue = deltaToken as string;
-            return deltaTokenValue;
+            return deltaToken as string;
         }
 
         /// <summary>
@@ -62,8 +61,7 @@ namespace SAP.Data.OData.Extensions
 
             // The "as" cast returns null when the stored value is not a DateTimeOffset, so a value
             // stored under another type reads as "not set".
-            DateTimeOffset? lastModifiedValue = lastModified as DateTimeOffset?;
-            return lastModifiedValue;
+            return lastModified as DateTimeOffset?;
         }
 
         /// <summary>

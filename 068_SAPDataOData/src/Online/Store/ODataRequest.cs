@@ -799,8 +799,7 @@ namespace SAP.Data.OData.Online.Store
                 }
                 else
                 {
-                    var mergedResult = await MergeCacheAndResponse(innerCacheResponse, singleResponse, url);
-                    return mergedResult;
+                    return await MergeCacheAndResponse(innerCacheResponse, singleResponse, url);
                 }
             }
             return result;
