@@ -344,10 +344,10 @@ namespace SAP.Data.OData.Online.Store
                             // Workaround: Convert the metadata payload to XDcoument in order to write it to
                             // the database.  This allows us to avoid having to serialize the IEdmModel to
                             // our database.
-                            string str = await metaDocResponse.Content.ReadAsStringAsync();
+                            string metadataXml = await metaDocResponse.Content.ReadAsStringAsync();
                             // XDocument.Parse throws XmlException on a body that is not
                             // well-formed XML, and Metadata then keeps its previous value.
-                            XDocument xdoc = XDocument.Parse(str);
+                            XDocument xdoc = XDocument.Parse(metadataXml);
 
                             // Metadata is replaced only after both requests and both parses have
                             // succeeded.
@@ -894,8 +894,7 @@ namespace SAP.Data.OData.Online.Store
                 // no cache was created at open.
                 await ODataPayloadCache.RemoveCacheAsync(Cache.Id);
                 // Create new cache and recover IsCacheEnabled properties
-                var odataPayloadCache = await ODataPayloadCache.CreateCacheAsync(baseUri.ToString(), storeOptions.EncryptionKey, storeOptions.CacheCleanupPercent, Metadata, storeOptions.CacheSize);
-                Cache = odataPayloadCache;
+                Cache = await ODataPayloadCache.CreateCacheAsync(baseUri.ToString(), storeOptions.EncryptionKey, storeOptions.CacheCleanupPercent, Metadata, storeOptions.CacheSize);
             }
         }
 
