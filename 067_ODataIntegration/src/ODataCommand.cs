@@ -100,8 +100,7 @@ namespace ODataIntegration
                 changeSet.Add(rq);
             }            
             body.Add(changeSet);            
-            var executedRequest = await _oDataConnection.Store.ScheduleRequest(body).Response;
-            return executedRequest;
+            return await _oDataConnection.Store.ScheduleRequest(body).Response;
         }
         public async Task DeleteEntity(string selectionFilter)
         {
@@ -116,15 +115,13 @@ namespace ODataIntegration
         public async Task<IList<T>> GetEntities()
         {
             var execution = _oDataConnection.Store.ScheduleReadEntitySet(Mapper.ODataEntityTypeName);
-            var entities = await CollectEntitiesFromSource(execution);
-            return entities;
+            return await CollectEntitiesFromSource(execution);
         }
 
         public async Task<IList<T>> GetEntities(string selectionFilter)
         {
             var execution = _oDataConnection.Store.ScheduleRequest(new ODataRequestParameters(FormatFilter(selectionFilter), RequestMode.Read));
-            var entities = await CollectEntitiesFromSource(execution);
-            return entities;
+            return await CollectEntitiesFromSource(execution);
         }
 
         public async Task<T> GetSingleEntity(string keyFilter)

@@ -18,7 +18,7 @@ namespace ODataIntegration
 
         public ODataConnection(System.Uri serviceAddress, ConnectionSettings settings)
         {
-            var odataStore = new ODataStore(serviceAddress,
+            Store = new ODataStore(serviceAddress,
                 new ODataStore.StoreOptions()
                 {
                     MaxReceivedMessageSize = settings.MaxReceivedMessageSize,
@@ -32,8 +32,6 @@ namespace ODataIntegration
                     : null,
                 ShouldProcessDeltaPaths = settings.ShouldProcessDeltaPaths
             };
-
-            Store = odataStore;
 
             _client = new HttpClient(new System.Net.Http.HttpClientHandler()
             {

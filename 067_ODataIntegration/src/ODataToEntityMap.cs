@@ -62,9 +62,7 @@ namespace ODataIntegration
 
         public void MapEntityToOData(IODataEntity oData, T entity)
         {
-            var propertyMatches = MatchProperties(oData, entity);
-
-            foreach (var p in propertyMatches)
+            foreach (var p in MatchProperties(oData, entity))
             {
                 // Values are copied as is, with no conversion, so class property types must match
                 // the OData value types.
@@ -91,9 +89,7 @@ namespace ODataIntegration
 
         public void MapODataToEntity(IODataEntity oData, T entity)
         {
-            var propertyMatches = MatchProperties(oData, entity);
-
-            foreach (var p in propertyMatches)
+            foreach (var p in MatchProperties(oData, entity))
             {
                 p.EntityProperty.SetValue(entity, p.ODataProperty.Value);
             }
