@@ -702,7 +702,7 @@ namespace SAP.SecureStore
 
         private static async Task<bool> InternalVaultExistsRawAsync(string vaultId)
         {
-            bool exists = await Task.Run(async () =>
+            return await Task.Run(async () =>
                 {
                     if (isolatedStorage.DirectoryExists(vaultId))
                     {
@@ -712,8 +712,6 @@ namespace SAP.SecureStore
                     return false;
                 }
             );
-
-            return exists;
         }
 
         private static async Task<bool> IsFolderContentConsistent(string vaultId)
@@ -1028,7 +1026,7 @@ namespace SAP.SecureStore
                 Array.Copy(header, dataToWrite, header.Length);
                 Array.Copy(encryptedChunk, 0, dataToWrite, 12, encryptedChunk.Length);
 
-                await outputStream.WriteAsync(dataToWrite, 0, (int)dataToWrite.Length);
+                await outputStream.WriteAsync(dataToWrite, 0, dataToWrite.Length);
                 await outputStream.FlushAsync();
                 readBytes = new byte[chunkSize];
             }
@@ -1456,8 +1454,7 @@ namespace SAP.SecureStore
             byte[] encryptedData = null;
             try
             {
-                byte[] data = await this.GetEncryptedDataFromFileAsync(reference);
-                encryptedData = data;
+                encryptedData = await this.GetEncryptedDataFromFileAsync(reference);
             }
             catch (Exception)
             {
@@ -1466,8 +1463,7 @@ namespace SAP.SecureStore
 
             if (readFailed)
             {
-                byte[] data = await this.GetEncryptedDataFromFileAsync(reference + replicateSuffix);
-                encryptedData = data;
+                encryptedData = await this.GetEncryptedDataFromFileAsync(reference + replicateSuffix);
                 try
                 {
                     await this.SaveDataToFileAsync(encryptedData, reference);
