@@ -140,7 +140,7 @@ namespace SAP.Supportability.Logging
         private static Guid? ParseGuid(string text)
         {
             System.Guid value;
-            return System.Guid.TryParse(text, out value) ? value : (Guid?)null;
+            return System.Guid.TryParse(text, out value) ? value : null;
         }
 
         private static string Escape(string text)

@@ -60,7 +60,7 @@ namespace SAP.Supportability.Logging
                     {
                         if (!store.DirectoryExists(logsFolder))
                         {
-                            return (IReadOnlyList<IClientLogEntry>)new List<IClientLogEntry>();
+                            return new List<IClientLogEntry>();
                         }
 
                         var folders = loggingFolderName != null
