@@ -185,8 +185,7 @@ namespace SAP.Supportability.Logging {
 
     private async Task<IEnumerable<IClientLogEntry>> InternalGetLogEntriesAsync(ClientLogLevel logLevel) {
       // A null logger id loads entries from every logger at the given level.
-      var logEntries = await ClientLogEntryFileWriter.LoadEntriesAsync(null, logLevel);
-      return logEntries;
+      return await ClientLogEntryFileWriter.LoadEntriesAsync(null, logLevel);
     }
 
     private async Task<IEnumerable<IClientLogEntry>> InternalGetLogEntriesForLoggerAsync(string loggerId, ClientLogLevel logLevel) {

@@ -277,11 +277,9 @@ namespace SAP.Supportability.Logging
         private async Task<IReadOnlyList<IClientLogEntry>> InernalGetLogEntriesAsync(ClientLogLevel logLevel)
         {
             // Entries are read back from the folder named by the logger id.
-            var logEntries = await ClientLogEntryFileWriter.LoadEntriesAsync(
+            return await ClientLogEntryFileWriter.LoadEntriesAsync(
                 loggingFolderName: this.loggerId,
                 minimumLogLevel: logLevel);
-
-            return logEntries;
         }
 
         /// <summary>

@@ -25,8 +25,7 @@ namespace SAP.Supportability.Tracing
         private static XElement SerializeObject(string name, object value)
         {
             var element = new XElement(name);
-            var properties = value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
-            foreach (var property in properties)
+            foreach (var property in value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 var mark = property.GetCustomAttribute<SapXmlElementAttribute>();
                 if (mark == null || property.GetIndexParameters().Length > 0)
