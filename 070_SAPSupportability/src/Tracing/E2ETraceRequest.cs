@@ -331,11 +331,11 @@ namespace SAP.Supportability.Tracing
 
             // Only the first "Authorization: Basic" line is found; the credential up to the end of
             // the line is replaced.
-            var authorizationHeaderRegex = Regex.Match(inlineHeader, "Authorization: " + authorizationScheme + @"[^\n]*(\n|$)", RegexOptions.IgnoreCase);
+            var authorizationHeaderMatch = Regex.Match(inlineHeader, "Authorization: " + authorizationScheme + @"[^\n]*(\n|$)", RegexOptions.IgnoreCase);
 
-            if (authorizationHeaderRegex.Success)
+            if (authorizationHeaderMatch.Success)
             {
-                string authorizationHeaderContent = authorizationHeaderRegex.Value;
+                string authorizationHeaderContent = authorizationHeaderMatch.Value;
 
                 string matchEnding = authorizationHeaderContent.EndsWith("\n") ? "\n" : "";
 
@@ -345,9 +345,7 @@ namespace SAP.Supportability.Tracing
 
                 // The matched text is escaped so that characters in the credential are matched
                 // literally.
-                string filteredHeaders = Regex.Replace(inlineHeader, Regex.Escape(authorizationHeaderContent), asteriskHeader);
-
-                return filteredHeaders;
+                return Regex.Replace(inlineHeader, Regex.Escape(authorizationHeaderContent), asteriskHeader);
             }
 
             return inlineHeader;
