@@ -59,7 +59,7 @@ namespace DSMApplication.Service.V1
 
             var deviceConfig = DSMUtilities.Proxy.Current.Factory
                 .CreateProxy<IDeviceAutomaticWeighingConfigurationProcess>()
-                .Call(x => x.GetDeviceAutomaticWeighingConfigurationByDevice((long)id));
+                .Call(x => x.GetDeviceAutomaticWeighingConfigurationByDevice(id));
 
             // A device that exists but has no weighing configuration is reported as the wrong
             // device type rather than as missing.
@@ -68,9 +68,7 @@ namespace DSMApplication.Service.V1
                 throw new FaultException<InvalidDeviceTypeFault>(new InvalidDeviceTypeFault() { ExpectedDeviceType = DeviceType.AutomaticWeighing });
             }
 
-            var resp = _automatedWeighingConverter.Convert(id, coreDevice, deviceConfig);
-
-            return resp;
+            return _automatedWeighingConverter.Convert(id, coreDevice, deviceConfig);
         }
 
         /// <summary>
@@ -89,16 +87,14 @@ namespace DSMApplication.Service.V1
 
             var deviceConfig = DSMUtilities.Proxy.Current.Factory
                 .CreateProxy<IDeviceAutomaticWeighingConfigurationProcess>()
-                .Call(x => x.GetDeviceAutomaticWeighingConfigurationByDevice((long)id));
+                .Call(x => x.GetDeviceAutomaticWeighingConfigurationByDevice(id));
 
             if (deviceConfig == null)
             {
                 return null;
             }
 
-            var resp = _automatedWeighingConverter.Convert(id, coreDevice, deviceConfig);
-
-            return resp;
+            return _automatedWeighingConverter.Convert(id, coreDevice, deviceConfig);
         }
 
         public bool IsServiceWorking()
