@@ -56,13 +56,13 @@ namespace DSMApplication.Service.StorageModels.AutomatedWeighingDevice.V1
                         {
                             Capacity = x.capacity,
                             D = x.d,
-                            E = x.eSpecified ? (decimal?)x.e : null
+                            E = x.eSpecified ? x.e : null
                         }
                         : new PRIRONOR.TD.Contracts.Devices.HighResolutionRange()
                         {
                             Capacity = x.capacity,
                             D = x.d,
-                            E = x.eSpecified ? (decimal?)x.e : null,
+                            E = x.eSpecified ? x.e : null,
                             HighResolutionD = x.highResD
                         };
                 }).ToArray()
