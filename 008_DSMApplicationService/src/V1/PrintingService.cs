@@ -50,7 +50,7 @@ namespace DSMApplication.Service.V1
          }
 
          Logger.Debug("Getting printer list");
-         var ret = new List<PrinterInfo>();
+         var printers = new List<PrinterInfo>();
 
          using (var ps = new LocalPrintServer())
          {
@@ -61,7 +61,7 @@ namespace DSMApplication.Service.V1
                {
                   var pInfo = MapPrinter(pq, string.Equals(pq.Name, defaultPrinterQueue?.Name, StringComparison.InvariantCultureIgnoreCase));
                   Logger.Debug($"Printer Info:: {pInfo}");
-                  ret.Add(pInfo);
+                  printers.Add(pInfo);
                }
                catch (Exception e)
                {
@@ -70,12 +70,12 @@ namespace DSMApplication.Service.V1
             }
          }
 
-         return ret;
+         return printers;
       }
 
       private static PrinterInfo MapPrinter(PrintQueue printer, bool isDefault = false)
       {
-         var ret = new PrinterInfo(printer.Name)
+         return new PrinterInfo(printer.Name)
          {
             IsDefault = isDefault,
             IsPendingDeletion = printer.IsPendingDeletion,
@@ -117,8 +117,6 @@ namespace DSMApplication.Service.V1
                Height = p.Height,
             })?.ToList() ?? Enumerable.Empty<PrinterPageSize>(),
          };
-
-         return ret;
       }
 
       private static PrintQueue GetPrinter(string printerName)
