@@ -148,10 +148,9 @@ namespace DSMApplication.Service.V1
             }
 
             var report = _reports[reportId];
-            var dto = DateTimeOffset.FromUnixTimeMilliseconds(long.Parse(unixTimestamp));
-            var date = dto.UtcDateTime;
+            var keepAliveTime = DateTimeOffset.FromUnixTimeMilliseconds(long.Parse(unixTimestamp));
 
-            report.LastKeepAliveTime = date;
+            report.LastKeepAliveTime = keepAliveTime.UtcDateTime;
             report.Sesssion.KeepAliveReceived = true;
         }
 
