@@ -20,8 +20,7 @@ namespace DSMApplication.Service.Configs
             // "Counter" and version 2, the result is "X/Counter/v2".
             var uriString = string.Format("{0}{1}/v{2}", ConfigurationData.LocalLarsServiceUri, serviceName, version);
             // Throws UriFormatException when the result is not a valid absolute URI.
-            var uri = new Uri(uriString);
-            return uri;
+            return new Uri(uriString);
         }
     }
 }

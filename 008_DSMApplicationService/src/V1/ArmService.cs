@@ -1042,8 +1042,7 @@ namespace DSMApplication.Service.V1
         /// <returns>Model.</returns>
         public Model GetModelWeighingConfiguration(string modelName, string configuration, string manufacturer)
         {
-            Model model = Model.GetModelWeighingConfiguration(modelName, configuration, manufacturer);
-            return model;
+            return Model.GetModelWeighingConfiguration(modelName, configuration, manufacturer);
         }
 
         /// <summary>
@@ -1648,8 +1647,7 @@ namespace DSMApplication.Service.V1
         {
             var equipType = DSMUtilities.Proxy.Current.Factory.CreateProxy<IEquipmentTypeProcess>().
                 Call(x => x.GetEquipmentType(new Identifier<IEquipmentType>(id)));
-            var equipmentType = new EquipmentType() { Id = equipType.EntityId.Id, Name = equipType.Name };
-            return equipmentType;
+            return new EquipmentType() { Id = equipType.EntityId.Id, Name = equipType.Name };
         }
 
         public void SaveEquipment(Equipment equipment)

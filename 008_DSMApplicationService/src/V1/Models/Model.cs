@@ -203,8 +203,7 @@ namespace DSMApplication.Service.V1.Models
         public static List<Model> GetChangedModels()
         {
             IProxy<IModelProcess> process = DSMUtilities.Proxy.Current.Factory.CreateProxy<IModelProcess>();
-            var models = process.Call(x => x.GetChangedModels()).Select(x => new Model(x, false)).ToList();
-            return models;
+            return process.Call(x => x.GetChangedModels()).Select(x => new Model(x, false)).ToList();
         }
 
         /// <summary>

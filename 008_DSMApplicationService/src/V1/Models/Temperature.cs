@@ -53,8 +53,7 @@ namespace DSMApplication.Service.V1.Models
         /// </summary>
         internal static List<Temperature> Get(int configurationId)
         {
-            var temperatues = Proxy.Current.Factory.CreateProxy<ITemperatureProcess>().Call(x => x.GetTemperatureByConfiguration(new Identifier<IModelWeighingConfiguration>(configurationId))).Select(x => new Temperature(x)).ToList();
-            return temperatues;
+            return Proxy.Current.Factory.CreateProxy<ITemperatureProcess>().Call(x => x.GetTemperatureByConfiguration(new Identifier<IModelWeighingConfiguration>(configurationId))).Select(x => new Temperature(x)).ToList();
         }
 
         /// <summary>
