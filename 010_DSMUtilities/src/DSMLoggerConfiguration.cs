@@ -33,8 +33,7 @@ namespace DSMUtilities
             {
                 // A missing LogLevel app setting falls back to ERROR, but an empty value is
                 // returned as is rather than replaced.
-                string logLevel = ConfigurationManager.AppSettings["LogLevel"] ?? "ERROR";
-                return logLevel;
+                return ConfigurationManager.AppSettings["LogLevel"] ?? "ERROR";
             }
         }
 

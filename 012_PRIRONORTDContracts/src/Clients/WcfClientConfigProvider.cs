@@ -15,7 +15,7 @@ namespace PRIRONOR.TD.Contracts.Clients
         {
             // All size and reader quotas are raised to int.MaxValue, so large replies are not
             // rejected by quota limits. ReceiveTimeout is one second.
-            var binding = new BasicHttpBinding
+            return new BasicHttpBinding
             {
                 ReceiveTimeout = new TimeSpan(0, 0, 1),
                 MaxBufferPoolSize = int.MaxValue,
@@ -30,7 +30,6 @@ namespace PRIRONOR.TD.Contracts.Clients
                     MaxNameTableCharCount = int.MaxValue
                 }
             };
-            return binding;
         }
     }
 }
