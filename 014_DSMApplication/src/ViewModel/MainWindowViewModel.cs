@@ -336,17 +336,14 @@ namespace DSMApplication.ViewModel
                     .Call(x => x.InitializeServiceDocumentQueue());
             // The primary device is found by customer and by any serial number, so a secondary
             // serial also matches.
-            IDevice device =
+            serviceDocumentQueue.PrimaryDevice =
                 Proxy.Current.Factory.CreateProxy<IDeviceProcess>()
                     .Call(x => x.GetDeviceByCustomerAndAnySerialNumber(response.CustomerId,
                         response.PrimaryDeviceSerialnumber));
-
-            serviceDocumentQueue.PrimaryDevice = device;
             serviceDocumentQueue.ServiceProviderNumber = response.ServiceProviderId;
 
-            IServiceTool serviceTool = Proxy.Current.Factory.CreateProxy<IServiceToolProcess>().Call(x =>
+            serviceDocumentQueue.ServiceTool = Proxy.Current.Factory.CreateProxy<IServiceToolProcess>().Call(x =>
                 x.GetServiceToolByName(ServiceTools.EasyGen.GetDescription()));
-            serviceDocumentQueue.ServiceTool = serviceTool;
 
             SaveServiceDocumentQueueRequest saveServiceDocumentQueueRequest = new SaveServiceDocumentQueueRequest()
             {
@@ -2006,9 +2003,7 @@ namespace DSMApplication.ViewModel
                 SyncMonitorViewModel.TaskbarNotificationEvent -= SyncMonitorViewModel_TaskbarNotificationEvent;
             }
 
-            // The cast gives both branches of the conditional a common type, so either controller
-            // can be passed.
-            SyncMonitorViewModel = new SyncMonitorViewModel(isSapEnabled ? (DSMSync.Contracts.IController)SapEnabledMainController.Current : NonSapMainController.Current);
+            SyncMonitorViewModel = new SyncMonitorViewModel(isSapEnabled ? SapEnabledMainController.Current : NonSapMainController.Current);
             customPackageRunner.Attach(SyncMonitorViewModel);
 
             SyncMonitorViewModel.SyncStartedEvent += SyncMonitorViewModelSyncStartedEvent;
