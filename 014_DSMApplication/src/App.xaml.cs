@@ -51,8 +51,7 @@ namespace DSMApplication
                     application.InitializeComponent();
 
                     // get default touchscreen behavior
-                    var defaultTouch = Utilities.GetTouchscreenMode();
-                    switch (defaultTouch)
+                    switch (Utilities.GetTouchscreenMode())
                     {
                         // user has requested ENABLED touch mode, always show as touchscreen
                         case Utilities.TouchscreenMode.On:
@@ -96,9 +95,7 @@ namespace DSMApplication
             try
             {
                 var bulklDir = new DirectoryInfo(@"C:\DSM\BulkLoadFiles\");
-                var bulklFiles = bulklDir.GetFiles("*.csv");
-
-                foreach (var file in bulklFiles)
+                foreach (var file in bulklDir.GetFiles("*.csv"))
                 {
                     file.Delete();
                 }

@@ -382,8 +382,7 @@ namespace DSMApplication.ViewModel.FileDistribution
                 if (file.SBUName != null)
                 {
                     // we must split sbu names to recreate the SOW tree structure.The splitted name will be the display text.
-                    string[] splittedSBUs = file.SBUName.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (var singleSbu in splittedSBUs)
+                    foreach (var singleSbu in file.SBUName.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         var currentSbu = divElement.ChildrenItems.FirstOrDefault(sbu =>
                                                                 String.Equals(sbu.SBUName, singleSbu,
