@@ -23,7 +23,7 @@ namespace DSMApplication
             var tool = serviceTool.Name.GetValueFromNameOrDescription<ServiceTools>();
             var dispatcher = Application.Current?.Dispatcher;
             EventHandler onExit = callback == null
-                ? (EventHandler)null
+                ? null
                 : (sender, args) =>
                 {
                     if (dispatcher != null) dispatcher.BeginInvoke(callback, sender, args);

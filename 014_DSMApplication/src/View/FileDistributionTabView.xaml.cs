@@ -31,8 +31,8 @@ namespace DSMApplication.View
         private void RootNodeOnSizeChanged(object sender, SizeChangedEventArgs sizeChangedEventArgs)
         {
 
-            (Accordion as UIElement).Measure(new Size());
-            (Accordion as UIElement).UpdateLayout();
+            Accordion.Measure(new Size());
+            Accordion.UpdateLayout();
         }
     }
 }
