@@ -113,9 +113,8 @@ namespace DSMUtilities
             StateProvinces = factory.CreateProxy<IStateProvinceProcess>().Call(p => p.GetAll(Language.Code));
             ServiceHierarchies = factory.CreateProxy<IServiceHierarchyProcess>().Call(p => p.GetAllServiceHierarchys(Language.Code));
             // The sort by entity id sits inside the Call lambda. It is still a deferred OrderBy,
-            // so the cast to IEntity<IModelType> happens during enumeration. An item that does not
-            // implement it throws there, not here.
-            ModelTypes = factory.CreateProxy<IModelTypeProcess>().Call(p => (p.GetAllModelTypes(Language.Code) as IEnumerable<IModelType>).OrderBy(m => ((IEntity<IModelType>)m).EntityId.Id));
+            // so the ids are read during enumeration, not here.
+            ModelTypes = factory.CreateProxy<IModelTypeProcess>().Call(p => p.GetAllModelTypes(Language.Code).OrderBy(m => m.EntityId.Id));
             // Requests the current and the default language together, so these two lists can hold
             // both sets of text.
             BarcodeInstrumentTypes =
