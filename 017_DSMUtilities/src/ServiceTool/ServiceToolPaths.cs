@@ -183,9 +183,7 @@ namespace DSMUtilities.ServiceTool
                 return null;
             }
 
-            var valueNames = key.GetValueNames();
-            
-            foreach (var toolAndPath in valueNames)
+            foreach (var toolAndPath in key.GetValueNames())
             {
                 if (tool.GetDescription().Equals(toolAndPath, StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -326,9 +324,7 @@ namespace DSMUtilities.ServiceTool
                         var settingsMode = Utilities.GetApplicationAttributeFromDrm(technicianID, serviceToolConfig.Name, "SettingsMode");
                         var version = Utilities.GetAssemblyVersion(serviceToolConfig.Name, logger);
 
-                        var updates = Patching.PatchDeployment.GetAvailablePatchFiles(serviceToolConfig).Count > 0;
-
-                        serviceToolConfig.Updates = updates;
+                        serviceToolConfig.Updates = Patching.PatchDeployment.GetAvailablePatchFiles(serviceToolConfig).Count > 0;
                         serviceToolConfig.SoftwareVersion = version;
                         serviceToolConfig.Enabled = true;
 
