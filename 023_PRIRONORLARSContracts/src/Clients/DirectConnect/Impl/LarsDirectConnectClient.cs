@@ -38,50 +38,42 @@ namespace PRIRONOR.LARS.Contracts.Clients.DirectConnect.Impl
 
     public async Task<ConnectedDeviceObject> GetConnectedDeviceObjectAsync(CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.GetConnectedDeviceObjectAsync(), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.GetConnectedDeviceObjectAsync(), cancellationToken);
     }
 
     public async Task<IndicationObject> GetIndicationObjectAsync(CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.GetIndicationObjectAsync(), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.GetIndicationObjectAsync(), cancellationToken);
     }
 
     public async Task<MiracalMessageReply> GetElectricalCongifurationFileAsync(MiracalConfigParam request, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.GetElectricalConfigurationAsync(request), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.GetElectricalConfigurationAsync(request), cancellationToken);
     }
 
     public async Task<MiracalMessageReply> GetTestLoadsCongifurationFileAsync(MiracalConfigParam request, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.GetTestLoadConfigurationAsync(request), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.GetTestLoadConfigurationAsync(request), cancellationToken);
     }
 
     public async Task<TestOrderMessageReply> SendTestOrderFileAsync(TestOrderMessage request, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.SendTestOrderAsync(request), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.SendTestOrderAsync(request), cancellationToken);
     }
 
     public async Task<TestOrderMessageReply> SendTestOrderFileExAsync(TestOrderMessageEx request, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.SendTestOrderExAsync(request), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.SendTestOrderExAsync(request), cancellationToken);
     }
 
     public async Task<MiracalMessageReply> GetTestResultsFileAsync(MiracalTestResultMessageInput request, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.GetTestResultsAsync(request), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.GetTestResultsAsync(request), cancellationToken);
     }
 
     public async Task<MiracalMessageReply> DiscardTestOrderAsync(SingleStringParam stringParam, CancellationToken cancellationToken)
     {
-      var result = await RunRequestWithCancellation(Channel.DiscardTestOrderAsync(stringParam), cancellationToken);
-      return result;
+      return await RunRequestWithCancellation(Channel.DiscardTestOrderAsync(stringParam), cancellationToken);
     }
 
     /// <summary>
