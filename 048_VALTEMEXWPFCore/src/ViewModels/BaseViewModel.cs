@@ -263,8 +263,7 @@ namespace VALTEMEX.WPF.Core.ViewModels
         {
             // Looks only at public properties and includes attributes inherited from base
             // declarations. Each match is re-raised so bindings re-query it.
-            var propertiesThatAreValidationProperties = GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any());
-            foreach (var propertyInfo in propertiesThatAreValidationProperties)
+            foreach (var propertyInfo in GetType().GetProperties().Where(x => x.GetCustomAttributes(attribute, true).Any()))
             {
                 RaisePropertyChanged(propertyInfo.Name);
             }
