@@ -33,7 +33,7 @@ namespace PRIRONOR.CertificatePrintouts.Bridge.V2.PrintoutContract
 			var inputStream = request.CertificateDataStream;
 			// A null input or output stream stays null; only present streams get an in-memory
 			// copy.
-			var memInputStream = inputStream == null ? (MemoryStream) null : new MemoryStream();
+			var memInputStream = inputStream == null ? null : new MemoryStream();
 			if (memInputStream != null)
 			{
 				inputStream.CopyTo(memInputStream);
@@ -42,7 +42,7 @@ namespace PRIRONOR.CertificatePrintouts.Bridge.V2.PrintoutContract
 				inputStream.Position = memInputStream.Position = 0;
 			}
 			var outputStream = request.OutputStream;
-			var memOutputStream = outputStream == null ? (MemoryStream) null : new MemoryStream();
+			var memOutputStream = outputStream == null ? null : new MemoryStream();
 			try
 			{
 				// replace original streams
