@@ -49,10 +49,7 @@ namespace PRIRONOR.CertificatePrintouts.XmlSettings
             var version = assemblyName.Version;
             // For assembly Foo at version 2.3.1, read in 2024, this gives "Foo 2.3.1, (c) 2024
             // PelnoTro".
-            var appName =
-                $"{assemblyName.Name} {version.Major}.{version.Minor}.{version.Build}, (c) {DateTime.Today.Year} PelnoTro";
-
-            return appName;
+            return $"{assemblyName.Name} {version.Major}.{version.Minor}.{version.Build}, (c) {DateTime.Today.Year} PelnoTro";
         }
     }
 }

@@ -39,9 +39,7 @@ namespace Printly.Client
                 throw new ArgumentNullException(nameof(request));
             }
 
-            var arguments = PrintlyArgumentsBuilder.BuildArguments(_printlySettings, request);
-
-            return arguments;
+            return PrintlyArgumentsBuilder.BuildArguments(_printlySettings, request);
         }
 
         /// <summary>

@@ -69,8 +69,7 @@ namespace PRIRONOR.PDR.Client.Impl
 			switch (response.StatusCode)
 			{
 				case HttpStatusCode.OK:
-					var result = JsonConvert.DeserializeObject<TModel>(response.Content);
-					return result;
+					return JsonConvert.DeserializeObject<TModel>(response.Content);
 				case HttpStatusCode.NotFound:
 					throw new PdrConnectionException($"Info for package {PackageName} v.{PackageVersion} is missing.");
 				default:
@@ -107,8 +106,7 @@ namespace PRIRONOR.PDR.Client.Impl
 			switch (response.StatusCode)
 			{
 				case HttpStatusCode.OK:
-					var result = JsonConvert.DeserializeObject<TModel>(response.Content);
-					return result;
+					return JsonConvert.DeserializeObject<TModel>(response.Content);
 				case HttpStatusCode.NotFound:
 					throw new PdrConnectionException($"Info for package {PackageName} v.{PackageVersion} is missing.");
 				default:

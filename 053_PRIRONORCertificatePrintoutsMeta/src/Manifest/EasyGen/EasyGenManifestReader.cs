@@ -64,8 +64,7 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo.Manifest.EasyGen
 
 				using var sReader = new StreamReader(schemaStream);
 				using var jReader = new JsonTextReader(sReader);
-				var schema = JSchema.Load(jReader);
-				return schema;
+				return JSchema.Load(jReader);
 			}
 		}
 

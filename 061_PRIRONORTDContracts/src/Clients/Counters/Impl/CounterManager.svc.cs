@@ -202,8 +202,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Counters.Impl
             // it.
             Logger.Debug($"Creating counter {clr.CounterName} lease with value {clr.CounterValue}");
 
-            var result = new CounterLease(clr, _counterService, _counterLoggingService);
-            return result;
+            return new CounterLease(clr, _counterService, _counterLoggingService);
         }
         public bool IsCounterRegistered(string appName, string counterName, bool isGlobal)
         {
