@@ -10,8 +10,7 @@ namespace ServiceToolManagerPatcher
         {
             base.OnStartup(e);
             var mainWindow = new MainWindow();
-            var viewModel = new PatcherViewModel(e.Args.Any() ? e.Args[0] : null);
-            mainWindow.DataContext = viewModel;
+            mainWindow.DataContext = new PatcherViewModel(e.Args.Any() ? e.Args[0] : null);
             mainWindow.Show();
         }
     }
