@@ -29,7 +29,7 @@ namespace Microsoft.Data.Edm
             }
 
             return this.elements.OfType<IEdmSchemaType>().FirstOrDefault(t => t.Namespace + "." + t.Name == qualifiedName)
-                   ?? (IEdmSchemaType)EdmPrimitiveType.Find(qualifiedName);
+                   ?? EdmPrimitiveType.Find(qualifiedName);
         }
 
         public IEdmEntityContainer FindDeclaredEntityContainer(string name)
