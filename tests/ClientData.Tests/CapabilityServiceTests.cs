@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using Castle.DynamicProxy;
 using VALTEMEX.Client.BELDAVIK.Data.Contracts.Capabilities;
@@ -18,7 +17,7 @@ namespace ClientData.Tests
             if (invocation.Method.Name == nameof(IDataAccessComponent.Open))
                 invocation.ReturnValue = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IDataAccess>(this);
             else if (invocation.Method.Name == nameof(IDataAccess.Query))
-                invocation.ReturnValue = ((IEnumerable)Array.CreateInstance(invocation.GenericArguments[0], 0)).AsQueryable();
+                invocation.ReturnValue = Array.CreateInstance(invocation.GenericArguments[0], 0).AsQueryable();
         }
     }
 

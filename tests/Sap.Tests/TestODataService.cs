@@ -113,7 +113,7 @@ namespace Sap.Tests
                 return;
             }
 
-            int? key = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : (int?)null;
+            int? key = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : null;
             switch (request.HttpMethod)
             {
                 case "GET":
@@ -219,7 +219,7 @@ namespace Sap.Tests
                 switch (property.Name.LocalName)
                 {
                     case "ID": values["ID"] = int.Parse(text); break;
-                    case "Price": values["Price"] = text == null ? (object)null : decimal.Parse(text, CultureInfo.InvariantCulture); break;
+                    case "Price": values["Price"] = text == null ? null : decimal.Parse(text, CultureInfo.InvariantCulture); break;
                     default: values[property.Name.LocalName] = text; break;
                 }
             }

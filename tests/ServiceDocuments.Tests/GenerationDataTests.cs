@@ -37,7 +37,7 @@ namespace ServiceDocuments.Tests
             }
 
             var metadataReader = Fake.Of<ICertificateMetadataReader>(call =>
-                call.Method.Name == nameof(ICertificateMetadataReader.GetCertificateDataFormat) ? (object)CertificateDataFormat.Xml : null);
+                call.Method.Name == nameof(ICertificateMetadataReader.GetCertificateDataFormat) ? CertificateDataFormat.Xml : null);
             string dataFile = new PrintoutDataFileWriter(metadataReader).CreateDataFile(new CreateDataFileRequest
             {
                 DataDocument = data,
