@@ -18,25 +18,22 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo
         /// </returns>
         public static int VersionDifferenceLevel(SignificantVersion x, SignificantVersion y)
         {
-            var v1 = x;
-            var v2 = y;
-
             // Equal major and minor: the score is the patch distance, e.g. 1.2.3 vs 1.2.7 gives 4.
             // Differing minors score 1000 per step, but only when x's minor is higher: 2.5.0 vs
             // 2.3.7 gives 2000 and ignores the patch. Any other case is incompatible.
-            if (v1.Major == v2.Major)
+            if (x.Major == y.Major)
             {
-                if( v1.Minor == v2.Minor)
+                if( x.Minor == y.Minor)
                 {
-                    if (v1.Patch == v2.Patch)
+                    if (x.Patch == y.Patch)
                         return 0;
                  
-                    return Math.Abs(v1.Patch - v2.Patch);
+                    return Math.Abs(x.Patch - y.Patch);
                 }
 
-                if (v1.Minor > v2.Minor)
+                if (x.Minor > y.Minor)
                 {
-                    return (v1.Minor - v2.Minor) * 1000;
+                    return (x.Minor - y.Minor) * 1000;
                 }
             }
 
