@@ -92,15 +92,15 @@ namespace DSMApplication.Service.StorageModels.AutomatedWeighingDevice.V1
 
         private Conveyor MapConveyor(PRIRONOR.TD.Contracts.Devices.AutomaticWeighing.Conveyor modelConveyor)
         {
-            var modelConveyor1 = new Conveyor();
-            modelConveyor1.number = modelConveyor.Number;
-            modelConveyor1.instrumentType = InstrumentTypeMap.Forward[modelConveyor.InstrumentType];
-            modelConveyor1.sumScale = modelConveyor.SumScale;
-            modelConveyor1.length = modelConveyor.Length;
+            var conveyor = new Conveyor();
+            conveyor.number = modelConveyor.Number;
+            conveyor.instrumentType = InstrumentTypeMap.Forward[modelConveyor.InstrumentType];
+            conveyor.sumScale = modelConveyor.SumScale;
+            conveyor.length = modelConveyor.Length;
             // Ranges must not be null, since Select is called on it directly.
-            modelConveyor1.Range = modelConveyor.Ranges.Select(MapRange).ToArray();
+            conveyor.Range = modelConveyor.Ranges.Select(MapRange).ToArray();
 
-            return modelConveyor1;
+            return conveyor;
         }
 
         /// <summary>
