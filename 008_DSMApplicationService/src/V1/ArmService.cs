@@ -805,9 +805,9 @@ namespace DSMApplication.Service.V1
                         file.Attributes.Append(attribute);
                         if (isProductFile)
                         {
-                            var attribute1 = doc.CreateAttribute("isProductFile");
-                            attribute1.Value = isProductFile.ToString();
-                            file.Attributes.Append(attribute1);
+                            var isProductFileAttribute = doc.CreateAttribute("isProductFile");
+                            isProductFileAttribute.Value = isProductFile.ToString();
+                            file.Attributes.Append(isProductFileAttribute);
                         }
                         
                         var localPath = doc.CreateElement("LocalPath");
