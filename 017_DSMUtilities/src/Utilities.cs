@@ -1364,10 +1364,10 @@ namespace DSMUtilities
 						var attribute = doc.CreateElement("OutOfSequenceFiles");
 						foreach (var seqNum in lstSequenceNumbers)
 						{
-							var attribute2 = doc.CreateNode(XmlNodeType.Element, "SequenceNumber", "");
-							var attribute3 = doc.CreateTextNode(seqNum.ToString());
-							attribute2.AppendChild(attribute3);
-							attribute.AppendChild(attribute2);
+							var sequenceNumberNode = doc.CreateNode(XmlNodeType.Element, "SequenceNumber", "");
+							var sequenceNumberText = doc.CreateTextNode(seqNum.ToString());
+							sequenceNumberNode.AppendChild(sequenceNumberText);
+							attribute.AppendChild(sequenceNumberNode);
 						}
 						node.AppendChild(attribute);
 						break;
