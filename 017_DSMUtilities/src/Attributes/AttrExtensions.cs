@@ -10,9 +10,9 @@ namespace DSMUtilities.Attributes
         /// </summary>
         public static bool IsFT(this Enum value)
         {
-            FTAttribute o =
+            FTAttribute attribute =
           (FTAttribute)Attribute.GetCustomAttribute(value.GetType().GetField(value.ToString()), typeof(FTAttribute));
-            return o != null;
+            return attribute != null;
         }
 
         /// <summary>
@@ -20,9 +20,9 @@ namespace DSMUtilities.Attributes
         /// </summary>
         public static bool IsNonFT(this Enum value)
         {
-            NonFTAttribute o =
+            NonFTAttribute attribute =
           (NonFTAttribute)Attribute.GetCustomAttribute(value.GetType().GetField(value.ToString()), typeof(NonFTAttribute));
-            return o != null;
+            return attribute != null;
         }
     }
 
