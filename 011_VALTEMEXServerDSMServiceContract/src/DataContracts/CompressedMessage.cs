@@ -74,9 +74,7 @@ namespace VALTEMEX.Server.DSM.Service.Contracts.DataContracts
 					// throws.
 					var serializer = new DataContractSerializer(typeof(T));
 
-					var tmp = serializer.ReadObject(reader);
-
-					return (T)tmp;
+					return (T)serializer.ReadObject(reader);
 				}
 			}
 		}
