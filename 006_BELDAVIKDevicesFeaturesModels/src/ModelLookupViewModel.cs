@@ -39,7 +39,7 @@ namespace BELDAVIK.Devices.Features.Models
             ModelName = model ?? "";
 
             // This pipeline has no subscription of its own. It runs, and triggers the service
-            // refresh, only through the Filter in sub2, so every throttled name change both swaps
+            // refresh, only through the Filter in manufacturersSubscription, so every throttled name change both swaps
             // the filter and reloads the lists.
             IObservable<Func<IManufacturer, bool>> manufFilter = this
                 .WhenValueChanged(m => m.ManufacturerName)
@@ -58,12 +58,12 @@ namespace BELDAVIK.Devices.Features.Models
             // The trimmed, case-insensitive guard stops a selection made by
             // UpdateManufacturerModelSelection from rewriting the user's text, which would start
             // another filter change and refresh.
-            IDisposable sub1 =
+            IDisposable manufacturerSelectionSubscription =
                 this.WhenValueChanged(m => m.SelectedManufacturer, false)
                     .Where(m => m != null && !string.Equals(ManufacturerName?.Trim(), m.Name?.Trim(), StringComparison.OrdinalIgnoreCase))
                     .Subscribe(s => ManufacturerName = s.Name);
 
-            IDisposable sub2 = modelService.AllManufacturers.Connect()
+            IDisposable manufacturersSubscription = modelService.AllManufacturers.Connect()
                 .Filter(manufFilter)
                 .Sort(SortExpressionComparer<IManufacturer>.Ascending(t => t.Status).ThenByAscending(t => t.Name),
                     SortOptimisations.ComparesImmutableValuesOnly)
@@ -75,7 +75,7 @@ namespace BELDAVIK.Devices.Features.Models
                     UpdateManufacturerModelSelection();
                 });
 
-            IDisposable sub3 =
+            IDisposable modelsSubscription =
                 modelService.AllModels.Connect()
                     .Sort(SortExpressionComparer<IModel>.Ascending(t => t.Status).ThenByAscending(t => t.Name),
                         SortOptimisations.ComparesImmutableValuesOnly)
@@ -119,7 +119,7 @@ namespace BELDAVIK.Devices.Features.Models
                          && (SelectedModel != null || !string.IsNullOrEmpty(ModelName)));
 
             Cancel = new BELDAVIK.WPF.MVVM.Command(() => WPFWindowManager.Instance.CloseWindow(this));
-            Disposables.AddRange(new[] { subOner, sub2, sub3, sub1 });
+            Disposables.AddRange(new[] { subOner, manufacturersSubscription, modelsSubscription, manufacturerSelectionSubscription });
 
         }
 
