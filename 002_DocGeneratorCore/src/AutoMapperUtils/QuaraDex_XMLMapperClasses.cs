@@ -450,7 +450,7 @@ namespace DocGenerator.Core.AutoMapperUtils
                 // stays distinct from zero. XmlConvert.ToDecimal uses the invariant format: "12.5"
                 // parses to 12.5, while "12,5" or "abc" throws FormatException, which fails the
                 // whole deserialization.
-                this.Value = String.IsNullOrEmpty(value) ? (decimal?)null : System.Xml.XmlConvert.ToDecimal(value);
+                this.Value = String.IsNullOrEmpty(value) ? null : System.Xml.XmlConvert.ToDecimal(value);
             }
         }
 

@@ -13,7 +13,7 @@ namespace DSMServiceDocuments.DocumentGeneration
         /// </summary>
         public static ServiceDocumentBase GetServiceDocument(IServiceDocumentQueue inputServiceDocumentFile, ServiceDocument serviceDocumentDefinition, ServiceDocumentConfiguration serviceDocumentConfiguration, bool isSapEnabled) =>
             serviceDocumentDefinition.Name.StartsWith("LARS") ?
-                (ServiceDocumentBase)new LarsServiceDocument(inputServiceDocumentFile, serviceDocumentDefinition, serviceDocumentConfiguration, isSapEnabled)
+                new LarsServiceDocument(inputServiceDocumentFile, serviceDocumentDefinition, serviceDocumentConfiguration, isSapEnabled)
                 : new MiraCalPlusServiceDocument(inputServiceDocumentFile, serviceDocumentDefinition, serviceDocumentConfiguration, isSapEnabled);
     }
 }

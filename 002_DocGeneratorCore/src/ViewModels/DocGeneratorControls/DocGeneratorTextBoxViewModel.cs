@@ -54,7 +54,7 @@ namespace DocGenerator.Core.ViewModels.DocGeneratorControls
         public override void AssignValue(string valToAssign)
         {
             System.DateTime date;
-            Value = System.DateTime.TryParse(valToAssign, out date) ? date : (System.DateTime?)null;
+            Value = System.DateTime.TryParse(valToAssign, out date) ? date : null;
         }
     }
 

@@ -38,7 +38,7 @@ namespace DSMServiceDocuments.DocumentGeneration.V2.Impl.Generators
             // A definition found for this type and data file selects the printout engine;
             // otherwise the classic report engine is used.
             return _certPrintoutProcessManager.TryFindDefinitionInfo(certificateType, xmlDataPath) != null ?
-                (IDocumentPreviewGenerator)_stiDocumentGenerator : _crystalDocumentGenerator;
+                _stiDocumentGenerator : _crystalDocumentGenerator;
         }
     }
 }
