@@ -122,15 +122,15 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Processes
         }
 
         /// <summary>
-        /// This method takes a language code but calls DeleteCustomerSignatureReason with the code
-        /// alone, so the language code is not sent to the service.
+        /// Only the localization of the reason for the given language code is deleted; the reason
+        /// and its other localizations stay.
         /// </summary>
         public void DeleteCustomerSignatureReasonLocalization(string code, string threeLetterLanguageCode)
         {
             try
             {
                 _sessionProcess.OpenSession();
-                _proxyFactory.CreateProxy<ICustomerSignatureReasonService>().Call(x => x.DeleteCustomerSignatureReason(code));
+                _proxyFactory.CreateProxy<ICustomerSignatureReasonService>().Call(x => x.DeleteCustomerSignatureReasonLocalization(code, threeLetterLanguageCode));
             }
             finally
             {
