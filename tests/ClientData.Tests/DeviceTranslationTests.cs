@@ -55,6 +55,30 @@ namespace ClientData.Tests
         }
 
         [Fact]
+        public void A_stored_unchanged_device_with_environmental_factors_loads_as_unchanged()
+        {
+            ClientContainer.RegisterAll();
+            var store = new DeviceStore();
+            Container.Current.RegisterInstance<IDeviceService>(new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IDeviceService>(store));
+            Container.Current.RegisterInstance<IExtendedSessionProcess>(new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IExtendedSessionProcess>(new NoSession()));
+
+            var stored = Container.Current.Resolve<Data.IDevice>();
+            stored.EntityId.Id = 42;
+            stored.SerialNumber = "SN-1001";
+            stored.DataHasChanged = false;
+            var link = Container.Current.Resolve<Data.IDeviceEnvironmentalFactor>();
+            link.Device = stored;
+            link.EnvironmentalFactor = Factor(3, "DUST");
+            stored.DeviceEnvironmentalFactors = new List<Data.IDeviceEnvironmentalFactor> { link };
+            store.Stored = stored;
+
+            var device = Container.Current.Resolve<IProxyFactory>().CreateProxy<IDeviceProcess>().Call(x => x.GetDevice(new Identifier<IDevice>(42)));
+
+            Assert.Equal(new[] { "DUST" }, device.EnvironmentalFactors.Select(f => f.Code));
+            Assert.False(device.DataHasChanged);
+        }
+
+        [Fact]
         public void A_device_with_environmental_factors_keeps_its_values_from_business_to_data_and_back()
         {
             ClientContainer.RegisterAll();

@@ -97,14 +97,14 @@ namespace VALTEMEX.Client.BELDAVIK.Business.Translations
 
             };
 
-            // This runs after every property has been set through the initializer, because those
-            // setters may mark the device as changed. Resetting it here leaves the flag at the
-            // stored DataHasChanged value rather than whatever the assignments produced.
-            device.ResetDataHasChanged(entity.DataHasChanged);
-
             // Each factor is built with the device itself so that it can point back to its owner.
             // This throws if DeviceEnvironmentalFactors is null.
             device.EnvironmentalFactors = entity.DeviceEnvironmentalFactors.Select(def => def.EnvironmentalFactor.ToBusinessEntity(device)).ToList();
+
+            // This runs after every property and the environmental factors have been set, because
+            // those setters may mark the device as changed. Resetting it here leaves the flag at the
+            // stored DataHasChanged value rather than whatever the assignments produced.
+            device.ResetDataHasChanged(entity.DataHasChanged);
 
             return device;
         }
