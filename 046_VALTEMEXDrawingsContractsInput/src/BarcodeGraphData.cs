@@ -12,8 +12,8 @@ namespace VALTEMEX.Drawings.Contracts.Input
 	public class BarcodeGraphData : ICloneable
 	{
 		/// <summary>
-		/// Unlike the other contracts, this constructor keeps the translations by reference instead
-		/// of cloning them. Size is a struct, so it is copied.
+		/// Translations are cloned with null checks, so a null label stays null. Size is a struct,
+		/// so it is copied.
 		/// </summary>
 		public BarcodeGraphData(
 			GenericTranslatableItem<string> leftTranslation,
@@ -26,14 +26,14 @@ namespace VALTEMEX.Drawings.Contracts.Input
 			GenericTranslatableItem<string> rearTranslation,
 			Size barcodeGraphSize)
 		{
-			this.LeftTranslation = leftTranslation;
-			this.CenterTranslation = centerTranslation;
-			this.RightTranslation = rightTranslation;
-			this.FarTranslation = farTranslation;
-			this.TopTranslation = topTranslation;
-			this.NearTranslation = nearTranslation;
-			this.FrontTranslation = frontTranslation;
-			this.RearTranslation = rearTranslation;
+			this.LeftTranslation = leftTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.CenterTranslation = centerTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.RightTranslation = rightTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.FarTranslation = farTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.TopTranslation = topTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.NearTranslation = nearTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.FrontTranslation = frontTranslation?.Clone() as GenericTranslatableItem<string>;
+			this.RearTranslation = rearTranslation?.Clone() as GenericTranslatableItem<string>;
 			this.BarcodeGraphSize = barcodeGraphSize;
 		}
 
@@ -56,8 +56,8 @@ namespace VALTEMEX.Drawings.Contracts.Input
 		public GenericTranslatableItem<string> TopTranslation { get; set; }
 
 		/// <summary>
-		/// Because the constructor does not clone, a copy made here shares its translation objects
-		/// with the source. Editing a label through one object shows in the other.
+		/// The copy goes through the full constructor, so its translations are clones and editing a
+		/// label on the copy leaves the source unchanged.
 		/// </summary>
 		public object Clone() => new BarcodeGraphData(this);
 
