@@ -126,7 +126,12 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
             {
                 // SingleOrDefault throws when two localizations match the same code and language.
                 CustomerSignatureReasonLocalization reasonLocalization = db.Query<CustomerSignatureReasonLocalization>().Where(m => m.CustomerSignatureReason.Code == code && m.Language.ThreeLetterLanguageCode == threeLetterLanguageCode).SingleOrDefault();
-                db.Delete<CustomerSignatureReasonLocalization>(reasonLocalization);
+                // A localization this client never had leaves the table untouched, as an unknown
+                // code does for the reason.
+                if (reasonLocalization != null)
+                {
+                    db.Delete<CustomerSignatureReasonLocalization>(reasonLocalization);
+                }
             }
         }
     }
