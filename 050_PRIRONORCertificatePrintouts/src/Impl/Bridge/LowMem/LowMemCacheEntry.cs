@@ -14,15 +14,17 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Bridge.LowMem
 
     public event EventHandler Disposed;
 
-    private readonly object _syncObj = new object();
+    // The handler's lock, so a release and a lookup take the same lock and cannot wait on each other.
+    private readonly object _syncObj;
 
-    public LowMemCacheEntry(IBridgeBroker broker)
+    public LowMemCacheEntry(IBridgeBroker broker, object syncObj)
     {
       if (broker == null)
       {
         throw new ArgumentNullException(nameof(broker));
       }
 
+      this._syncObj = syncObj;
       this._cachedBridgeBroker = new LowMemCachedBridgeBrokerDecorator(broker);
       this._cachedBridgeBroker.Disposing += this.BrokerOnDisposing;
     }

@@ -47,7 +47,7 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Bridge.LowMem
           this.Logger.Debug($"LowMemPrintoutBridgeHandlerCacheDecorator :: Creating entry for broker with {key}");
           // The inner handler runs under the lock, so creating one key's broker holds up requests
           // for all keys.
-          entry = new LowMemCacheEntry(this._decoratedPrintoutBridgeHandler.GetBroker(printoutDefinitionInfo, loggingProps));
+          entry = new LowMemCacheEntry(this._decoratedPrintoutBridgeHandler.GetBroker(printoutDefinitionInfo, loggingProps), this._syncObj);
           entry.Disposed += this.CacheEntryOnDisposed;
           this._cachedEntries.Add(key, entry);
           this.Logger.Debug($"LowMemPrintoutBridgeHandlerCacheDecorator :: Entry for broker with {key} created");
