@@ -73,6 +73,8 @@ namespace SAP.Supportability.Tracing
 					value = templateMedium;
 					break;
 			}
+			// Each passport writes its IDs into its own copy, so concurrent constructions do not mix.
+			value = (byte[])value.Clone();
 			// Guid.ToByteArray puts the first three GUID fields in little-endian order, so the hex
 			// text differs from Guid.ToString.
 			byte[] transportIdInBytes = transportId.ToByteArray();
@@ -109,8 +111,8 @@ namespace SAP.Supportability.Tracing
 		}
 
 		/// <summary>
-		/// The three templates are used as selected, not copied, before the offsets are written.
-		/// They differ only at bytes 7 and 8.
+		/// The selected template is copied before the offsets are written. The three templates
+		/// differ only at bytes 7 and 8.
 		/// </summary>
 		private static readonly byte[] templateMedium =
 		{
