@@ -32,9 +32,9 @@ namespace SAP.Data.OData.Online.Store
         #region Batch Request
 
         /// <summary>
-        /// Rewrites the serialized batch so each Content-I header line is moved below the last POST
-        /// line read before it, with one blank line between them. Reads the stream to the end and
-        /// disposes it.
+        /// Rewrites the serialized batch so each Content-I header line is moved above the last
+        /// request line read before it, with one blank line between them. Reads the stream to the
+        /// end and disposes it.
         /// </summary>
         private string TranslocateContentId(Stream output)
         {
@@ -43,7 +43,7 @@ namespace SAP.Data.OData.Online.Store
             int counter = 0;
             string streamContent = string.Empty;
             // conc always holds one more slot than counter: the slot at index counter takes the
-            // most recent POST line, and a new slot opens each time a Content-I line is paired.
+            // most recent request line, and a new slot opens each time a Content-I line is paired.
             List<string> conc = new List<string> { string.Empty };
             List<string> actualCrnt = new List<string> { };
             using (StreamReader reader = new StreamReader(output))
@@ -52,9 +52,9 @@ namespace SAP.Data.OData.Online.Store
                 {
                     try
                     {
-                        if (line.Contains("POST"))
+                        if (Regex.IsMatch(line, "^(POST|PUT|PATCH|MERGE|DELETE) "))
                         {
-                            // A numbered marker makes each POST line distinct, so the later
+                            // A numbered marker makes each request line distinct, so the later
                             // replace calls find only this line even when two requests have
                             // identical text.
                             string replaceMarker = line + "Marker" + counter;
@@ -83,11 +83,11 @@ namespace SAP.Data.OData.Online.Store
             for (int i = 0; i < counter; i++)
             {
                 // The Content-I line is first removed from its old place, then reinserted above
-                // the marked POST line it belongs to.
+                // the marked request line it belongs to.
                 streamContent = streamContent.Replace(actualCrnt[i] + "\r\n", "");
                 streamContent = ReplaceLastOccurrence(streamContent, conc[i], actualCrnt[i] + "\r\n\r\n" + conc[i] + "\r\n");
             }
-            // The loop runs to counter inclusive because the last slot may hold a POST line that
+            // The loop runs to counter inclusive because the last slot may hold a request line that
             // never got a Content-I pair, and its marker must still be removed.
             for (int i = 0; i <= counter; i++)
             {
