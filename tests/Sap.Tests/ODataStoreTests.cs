@@ -57,14 +57,17 @@ namespace Sap.Tests
                 "--changeset_1\r\nContent-Type: application/http\r\nContent-Transfer-Encoding: binary\r\n" +
                 (moved ? "Content-ID: " + contentId + "\r\n\r\n" + requestLine + "\r\n" : "\r\n" + requestLine + "\r\nContent-ID: " + contentId + "\r\n") +
                 "Host: h\r\n\r\n{}\r\n";
-            string written = Part("POST Products HTTP/1.1", "1", false) + Part("PUT Products(2) HTTP/1.1", "2", false) + Part("DELETE Products(3) HTTP/1.1", "3", false) + "--changeset_1--\r\n";
-            string expected = Part("POST Products HTTP/1.1", "1", true) + Part("PUT Products(2) HTTP/1.1", "2", true) + Part("DELETE Products(3) HTTP/1.1", "3", true) + "--changeset_1--\r\n";
-
             var batch = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ODataStore).Assembly.GetType("SAP.Data.OData.Online.Store.ODataRequestBatch"));
             var translocate = batch.GetType().GetMethod("TranslocateContentId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            string result = (string)translocate.Invoke(batch, new object[] { new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(written)) });
+            string Translocate(string text) => (string)translocate.Invoke(batch, new object[] { new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(text)) });
 
-            Assert.Equal(expected, result);
+            string written = Part("POST Products HTTP/1.1", "1", false) + Part("PUT Products(2) HTTP/1.1", "2", false) + Part("DELETE Products(3) HTTP/1.1", "3", false) + "--changeset_1--\r\n";
+            string expected = Part("POST Products HTTP/1.1", "1", true) + Part("PUT Products(2) HTTP/1.1", "2", true) + Part("DELETE Products(3) HTTP/1.1", "3", true) + "--changeset_1--\r\n";
+            Assert.Equal(expected, Translocate(written));
+
+            // Eleven creates of the same set: the tenth and later keep apart from the first ones.
+            var ids = Enumerable.Range(1, 11).Select(i => i.ToString()).ToList();
+            Assert.Equal(string.Concat(ids.Select(id => Part("POST Products HTTP/1.1", id, true))), Translocate(string.Concat(ids.Select(id => Part("POST Products HTTP/1.1", id, false)))));
         }
     }
 }

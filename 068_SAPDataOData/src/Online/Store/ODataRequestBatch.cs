@@ -56,14 +56,15 @@ namespace SAP.Data.OData.Online.Store
                         {
                             // A numbered marker makes each request line distinct, so the later
                             // replace calls find only this line even when two requests have
-                            // identical text.
-                            string replaceMarker = line + "Marker" + counter;
+                            // identical text. The closing ';' keeps Marker1 from matching inside
+                            // Marker10.
+                            string replaceMarker = line + "Marker" + counter + ";";
                             conc[counter] = replaceMarker;
                             streamContent += replaceMarker + "\r\n";
                         }
                         else if (line.Contains("Content-I") && conc.Count == (counter + 1))
                         {
-                            string replaceMarker = line + "Marker" + counter++;
+                            string replaceMarker = line + "Marker" + counter++ + ";";
                             conc.Add(string.Empty);
                             actualCrnt.Add(replaceMarker);
                             streamContent += replaceMarker + "\r\n";
@@ -91,7 +92,7 @@ namespace SAP.Data.OData.Online.Store
             // never got a Content-I pair, and its marker must still be removed.
             for (int i = 0; i <= counter; i++)
             {
-                streamContent = streamContent.Replace("Marker" + i, "");
+                streamContent = streamContent.Replace("Marker" + i + ";", "");
             }
             // These two replace calls remove the extra line breaks left behind by the move.
             streamContent = streamContent.Replace("\r\nContent-I", "Content-I");
