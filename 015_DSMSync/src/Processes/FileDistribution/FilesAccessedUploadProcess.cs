@@ -103,14 +103,6 @@ namespace DSMSync.Processes.FileDistribution
                     {
                         current = Send(current, searches.Count, fileAccessedToSend, service);
                     }
-
-                    foreach (var fdaccessedFile in searches)
-                    {
-                        fdaccessedFile.UploadedToServer = true;
-
-                        Proxy.Current.Factory.CreateProxy<IFD_FileProcess>()
-                            .Call(x => x.AddUpdateFileAccessed(fdaccessedFile));
-                    }
                 }
 
                 // On a lost connection the remaining partial batch is not sent.
@@ -123,6 +115,16 @@ namespace DSMSync.Processes.FileDistribution
                     // Sends the last, partly filled batch. With 250 entries and a batch size of
                     // 100, two full batches go out in the loop and this call sends the last 50.
                     Send(current, searches.Count, fileAccessedToSend, service);
+
+                    // Marked uploaded only once every batch has gone out; a lost connection or a
+                    // failed send leaves them all for the next sync.
+                    foreach (var fdaccessedFile in searches)
+                    {
+                        fdaccessedFile.UploadedToServer = true;
+
+                        Proxy.Current.Factory.CreateProxy<IFD_FileProcess>()
+                            .Call(x => x.AddUpdateFileAccessed(fdaccessedFile));
+                    }
 
                     OnCompleted(
                         searches.Count + " " + TranslationDictionary.GetText("SYNC_FD_FILESACCESED") + "(s) "
