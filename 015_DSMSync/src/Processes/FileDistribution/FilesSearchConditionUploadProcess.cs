@@ -96,14 +96,6 @@ namespace DSMSync.Processes.FileDistribution
                     {
                         current = Send(current, searches.Count, searchConditionsToSend, service);
                     }
-
-                    foreach (var fdSearchCondtion in searches)
-                    {
-                        fdSearchCondtion.UploadedToServer = true;
-
-                        Proxy.Current.Factory.CreateProxy<IFD_FileProcess>()
-                           .Call(x => x.AddUpdateSearchConditions(fdSearchCondtion));
-                    }
                 }
 
                 // On a lost connection the remaining partial batch is not sent.
@@ -116,6 +108,16 @@ namespace DSMSync.Processes.FileDistribution
                     // Sends the remainder. Seven items with a batch size of 5 give one send inside
                     // the loop and a send of 2 here.
                     Send(current, searches.Count, searchConditionsToSend, service);
+
+                    // Marked uploaded only once every batch has gone out; a lost connection or a
+                    // failed send leaves them all for the next sync.
+                    foreach (var fdSearchCondtion in searches)
+                    {
+                        fdSearchCondtion.UploadedToServer = true;
+
+                        Proxy.Current.Factory.CreateProxy<IFD_FileProcess>()
+                           .Call(x => x.AddUpdateSearchConditions(fdSearchCondtion));
+                    }
 
                     OnCompleted(
                         searches.Count + " " + TranslationDictionary.GetText("SYNC_FD_SEARCHCONDITIONS") + "(s) "

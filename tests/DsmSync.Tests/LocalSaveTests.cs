@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Castle.MicroKernel.Registration;
+using DSMSync;
+using DSMSync.Contracts;
+using Tests.Shared;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
+using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
+using VALTEMEX.Core;
+using VALTEMEX.Server.DSM.Service.Contracts.DataContracts;
+using VALTEMEX.Server.DSM.Service.Contracts.ServiceContracts;
+using Xunit;
+
+namespace DsmSync.Tests
+{
+    /// <summary>
+    /// What the sync writes to the local store around a failure; the local business processes are
+    /// stand-ins that keep their rows in memory.
+    /// </summary>
+    public class LocalSaveTests
+    {
+        /// <summary>Answers T from the fake while the action runs, then from its own class again.</summary>
+        private static void With<T>(T fake, Action action) where T : class
+        {
+            SyncContainer.RegisterLocalStore();
+            var own = Container.Current.Resolve<T>().GetType();
+            Container.Current.RegisterInstance(fake);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Container.Current.Register(typeof(T), own);
+            }
+        }
+
+        private static IProcess Upload(string name, object service)
+        {
+            var container = SyncContainer.Create("http://127.0.0.1:9/");
+            container.Register(Component.For<IFileDistributionService>().Instance((IFileDistributionService)service));
+            return (IProcess)Activator.CreateInstance(typeof(MainController).Assembly.GetType("DSMSync.Processes.FileDistribution." + name));
+        }
+
+        [Fact]
+        public void Opened_files_and_searches_stay_unsent_when_the_upload_fails()
+        {
+            var failing = DataFakes.Fake<IFileDistributionService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "SendFileAccessed", _ => throw new TimeoutException() },
+                { "SendSearchConditions", _ => throw new TimeoutException() }
+            });
+            var marked = new List<object>();
+            var files = DataFakes.Fake<IFD_FileProcess>(new Dictionary<string, Func<object[], object>>
+            {
+                { "GetChangedFilesAccessed", _ => new List<IFD_FileAccessed> { DataFakes.Bag<IFD_FileAccessed>(), DataFakes.Bag<IFD_FileAccessed>() } },
+                { "GetChangedSearchConditions", _ => new List<IFD_SearchConditions> { DataFakes.Bag<IFD_SearchConditions>(), DataFakes.Bag<IFD_SearchConditions>() } },
+                { "AddUpdateFileAccessed", a => { if (((IFD_FileAccessed)a[0]).UploadedToServer) marked.Add(a[0]); return a[0]; } },
+                { "AddUpdateSearchConditions", a => { if (((IFD_SearchConditions)a[0]).UploadedToServer) marked.Add(a[0]); return a[0]; } }
+            });
+
+            With(files, () =>
+            {
+                Assert.Throws<TimeoutException>(() => Upload("FilesAccessedUploadProcess", failing).Run(0));
+                Assert.Throws<TimeoutException>(() => Upload("FilesSearchConditionUploadProcess", failing).Run(0));
+            });
+
+            Assert.Empty(marked);
+        }
+    }
+}
