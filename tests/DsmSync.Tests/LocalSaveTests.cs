@@ -4,6 +4,7 @@ using System.Linq;
 using Castle.MicroKernel.Registration;
 using DSMSync;
 using DSMSync.Contracts;
+using DSMSync.Utilities;
 using Tests.Shared;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Entities;
 using VALTEMEX.Client.BELDAVIK.Business.Contracts.Processes;
@@ -34,6 +35,29 @@ namespace DsmSync.Tests
             {
                 Container.Current.Register(typeof(T), own);
             }
+        }
+
+        [Fact]
+        public void Stored_contracts_come_back_when_saving_the_new_ones_fails()
+        {
+            var stored = new List<string> { "A1/C1" };
+            List<string> atBegin = null;
+            var transaction = DataFakes.Fake<ITransactionProcess>(new Dictionary<string, Func<object[], object>>
+            {
+                { "BeginTransaction", _ => atBegin = stored.ToList() },
+                { "Rollback", _ => stored = atBegin }
+            });
+            var contracts = DataFakes.Fake<IContractProcess>(new Dictionary<string, Func<object[], object>>
+            {
+                { "RemoveContractForAssignment", a => stored.Remove(a[0] + "/" + a[1]) },
+                { "AddUpdateContract", _ => throw new InvalidOperationException("disk full") }
+            });
+
+            With(transaction, () => With(contracts, () =>
+                Assert.Throws<InvalidOperationException>(() =>
+                    ContractDataUtil.SaveContractData(new List<Contract> { new Contract { AssignmentId = "A1", ContractId = "C1" } }))));
+
+            Assert.Equal(new[] { "A1/C1" }, stored);
         }
 
         private static IProcess Upload(string name, object service)

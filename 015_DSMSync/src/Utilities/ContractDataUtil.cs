@@ -21,18 +21,18 @@ namespace DSMSync.Utilities
             var transactionProxy = DSMUtilities.Proxy.Current.Factory.CreateProxy<ITransactionProcess>();
             var contractProxy = DSMUtilities.Proxy.Current.Factory.CreateProxy<IContractProcess>();
 
-            // Each contract's existing local copy for its assignment is removed before the new
-            // data is written.
-            foreach (var contract in contracts)
-            {
-                contractProxy.Call(y => y.RemoveContractForAssignment(contract.AssignmentId, contract.ContractId));
-            }
-
             // The writes in this block either all commit or, on any exception, are rolled back and
             // the exception is rethrown.
             try
             {
                 transactionProxy.Call(x => x.BeginTransaction()); //Begin Transaction
+
+                // Each contract's existing local copy for its assignment is removed before the new
+                // data is written, in the same transaction.
+                foreach (var contract in contracts)
+                {
+                    contractProxy.Call(y => y.RemoveContractForAssignment(contract.AssignmentId, contract.ContractId));
+                }
 
                 foreach (var contract in contracts)
                 {
