@@ -199,6 +199,40 @@ namespace DSMApplication.Service.V1
          }
       }
 
+      // The XAML comes from the caller: only flow content, the brushes, pens and pictures it is drawn with and {x:Null}
+      // may be created, else a data provider, a static member or a type from any assembly would run on the server.
+      private static void CheckFlowDocumentTypes(string flowDocument)
+      {
+         using (var stringReader = new StringReader(flowDocument))
+         {
+            using (var xamlReader = new System.Xaml.XamlXmlReader(new XmlTextReader(stringReader) { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }, XamlReader.GetWpfSchemaContext()))
+            {
+               while (xamlReader.Read())
+               {
+                  if (xamlReader.NodeType == System.Xaml.XamlNodeType.StartObject && !IsFlowDocumentType(xamlReader.Type.UnderlyingType)
+                      || xamlReader.NodeType == System.Xaml.XamlNodeType.StartMember && (xamlReader.Member == System.Xaml.XamlLanguage.FactoryMethod
+                         || xamlReader.Member.IsAttachable && !IsFlowDocumentAssembly(xamlReader.Member.DeclaringType?.UnderlyingType)))
+                  {
+                     throw new XamlParseException($"{xamlReader.Type?.Name ?? xamlReader.Member.Name} is not allowed in a flow document.");
+                  }
+               }
+            }
+         }
+      }
+
+      private static bool IsFlowDocumentType(Type type)
+      {
+         return type == typeof(NullExtension)
+            || typeof(System.Windows.FrameworkContentElement).IsAssignableFrom(type) && type.Assembly == typeof(FlowDocument).Assembly
+            || typeof(System.Windows.Freezable).IsAssignableFrom(type) && type.Assembly == typeof(System.Windows.Media.Brush).Assembly;
+      }
+
+      private static bool IsFlowDocumentAssembly(Type type)
+      {
+         return type != null && (type.Assembly == typeof(FlowDocument).Assembly || type.Assembly == typeof(System.Windows.Media.Brush).Assembly
+            || type.Assembly == typeof(System.Windows.DependencyObject).Assembly);
+      }
+
       private static T RunOnStaThread<T>(Func<T> func)
       {
          T result = default(T);
@@ -288,6 +322,7 @@ namespace DSMApplication.Service.V1
             {
                using (var xmlReader = new XmlTextReader(stringReader) { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null })
                {
+                  CheckFlowDocumentTypes(flowDocument);
                   doc = (FlowDocument)XamlReader.Load(xmlReader);
                }
             }
