@@ -4,13 +4,16 @@ using System.Linq;
 using System.ServiceModel;
 using System.Threading;
 using Castle.MicroKernel.Registration;
+using DSMApplication.Service.Mappings;
 using DSMApplication.Service.V1;
 using DSMApplication.Service.V1.Contract;
+using DSMApplication.Service.V1.DataAccess;
 using DSMApplication.Service.V1.DataAccess.Entities;
 using Device = DSMApplication.Service.V1.Models.Device;
 using ServiceTools = DSMApplication.Service.V1.Models.ServiceTools;
 using PRIRONOR.TD.Contracts.Counters;
 using PRIRONOR.TD.Contracts.Counters.Faults;
+using PRIRONOR.TD.Contracts.Documents;
 using PRIRONOR.TD.Contracts.EventLog;
 using PRIRONOR.TD.Contracts.Tokens;
 using VALTEMEX.Core;
@@ -209,6 +212,18 @@ namespace DsmService.Tests
                 service.ReportCompleted -= done;
                 service.DisposeReport("R1");
             }
+        }
+
+        [Fact]
+        public void A_sealed_unprinted_document_is_reported_not_printed_as_the_not_printed_filter_finds_it()
+        {
+            var filter = DocumentRepositoryMapper.Map(new QueryCertificateDocumentsRequest { CertficateCodes = new string[0], Status = ServiceDocumentStatuses.NotPrinted });
+            var row = new ServiceDocumentQueue
+            {
+                DocumentStatus = filter.Statuses.Single(), Device = new ServiceDocumentDevice(), Customer = new ServiceDocumentCustomer(), DocumentPaths = new ServiceDocumentPaths()
+            };
+
+            Assert.Equal(ServiceDocumentStatus.NotPrinted, DocumentRepositoryMapper.Map(row, new Dictionary<int, IReadOnlyCollection<ServiceDocumentDevice>>()).Status);
         }
 
         /// <summary>A fact that runs on the .NET Framework and is skipped, with the reason, under Mono.</summary>

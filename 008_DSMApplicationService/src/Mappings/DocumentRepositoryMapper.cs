@@ -216,10 +216,9 @@ namespace DSMApplication.Service.Mappings
 
             switch (info.DocumentStatus)
             {
-                // Sealed and Processed both report as Printed in the response, but in the filter
-                // Sealed stands for NotPrinted.
+                // As in the filter, Sealed stands for NotPrinted.
                 case BusinessDocumentStatus.Sealed:
-                    return ServiceDocumentStatus.Printed;
+                    return ServiceDocumentStatus.NotPrinted;
                     
                 case BusinessDocumentStatus.Processed:
                     return ServiceDocumentStatus.Printed;

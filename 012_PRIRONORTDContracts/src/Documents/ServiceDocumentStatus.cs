@@ -20,6 +20,8 @@ namespace PRIRONOR.TD.Contracts.Documents
 
         Printed = 4,
 
-        NotProcessed = 5
+        NotProcessed = 5,
+
+        NotPrinted = 6
     }
 }
