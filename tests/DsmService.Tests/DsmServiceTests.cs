@@ -73,6 +73,17 @@ namespace DsmService.Tests
         }
 
         [Fact]
+        public void A_contact_change_comes_through_the_server_message_with_its_functions()
+        {
+            var change = new ServerContracts.ContactChange { ContactID = "C1", Functions = new List<ServerContracts.ContactFunction> { new ServerContracts.ContactFunction { Code = "BUY" } } };
+
+            var received = new ServerContracts.CompressedMessage<IList<ServerContracts.ContactChange>>(new[] { change }).DecompressData().Single();
+
+            Assert.Equal("C1", received.ContactID);
+            Assert.Equal("BUY", Assert.Single(received.Functions).Code);
+        }
+
+        [Fact]
         public void Counter_service_refuses_an_invalid_token_before_any_work()
         {
             using (var c = new TestContainer())

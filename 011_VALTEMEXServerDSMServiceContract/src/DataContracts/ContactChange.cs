@@ -37,9 +37,7 @@ namespace VALTEMEX.Server.DSM.Service.Contracts.DataContracts
         [DataMember]
         public string AssignmentNumber { get; set; }
 
-        /// <summary>
-        /// Has no DataMember, so Functions is not sent over WCF and arrives null.
-        /// </summary>
+        [DataMember]
         public System.Collections.Generic.IList<ContactFunction> Functions { get; set; }
 
         [DataMember]
