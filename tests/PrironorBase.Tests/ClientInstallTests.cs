@@ -1,6 +1,8 @@
+using System;
 using Castle.Facilities.TypedFactory;
 using Castle.Windsor;
 using PRIRONOR.TD.Contracts.Clients;
+using PRIRONOR.TD.Contracts.Clients.Documents.Impl;
 using PRIRONOR.TD.Contracts.Tokens;
 using PRIRONOR.TD.Contracts.Windsor;
 using Xunit;
@@ -38,6 +40,14 @@ namespace PrironorBase.Tests
 
                 Assert.Equal("v", container.Resolve<IValidationTokenFactory>().CreateToken("v").Value);
             }
+        }
+
+        [Fact]
+        public void A_document_repository_client_without_a_service_config_takes_the_document_repository_address()
+        {
+            var client = (DocumentRepositoryServiceClient)new DocumentRepositoryServiceClientFactory().CreateClient();
+
+            Assert.Equal(new Uri("http://127.0.0.1:8733/DSM/DocumentRepository/"), client.Endpoint.Address.Uri);
         }
     }
 }

@@ -61,7 +61,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Documents.Impl
         private Uri DefaultServiceUrl =>
             ServiceConfig != null ?
                 ServiceConfig.DocumentRepositoryServiceUri :
-                AppSettingsPrintingServiceConfig.Instance.PrintingServiceUri;
+                AppSettingsDocumentsRepositoryServiceConfig.Instance.DocumentRepositoryServiceUri;
         public IServiceDocumentRepositoryService CreateClient()
         {
             return CreateClient(DefaultServiceUrl);

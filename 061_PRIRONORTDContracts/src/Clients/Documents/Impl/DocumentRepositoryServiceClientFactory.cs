@@ -82,7 +82,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Documents.Impl
       get {
         return ServiceConfig != null
           ? ServiceConfig.DocumentRepositoryServiceUri
-          : AppSettingsPrintingServiceConfig.Instance.PrintingServiceUri;
+          : AppSettingsDocumentsRepositoryServiceConfig.Instance.DocumentRepositoryServiceUri;
       }
     }
 
