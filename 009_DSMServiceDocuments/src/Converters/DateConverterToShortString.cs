@@ -23,15 +23,14 @@ namespace DSMServiceDocuments.Converters
         }
 
         /// <summary>
-        /// Pads month and day to two digits only when the culture's short date uses "/" with the
-        /// month first; otherwise the parts are just padded in their own order, and a short date
-        /// without "/" makes split[1] throw.
+        /// Gives the date as MM/dd/yyyy whatever the current culture, padding month and day to two
+        /// digits.
         /// </summary>
         object IValueConverter.ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value != null && !string.IsNullOrEmpty(value.ToString()))
             {
-                string dateValue = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToShortDateString();
+                string dateValue = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToString("M/d/yyyy", CultureInfo.InvariantCulture);
                 string[] split = dateValue.Split(new string[] { "/" }, StringSplitOptions.None);
                 if (split[0].Length == 1)
                     split[0] = split[0].Insert(0, "0");

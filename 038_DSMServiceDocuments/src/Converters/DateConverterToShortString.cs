@@ -45,9 +45,8 @@ namespace DSMServiceDocuments.Converters
             if (value != null && !string.IsNullOrEmpty(value.ToString()))
             {
                 //parse the date and correct it to proper US date time format 
-                var date = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToShortDateString();
-                // Assumes the culture's short date has month and day first separated by "/"; other
-                // patterns give different part order or an index error.
+                var date = DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture).ToString("M/d/yyyy", CultureInfo.InvariantCulture);
+                // Written month first with "/" whatever the culture's short date pattern.
                 var splitDate = date.Split(new[] {"/"}, StringSplitOptions.None);
                 // Pads month and day to two digits, so "3/5/2024" becomes "03/05/2024".
                 if (splitDate[0].Length == 1)
