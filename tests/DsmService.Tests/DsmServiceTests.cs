@@ -237,6 +237,14 @@ namespace DsmService.Tests
             Assert.Equal(ServiceDocumentStatus.NotPrinted, DocumentRepositoryMapper.Map(row, new Dictionary<int, IReadOnlyCollection<ServiceDocumentDevice>>()).Status);
         }
 
+        [Fact]
+        public void A_document_query_for_untransferred_documents_filters_on_transferred()
+        {
+            var filter = DocumentRepositoryMapper.Map(new QueryCertificateDocumentsRequest { CertficateCodes = new string[0], Transferred = false });
+
+            Assert.False(filter.Transferred);
+        }
+
         /// <summary>A fact that runs on the .NET Framework and is skipped, with the reason, under Mono.</summary>
         private sealed class NotOnMonoFactAttribute : FactAttribute
         {

@@ -37,6 +37,7 @@ namespace DSMApplication.Service.Mappings
                 ModifiedDateFrom = request.ModifiedDateFrom,
                 ModifiedDateTo = request.ModifiedDateTo,                          
                 Printed = request.Printed,
+                Transferred = request.Transferred,
                 Cancelled = request.Status.HasFlag(ServiceDocumentStatuses.Canceled)
             };
 
