@@ -64,6 +64,19 @@ namespace Features.Tests
             Assert.False(filter.IsActive);
         }
 
+        [Fact]
+        public void Filters_are_equal_only_when_each_criterion_is()
+        {
+            var filter = new DeviceFilter { SerialNumber = "AB" };
+            var shifted = new DeviceFilter { SerialNumber = "A", AssetNumber = "B" };
+            Assert.False(filter.Equals(shifted));
+            Assert.True(filter != shifted);
+
+            var otherCase = new DeviceFilter { SerialNumber = "ab" };
+            Assert.True(filter == otherCase);
+            Assert.Equal(filter.GetHashCode(), otherCase.GetHashCode());
+        }
+
         private static DataDevice Device(long id, string serialNumber, string sapiObjectId, DateTime lastMaintenance)
         {
             // NHibernate hands the devices over with an empty environmental factor bag, never null.

@@ -9,7 +9,7 @@ namespace BELDAVIK.Devices.Dto
 {
     /// <summary>
     /// Search criteria for the device list. IsActive reports whether any criterion is set, Reset
-    /// clears them, and equality compares the text of all public properties.
+    /// clears them, and equality compares the text of each public property.
     /// </summary>
     public class DeviceFilter : INotifyPropertyChanged, IEquatable<DeviceFilter>
     {
@@ -420,9 +420,10 @@ namespace BELDAVIK.Devices.Dto
         {
             if (ReferenceEquals(other, null)) return false;
             if (ReferenceEquals(this, other)) return true;
-            // Equality uses the text built by ToString and ignores case: a filter with
-            // SerialNumber "ab" equals one with "AB".
-            return ToString().Equals(other.ToString(), StringComparison.OrdinalIgnoreCase);
+            // Equality compares the text of each public property in turn and ignores case: a filter
+            // with SerialNumber "ab" equals one with "AB", but SerialNumber "AB" is not SerialNumber
+            // "A" with AssetNumber "B".
+            return PropertyTexts().SequenceEqual(other.PropertyTexts(), StringComparer.OrdinalIgnoreCase);
         }
 
         public override bool Equals(object obj)
@@ -435,9 +436,15 @@ namespace BELDAVIK.Devices.Dto
 
         public override int GetHashCode()
         {
-            // Lower-cased before hashing to match the case-insensitive Equals, because equal
-            // filters must give equal hashes.
-            return ToString().ToLowerInvariant().GetHashCode();
+            // Hashed with the same case-insensitive comparer as Equals, because equal filters must
+            // give equal hashes.
+            return PropertyTexts().Aggregate(17, (hash, text) => unchecked(hash * 23 + StringComparer.OrdinalIgnoreCase.GetHashCode(text)));
+        }
+
+        private string[] PropertyTexts()
+        {
+            // The text of every public property, as ToString joins them; a null value gives "".
+            return GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Select(prop => prop.GetValue(this)?.ToString() ?? "").ToArray();
         }
 
         public static bool operator ==(DeviceFilter left, DeviceFilter right)
