@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using BELDAVIK.Devices.Dto;
+using BELDAVIK.Devices.Features.Configurations;
 using BELDAVIK.Devices.Features.Model;
 using BELDAVIK.Devices.Service;
 using Xunit;
@@ -75,6 +78,19 @@ namespace Features.Tests
             var otherCase = new DeviceFilter { SerialNumber = "ab" };
             Assert.True(filter == otherCase);
             Assert.Equal(filter.GetHashCode(), otherCase.GetHashCode());
+        }
+
+        [Fact]
+        public void Conveyors_equal_within_the_tolerance_count_once()
+        {
+            // The sum scale rule counts the distinct conveyors with this comparer.
+            var conveyors = new[] { 1m, 1.0000001m }.Select(d =>
+            {
+                var conveyor = (ConveyorViewModel)FormatterServices.GetUninitializedObject(typeof(ConveyorViewModel));
+                typeof(ConveyorViewModel).GetField("d1", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conveyor, (decimal?)d);
+                return conveyor;
+            });
+            Assert.Single(conveyors.Distinct(new ConveyorViewModelEqualityComparer()));
         }
 
         private static DataDevice Device(long id, string serialNumber, string sapiObjectId, DateTime lastMaintenance)

@@ -34,32 +34,16 @@ namespace BELDAVIK.Devices.Features.Configurations
         }
 
         /// <summary>
-        /// Each nullable is hashed exactly, not with the tolerance used in Equals, so values that
-        /// are equal within tolerance, or null against 0, can hash differently.
+        /// Every compared value is matched with a tolerance, and no hash of a value can keep
+        /// values equal within that tolerance (or null against 0) together, so the values stay out
+        /// of the hash and all conveyors share one; Equals then tells them apart.
         /// </summary>
         public int GetHashCode(ConveyorViewModel obj)
         {
             if (ReferenceEquals(obj, null))
                 return 0;
 
-            // Overflow is expected from repeated multiply by 23 and wraps instead of throwing.
-            unchecked
-            {
-                var hashCode = 17;
-                hashCode = hashCode * 23 + (obj.D1?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.D2?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.D3?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.D4?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.E1?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.E2?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.E3?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.E4?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.Capacity1?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.Capacity2?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.Capacity3?.GetHashCode() ?? 0);
-                hashCode = hashCode * 23 + (obj.Capacity4?.GetHashCode() ?? 0);
-                return hashCode;
-            }
+            return 17;
         }
     }
 }
