@@ -61,6 +61,11 @@ namespace Evnovik.Tests
             Assert.Equal("L11", selector.Customers.First().CustomerLocationNo);
             Assert.Equal(new[] { 0, 10, 20, 10 }, requests.Select(r => r.FromRecord).ToArray());
             Assert.All(requests, r => Assert.Equal("Acme", r.CustomerName));
+
+            // A larger page size leaves a single page: the selector moves to it and shows its rows.
+            selector.ItemsPerPage.Value = 30;
+            WaitFor(() => selector.CurrentPageIndex.Value == 1 && selector.Customers.Count == 25 && !selector.LoadsData.Value);
+            Assert.Equal(1, selector.PagesCount.Value);
         }
 
         private static void WaitFor(Func<bool> condition)

@@ -237,11 +237,14 @@ namespace BELDAVIK.EVNOVIK.Features.IBaseSearch.ViewModels.Impl
                     }
                 }
 
-                // Clamps the index when a new search gives fewer pages. This set also raises
-                // BeforeChange and may start another search.
+                // Clamps the index when a new search gives fewer pages. The BeforeChange this set
+                // raises searches nothing while this search still loads, so the last page is
+                // searched here; with no pages there is nothing to search.
                 if (CurrentPageIndex > PagesCount)
                 {
                     CurrentPageIndex.Value = PagesCount;
+                    if (PagesCount > 0)
+                        return await Refresh(filter, PagesCount, itemsPerPage, cancellationToken);
                 }
             }
             catch (TaskCanceledException)
