@@ -64,6 +64,18 @@ namespace Features.Tests
         }
 
         [Fact]
+        public void An_updated_out_of_territory_ship_to_rebuilds_its_regions_when_the_country_changes()
+        {
+            var shipTo = new BELDAVIK.Customers.Dto.CustomerDetails { CustomerLocationNumber = "C200", Name = "Acme Scales", Country = "DE", Updated = true };
+            using (var customer = new CustomerViewModel(shipTo, true))
+            {
+                Assert.Equal("Acme Scales", customer.Name);
+                customer.Country = customer.Countries.Single(c => c.Code == "US");
+                Assert.Equal(new[] { "OH" }, customer.StateProvinces.Select(s => s.Code));
+            }
+        }
+
+        [Fact]
         public void Country_and_state_are_kept_as_codes_as_the_customer_details_read_them()
         {
             using (var customer = new CustomerViewModel())
