@@ -59,7 +59,7 @@ namespace DsmApp.Tests
         /// DSM's settings and translations, the registries 014's IocContainer registers (DataFakes in place of the
         /// SQL data registry) and what the window resolves through the ServiceLocator.
         /// </summary>
-        private static void SetUpDsm()
+        internal static IDictionary<Type, Lazy<object>> SetUpDsm()
         {
             var install = Path.Combine(Path.GetTempPath(), "dsmapp-sync-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(install, "DSM", "Translations"));
@@ -81,6 +81,7 @@ namespace DsmApp.Tests
                 { typeof(BELDAVIK.Devices.Service.IDeviceService), new Lazy<object>(() => new BELDAVIK.Devices.Service.DeviceService()) }
             };
             ServiceLocator.SetLocatorProvider(() => new Locator(services));
+            return services;
         }
 
         private static void DeviceDownloadCompletes()

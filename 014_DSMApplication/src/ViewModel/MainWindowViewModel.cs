@@ -1029,7 +1029,8 @@ namespace DSMApplication.ViewModel
             {
                 Logger.Error("error writing activity log: " + ex.Message, ex);
                 // Rethrown so that callers such as StartStopConnection see the failure.
-                // SaveLastTimeConnectedToServer catches it itself.
+                // SaveLastTimeConnectedToServer catches it itself, and so does turning the
+                // connection off.
                 throw;
             }
         }
@@ -1068,9 +1069,15 @@ namespace DSMApplication.ViewModel
                     _fileDistributionSyncTimer = null;
                 }
 
-                // WriteActivity rethrows, so a failure here leaves the timers already disposed
-                // while the flags below stay unchanged.
-                WriteActivity(ServiceTools.DSM, "User turned off DSM connection");
+                // WriteActivity logs and rethrows a failure; the connection is turned off all the
+                // same, since the timers above are already disposed.
+                try
+                {
+                    WriteActivity(ServiceTools.DSM, "User turned off DSM connection");
+                }
+                catch (Exception)
+                {
+                }
                 lock (_boolLock)
                 {
                     ServiceAccess.ConnectionLost = true;
