@@ -16,8 +16,8 @@ using Xunit;
 namespace DsmSync.Tests
 {
     /// <summary>
-    /// What the sync writes to the local store around a failure; the local business processes are
-    /// stand-ins that keep their rows in memory.
+    /// What the sync writes to the local store around a failure or a concurrent change; the local
+    /// business processes are stand-ins that keep their rows in memory.
     /// </summary>
     public class LocalSaveTests
     {
@@ -65,6 +65,41 @@ namespace DsmSync.Tests
             var container = SyncContainer.Create("http://127.0.0.1:9/");
             container.Register(Component.For<IFileDistributionService>().Instance((IFileDistributionService)service));
             return (IProcess)Activator.CreateInstance(typeof(MainController).Assembly.GetType("DSMSync.Processes.FileDistribution." + name));
+        }
+
+        private static IContactChange Change(long id, string assignment)
+        {
+            var change = DataFakes.Bag<IContactChange>();
+            change.EntityId = new Identifier<IContactChange>(id);
+            change.AssignmentNumber = assignment;
+            change.Functions = new List<IContactChange_Function>();
+            return change;
+        }
+
+        [Fact]
+        public void A_contact_change_saved_while_the_changes_upload_stays_unsent()
+        {
+            var unsent = new List<IContactChange> { Change(1, "A1"), Change(2, "A2") };
+            var late = Change(3, "A1");
+            var service = DataFakes.Fake<IInFieldAutomationService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "SendContactFunctions", _ => { if (!unsent.Contains(late)) unsent.Add(late); return null; } }
+            });
+            var changes = DataFakes.Fake<IContactChangeProcess>(new Dictionary<string, Func<object[], object>>
+            {
+                { "GetNotSyncedContactChanges", _ => unsent.ToList() },
+                { "MarkContactChangeAsSynced", a => unsent.RemoveAll(c => ((IList<string>)a[0]).Contains(c.AssignmentNumber)) }
+            });
+
+            With(changes, () =>
+            {
+                var container = SyncContainer.Create("http://127.0.0.1:9/");
+                container.Register(Component.For<IInFieldAutomationService>().Instance(service));
+                ((IProcess)Activator.CreateInstance(typeof(MainController).Assembly.GetType("DSMSync.Processes.InFieldAutomation.ContactChangeUploadProcess"), 10, 4)).Run(0);
+            });
+
+            Assert.Contains(late, unsent);
+            Assert.DoesNotContain(unsent, c => c.AssignmentNumber == "A2");
         }
 
         [Fact]

@@ -15,14 +15,16 @@ namespace DSMSync.Processes.InFieldAutomation
 	internal class ContactChangeUploadProcess : NegotiableDataUploadProcess<IInFieldAutomationService, List<ContactChange>, ContactChange>
 	{
 		/// <summary>
-		/// Holds the last built list so MarkSentItemsAsProcessed can tell which assignments were
-		/// sent.
+		/// Holds the last built list, and the ids of its changes, so MarkSentItemsAsProcessed can
+		/// tell which assignments and changes were sent.
 		/// </summary>
 		private readonly List<ContactChange> _contactChangeList;
+		private readonly List<long> _contactChangeIds;
 
 		public ContactChangeUploadProcess(int startBatchSize, int maxNegotiationAttempts) : base(startBatchSize, maxNegotiationAttempts, ServiceLifeStyle.NoCache)
 		{
 			_contactChangeList = new List<ContactChange>();
+			_contactChangeIds = new List<long>();
 		}
 
 		public override ProcessTypes ProcessType => ProcessTypes.ContactChangeUpload;
@@ -49,6 +51,7 @@ namespace DSMSync.Processes.InFieldAutomation
 		{
 			// Cleared so repeated runs on the same instance do not resend earlier changes.
 			_contactChangeList.Clear();
+			_contactChangeIds.Clear();
 			foreach (IContactChange navItem in Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call((IContactChangeProcess x) => x.GetNotSyncedContactChanges()))
 			{
 				ContactChange contactChange = new ContactChange
@@ -77,6 +80,7 @@ namespace DSMSync.Processes.InFieldAutomation
 					});
 				}
 				_contactChangeList.Add(contactChange);
+				_contactChangeIds.Add(navItem.EntityId.Id);
 			}
 			return _contactChangeList;
 		}
@@ -85,9 +89,11 @@ namespace DSMSync.Processes.InFieldAutomation
 		{
 			Proxy.Current.Factory.CreateProxy<IContactChangeProcess>().Call(delegate(IContactChangeProcess x)
 			{
-				// Marks by distinct assignment number, so every change for an assignment that was
-				// sent is flagged, including ones recorded after the list was built.
-				x.MarkContactChangeAsSynced(_contactChangeList.Select((ContactChange g) => g.AssignmentNumber).Distinct().ToList());
+				// The store marks by assignment number only, so an assignment with a change recorded
+				// after the list was built is left unmarked: its changes are all sent again next time,
+				// the new one with them, instead of the new one being flagged without being sent.
+				var changedSince = x.GetNotSyncedContactChanges().Where(c => !_contactChangeIds.Contains(c.EntityId.Id)).Select(c => c.AssignmentNumber);
+				x.MarkContactChangeAsSynced(_contactChangeList.Select((ContactChange g) => g.AssignmentNumber).Distinct().Except(changedSince).ToList());
 			});
 		}
 	}
