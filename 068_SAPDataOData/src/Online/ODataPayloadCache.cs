@@ -242,11 +242,11 @@ namespace SAP.Data.OData.Online
 				//Calculate cleanup percent from cache size to decide
 				//How much memoru to clear at the moment to Clean Cache
 				//Get all timestamps from the cache and add them to dictionary 
-				Dictionary<DateTime, String> timestamps = new Dictionary<DateTime, string>();
+				Dictionary<String, DateTime> timestamps = new Dictionary<String, DateTime>();
 				foreach (var name in vault.DataNames.Where(x => x.Name.Contains("_TimeStamp")))
 				{
 					var val = await vault.GetValueAsync(name.Name);
-					timestamps.Add(DateTime.FromBinary(BitConverter.ToInt64(val, 0)), name.Name.Replace("_TimeStamp",""));
+					timestamps.Add(name.Name.Replace("_TimeStamp",""), DateTime.FromBinary(BitConverter.ToInt64(val, 0)));
 				}
 				// Each outer pass evicts about CleanUpPercent of the current size. It repeats
 				// until the new entry fits.
@@ -259,12 +259,12 @@ namespace SAP.Data.OData.Online
 					while (sizeToReach < size)
 					{
 						//Removes by timestamp using the time stamps
-						var minTimestamp = timestamps.Keys.Min();
+						var minTimestamp = timestamps.Values.Min();
 						// The oldest timestamp marks the least recently used entry, because
 						// GetAsync rewrites the timestamp on every read.
-						var removeKey = timestamps[minTimestamp];
+						var removeKey = timestamps.First(x => x.Value == minTimestamp).Key;
 						await InnerRemoveAsync(removeKey);
-						timestamps.Remove(minTimestamp);
+						timestamps.Remove(removeKey);
 					}
 				}
 				
