@@ -69,5 +69,36 @@ namespace Sap.Tests
             var ids = Enumerable.Range(1, 11).Select(i => i.ToString()).ToList();
             Assert.Equal(string.Concat(ids.Select(id => Part("POST Products HTTP/1.1", id, true))), Translocate(string.Concat(ids.Select(id => Part("POST Products HTTP/1.1", id, false)))));
         }
+
+        [Fact]
+        public async Task PayloadCacheWithNoCleanUpPercentEvictsTheOldestEntriesSharingATimestamp()
+        {
+            var cacheType = typeof(ODataStore).Assembly.GetType("SAP.Data.OData.Online.ODataPayloadCache");
+            var create = (Task)cacheType.GetMethod("CreateCacheAsync").Invoke(null, new object[] { "sap.tests.cache." + Guid.NewGuid().ToString("N"), null, 0u, null, 1u });
+            await create;
+            MonoLogging.FileSystemOnly();
+            var cache = (IDisposable)create.GetType().GetProperty("Result").GetValue(create);
+            var vault = (SAP.SecureStore.DataVault)cacheType.GetField("vault", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cache);
+            string id = (string)cacheType.GetProperty("Id").GetValue(cache);
+            Task Add(string key) => (Task)cacheType.GetMethod("AddAsync").Invoke(cache, new object[] { new SAP.Data.OData.Online.ODataEntity("TEST_SRV.Product"), key });
+            try
+            {
+                await Add("a");
+                await Add("b");
+                // a and b were written within the same clock tick; the cache holds no room for c.
+                await vault.SetValueAsync("b_TimeStamp", await vault.GetValueAsync("a_TimeStamp"));
+                var added = Task.Run(() => Add("c"));
+                Assert.Same(added, await Task.WhenAny(added, Task.Delay(10000)));
+                await added;
+
+                Assert.Equal(1, new[] { "a", "b" }.Count(vault.IsKeyExisting));
+                Assert.True(vault.IsKeyExisting("c"));
+            }
+            finally
+            {
+                cache.Dispose();
+                await SAP.SecureStore.DataVault.DeleteVaultAsync(id);
+            }
+        }
     }
 }

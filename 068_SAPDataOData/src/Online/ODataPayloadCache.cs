@@ -248,13 +248,13 @@ namespace SAP.Data.OData.Online
 					var val = await vault.GetValueAsync(name.Name);
 					timestamps.Add(name.Name.Replace("_TimeStamp",""), DateTime.FromBinary(BitConverter.ToInt64(val, 0)));
 				}
-				// Each outer pass evicts about CleanUpPercent of the current size. It repeats
-				// until the new entry fits.
+				// Each outer pass evicts about CleanUpPercent (at least 1 %) of the current size, so
+				// every pass frees room. It repeats until the new entry fits.
 				while ((sumSizeToInsert + size) >= limit)
 				{
 					//Loops until cleanup is done when the amount to free is enough
 					//to have the necessery new Cache size
-					var sizeToReach = size * (1 - CleanUpPercent / 100.0);
+					var sizeToReach = size * (1 - Math.Max(CleanUpPercent, 1) / 100.0);
 					
 					while (sizeToReach < size)
 					{
