@@ -71,6 +71,32 @@ namespace Sap.Tests
         }
 
         [Fact]
+        public async Task BatchReplyKeepsEachItemAtItsRequestPosition()
+        {
+            var batchType = typeof(ODataStore).Assembly.GetType("SAP.Data.OData.Online.Store.ODataRequestBatch");
+            var batch = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(batchType);
+            var changeSet = new ODataRequestChangeSet();
+            changeSet.Add(new ODataRequestParametersSingle("Products(2)", RequestMode.Delete));
+            var parameters = new ODataRequestParametersBatch();
+            parameters.Add(new ODataRequestParametersSingle("Products(1)", RequestMode.Require));
+            parameters.Add(changeSet);
+            parameters.Add(new ODataRequestParametersSingle("Products(3)", RequestMode.Require));
+            var requestInfo = Activator.CreateInstance(batchType.BaseType.GetNestedType("ODataRequestInfo", System.Reflection.BindingFlags.NonPublic));
+            requestInfo.GetType().GetProperty("Payload").SetValue(requestInfo, parameters);
+            batchType.BaseType.GetField("requestInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(batch, requestInfo);
+
+            // A not-modified read, a change set the server failed as a whole, and one more read.
+            var notModified = new ODataResponseSingle(null, SAP.Data.OData.Online.ODataType.Void);
+            var changeSetFailed = new ODataResponseSingle(new ODataError("400", "bad change set"), SAP.Data.OData.Online.ODataType.Error);
+            var last = new ODataResponseSingle(null, SAP.Data.OData.Online.ODataType.Void);
+            var reply = new ODataResponseBatch(new List<IODataResponseBatchItem> { notModified, changeSetFailed, last });
+            var saveToCache = batchType.GetMethod("SaveToCache", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var result = (IODataResponseBatch)await (Task<IODataResponse>)saveToCache.Invoke(batch, new object[] { reply, null });
+
+            Assert.Equal(new IODataResponseBatchItem[] { notModified, changeSetFailed, last }, result.Responses);
+        }
+
+        [Fact]
         public async Task PayloadCacheWithNoCleanUpPercentEvictsTheOldestEntriesSharingATimestamp()
         {
             var cacheType = typeof(ODataStore).Assembly.GetType("SAP.Data.OData.Online.ODataPayloadCache");

@@ -202,9 +202,9 @@ namespace SAP.Data.OData.Online.Store
                     var singleResponseItem = batchItem as IODataResponseSingle;
                     if (singleResponseItem != null)
                     {
-                        // A single item with a null payload, or with no single request at the same
-                        // index, is left out of the result, so the returned batch can hold fewer
-                        // items than the reply.
+                        // A single item with a null payload, such as a not-modified reply, or with no
+                        // single request at the same index, such as the one error reply of a failed
+                        // change set, passes through unchanged, so every item keeps its position.
                         if (singleResponseItem.Payload != null)
                         {
                             var singleRequestParameter = ((ODataRequestParametersBatch)this.requestInfo.Payload)[i] as IODataRequestParametersSingle;
@@ -227,6 +227,14 @@ namespace SAP.Data.OData.Online.Store
                                     batchResult.Add((IODataResponseSingle)resultItem);
                                 }
                             }
+                            else
+                            {
+                                batchResult.Add(singleResponseItem);
+                            }
+                        }
+                        else
+                        {
+                            batchResult.Add(singleResponseItem);
                         }
                     }
                     else
