@@ -93,7 +93,10 @@ namespace SAP.Supportability.Logging
             });
         }
 
-        public static Task DeleteLogFilesAsync()
+        /// <summary>
+        /// Deletes the log files, but with <paramref name="keepCurrentFiles"/> the files still being written to.
+        /// </summary>
+        public static Task DeleteLogFilesAsync(bool keepCurrentFiles = false)
         {
             return Task.Run(() =>
             {
@@ -111,10 +114,16 @@ namespace SAP.Supportability.Logging
                             string folder = logsFolder + "/" + name;
                             foreach (var fileName in store.GetFileNames(folder + "/*"))
                             {
-                                store.DeleteFile(folder + "/" + fileName);
+                                if (!keepCurrentFiles || fileName != currentFileName)
+                                {
+                                    store.DeleteFile(folder + "/" + fileName);
+                                }
                             }
 
-                            store.DeleteDirectory(folder);
+                            if (store.GetFileNames(folder + "/*").Length == 0)
+                            {
+                                store.DeleteDirectory(folder);
+                            }
                         }
                     }
                 }

@@ -228,7 +228,9 @@ namespace SAP.Supportability.Logging {
 
       var headers = new Dictionary<string, string>();
       headers.Add("Content-Type", "multipart/form-data");
-      // Uploads every level, whatever levels the loggers use.
+      // Uploads every level, whatever levels the loggers use. The current file is finished first,
+      // so entries logged from here on go to new files that the delete below spares.
+      ClientLogEntryFileWriter.FinishCurrentLogFile();
       IEnumerable<IClientLogEntry> entriesToUpload = await InternalGetLogEntriesAsync(ClientLogLevel.All);
 
       Stream logStream = new MemoryStream();
@@ -251,12 +253,11 @@ namespace SAP.Supportability.Logging {
             throw new SupportabilityException(ex.Message, ex) { UploadResult = new SAP.Supportability.Tracing.UploadResult(0, ex.Message) };
           }
 
-          // Only 201 counts as a stored upload; the current file is closed first so it can be
-          // deleted with the rest, and any other status throws with the server's hint.
+          // Only 201 counts as a stored upload; the files read above are deleted, and any other
+          // status throws with the server's hint.
           if (result.ResponseStatusCode == 201) {
             try {
-              ClientLogEntryFileWriter.FinishCurrentLogFile();
-              await ClientLogEntryFileWriter.DeleteLogFilesAsync();
+              await ClientLogEntryFileWriter.DeleteLogFilesAsync(true);
             }
             catch (Exception) { // just swallow the exception. Wipe will retry in next run
                 
