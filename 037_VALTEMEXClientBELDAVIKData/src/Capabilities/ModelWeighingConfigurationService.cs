@@ -109,14 +109,14 @@ namespace VALTEMEX.Client.BELDAVIK.Data.Capabilities
         {
             using (var context = _dac.Open())
             {
-                // Configurations are matched by model, so each model keeps at most one stored
-                // configuration here.
-                var storedConfig = context.Query<ModelWeighingConfiguration>().Where(m => m.Model.Id == modelWeighingConfiguration.Model.Id).FirstOrDefault();
+                // Configurations are matched by model and name, so a model keeps at most one
+                // stored configuration of each name.
+                var storedConfig = context.Query<ModelWeighingConfiguration>().Where(m => m.Model.Id == modelWeighingConfiguration.Model.Id && m.Name == modelWeighingConfiguration.Name).FirstOrDefault();
 
                 if (storedConfig != null)
                 {
                     // Reusing the stored id makes the save below update that row instead of
-                    // inserting a second one for the same model.
+                    // inserting a second one with the same name for the same model.
                     modelWeighingConfiguration.EntityId.Id = storedConfig.EntityId.Id;
                 }
 
