@@ -5,8 +5,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using Castle.Core.Logging;
 using PRIRONOR.CertificatePrintouts.Common.Facade;
+using PRIRONOR.CertificatePrintouts.Config;
 using PRIRONOR.CertificatePrintouts.Impl;
 using PRIRONOR.CertificatePrintouts.Impl.Bridge.LowMem;
+using PRIRONOR.CertificatePrintouts.Impl.Bridge.MemCache;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using PRIRONOR.CertificatePrintouts.MetaInfo.Manifest;
 using PRIRONOR.Certificates.Metadata;
@@ -15,7 +17,7 @@ using Xunit;
 namespace Printouts.Tests
 {
     /// <summary>
-    /// The LowMem bridge cache shares one broker per package among its users.
+    /// The LowMem and MemCache bridge caches share one broker per package among its users.
     /// </summary>
     public class BridgeCacheTests
     {
@@ -62,12 +64,24 @@ namespace Printouts.Tests
             }
         }
 
-        [Fact]
-        public void Last_dispose_racing_a_get_of_the_same_package_does_not_deadlock()
+        private sealed class Settings : IPrintoutDefinitionSettings
+        {
+            public bool? CacheEnabled => true;
+
+            public TimeSpan? CacheDuration => TimeSpan.FromSeconds(1);
+        }
+
+        private static PrintoutPackageInfo CalPackage()
         {
             var manifest = new PrintoutManifest("Cal-Pkg", new[] { new CertificateInfo("CAL", new[] { CertificateLanguage.ENU }) },
                 new SignificantVersion(2, 2, 0), new SignificantVersion(1, 2, 0), new SignificantVersion(1, 0, 3), "Printout.dll", CertificateStore.Xml);
-            var info = new PrintoutPackageInfo(manifest, "Cal-Pkg");
+            return new PrintoutPackageInfo(manifest, "Cal-Pkg");
+        }
+
+        [Fact]
+        public void Last_dispose_racing_a_get_of_the_same_package_does_not_deadlock()
+        {
+            var info = CalPackage();
             var inner = new Handler();
             var logger = new FoundLogger();
             var cache = new LowMemPrintoutBridgeHandlerCacheDecorator(inner) { Logger = logger };
@@ -83,6 +97,27 @@ namespace Printouts.Tests
             var disposer = Task.Run(() => shared.Dispose());
 
             Assert.True(disposer.Wait(5000) && getter.Wait(5000));
+        }
+
+        [Fact]
+        public void A_broker_that_expires_from_the_memory_cache_while_in_use_is_disposed_by_its_last_user()
+        {
+            var inner = new Handler();
+            using (var cache = new MemCachePrintoutBridgeHandlerCacheDecorator(inner, new Settings()))
+            {
+                var inUse = cache.GetBroker(CalPackage(), null);
+                var disposed = false;
+                inner.Created[0].OnDispose = () => disposed = true;
+
+                // The next read past the sliding window removes the entry and gets a new broker.
+                Thread.Sleep(1500);
+                cache.GetBroker(CalPackage(), null).Dispose();
+                Assert.Equal(2, inner.Created.Count);
+                Assert.False(disposed);
+
+                inUse.Dispose();
+                Assert.True(disposed);
+            }
         }
     }
 }

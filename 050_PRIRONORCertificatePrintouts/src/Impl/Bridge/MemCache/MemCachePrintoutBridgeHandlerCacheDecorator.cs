@@ -13,7 +13,8 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Bridge.MemCache
 
   /// <summary>
   /// Keeps one broker per manifest full name in a private MemoryCache. An entry stays while it is
-  /// requested at least once per sliding window, and Drop is called on it when it leaves the cache.
+  /// requested at least once per sliding window, and it is dropped when it has left the cache and
+  /// its last user has disposed it.
   /// </summary>
   public sealed class MemCachePrintoutBridgeHandlerCacheDecorator : IPrintoutBridgeHandler, IDisposable
   {
@@ -61,15 +62,16 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Bridge.MemCache
       this.Logger.Debug($"MemCachePrintoutBridgeHandlerCacheDecorator :: Trying to find a cached bridge handler {key}");
 
       // The first read skips the lock on hits, and the second read under the lock stops two
-      // threads from creating a broker for the same key.
+      // threads from creating a broker for the same key. A found broker is counted as used until
+      // its caller disposes it; one dropped since the read counts as not found.
       var broker = this._cache[key] as MemCachedBridgeBrokerDecorator;
-      if (broker == null)
+      if (broker == null || !broker.IncreaseUsage())
       {
         this.Logger.Debug($"MemCachePrintoutBridgeHandlerCacheDecorator :: Cached bridge handler {key} not found. Creating.");
         lock (this._lockObj)
         {
           broker = this._cache[key] as MemCachedBridgeBrokerDecorator;
-          if (broker == null)
+          if (broker == null || !broker.IncreaseUsage())
           {
             // The inner handler runs inside the lock, so a slow creation holds up misses for every
             // key.
@@ -99,10 +101,11 @@ namespace PRIRONOR.CertificatePrintouts.Impl.Bridge.MemCache
         this.Logger.Debug($"MemCachePrintoutBridgeHandlerCacheDecorator :: removing handler {arguments.CacheItem.Key} from cache. Reason: {arguments.RemovedReason}");
       }
 
+      // A broker still in use is dropped by its last user's Dispose instead.
       var broker = arguments.CacheItem.Value as MemCachedBridgeBrokerDecorator;
       if (broker != null)
       {
-        broker.Drop();
+        broker.Remove();
         if (this.Logger.IsDebugEnabled)
         {
           this.Logger.Debug($"MemCachePrintoutBridgeHandlerCacheDecorator :: Handler {arguments.CacheItem.Key} cleaned up");
