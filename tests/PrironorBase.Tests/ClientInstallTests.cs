@@ -1,9 +1,17 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
 using Castle.Facilities.TypedFactory;
 using Castle.Windsor;
 using PRIRONOR.TD.Contracts.Clients;
+using PRIRONOR.TD.Contracts.Clients.Counters.Impl;
 using PRIRONOR.TD.Contracts.Clients.Documents.Impl;
+using PRIRONOR.TD.Contracts.Counters.Logging;
 using PRIRONOR.TD.Contracts.Tokens;
+using PRIRONOR.TD.Contracts.Tokens.Impl;
 using PRIRONOR.TD.Contracts.Windsor;
 using Xunit;
 
@@ -48,6 +56,43 @@ namespace PrironorBase.Tests
             var client = (DocumentRepositoryServiceClient)new DocumentRepositoryServiceClientFactory().CreateClient();
 
             Assert.Equal(new Uri("http://127.0.0.1:8733/DSM/DocumentRepository/"), client.Endpoint.Address.Uri);
+        }
+
+        private sealed class TokenSnapshot : IResourceSnapshot<IValidationToken>
+        {
+            public void Register(IValidationToken resource) { }
+
+            public IValidationToken Retrieve() => new BaseValidationToken("token-4711");
+        }
+
+        [Fact]
+        public void A_counter_manager_from_the_parameterless_factory_sends_the_validation_token_with_its_logging_calls()
+        {
+            var listenerPort = new TcpListener(IPAddress.Loopback, 0);
+            listenerPort.Start();
+            var port = ((IPEndPoint)listenerPort.LocalEndpoint).Port;
+            listenerPort.Stop();
+            var address = new Uri($"http://localhost:{port}/counters/");
+
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(address.ToString());
+                listener.Start();
+                var request = listener.GetContextAsync().ContinueWith(t =>
+                {
+                    var body = new StreamReader(t.Result.Request.InputStream).ReadToEnd();
+                    t.Result.Response.StatusCode = 500;
+                    t.Result.Response.Close();
+                    return body;
+                });
+
+                var manager = new CounterManagerFactory { TokenSnapshot = new TokenSnapshot() }.CreateManager(address, address);
+                var loggingClient = (ICounterLoggingService)typeof(CounterManager).GetField("_counterLoggingService", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+                Task.Run(() => loggingClient.Log(new CounterLogRequest())).ContinueWith(t => t.Exception);
+
+                Assert.True(request.Wait(10000));
+                Assert.Contains("token-4711", request.Result);
+            }
         }
     }
 }

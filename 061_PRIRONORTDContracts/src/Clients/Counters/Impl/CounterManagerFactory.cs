@@ -18,6 +18,9 @@ namespace PRIRONOR.TD.Contracts.Clients.Counters.Impl
 
         private readonly IWcfClientConfigProvider _clientConfigProvider;
         private readonly IServiceClientFactory<ICounterLoggingService> _counterLoggingServiceClientFactory;
+        // The logging client factory made by the parameterless constructor, which takes this
+        // factory's token snapshot and logger; null when one was given.
+        private readonly CounterLoggingServiceClientFactory _ownCounterLoggingServiceClientFactory;
 
         #endregion
 
@@ -52,7 +55,7 @@ namespace PRIRONOR.TD.Contracts.Clients.Counters.Impl
         public CounterManagerFactory()
         {
             _clientConfigProvider = new WcfClientConfigProvider();
-            _counterLoggingServiceClientFactory = new CounterLoggingServiceClientFactory(_clientConfigProvider);
+            _counterLoggingServiceClientFactory = _ownCounterLoggingServiceClientFactory = new CounterLoggingServiceClientFactory(_clientConfigProvider);
         }
 
         /// <summary>
@@ -93,6 +96,12 @@ namespace PRIRONOR.TD.Contracts.Clients.Counters.Impl
                     }
                 }
             };
+
+            if (_ownCounterLoggingServiceClientFactory != null)
+            {
+                _ownCounterLoggingServiceClientFactory.TokenSnapshot = TokenSnapshot;
+                _ownCounterLoggingServiceClientFactory.Logger = Logger;
+            }
 
             return new CounterManager(svc, _counterLoggingServiceClientFactory.CreateClient(counterLoggingUri))
             {
