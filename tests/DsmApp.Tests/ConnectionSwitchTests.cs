@@ -17,15 +17,7 @@ namespace DsmApp.Tests
         [Fact]
         public void TurningTheConnectionOffWhenTheActivityLogCantBeWrittenStillTurnsItOff()
         {
-            var domain = AppDomain.CreateDomain("DSM window", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(InWindowDomain);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            SyncRefreshTests.RunInWindowDomain(InWindowDomain);
         }
 
         // The window's types load only once the WPF stand-in is installed, so they are met in a method of their own.

@@ -37,10 +37,16 @@ namespace DsmApp.Tests
         [Fact]
         public void A_device_download_that_changed_data_refreshes_the_device_list_and_the_reference_data()
         {
+            RunInWindowDomain(InWindowDomain);
+        }
+
+        /// <summary>Runs the test's own method in a new app domain, where it installs the WPF stand-in first.</summary>
+        internal static void RunInWindowDomain(CrossAppDomainDelegate test)
+        {
             var domain = AppDomain.CreateDomain("DSM window", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.DoCallBack(InWindowDomain);
+                domain.DoCallBack(test);
             }
             finally
             {
